@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty common base type for the network receive handlers.
+/// </summary>
+public class NetReciveBase
+{
+}

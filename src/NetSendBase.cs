@@ -1,0 +1,27 @@
+using UnityEngine;
+
+using Sfs2X;
+using Sfs2X.Entities.Data;
+using Sfs2X.Entities.Variables;
+using Sfs2X.Entities;
+using Sfs2X.Requests;
+using Sfs2X.Logging;
+
+using SmartFoxClientAPI;
+using SmartFoxClientAPI.Data;
+
+using MiniJSON;
+
+
+/// <summary>
+/// Common base for request senders, with no shared state.
+/// </summary>
+public class NetSendBase
+{
+
+    public NetSendBase()
+    {
+
+    }
+
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Has no fields; holds no data.
+/// </summary>
+public class VoUdHarborBattleUser
+{
+	public VoUdHarborBattleUser()
+	{
+	}
+
+}
