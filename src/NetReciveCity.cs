@@ -1,7 +1,6 @@
 using Model.UserData;
 using Model.UserData.vo;
 using EventDispatcher;
-using Constant = Model.GameConfig.Constant;
 
 public class NetReciveCity : NetReciveBase
 {

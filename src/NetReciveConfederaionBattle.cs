@@ -6,9 +6,7 @@ using Model.UserData;
 using Model;
 using Model.UserData.vo;
 using Model.GameData.vo;
-using DesignPattern;
 using Util;
-using Network;
 
 /// <summary>
 /// Handlers for alliance battle room messages; each reads the server's short keys and updates

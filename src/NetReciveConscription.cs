@@ -1,7 +1,6 @@
 using Model;
 using Model.UserData;
 using Model.UserData.vo;
-using Network;
 using Sfs2X.Entities.Data;
 using Util;
 

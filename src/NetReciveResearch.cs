@@ -3,7 +3,6 @@ using Model.UserData.vo;
 using Sfs2X.Entities.Data;
 using UnityEngine;
 using System.Collections.Generic;
-using Core.Asset;
 using Util;
 
 

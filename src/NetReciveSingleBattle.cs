@@ -2,17 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Model.UserData.vo;
 using Model.GameData.vo;
-using Net.Connection;
-using Net.MessageInfo;
-using Net.MessageInfo.ArmyService;
-using Net.MessageInfo.MemberService;
-using Net.MessageInfo.ItemService;
-using Net.MessageInfo.MemberGameDataService;
-using Net.MessageInfo.UpdateGameDataService;
 using EventDispatcher;
-using Net.MessageInfo.ShopService;
-using Net.MessageInfo.BattleService;
-using Boomlagoon.JSON;
 
 public class NetReciveSingleBattle : NetReciveBase {
 

@@ -6,9 +6,7 @@ using Sfs2X.Util;
 using Sfs2X.Entities.Data;
 using Model.UserData.vo;
 using Model.GameData.vo;
-using Model.NetStatus;
 using EventDispatcher;
-using UI_Popup;
 
 /// <summary>
 /// Receives the seasonal event battle messages; each handler writes the server's values into

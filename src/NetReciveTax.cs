@@ -8,9 +8,7 @@ using Sfs2X.Entities.Data;
 using Model.UserData.vo;
 using Model.UserData;
 using Model.GameData.vo;
-using Model.NetStatus;
 using EventDispatcher;
-using UI_Popup;
 
 /// <summary>
 /// Handles tax messages: the daily collection counts, normal and forced collection, and the result

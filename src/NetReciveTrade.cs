@@ -6,9 +6,7 @@ using Sfs2X.Util;
 using Sfs2X.Entities.Data;
 using Model.UserData.vo;
 using Model.GameData.vo;
-using Model.NetStatus;
 using EventDispatcher;
-using UI_Popup;
 
 /// <summary>
 /// Handles caravan trades: the received (to-this-player) and sent dealer lists and the counts kept

@@ -1,5 +1,4 @@
 using Util;
-using FellowTrigger;
 
 using Sfs2X.Core;
 using Sfs2X.Entities;
@@ -7,7 +6,6 @@ using Sfs2X.Util;
 using Sfs2X.Entities.Data;
 using Model.UserData.vo;
 using Model.GameData.vo;
-using Model.NetStatus;
 using EventDispatcher;
 
 /// <summary>

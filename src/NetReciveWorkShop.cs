@@ -8,21 +8,11 @@ using Sfs2X.Entities;
 using Sfs2X.Requests;
 using Sfs2X.Logging;
 
-using SmartFoxClientAPI;
-using SmartFoxClientAPI.Data;
 
-using MiniJSON;
-using NetSendManager;
-using NetReceiveManager;
 
 using EventDispatcher;
-using LobbyC;
 using Model.UserData;
-using Model.HeroData.vo;
 using Model.UserData.vo;
-using Model.HeroData;
-using Model.ShopData;
-using Model.ShopData.vo;
 
 
 /// <summary>

@@ -7,21 +7,10 @@ using Sfs2X.Entities;
 using Sfs2X.Requests;
 using Sfs2X.Logging;
 
-using SmartFoxClientAPI;
-using SmartFoxClientAPI.Data;
 
-using MiniJSON;
-using NetSendManager;
-using NetReceiveManager;
 
 using Model.UserData.vo;
 using Model.UserData;
-using Model.HeroData.vo;
-using Model.HeroData;
-using Model.ItemBagData.vo;
-using Model.ItemBagData;
-using Model.MapData;
-using Model.MapData.vo;
 
 /// <summary>
 /// Builds area requests; each method sends one command with integer or id keys.

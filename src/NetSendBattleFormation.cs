@@ -7,12 +7,7 @@ using Sfs2X.Entities;
 using Sfs2X.Requests;
 using Sfs2X.Logging;
 
-using SmartFoxClientAPI;
-using SmartFoxClientAPI.Data;
 
-using MiniJSON;
-using NetSendManager;
-using NetReceiveManager;
 
 
 /// <summary>

@@ -7,15 +7,8 @@ using Sfs2X.Entities;
 using Sfs2X.Requests;
 using Sfs2X.Logging;
 
-using SmartFoxClientAPI;
-using SmartFoxClientAPI.Data;
 
-using MiniJSON;
-using NetSendManager;
-using NetReceiveManager;
 
-using Model.ChattingData.vo;
-using Model.ChattingData;
 
 /// <summary>
 /// Sends chat messages; cht04 carries a different type depending on the chat type.

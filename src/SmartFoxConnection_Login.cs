@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using GameData;
 using Sfs2X;
 using Sfs2X.Core;
 using Sfs2X.Logging;
@@ -11,7 +10,6 @@ using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
 using Sfs2X.Requests;
 using Util;
-using UI;
 
 public class SmartFoxConnection_Login : MonoBehaviour
 {

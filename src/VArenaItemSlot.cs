@@ -2,7 +2,6 @@ using UnityEngine;
 using Model.UserData.vo;
 using Model.UserData;
 using Model.GameData.vo;
-using SendManager;
 using Util;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Model.GameData.enums;
 using Model.UserData;
 using Model.GameData.vo;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using SendManager;
 using Util;
 using Model.UserData;
 using Model.UserData.vo;

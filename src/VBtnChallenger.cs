@@ -4,7 +4,6 @@ using Model.UserData;
 using UnityEngine;
 using Model;
 using Util;
-using SendManager;
 
 /// <summary>
 /// Arena opponent button; clicking it checks the daily count and cooldown before asking for a

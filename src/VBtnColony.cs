@@ -2,7 +2,6 @@ using UnityEngine;
 using Model.GameData.vo;
 using Model.UserData.vo;
 using Model.UserData;
-using SendManager;
 using Util;
 
 /// <summary>

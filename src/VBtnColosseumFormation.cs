@@ -4,7 +4,6 @@ using Model.UserData;
 using UnityEngine;
 using Model;
 using Util;
-using SendManager;
 
 /// <summary>
 /// Arena formation button with five position markers and a selection frame.

@@ -4,7 +4,6 @@ using Model.UserData.vo;
 using Model.UserData;
 using Model;
 using Util;
-using SendManager;
 
 /// <summary>
 /// Row in the arena battle log; clicking it asks for that replay.

@@ -5,10 +5,7 @@ using Model.UserData.vo;
 using Model.GameData;
 using Model.GameData.vo;
 
-using UI;
 using Util;
-using UILoader;
-using network;
 
 /// <summary>
 /// Emblem picker entry; index picks the emblem sprite and is handed back to the caller through

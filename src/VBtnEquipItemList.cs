@@ -5,10 +5,7 @@ using Model.UserData.vo;
 using Model.GameData;
 using Model.GameData.vo;
 
-using UI;
 using Util;
-using UILoader;
-using network;
 
 /// <summary>
 /// List entry for one equipped item, with its hero name, part icon and up to four jewel icons.

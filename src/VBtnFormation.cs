@@ -5,10 +5,7 @@ using Model.UserData.vo;
 using Model.GameData;
 using Model.GameData.vo;
 
-using UI;
 using Util;
-using UILoader;
-using network;
 
 /// <summary>
 /// Formation entry with five position slots that turn on when the formation level reaches each

@@ -5,10 +5,7 @@ using Model.UserData.vo;
 using Model.GameData;
 using Model.GameData.vo;
 
-using UI;
 using Util;
-using UILoader;
-using network;
 
 /// <summary>
 /// Guild list entry showing name, mark, country background and mark level.

@@ -2,10 +2,6 @@ using Model.UserData.vo;
 using Model.GameData.vo;
 using Util;
 using Model;
-using Manager;
-using View.HeroResearcher.ctrl;
-using View;
-using NLIB;
 
 /// <summary>
 /// Widget for one hero in the formation list; Awake caches child labels and sprites by name, so the

@@ -1,5 +1,3 @@
-using NLIB;
-using Manager;
 using Model;
 using Model.UserData.vo;
 using Model.GameData.vo;

@@ -1,7 +1,5 @@
 using Model.GameData.vo;
 using Util;
-using Manager;
-using NLIB;
 
 /// <summary>
 /// Button for one stat-reset option; HeroResetStatData must be assigned before SetBtnName.

@@ -1,9 +1,3 @@
-using NLIB;
-using Manager;
-using Common.Define;
-using View.HeroManagement.ctrl;
-using View.HeroManagement;
-using View;
 using Model.GameData.vo;
 using Util;
 

@@ -1,5 +1,3 @@
-using NLIB;
-using Manager;
 using Model.GameData.vo;
 using Util;
 

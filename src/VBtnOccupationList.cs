@@ -1,5 +1,4 @@
 using Model.UserData.vo;
-using Manager;
 using Util;
 
 /// <summary>

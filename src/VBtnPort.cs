@@ -1,5 +1,4 @@
 using Model.GameData.vo;
-using Manager;
 using Util;
 
 /// <summary>

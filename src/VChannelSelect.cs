@@ -5,7 +5,6 @@ using UnityEngine;
 using Sfs2X.Entities.Data;
 using Sfs2X.Requests;
 
-using DataKeys;
 
 using EventDispatcher;
 

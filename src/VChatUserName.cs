@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Jiggle;
-using DataEnum;
 
 /// <summary>
 /// Keeps this object in the dispatcher's popup list exactly while it is active.

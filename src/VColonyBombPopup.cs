@@ -1,12 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Model.UserData.mgr;
 using Model.UserData.vo;
 using Util;
 using Model.GameData.vo;
-using Model.GameData.mgr;
-using P31RestKit;
-using SmartFoxClientAPI.Data;
 
 /// <summary>
 /// Popup for dropping one of three bomb types on another player's colony city. It starts hidden and

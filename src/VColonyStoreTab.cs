@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using Util;
-using Bundle;
-using DataEnum;
 
 /// <summary>
 /// Medal shop tab: the left side lists shop items in pages of nine, and the right side shows the

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using EventDispatcher;
 using Util;
-using DataMapping;
 using Model.UserData.vo;
 
 public class VCommerceTap : MonoBehaviour

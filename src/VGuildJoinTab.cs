@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using System.Text;
-using Model.PacketModel.Domain;
 using Model.UserData.vo;
 using Util;
 

@@ -1,12 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Model.UserData.mgr;
 using Model.UserData.vo;
 using Util;
 using Model.GameData.vo;
-using Model.GameData.mgr;
-using P31RestKit;
-using SmartFoxClientAPI.Data;
 
 /// <summary>
 /// Popup for investing coins in a city at 1, 5 or 10 times the unit price to raise its prosperity.

@@ -1,4 +1,3 @@
-using Model.DataStructure;
 using Model.GameData;
 using Model.UserData;
 using Model.UserData.vo;

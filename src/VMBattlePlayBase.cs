@@ -1,8 +1,6 @@
 using UnityEngine;
 using EventDispatcher;
-using Model.VModel;
 using Model.GameData.vo;
-using Model.SaveData.vo;
 using Model.UserData.vo;
 using Util;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SmartFoxClientAPI;
 using System;
 using System.Collections;
 using DataEnum;

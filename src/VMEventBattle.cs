@@ -1,13 +1,7 @@
 using System.Collections.Generic;
 using System;
-using SmartFoxClientAPI.Data;
-using SmartFoxClientAPI.Requests;
-using SmartFoxClientAPI;
-using FacebookAPI;
-using SmartFoxClientAPI.Util;
 using Util;
 using Model.UserData.vo;
-using Service.SMSend;
 using UnityEngine;
 
 public class VMEventBattle : DragablePanel {

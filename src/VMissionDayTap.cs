@@ -1,4 +1,3 @@
-using Manager;
 using Model.GameData.vo;
 using Model.UserData.vo;
 using System.Collections.Generic;

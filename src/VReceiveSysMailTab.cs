@@ -5,7 +5,6 @@ using Lang;
 using Util;
 using World;
 using Shared;
-using User;
 using ConnAPI;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using Model.GameData.vo;
 using System;
-using UI.Common.Tool;
 using UnityEngine;
 using Util;
 

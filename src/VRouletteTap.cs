@@ -1,11 +1,6 @@
 using Model.GameData;
 using Model.GameData.vo;
 using Model.UserData.vo;
-using Model.VoBase;
-using Model.VoSend;
-using Net.SFS.Filter.Receive;
-using Net.SFS.Filter.Send;
-using Ui;
 using UnityEngine;
 using Util;
 

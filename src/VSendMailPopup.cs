@@ -1,4 +1,3 @@
-using UI.Common.Tool;
 using UnityEngine;
 using Util;
 

@@ -1,5 +1,3 @@
-using Main;
-using Model.SendData;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -4,7 +4,6 @@ using Sfs2X.Requests;
 using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
 using Sfs2X.Entities.Variables;
-using DG.Tweening;
 using Util;
 
 /// <summary>

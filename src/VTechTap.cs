@@ -6,11 +6,6 @@ using Model.GameData;
 using Model.GameData.vo;
 using Model.UserData.vo;
 using Model.Player.vo;
-using SmartFoxClientAPI.Data;
-using SmartFoxClientAPI;
-using SmartFoxClientAPI.Requests;
-using SmartFoxClientAPI.Entities;
-using SmartFoxClientAPI.Bitswarm;
 
 public class VTechTap : MonoBehaviour 
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Model.ConstData;
 using Model.GameData.vo;
 using Model.UserData.vo;
 

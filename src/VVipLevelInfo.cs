@@ -1,5 +1,4 @@
 using UnityEngine;
-using Model.ConfigData.Vo;
 
 /// <summary>
 /// Tier details: only one of the two drag panels stays active, chosen by the Colosseum flag, and

@@ -1,7 +1,5 @@
 using UnityEngine;
 using EventDispatcher;
-using Model.UserData.Item;
-using Model.General.Service;
 
 namespace EventDispatcher
 {

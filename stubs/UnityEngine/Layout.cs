@@ -1,0 +1,85 @@
+// Stand-in for the Unity 4.3 engine (UnityEngine): reader of the text layouts (*.layout) that stand in for scenes and prefabs.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    // One object a line, two spaces of indent a level: "[-]Name[: Component Component ...][ = text]".
+    // '-' = starts inactive; text goes to the first component with a public settable string 'text'; "\n" in text = newline.
+    internal static class Layout
+    {
+        internal static List<GameObject> Build(string source, string origin, bool intoScene)
+        {
+            var roots = new List<GameObject>();
+            var stack = new List<GameObject>();
+            var lines = source.Replace("\r", "").Split('\n');
+            for (int n = 0; n < lines.Length; n++)
+            {
+                var raw = lines[n];
+                var trimmed = raw.Trim();
+                if (trimmed.Length == 0 || trimmed[0] == '#') continue;
+                int spaces = 0;
+                while (spaces < raw.Length && raw[spaces] == ' ') spaces++;
+                int depth = spaces / 2;
+                if (depth > stack.Count)
+                {
+                    Console.Error.WriteLine("Warning: " + origin + ":" + (n + 1) + ": indent too deep, placed one level below the previous object");
+                    depth = stack.Count;
+                }
+                string text = null, head = trimmed;
+                int eq = trimmed.IndexOf(" = ", StringComparison.Ordinal);
+                if (eq >= 0) { head = trimmed.Substring(0, eq); text = trimmed.Substring(eq + 3); }
+                else if (trimmed.EndsWith(" =")) { head = trimmed.Substring(0, trimmed.Length - 2); text = ""; }
+                bool inactive = head.StartsWith("-");
+                if (inactive) head = head.Substring(1);
+                int colon = head.IndexOf(':');
+                string name = (colon >= 0 ? head.Substring(0, colon) : head).Trim();
+                var comps = colon >= 0 ? head.Substring(colon + 1).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries) : new string[0];
+
+                var go = new GameObject(name, false);
+                go.m_activeSelf = !inactive;
+                if (depth == 0) roots.Add(go);
+                else { var p = stack[depth - 1].m_transform; go.m_transform.m_parent = p; p.m_children.Add(go.m_transform); }
+                if (stack.Count > depth) stack.RemoveRange(depth, stack.Count - depth);
+                stack.Add(go);
+
+                foreach (var cname in comps)
+                {
+                    if (cname == "Transform") continue;
+                    var t = TypeResolver.FindComponent(cname);
+                    if (t == null) { Console.Error.WriteLine("Warning: " + origin + ":" + (n + 1) + ": unknown component '" + cname + "' on " + name); continue; }
+                    try { go.AddComponent(t); }
+                    catch (Exception e) { EngineHost.Report(e); }
+                }
+                if (text != null) SetText(go, text.Replace("\\n", "\n"), origin, n + 1);
+            }
+            if (intoScene)
+                foreach (var r in roots) { SetInScene(r); Scene.roots.Add(r); }
+            return roots;
+        }
+
+        static void SetInScene(GameObject g)
+        {
+            g.m_inScene = true;
+            foreach (var c in g.m_transform.m_children) SetInScene(c.m_gameObject);
+        }
+
+        static void SetText(GameObject go, string text, string origin, int line)
+        {
+            foreach (var c in go.m_components)
+            {
+                var t = c.GetType();
+                var p = t.GetProperty("text", BindingFlags.Public | BindingFlags.Instance);
+                try
+                {
+                    if (p != null && p.PropertyType == typeof(string) && p.CanWrite && p.SetMethod.IsPublic) { p.SetValue(c, text); return; }
+                    var f = t.GetField("text", BindingFlags.Public | BindingFlags.Instance);
+                    if (f != null && f.FieldType == typeof(string) && !f.IsInitOnly) { f.SetValue(c, text); return; }
+                }
+                catch (TargetInvocationException e) { EngineHost.Report(e); return; }
+            }
+            Console.Error.WriteLine("Warning: " + origin + ":" + line + ": no component of " + go.name + " takes a text");
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using Xunit;
+
+// CSVReader is what every game-data loader reads its table with.
+public class CSVReaderTests
+{
+    [Fact]
+    public void ReadsRowsByHeaderNameAndIndex()
+    {
+        var reader = new CSVReader("idx,Name,Count\n1,Sword,3\n2,Shield,\n");
+        reader.ReadHeader();
+        Assert.True(reader.Read());
+        Assert.Equal(1, reader.GetInt("idx"));
+        Assert.Equal("Sword", reader.GetString("Name"));
+        Assert.Equal(3, reader.GetInt(2));
+        Assert.True(reader.Read());
+        Assert.Equal("Shield", reader.GetString(1));
+        Assert.Equal(0, reader.GetInt("Count"));
+        Assert.Equal(string.Empty, reader.GetString("Missing"));
+        Assert.False(reader.Read());
+    }
+
+    [Fact]
+    public void GettersWithoutAHeaderGiveEmptyValues()
+    {
+        var reader = new CSVReader("idx\n5\n");
+        Assert.True(reader.Read());
+        Assert.Equal(string.Empty, reader.GetString("idx"));
+        Assert.Equal(0, reader.GetInt("idx"));
+    }
+
+    [Fact]
+    public void NullDataIsRefused()
+    {
+        Assert.Throws<System.ArgumentNullException>(() => new CSVReader(null));
+    }
+}
