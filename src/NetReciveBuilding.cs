@@ -1,5 +1,6 @@
 using Model.GameData.Vo;
 using Model.GameData.vo;
+using Model.UserData.vo;
 using Sfs2X.Entities.Data;
 using UnityEngine;
 

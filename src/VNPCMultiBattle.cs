@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using Model.UserData.vo;
 
 /// <summary>
 /// Screen that replays a server battle log across five lanes. Each lane pairs one player squad with
