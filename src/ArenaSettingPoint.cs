@@ -162,7 +162,7 @@ public class ArenaSettingPoint : MonoBehaviour {
             EffectSoundManager.GetInstance().PlayEffectSound(EffectSoundManager.EFFECT_SOUND.BTN_1);
             string title = GameDataManager.GetInstance().GetLang("UI_ARENA_MASSAGETITLE1");
             string msg = GameDataManager.GetInstance().GetLang("UI_ARENA_MASSAGE4");
-            PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.MSGPOP_TYPE.OK, msg, title);
+            PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, msg, title);
             return;
         }
 
@@ -182,7 +182,7 @@ public class ArenaSettingPoint : MonoBehaviour {
                 string title = GameDataManager.GetInstance().GetLang("UI_ARENA_MASSAGETITLE1");
                 // Confirming the popup calls PointReturn. Cancelling sends nothing.
                 string msg = GameDataManager.GetInstance().GetLang("UI_ARENA_POPUPMSG").Replace("{1}", (_stat * System.Math.Round(_arenaReturn[0].ReturnRate * GameDataManager.GetInstance().ArenaConfig().HPPoint)).ToString());
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.MSGPOP_TYPE.OKCANCEL, msg, title, PointReturn);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, msg, title, PointReturn);
             } else if (go.name == "OkBtn") {
                 // 골드 회수
                 GoldReturn();
@@ -254,12 +254,12 @@ public class ArenaSettingPoint : MonoBehaviour {
         //돈이 없으면
         else {
             // Confirming this message opens the gold store. No reset request is sent on this path.
-            PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.MSGPOP_TYPE.OKCANCEL, GameDataManager.GetInstance().GetLang("ERROR_20001"), string.Empty, buyGold);
+            PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, GameDataManager.GetInstance().GetLang("ERROR_20001"), string.Empty, buyGold);
         }
     }
 
     private void buyGold() {
-        PopupEventDispatcher.GetInstance().OpenLargePopAction(PopupEventDispatcher.LARGEPOP_TYPE.GOLD_STORE);
+        PopupEventDispatcher.GetInstance().OpenLargePopAction(Enums.LARGE_POPUP_EVENT.BUY_GOLD);
     }
 
     public void OnPressSkill(GameObject go, bool bPress) {

@@ -433,7 +433,7 @@ public class ArenaSettingStat : MonoBehaviour
         {
             if (!CheckSumStatPoint(0, true))
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.PopType.WindowTypeOk, _str_error_OverPoint, string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, _str_error_OverPoint, string.Empty, null);
                 return;
             }
             // Non-numeric or empty input counts as 0, so a click turns it into "1".
@@ -444,7 +444,7 @@ public class ArenaSettingStat : MonoBehaviour
         {
             if (!CheckSumStatPoint(1, true))
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.PopType.WindowTypeOk, _str_error_OverPoint, string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, _str_error_OverPoint, string.Empty, null);
                 return;
             }
             var count = addStat(_statUp[1].GetComponentInChildren<UIInput>().text);
@@ -454,7 +454,7 @@ public class ArenaSettingStat : MonoBehaviour
         {
             if (!CheckSumStatPoint(2, true))
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.PopType.WindowTypeOk, _str_error_OverPoint, string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, _str_error_OverPoint, string.Empty, null);
                 return;
             }
             var count = addStat(_statUp[2].GetComponentInChildren<UIInput>().text);
@@ -464,7 +464,7 @@ public class ArenaSettingStat : MonoBehaviour
         {
             if (!CheckSumStatPoint(3, true))
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.PopType.WindowTypeOk, _str_error_OverPoint, string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, _str_error_OverPoint, string.Empty, null);
                 return;
             }
             var count = addStat(_statUp[3].GetComponentInChildren<UIInput>().text);
@@ -474,7 +474,7 @@ public class ArenaSettingStat : MonoBehaviour
         {
             if (!CheckSumStatPoint(4, true))
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.PopType.WindowTypeOk, _str_error_OverPoint, string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, _str_error_OverPoint, string.Empty, null);
                 return;
             }
             var count = addStat(_statUp[4].GetComponentInChildren<UIInput>().text);
@@ -484,7 +484,7 @@ public class ArenaSettingStat : MonoBehaviour
         {
             if (!CheckSumStatPoint(5, true))
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.PopType.WindowTypeOk, _str_error_OverPoint, string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, _str_error_OverPoint, string.Empty, null);
                 return;
             }
             var count = addStat(_statUp[5].GetComponentInChildren<UIInput>().text);
@@ -494,7 +494,7 @@ public class ArenaSettingStat : MonoBehaviour
         {
             if (!CheckSumStatPoint(6, true))
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.PopType.WindowTypeOk, _str_error_OverPoint, string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, _str_error_OverPoint, string.Empty, null);
                 return;
             }
             var count = addStat(_statUp[6].GetComponentInChildren<UIInput>().text);
@@ -504,7 +504,7 @@ public class ArenaSettingStat : MonoBehaviour
         {
             if (!CheckSumStatPoint(7, true))
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.PopType.WindowTypeOk, _str_error_OverPoint, string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, _str_error_OverPoint, string.Empty, null);
                 return;
             }
             var count = addStat(_statUp[7].GetComponentInChildren<UIInput>().text);
@@ -514,7 +514,7 @@ public class ArenaSettingStat : MonoBehaviour
         {
             if (!CheckSumStatPoint(8, true))
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.PopType.WindowTypeOk, _str_error_OverPoint, string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, _str_error_OverPoint, string.Empty, null);
                 return;
             }
             var count = addStat(_statUp[8].GetComponentInChildren<UIInput>().text);
@@ -524,7 +524,7 @@ public class ArenaSettingStat : MonoBehaviour
         {
             if (!CheckSumStatPoint(9, true))
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.PopType.WindowTypeOk, _str_error_OverPoint, string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, _str_error_OverPoint, string.Empty, null);
                 return;
             }
             var count = addStat(_statUp[9].GetComponentInChildren<UIInput>().text);
@@ -563,7 +563,7 @@ public class ArenaSettingStat : MonoBehaviour
             if (statCount <= 0)
             {
                 Massage = GameDataManager.GetInstance().GetLang("UI_ARENA_NONSTAT");
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.PopType.WindowTypeOk, Massage, title, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, Massage, title, null);
                 return;
             }
 
@@ -573,7 +573,7 @@ public class ArenaSettingStat : MonoBehaviour
             if ((_curStat + statCount > _maxStat) && (_maxStat > 0))
             {
                 Massage = GameDataManager.GetInstance().GetLang("UI_ARENA_MASSAGE3").Replace("{1}", _curStat.ToString()).Replace("{2}", _maxStat.ToString());
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.PopType.WindowTypeOk, Massage, title, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, Massage, title, null);
                 return;
             }
 
@@ -582,25 +582,25 @@ public class ArenaSettingStat : MonoBehaviour
             if (statCount * pointPerStat > havePoint)
             {
                 Massage = GameDataManager.GetInstance().GetLang("ERROR_280404");
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.PopType.WindowTypeOk, Massage, title, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, Massage, title, null);
                 return;
             }
             // Called without the arrow flag, so the pending input itself is compared against each
             // stat's limit.
             if (!CheckSumStatPoint(0) || !CheckSumStatPoint(1) || !CheckSumStatPoint(2) || !CheckSumStatPoint(3) || !CheckSumStatPoint(4) || !CheckSumStatPoint(5) || !CheckSumStatPoint(6) || !CheckSumStatPoint(7) || !CheckSumStatPoint(8) || !CheckSumStatPoint(9))
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.PopType.WindowTypeOk, _str_error_OverPoint, title, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, _str_error_OverPoint, title, null);
                 return;
             }
             // "{1}" is the total cost and "{2}" is the current balance.
             Massage = GameDataManager.GetInstance().GetLang("UI_ARENA_MASSAGE1").Replace("{1}", (statCount * pointPerStat).ToString()).Replace("{2}", (havePoint).ToString());
-            PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.PopType.WindowTypeOkAndCancle, Massage, title, UpdateStat);
+            PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, Massage, title, UpdateStat);
         }
     }
 
     private void buyGold()
     {
-        PopupEventDispatcher.GetInstance().OpenLargePopAction((int)LargePopupNameType.LARGE_GOLDSHOP);
+        PopupEventDispatcher.GetInstance().OpenLargePopAction(Enums.LARGE_POPUP_EVENT.BUY_GOLD);
     }
     /// <summary>
     /// Sends the snapshot in _addStat. The server call takes soldier count first, then leadership,

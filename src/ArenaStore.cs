@@ -243,17 +243,17 @@ public class ArenaStore : MonoBehaviour {
                 // Arena points at least equal to the price open a confirm popup whose confirm
                 // action sends the request; otherwise only an alert is shown.
                 if (UserDataManager.GetInstance().Colosseum._playerColosseum.StatPoint >= _aitemp.ColoPoint) {
-                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.MsgType.FeedbackFalse, GameDataManager.GetInstance().GetLang("UI_ARENASTORE_MASSAGE1").Replace("{1}", _aitemp.ColoPoint + "").Replace("{2}", UserDataManager.GetInstance().Colosseum._playerColosseum.StatPoint + ""), string.Empty, BuyItem);
+                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, GameDataManager.GetInstance().GetLang("UI_ARENASTORE_MASSAGE1").Replace("{1}", _aitemp.ColoPoint + "").Replace("{2}", UserDataManager.GetInstance().Colosseum._playerColosseum.StatPoint + ""), string.Empty, BuyItem);
                 } else {
-                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.MsgType.Alarm, GameDataManager.GetInstance().GetLang("ERROR_280404"), string.Empty, null);
+                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().GetLang("ERROR_280404"), string.Empty, null);
                 }
             } else {
                 // With too little gold, the popup's action opens the gold purchase popup instead
                 // of buying.
                 if (UserDataManager.GetInstance().Player.GetPoint() >= _aitemp.CashPoint) {
-                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.MsgType.FeedbackFalse, GameDataManager.GetInstance().GetLang("UI_ARENASTORE_MASSAGE2").Replace("{1}", _aitemp.CashPoint + "").Replace("{2}", UserDataManager.GetInstance().Player.GetPoint() + ""), string.Empty, BuyItem);
+                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, GameDataManager.GetInstance().GetLang("UI_ARENASTORE_MASSAGE2").Replace("{1}", _aitemp.CashPoint + "").Replace("{2}", UserDataManager.GetInstance().Player.GetPoint() + ""), string.Empty, BuyItem);
                 } else {
-                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.MsgType.FeedbackFalse, GameDataManager.GetInstance().GetLang("ERROR_20001"), string.Empty, buyGold);
+                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, GameDataManager.GetInstance().GetLang("ERROR_20001"), string.Empty, buyGold);
                 }
             }
         }
@@ -282,7 +282,7 @@ public class ArenaStore : MonoBehaviour {
     }
 
     private void buyGold() {
-        PopupEventDispatcher.GetInstance().OpenLargePopAction(LargePopupType.BUY_GOLD);
+        PopupEventDispatcher.GetInstance().OpenLargePopAction(Enums.LARGE_POPUP_EVENT.BUY_GOLD);
     }
 
     private void StopSelAni() {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Model.UserData.vo;
 using Model.GameData.vo;
-using Net.Sockets.Protocol.GameSend;
 
 /// <summary>
 /// 체크 로직 관련
@@ -79,7 +78,7 @@ public class Check {
 				// 타입별 표지.
 				CheckBuildingWaittingType(type);
 
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, _title, WaitingTimeAcc );
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, _title, WaitingTimeAcc );
 			} else if( _curItemPoint > 0 ) {
 				_msg = GameDataManager.GetInstance().GetLang( "UI_BUILDING_UPGRADE_CD_2" );
 				_msg = _msg.Replace( "{2}", _curItemName );
@@ -93,7 +92,7 @@ public class Check {
 				// 타입별 표지.
 				CheckBuildingWaittingType(type);
 
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, _title, WaitingTimeAcc );
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, _title, WaitingTimeAcc );
 			} else {			
 				_msg = GameDataManager.GetInstance().GetLang( "UI_BUILDING_UPGRADE_CD" );
 				_msg = _msg.Replace( "{1}", _costPoint.ToString() ).Replace( "{2}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()) );
@@ -101,7 +100,7 @@ public class Check {
 				// 타입별 표지.
 				CheckBuildingWaittingType(type);
 
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, _title, WaitingTimeAcc );
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, _title, WaitingTimeAcc );
 			}
 		}
 		
@@ -134,7 +133,7 @@ public class Check {
 		{
 			//VIP 건설 슬롯이 모자랍니다.
 			_msg = GameDataManager.GetInstance().GetLang("ERROR_130203");
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL, _msg, string.Empty, null );
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK, _msg, string.Empty, null );
 		}else{
 			// The price row is the next slot number. Example: 2 owned slots reads spend row 3.
 			_costPoint = GameDataManager.GetInstance().GetSpendData( curCount + 1 ).AddRecruitHeroPrice;
@@ -142,7 +141,7 @@ public class Check {
 			
 			_msg = GameDataManager.GetInstance().GetLang("UI_LEFTMSG_ADDHERORecruit");
 			_msg = Util.CommonUtil.GetInstance().ConvTagMsg( _msg, _costPoint.ToString() + "" ).Replace( "{2}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()) );
-			PopupEventDispatcher.GetInstance ().OpenMsgPopupAction (PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, string.Empty, AddHeroCountCallbackFunc);
+			PopupEventDispatcher.GetInstance ().OpenMsgPopupAction ((int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, string.Empty, AddHeroCountCallbackFunc);
 		}
 	}
 
@@ -155,7 +154,7 @@ public class Check {
 			
 			_title = GameDataManager.GetInstance().GetLang( "UI_LEFTMSG_TIPS_CD" );
 			_msg = GameDataManager.GetInstance().GetLang( "ERROR_20001" );
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, _title, buyGold );
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, _title, buyGold );
 		} else {
 			// The argument selects which slot kind the server adds. 10 is used for this slot, 6
 			// for building and 4 for training.
@@ -175,7 +174,7 @@ public class Check {
 		{
 			//VIP 건설 슬롯이 모자랍니다.
 			_msg = GameDataManager.GetInstance().GetLang("ERROR_130203");
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL, _msg, string.Empty, null );
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK, _msg, string.Empty, null );
 		}else{
 			// This price row is indexed by curCount - 1, unlike the recruit slot, which uses
 			// curCount + 1.
@@ -185,7 +184,7 @@ public class Check {
 			_title = GameDataManager.GetInstance().GetLang( "UI_LEFTMSG_TIPS_BUILDING" ); // SLOT 추가
 			_msg = GameDataManager.GetInstance().GetLang("UI_LEFTMSG_ADDBUILDING");
 			_msg = Util.CommonUtil.GetInstance().ConvTagMsg( _msg, _costPoint.ToString() + "" ).Replace( "{2}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()) );
-			PopupEventDispatcher.GetInstance ().OpenMsgPopupAction (PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, _title, AddBuildingWaittingSlotCallbackFunc);
+			PopupEventDispatcher.GetInstance ().OpenMsgPopupAction ((int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, _title, AddBuildingWaittingSlotCallbackFunc);
 		}
 	}
 
@@ -195,7 +194,7 @@ public class Check {
 			
 			_title = GameDataManager.GetInstance().GetLang( "UI_LEFTMSG_TIPS_CD" );
 			_msg = GameDataManager.GetInstance().GetLang( "ERROR_20001" );
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, _title, buyGold );
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, _title, buyGold );
 		} else {
 			SMSendManager.GetInstance().RequestAddWaittingTimeSlot( 6 );
 		}
@@ -219,7 +218,7 @@ public class Check {
 		string msg = _costPoint.ToString() + GameDataManager.GetInstance().GetLang("UI_LEFTMSG_GLOD").Replace("{1}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()));
 		string title = GameDataManager.GetInstance().GetLang( "UI_LEFTMSG_TIPS_CD" ); // 부분 시간 단축
 		
-		PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, msg, title, ReceiveFastCallbackFunc );
+		PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, msg, title, ReceiveFastCallbackFunc );
 	}
 
 	private void ReceiveFastCallbackFunc()
@@ -249,7 +248,7 @@ public class Check {
 			
 			string msg = GameDataManager.GetInstance().GetLang("UI_APPOINT_MSGBOX_CLEAR_CD");
 			msg = msg.Replace( "{1}", _costPoint.ToString() ).Replace( "{2}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()) );
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, msg, _title, DispatchAcc );
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, msg, _title, DispatchAcc );
 		}
 	}
 
@@ -261,7 +260,7 @@ public class Check {
 		} else {
 			// 골드 없다고 띄운다.
 			_msg = GameDataManager.GetInstance().GetLang( "ERROR_130204" );
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, string.Empty, buyGold );
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, string.Empty, buyGold );
 		}
 	}
 
@@ -301,7 +300,7 @@ public class Check {
 				_msg = _msg.Replace( "{4}", _curItemName );
 				_msg = _msg.Replace( "{1}", _curItemPoint.ToString() );
 				_msg = _msg.Replace( "{3}", _costPoint.ToString() ).Replace( "{5}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()) );
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, _title, WaitingTimeAcc );
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, _title, WaitingTimeAcc );
 			} else if( _curItemPoint > 0 ) {
 				_msg = GameDataManager.GetInstance().GetLang( "UI_HERO_TRAN_MSGBOX_CLEAR_CD_2" );
 				_msg = _msg.Replace( "{2}", _curItemName );
@@ -309,11 +308,11 @@ public class Check {
 				_msg = _msg.Replace( "{1}", _curItemPoint.ToString() );
 				_msg = _msg.Replace( "{3}", _curItemPoint.ToString() );
 				_msg = _msg.Replace( "{5}", (_costPoint - _curItemPoint).ToString() ).Replace( "{6}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()) );
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, _title, WaitingTimeAcc );
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, _title, WaitingTimeAcc );
 			} else {
 				_msg = GameDataManager.GetInstance().GetLang( "UI_HERO_TRAN_MSGBOX_CLEAR_CD" );
 				_msg = _msg.Replace( "{1}", _costPoint.ToString() ).Replace( "{2}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()) );
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, _title, WaitingTimeAcc );
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, _title, WaitingTimeAcc );
 			}
 		}
 
@@ -327,7 +326,7 @@ public class Check {
 	/// </summary>
 	public void CheckAddTrainingSlot()
 	{
-		VoUdPlayer player = UserDataManager.GetInstance().Player;
+		Model.UserData.Dao.DaoUdPlayer player = UserDataManager.GetInstance().Player;
 		
 		int trainingCount = player.GetMaxHeroTrainingCount();
 		
@@ -338,7 +337,7 @@ public class Check {
 		{
 			//VIP 건설 슬롯이 모자랍니다.
 			_msg = GameDataManager.GetInstance().GetLang("ERROR_130203");
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL, _msg, string.Empty, null );
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK, _msg, string.Empty, null );
 		}else{
 
 			// The training price row is indexed by the current count itself.
@@ -347,7 +346,7 @@ public class Check {
 			
 			_msg = GameDataManager.GetInstance().GetLang("UI_HERO_TRAN_MSGBOX_ADD");
 			_msg = Util.CommonUtil.GetInstance().ConvTagMsg( _msg, _costPoint.ToString() + "" ).Replace( "{2}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()) );
-			PopupEventDispatcher.GetInstance ().OpenMsgPopupAction (PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, string.Empty, AddTrainingWaittingSlotCallbackFunc);
+			PopupEventDispatcher.GetInstance ().OpenMsgPopupAction ((int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, string.Empty, AddTrainingWaittingSlotCallbackFunc);
 		}
 	}
 
@@ -360,7 +359,7 @@ public class Check {
 		if( _costPoint > curPoint ) {
 			
 			_msg = GameDataManager.GetInstance().GetLang( "ERROR_20001" );
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, string.Empty, buyGold );
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, string.Empty, buyGold );
 		} else {
 			SMSendManager.GetInstance().RequestAddWaittingTimeSlot( 4 );
 		}
@@ -407,7 +406,7 @@ public class Check {
 				_msg = _msg.Replace( "{4}", _curItemName );
 				_msg = _msg.Replace( "{1}", _curItemPoint.ToString() );
 				_msg = _msg.Replace( "{3}", _costPoint.ToString() ).Replace( "{5}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()) );
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, _title, WaitingTimeAcc );
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, _title, WaitingTimeAcc );
 			} else if( _curItemPoint > 0 ) {
 				_msg = GameDataManager.GetInstance().GetLang( "UI_TECHNOLOGY_CD_2" );
 				_msg = _msg.Replace( "{2}", _curItemName );
@@ -415,12 +414,12 @@ public class Check {
 				_msg = _msg.Replace( "{1}", _curItemPoint.ToString() );
 				_msg = _msg.Replace( "{3}", _curItemPoint.ToString() );
 				_msg = _msg.Replace( "{5}", (_costPoint - _curItemPoint).ToString() ).Replace( "{6}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()) );
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, _title, WaitingTimeAcc );
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, _title, WaitingTimeAcc );
 			} else {
 				// When there are no items, the cost number goes in front of the localized gold
 				// text instead of filling a tag.
 				_msg = _costPoint + GameDataManager.GetInstance().GetLang("UI_LEFTMSG_GLOD").Replace("{1}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()));
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, _title, WaitingTimeAcc );
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, _title, WaitingTimeAcc );
 			}
 		}
 
@@ -467,7 +466,7 @@ public class Check {
 				_msg = _msg.Replace( "{4}", _curItemName );
 				_msg = _msg.Replace( "{1}", _curItemPoint.ToString() );
 				_msg = _msg.Replace( "{3}", _costPoint.ToString() ).Replace( "{5}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()) );
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, _title, WaitingTimeAcc );
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, _title, WaitingTimeAcc );
 			} else if( _curItemPoint > 0 ) {
 				_msg = GameDataManager.GetInstance().GetLang( "UI_EQUIPSTRENGTH_EQUIPTYPE_CD_2" );
 				_msg = _msg.Replace( "{2}", _curItemName );
@@ -475,11 +474,11 @@ public class Check {
 				_msg = _msg.Replace( "{1}", _curItemPoint.ToString() );
 				_msg = _msg.Replace( "{3}", _curItemPoint.ToString() );
 				_msg = _msg.Replace( "{5}", (_costPoint - _curItemPoint).ToString() ).Replace( "{6}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()) );
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, _title, WaitingTimeAcc );
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, _title, WaitingTimeAcc );
 			} else {
 				_msg = GameDataManager.GetInstance().GetLang( "UI_EQUIPSTRENGTH_MSGBOX_CLEAR_CD" );
 				_msg = _msg.Replace( "{1}", _costPoint.ToString() ).Replace( "{2}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()) );
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, _title, WaitingTimeAcc );
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, _title, WaitingTimeAcc );
 			}
 		}
 		wList = null;
@@ -539,7 +538,7 @@ public class Check {
 		int campLv = UserDataManager.GetInstance().Building.GetBuildingLevel(13);
 		if (campLv <= 0)
 		{
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL, GameDataManager.GetInstance().STR_ERROR_290004, string.Empty, null );
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().STR_ERROR_290004, string.Empty, null );
 			return;
 		}
 		PopupEventDispatcher.GetInstance().CloseSmallPopEventAction();
@@ -556,7 +555,7 @@ public class Check {
 	/// </summary>
 	/// <param name="bt">Battle : 1, 읍수탈 : 2,  맹세부족 : 3,  연구특산 : 4, 채광특산 : 5</param>
 	/// <param name="btIdx">Battle : idx, 읍수탈 : idx,  맹세부족 : idx,  연구특산 : 특산idx, 채광특산 : 특산idx</param>
-	public void CheckBattleTimeAcc( int bt, double btIdx, VNpc vgbb )
+	public void CheckBattleTimeAcc( int bt, double btIdx, VNpc vgbb = null )
 	{
 		// 전투시 필요 조건 체크.
 		bool isBattle = IsCheckCanDoBattle();
@@ -567,10 +566,10 @@ public class Check {
 			if (IsNoBFHero == true)
 			{
 				// 편대가 비었다고 알림.
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL, GameDataManager.GetInstance().STR_ERROR_BF_NOHERO, string.Empty, null );
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().STR_ERROR_BF_NOHERO, string.Empty, null );
 				IsNoBFHero = false;
 			}else{
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, GameDataManager.GetInstance().STR_ERROR_340203, string.Empty, BuySolder );
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, GameDataManager.GetInstance().STR_ERROR_340203, string.Empty, BuySolder );
 			}
 			return;
 		}
@@ -614,10 +613,10 @@ public class Check {
 				_curPoint = UserDataManager.GetInstance().Player.GetPoint();		// 현재 골드 량
 				_armyIdx = vgbb.GameArmyInfo.idx;
 
-				_costPoint = tVo.BosssRuss;
+				_costPoint = tVo.ForceAttackPoint;
 				
 				_msg = _msg.Replace( "{1}", _costPoint.ToString() ).Replace( "{2}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()) );
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, string.Empty, fcAtk);
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, string.Empty, fcAtk);
 
 
 			}else if( btIdx == -2 ) {
@@ -632,7 +631,7 @@ public class Check {
 				
 				_msg = _msg.Replace( "{1}", _costPoint.ToString() ).Replace( "{2}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()) );
 				
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, string.Empty, fcAtk);
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, string.Empty, fcAtk);
 			}
 
 			else if( btIdx > 0 || vgbb.UserArmyInfo.GetIsClear() == 0 ) {
@@ -649,7 +648,7 @@ public class Check {
 
 				//240307=#GL% #GL% 후에 다시 도전할 수 있습니다.
 				string reMainTime = Util.CommonUtil.GetInstance().ConvTimeSpan(GameTime.GetInstance().GetRemainArmyRenewal(), "ERROR_240307_GL");
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL, reMainTime, string.Empty, null );
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK, reMainTime, string.Empty, null );
 
 			}
 		} else if( bt == 1 ) { //농장탈취
@@ -684,19 +683,19 @@ public class Check {
 				_msg = _msg.Replace("{1}", _costPoint.ToString()).Replace("{2}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()));
 				
 				_curPoint = UserDataManager.GetInstance().Player.GetPoint();
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, string.Empty, mcBuy);
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, string.Empty, mcBuy);
 			}
 			else
 			{
 				// This local _msg shadows the field, so the shared message is left unchanged.
 				string _msg = GameDataManager.GetInstance().GetLang("UI_BUY_ORDER_COMFIRM2");
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL, _msg, string.Empty, null);
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK, _msg, string.Empty, null);
 			}
 		}
 		else
 		{
 			string _msg = GameDataManager.GetInstance().GetLang("ERROR_240001");
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL, _msg, string.Empty, null);
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK, _msg, string.Empty, null);
 		}
 	}
 
@@ -709,7 +708,7 @@ public class Check {
 		} else {
 			// 골드 없다고 띄운다.
 			_msg = GameDataManager.GetInstance().GetLang( "ERROR_130204" );
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, string.Empty, buyGold );
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, string.Empty, buyGold );
 		}
 	}
 
@@ -727,7 +726,7 @@ public class Check {
 		} else {
 			// 골드 없다고 띄운다.
 			_msg = GameDataManager.GetInstance().GetLang( "ERROR_130204" );
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, string.Empty, buyGold );
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, string.Empty, buyGold );
 		}
 	}
 
@@ -751,7 +750,7 @@ public class Check {
 		} else {
 			// 골드 없다고 띄운다.
 			_msg = GameDataManager.GetInstance().GetLang( "ERROR_130204" );
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, string.Empty, buyGold );
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, string.Empty, buyGold );
 		}
 	}
 
@@ -841,17 +840,17 @@ public class Check {
 				_msg = _msg.Replace( "{2}", _curItemPoint.ToString() );
 				_msg = _msg.Replace( "{3}", _costPoint.ToString() );
 				_msg = _msg.Replace( "{4}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()) );
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, _title, WaitingTimeAcc );
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, _title, WaitingTimeAcc );
 			} else if( _curItemPoint > 0 ) {
 				_msg = GameDataManager.GetInstance().GetLang( "UI_SPEED_BATTLEGOLD2" );
 				_msg = _msg.Replace( "{1}", _curItemName );
 				_msg = _msg.Replace( "{2}", _curItemPoint.ToString() );
 				_msg = _msg.Replace("{3}", (_costPoint - _curItemPoint).ToString()).Replace("{4}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()));
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, _title, WaitingTimeAcc );
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, _title, WaitingTimeAcc );
 			} else {
 				_msg = GameDataManager.GetInstance().GetLang( "UI_SPEED_BATTLEGOLD3" );
 				_msg = _msg.Replace( "{1}", _costPoint.ToString() ).Replace( "{2}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()) );
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.MSGBOX_TYPE_CANCEL_OK, _msg, _title, WaitingTimeAcc );
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK_CANCEL, _msg, _title, WaitingTimeAcc );
 			}
 
 	}

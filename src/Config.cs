@@ -37,6 +37,27 @@ public class Config
         TStore,
     }
 
+    /// <summary>
+    /// GameConfig.LoginType: 0 when no Facebook (1) or Google Play (2) login is in use, as VLogin
+    /// sets it.
+    /// </summary>
+    public enum LoginType
+    {
+        LOGINTYPE_NONE = 0,
+    }
+
+    /// <summary>
+    /// Channel status from the login zone's channel list (VoGdChannelInfo.Status). 0 is open; 1 and 3
+    /// are listed but their buttons are disabled (VBtnServer: 3 is maintenance); 2 is not listed for
+    /// players who are not game masters.
+    /// </summary>
+    public enum ServerStatus
+    {
+        SERVER_STATUS_MANYUSER = 1,
+        SERVER_STATUS_PREPARING = 2,
+        SERVER_STATUS_MAINTENANCE = 3,
+    }
+
     public static int AndroidStoreType;
     public static bool isLB;
 

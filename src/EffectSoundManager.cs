@@ -32,7 +32,7 @@ public class EffectSoundManager : MonoBehaviour
 	}
 
 
-	public void PlayEffectSound( EFFECT_SOUND type, bool loop )
+	public void PlayEffectSound( EFFECT_SOUND type, bool loop = false )
 	{
 		if( GameConfig.GetInstance().Sound == false )
 			return;

@@ -106,6 +106,27 @@ internal class Enums
         TempItem = 4
     }
 
+    /// <summary>
+    /// Large-popup numbers for PopupEventDispatcher.OpenLargePopAction; each opens the tab with
+    /// that idx in the uilargepopup table (the same numbers as TabIdx where both exist). Constants,
+    /// not an enum, so they pass to the int parameter without a cast.
+    /// </summary>
+    public static class LARGE_POPUP_EVENT
+    {
+        public const int MY_INFO = 4;           // conqueror and colonies (VOccupationTab), from the own-city area popup
+        public const int CASTLE_INFO = 8;       // equipment strengthening (VStrengthenTab)
+        public const int HERO = 11;             // hero training (VTrainingTab)
+        public const int QUEST = 24;            // quests (VMissionTap)
+        public const int COLONY_STORE = 31;     // colony medal shop (VColonyStoreTab)
+        public const int COLONY_RANKING = 32;   // colony team ranking (VTeamRankingTap)
+        public const int BUY_GOLD = 36;         // gold shop (VBuyGoldTab)
+        public const int CREATE = 38;           // confederation battle room creation
+        public const int JOIN = 40;             // confederation battle room (TeamRoomTap)
+        public const int CHAT = 43;             // chat (VChatTab)
+        public const int COLONY_ITEM_SHOP = 44; // carts and explosives (VTeamExplosivesTap)
+        public const int RANKING = 45;          // rankings (what the HUD ranking button opens)
+    }
+
     public enum LanguageType
     {
         English = 1,

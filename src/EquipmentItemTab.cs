@@ -1027,7 +1027,7 @@ public class EquipmentItemTab : MonoBehaviour
                 else
                 {
                     string str = GameDataManager.GetInstance().GetLang("ERROR_180103");
-                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction(MsgPopupParam.TYPE_OK, str, string.Empty, null);
+                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, str, string.Empty, null);
                 }
             }
         }
@@ -1039,7 +1039,7 @@ public class EquipmentItemTab : MonoBehaviour
             if (_selEquitItemBtn == null || _selEquitItemBtn.UserItemData == null)
             {
                 string str = GameDataManager.GetInstance().GetLang("ERROR_180102");
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(MsgPopupParam.TYPE_OK, str, string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, str, string.Empty, null);
             }
             else
             {
@@ -1054,7 +1054,7 @@ public class EquipmentItemTab : MonoBehaviour
                     else
                     {
                         string str = GameDataManager.GetInstance().GetLang("ERROR_180103");
-                        PopupEventDispatcher.GetInstance().OpenMsgPopupAction(MsgPopupParam.TYPE_OK, str, string.Empty, null);
+                        PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, str, string.Empty, null);
                     }
                 }
             }
@@ -1069,13 +1069,13 @@ public class EquipmentItemTab : MonoBehaviour
             {
                 CloseEquipmentPop();
                 string str = GameDataManager.GetInstance().GetLang("ERROR_180107");
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(MsgPopupParam.TYPE_OK, str, string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, str, string.Empty, null);
             }
             else if (_selectItemBtn.GameItemData.WearLevel > UserDataManager.GetInstance().Player.GetLevel())
             {
                 CloseEquipmentPop();
                 string str = GameDataManager.GetInstance().GetLang("ERROR_180101");
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(MsgPopupParam.TYPE_OK, str, string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, str, string.Empty, null);
             }
             else
             {

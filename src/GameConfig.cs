@@ -126,7 +126,7 @@ public class GameConfig
         }
         if (!PlayerPrefs.HasKey("GC_langType"))
         {
-            PlayerPrefs.SetInt("GC_langType", Application.systemLanguage == SystemLanguage.Korean ? (int)Model.GameData.vo.LangType.ETLT_Japanese : (int)Model.GameData.vo.LangType.ETLT_English);
+            PlayerPrefs.SetInt("GC_langType", Application.systemLanguage == SystemLanguage.Korean ? (int)Enums.LanguageType.Japanese : (int)Enums.LanguageType.English);
         }
         if (!PlayerPrefs.HasKey("GC_systemMessage"))
         {
@@ -138,7 +138,7 @@ public class GameConfig
         }
         if (!PlayerPrefs.HasKey("GC_LoginType"))
         {
-            PlayerPrefs.SetInt("GC_LoginType", (int)EWorldLoginType.EWL_T_Normal);
+            PlayerPrefs.SetInt("GC_LoginType", (int)Config.LoginType.LOGINTYPE_NONE);
         }
         if (!PlayerPrefs.HasKey("GC_AgreeType"))
         {

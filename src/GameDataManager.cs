@@ -1860,7 +1860,7 @@ public class GameDataManager
 	/// </summary>
 	public void IncAchievement(string key, int numStep = 0)
 	{
-		if (Config.isGooglePlusLogin && Config.AndroidStoreType == AndroidStoreType.Play && PlayGameServices.isSignedIn())
+		if (Config.isGooglePlusLogin && Config.AndroidStoreType == (int)Config.AndroidStoreTypes.GooglPlay && PlayGameServices.isSignedIn())
 		{
 			PlayGameServices.unlockAchievement(key, true);
 		}
@@ -1872,7 +1872,7 @@ public class GameDataManager
 	/// </summary>
 	public void Setleaderboard(string key, long score)
 	{
-		if (Config.isGooglePlusLogin && Config.AndroidStoreType == AndroidStoreType.Play && PlayGameServices.isSignedIn())
+		if (Config.isGooglePlusLogin && Config.AndroidStoreType == (int)Config.AndroidStoreTypes.GooglPlay && PlayGameServices.isSignedIn())
 		{
 			PlayGameServices.submitScore(key, score);
 		}

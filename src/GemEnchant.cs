@@ -331,8 +331,8 @@ public class GemEnchant : MonoBehaviour {
 								for (int j=0;j<_slotCnt;j++){
 									_inchantJewel[j].GetComponent<VGemSlotJewel>().JewelOff();
 								}
-								string lang =GameDataManager.GetInstance().GetLang("ERROR_490505");
-								PopupEventDispatcher.GetInstance().OpenMsgPopupAction(0, lang, string.Empty);
+								string errLang =GameDataManager.GetInstance().GetLang("ERROR_490505");
+								PopupEventDispatcher.GetInstance().OpenMsgPopupAction(0, errLang, string.Empty);
 								return;
 							}
 						}

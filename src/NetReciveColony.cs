@@ -4,7 +4,6 @@ using Model.UserData;
 using Model.UserData.vo;
 using UnityEngine;
 using EventDispatcher;
-using Constant = Model.GameConfig.Constant;
 
 public class NetReciveColony : NetReciveBase
 {

@@ -4,7 +4,6 @@ using Model;
 using Model.GameData.vo;
 using Model.UserData;
 using Model.UserData.vo;
-using DesignPattern;
 using Util;
 using UnityEngine;
 

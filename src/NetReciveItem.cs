@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using Model.UserData.vo;
 using Model.GameData.vo;
-using DataKey;
-using DataKey.PartKey;
 
 public class NetReciveItem : NetReciveBase
 {
@@ -299,9 +297,9 @@ public class NetReciveItem : NetReciveBase
 		ISFSArray isfsary = dt.GetSFSArray("I2");
 		ScItemList(isfsary);
 		
-		// The temporary item list counts as loaded once a WAITING_RECEIVE list reply has been
+		// The temporary item list counts as loaded once a temp-item (type 4) list reply has been
 		// applied, even if it is empty.
-		if (listCategory == (int)ConstantData.ITEM_LIST_CATEGORY.WAITING_RECEIVE)
+		if (listCategory == (int)Enums.ItemType.TempItem)
 		{
 			GameDataManager.GetInstance().IsTempItemLoadComp = true;
 		}
@@ -550,218 +548,218 @@ public class NetReciveItem : NetReciveBase
 		// I22 to I24. Any other value adds no item lines.
 		if(voNormalItem.IsReceiveRandomRequital == 0)
 		{
-			if (voNormalItem.EItemTypeID1 == (int)ConstantData.ITEM_TYPE.NORMAL)
+			if (voNormalItem.EItemTypeID1 == (int)Enums.ItemType.TimeItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetNormalItemData(voNormalItem.EItemID1).Name) + " x" + voNormalItem.ItemCount1 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID1 == (int)ConstantData.ITEM_TYPE.PART)
+			else if (voNormalItem.EItemTypeID1 == (int)Enums.ItemType.PartsItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetPartItemData(voNormalItem.EItemID1).Name) + " x" + voNormalItem.ItemCount1 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID1 == (int)ConstantData.ITEM_TYPE.TREASURE_BOX)
+			else if (voNormalItem.EItemTypeID1 == (int)Enums.ItemType.TreasureItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetTreasureBoxItemIData(voNormalItem.EItemID1).Name) + " x" + voNormalItem.ItemCount1 + "   ";
 			}
 			
-			if (voNormalItem.EItemTypeID2 == (int)ConstantData.ITEM_TYPE.NORMAL)
+			if (voNormalItem.EItemTypeID2 == (int)Enums.ItemType.TimeItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetNormalItemData(voNormalItem.EItemID2).Name) + " x" + voNormalItem.ItemCount2 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID2 == (int)ConstantData.ITEM_TYPE.PART)
+			else if (voNormalItem.EItemTypeID2 == (int)Enums.ItemType.PartsItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetPartItemData(voNormalItem.EItemID2).Name) + " x" + voNormalItem.ItemCount2 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID2 == (int)ConstantData.ITEM_TYPE.TREASURE_BOX)
+			else if (voNormalItem.EItemTypeID2 == (int)Enums.ItemType.TreasureItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetTreasureBoxItemIData(voNormalItem.EItemID2).Name) + " x" + voNormalItem.ItemCount2 + "   ";
 			}
 			
-			if (voNormalItem.EItemTypeID3 == (int)ConstantData.ITEM_TYPE.NORMAL)
+			if (voNormalItem.EItemTypeID3 == (int)Enums.ItemType.TimeItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetNormalItemData(voNormalItem.EItemID3).Name) + " x" + voNormalItem.ItemCount3 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID3 == (int)ConstantData.ITEM_TYPE.PART)
+			else if (voNormalItem.EItemTypeID3 == (int)Enums.ItemType.PartsItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetPartItemData(voNormalItem.EItemID3).Name) + " x" + voNormalItem.ItemCount3 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID3 == (int)ConstantData.ITEM_TYPE.TREASURE_BOX)
+			else if (voNormalItem.EItemTypeID3 == (int)Enums.ItemType.TreasureItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetTreasureBoxItemIData(voNormalItem.EItemID3).Name) + " x" + voNormalItem.ItemCount3 + "   ";
 			}
 			
-			if (voNormalItem.EItemTypeID4 == (int)ConstantData.ITEM_TYPE.NORMAL)
+			if (voNormalItem.EItemTypeID4 == (int)Enums.ItemType.TimeItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetNormalItemData(voNormalItem.EItemID4).Name) + " x" + voNormalItem.ItemCount4 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID4 == (int)ConstantData.ITEM_TYPE.PART)
+			else if (voNormalItem.EItemTypeID4 == (int)Enums.ItemType.PartsItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetPartItemData(voNormalItem.EItemID4).Name) + " x" + voNormalItem.ItemCount4 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID4 == (int)ConstantData.ITEM_TYPE.TREASURE_BOX)
+			else if (voNormalItem.EItemTypeID4 == (int)Enums.ItemType.TreasureItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetTreasureBoxItemIData(voNormalItem.EItemID4).Name) + " x" + voNormalItem.ItemCount4 + "   ";
 			}
 			
-			if (voNormalItem.EItemTypeID5 == (int)ConstantData.ITEM_TYPE.NORMAL)
+			if (voNormalItem.EItemTypeID5 == (int)Enums.ItemType.TimeItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetNormalItemData(voNormalItem.EItemID5).Name) + " x" + voNormalItem.ItemCount5 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID5 == (int)ConstantData.ITEM_TYPE.PART)
+			else if (voNormalItem.EItemTypeID5 == (int)Enums.ItemType.PartsItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetPartItemData(voNormalItem.EItemID5).Name) + " x" + voNormalItem.ItemCount5 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID5 == (int)ConstantData.ITEM_TYPE.TREASURE_BOX)
+			else if (voNormalItem.EItemTypeID5 == (int)Enums.ItemType.TreasureItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetTreasureBoxItemIData(voNormalItem.EItemID5).Name) + " x" + voNormalItem.ItemCount5 + "   ";
 			}
 			
-			if (voNormalItem.EItemTypeID6 == (int)ConstantData.ITEM_TYPE.NORMAL)
+			if (voNormalItem.EItemTypeID6 == (int)Enums.ItemType.TimeItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetNormalItemData(voNormalItem.EItemID6).Name) + " x" + voNormalItem.ItemCount6 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID6 == (int)ConstantData.ITEM_TYPE.PART)
+			else if (voNormalItem.EItemTypeID6 == (int)Enums.ItemType.PartsItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetPartItemData(voNormalItem.EItemID6).Name) + " x" + voNormalItem.ItemCount6 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID6 == (int)ConstantData.ITEM_TYPE.TREASURE_BOX)
+			else if (voNormalItem.EItemTypeID6 == (int)Enums.ItemType.TreasureItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetTreasureBoxItemIData(voNormalItem.EItemID6).Name) + " x" + voNormalItem.ItemCount6 + "   ";
 			}
 			
-			if (voNormalItem.EItemTypeID7 == (int)ConstantData.ITEM_TYPE.NORMAL)
+			if (voNormalItem.EItemTypeID7 == (int)Enums.ItemType.TimeItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetNormalItemData(voNormalItem.EItemID7).Name) + " x" + voNormalItem.ItemCount7 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID7 == (int)ConstantData.ITEM_TYPE.PART)
+			else if (voNormalItem.EItemTypeID7 == (int)Enums.ItemType.PartsItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetPartItemData(voNormalItem.EItemID7).Name) + " x" + voNormalItem.ItemCount7 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID7 == (int)ConstantData.ITEM_TYPE.TREASURE_BOX)
+			else if (voNormalItem.EItemTypeID7 == (int)Enums.ItemType.TreasureItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetTreasureBoxItemIData(voNormalItem.EItemID7).Name) + " x" + voNormalItem.ItemCount7 + "   ";
 			}
 			
-			if (voNormalItem.EItemTypeID8 == (int)ConstantData.ITEM_TYPE.NORMAL)
+			if (voNormalItem.EItemTypeID8 == (int)Enums.ItemType.TimeItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetNormalItemData(voNormalItem.EItemID8).Name) + " x" + voNormalItem.ItemCount8 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID8 == (int)ConstantData.ITEM_TYPE.PART)
+			else if (voNormalItem.EItemTypeID8 == (int)Enums.ItemType.PartsItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetPartItemData(voNormalItem.EItemID8).Name) + " x" + voNormalItem.ItemCount8 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID8 == (int)ConstantData.ITEM_TYPE.TREASURE_BOX)
+			else if (voNormalItem.EItemTypeID8 == (int)Enums.ItemType.TreasureItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetTreasureBoxItemIData(voNormalItem.EItemID8).Name) + " x" + voNormalItem.ItemCount8 + "   ";
 			}
 			
-			if (voNormalItem.EItemTypeID9 == (int)ConstantData.ITEM_TYPE.NORMAL)
+			if (voNormalItem.EItemTypeID9 == (int)Enums.ItemType.TimeItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetNormalItemData(voNormalItem.EItemID9).Name) + " x" + voNormalItem.ItemCount9 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID9 == (int)ConstantData.ITEM_TYPE.PART)
+			else if (voNormalItem.EItemTypeID9 == (int)Enums.ItemType.PartsItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetPartItemData(voNormalItem.EItemID9).Name) + " x" + voNormalItem.ItemCount9 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID9 == (int)ConstantData.ITEM_TYPE.TREASURE_BOX)
+			else if (voNormalItem.EItemTypeID9 == (int)Enums.ItemType.TreasureItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetTreasureBoxItemIData(voNormalItem.EItemID9).Name) + " x" + voNormalItem.ItemCount9 + "   ";
 			}
 			
-			if (voNormalItem.EItemTypeID10 == (int)ConstantData.ITEM_TYPE.NORMAL)
+			if (voNormalItem.EItemTypeID10 == (int)Enums.ItemType.TimeItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetNormalItemData(voNormalItem.EItemID10).Name) + " x" + voNormalItem.ItemCount10 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID10 == (int)ConstantData.ITEM_TYPE.PART)
+			else if (voNormalItem.EItemTypeID10 == (int)Enums.ItemType.PartsItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetPartItemData(voNormalItem.EItemID10).Name) + " x" + voNormalItem.ItemCount10 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID10 == (int)ConstantData.ITEM_TYPE.TREASURE_BOX)
+			else if (voNormalItem.EItemTypeID10 == (int)Enums.ItemType.TreasureItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetTreasureBoxItemIData(voNormalItem.EItemID10).Name) + " x" + voNormalItem.ItemCount10 + "   ";
 			}
 			
-			if (voNormalItem.EItemTypeID11 == (int)ConstantData.ITEM_TYPE.NORMAL)
+			if (voNormalItem.EItemTypeID11 == (int)Enums.ItemType.TimeItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetNormalItemData(voNormalItem.EItemID11).Name) + " x" + voNormalItem.ItemCount11 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID11 == (int)ConstantData.ITEM_TYPE.PART)
+			else if (voNormalItem.EItemTypeID11 == (int)Enums.ItemType.PartsItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetPartItemData(voNormalItem.EItemID11).Name) + " x" + voNormalItem.ItemCount11 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID11 == (int)ConstantData.ITEM_TYPE.TREASURE_BOX)
+			else if (voNormalItem.EItemTypeID11 == (int)Enums.ItemType.TreasureItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetTreasureBoxItemIData(voNormalItem.EItemID11).Name) + " x" + voNormalItem.ItemCount11 + "   ";
 			}
 			
-			if (voNormalItem.EItemTypeID12 == (int)ConstantData.ITEM_TYPE.NORMAL)
+			if (voNormalItem.EItemTypeID12 == (int)Enums.ItemType.TimeItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetNormalItemData(voNormalItem.EItemID12).Name) + " x" + voNormalItem.ItemCount12 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID12 == (int)ConstantData.ITEM_TYPE.PART)
+			else if (voNormalItem.EItemTypeID12 == (int)Enums.ItemType.PartsItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetPartItemData(voNormalItem.EItemID12).Name) + " x" + voNormalItem.ItemCount12 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID12 == (int)ConstantData.ITEM_TYPE.TREASURE_BOX)
+			else if (voNormalItem.EItemTypeID12 == (int)Enums.ItemType.TreasureItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetTreasureBoxItemIData(voNormalItem.EItemID12).Name) + " x" + voNormalItem.ItemCount12 + "   ";
 			}
 			
-			if (voNormalItem.EItemTypeID13 == (int)ConstantData.ITEM_TYPE.NORMAL)
+			if (voNormalItem.EItemTypeID13 == (int)Enums.ItemType.TimeItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetNormalItemData(voNormalItem.EItemID13).Name) + " x" + voNormalItem.ItemCount13 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID13 == (int)ConstantData.ITEM_TYPE.PART)
+			else if (voNormalItem.EItemTypeID13 == (int)Enums.ItemType.PartsItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetPartItemData(voNormalItem.EItemID13).Name) + " x" + voNormalItem.ItemCount13 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID13 == (int)ConstantData.ITEM_TYPE.TREASURE_BOX)
+			else if (voNormalItem.EItemTypeID13 == (int)Enums.ItemType.TreasureItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetTreasureBoxItemIData(voNormalItem.EItemID13).Name) + " x" + voNormalItem.ItemCount13 + "   ";
 			}
 			
-			if (voNormalItem.EItemTypeID14 == (int)ConstantData.ITEM_TYPE.NORMAL)
+			if (voNormalItem.EItemTypeID14 == (int)Enums.ItemType.TimeItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetNormalItemData(voNormalItem.EItemID14).Name) + " x" + voNormalItem.ItemCount14 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID14 == (int)ConstantData.ITEM_TYPE.PART)
+			else if (voNormalItem.EItemTypeID14 == (int)Enums.ItemType.PartsItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetPartItemData(voNormalItem.EItemID14).Name) + " x" + voNormalItem.ItemCount14 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID14 == (int)ConstantData.ITEM_TYPE.TREASURE_BOX)
+			else if (voNormalItem.EItemTypeID14 == (int)Enums.ItemType.TreasureItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetTreasureBoxItemIData(voNormalItem.EItemID14).Name) + " x" + voNormalItem.ItemCount14 + "   ";
 			}
 			
-			if (voNormalItem.EItemTypeID15 == (int)ConstantData.ITEM_TYPE.NORMAL)
+			if (voNormalItem.EItemTypeID15 == (int)Enums.ItemType.TimeItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetNormalItemData(voNormalItem.EItemID15).Name) + " x" + voNormalItem.ItemCount15 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID15 == (int)ConstantData.ITEM_TYPE.PART)
+			else if (voNormalItem.EItemTypeID15 == (int)Enums.ItemType.PartsItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetPartItemData(voNormalItem.EItemID15).Name) + " x" + voNormalItem.ItemCount15 + "   ";
 			}
-			else if (voNormalItem.EItemTypeID15 == (int)ConstantData.ITEM_TYPE.TREASURE_BOX)
+			else if (voNormalItem.EItemTypeID15 == (int)Enums.ItemType.TreasureItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetTreasureBoxItemIData(voNormalItem.EItemID15).Name) + " x" + voNormalItem.ItemCount15 + "   ";
 			}
 		}
 		else if(voNormalItem.IsReceiveRandomRequital == 1)
 		{
-			// I22 to I24 are read only on the random reward path. A slot type that is not NORMAL,
-			// PART or TREASURE_BOX adds nothing to the message.
+			// I22 to I24 are read only on the random reward path. A slot type that is not 1, 2 or 3
+			// (normal, parts or treasure-box item) adds nothing to the message.
 			int randomEItemID = dt.GetInt("I22");
 			int randomType = dt.GetInt("I23");
 			int randomCnt = dt.GetInt("I24");
 
-			if(randomType == (int)ConstantData.ITEM_TYPE.NORMAL)
+			if(randomType == (int)Enums.ItemType.TimeItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetNormalItemData(randomEItemID).Name) + " x" + randomCnt + "   ";
 			}
-			if(randomType == (int)ConstantData.ITEM_TYPE.PART)
+			if(randomType == (int)Enums.ItemType.PartsItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetPartItemData(randomEItemID).Name) + " x" + randomCnt + "   ";
 			}
-			if(randomType == (int)ConstantData.ITEM_TYPE.TREASURE_BOX)
+			if(randomType == (int)Enums.ItemType.TreasureItem)
 			{
 				msg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetTreasureBoxItemIData(randomEItemID).Name) + " x" + randomCnt + "   ";
 			}

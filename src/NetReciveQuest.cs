@@ -53,26 +53,26 @@ public class NetReciveQuest : NetReciveBase
 
 		if (!dt.IsNull("Q12"))
 		{
-			int cart = dt.GetInt("Q12");
-			UserDataManager.GetInstance().Colony.SetPlayerCart(cart);
+			int playerCart = dt.GetInt("Q12");
+			UserDataManager.GetInstance().Colony.SetPlayerCart(playerCart);
 		}
 
 		if (!dt.IsNull("Q13"))
 		{
-			int bugle = dt.GetInt("Q13");
-			UserDataManager.GetInstance().Colony.SetPlayerBugle(bugle);
+			int playerBugle = dt.GetInt("Q13");
+			UserDataManager.GetInstance().Colony.SetPlayerBugle(playerBugle);
 		}
 
 		if (!dt.IsNull("Q14"))
 		{
-			int defence = dt.GetInt("Q14");
-			UserDataManager.GetInstance().Colony.SetPlayerDefence(defence);
+			int playerDefence = dt.GetInt("Q14");
+			UserDataManager.GetInstance().Colony.SetPlayerDefence(playerDefence);
 		}
 
 		if (!dt.IsNull("Q15"))
 		{
-			int expBook = dt.GetInt("Q15");
-			UserDataManager.GetInstance().Player.UpdateExpBook(expBook);
+			int playerExpBook = dt.GetInt("Q15");
+			UserDataManager.GetInstance().Player.UpdateExpBook(playerExpBook);
 		}
 
 

@@ -97,7 +97,7 @@ public class NetWorkManager : MonoBehaviour {
         {
             // The popup is opened before disconnecting; the app quits only when the user presses
             // OK, through appEnd.
-            PopupEventDispatcher.GetInstance().OpenMsgPopupAction(GameUIManager.MsgBoxType.OK_ONLY, GameDataManager.GetInstance().STR_UI_SERVER_DISCONNECTION_MSG, string.Empty, appEnd);
+            PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().STR_UI_SERVER_DISCONNECTION_MSG, string.Empty, appEnd);
                      
             // Listeners are removed before Disconnect so this deliberate disconnect does not also
             // trigger OnConnectionLost.
@@ -280,7 +280,7 @@ public class NetWorkManager : MonoBehaviour {
         {
             // On failure the loading overlay is closed, and the popup's OK quits the app.
             EventDispatcher.NetworkEventDispatcher.GetInstance().LoadingCloseAction();
-            PopupEventDispatcher.GetInstance().OpenMsgPopupAction(GameUIManager.MsgBoxType.OK_ONLY, GameDataManager.GetInstance().STR_UI_SERVER_DISCONNECTION_MSG, string.Empty, appEnd);
+            PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().STR_UI_SERVER_DISCONNECTION_MSG, string.Empty, appEnd);
         }
     }
 
@@ -305,7 +305,7 @@ public class NetWorkManager : MonoBehaviour {
         {            
             // Shows the exception text in the popup; its null callback means the app keeps
             // running.
-            PopupEventDispatcher.GetInstance().OpenMsgPopupAction(GameUIManager.MsgBoxType.OK_ONLY, ex.Message + " " + ex.StackTrace, string.Empty, null);
+            PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, ex.Message + " " + ex.StackTrace, string.Empty, null);
         }
     }
 
@@ -313,7 +313,7 @@ public class NetWorkManager : MonoBehaviour {
     public void OnConnectionLost(BaseEvent evt)
     {
         EventDispatcher.NetworkEventDispatcher.GetInstance().LoadingCloseAction();
-        PopupEventDispatcher.GetInstance().OpenMsgPopupAction(GameUIManager.MsgBoxType.OK_ONLY, GameDataManager.GetInstance().STR_UI_SERVER_DISCONNECTION_MSG, string.Empty, appEnd);
+        PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().STR_UI_SERVER_DISCONNECTION_MSG, string.Empty, appEnd);
         // Removes every listener, including EXTENSION_RESPONSE, so no further replies are handled
         // until AddEventListeners runs again.
         UnregisterSFSSceneCallbacks();

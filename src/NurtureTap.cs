@@ -175,13 +175,13 @@ public class NurtureTap : MonoBehaviour
             if (_selectHeroData.Level < GetNextRebirthLevel())
             {
                 string tmpMsg = GameDataManager.GetInstance().GetLang("ERROR_300033");
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(MsgPopup.MSG_POPUP_TYPE.OK, tmpMsg, string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, tmpMsg, string.Empty, null);
                 return;
             }
             else
             {
                 string tmpMsg = GameDataManager.GetInstance().GetLang("UI_GROWUP_REBORN_TIPS2");
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(MsgPopup.MSG_POPUP_TYPE.OK_CANCEL, tmpMsg, string.Empty, DoingHeroRebirth);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, tmpMsg, string.Empty, DoingHeroRebirth);
 
             }
         }
@@ -194,7 +194,7 @@ public class NurtureTap : MonoBehaviour
                 if (_costExploit > UserDataManager.GetInstance().Player.GetExploit())
                 {
                     string tmpMsg = GameDataManager.GetInstance().GetLang("ERROR_210001");
-                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction(MsgPopup.MSG_POPUP_TYPE.OK, tmpMsg, string.Empty, null);
+                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, tmpMsg, string.Empty, null);
                     return;
                 }
             }
@@ -203,7 +203,7 @@ public class NurtureTap : MonoBehaviour
                 if (_costPoint > UserDataManager.GetInstance().Player.GetPoint())
                 {
                     string tmpMsg = GameDataManager.GetInstance().GetLang("ERROR_150102");
-                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction(MsgPopup.MSG_POPUP_TYPE.OK_CANCEL, tmpMsg, string.Empty, buyGold);
+                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, tmpMsg, string.Empty, buyGold);
                     return;
                 }
             }
@@ -224,7 +224,7 @@ public class NurtureTap : MonoBehaviour
             if (statChk)
             {
                 string tmpMsg = GameDataManager.GetInstance().GetLang("CULTIVATE_SELECT");
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(MsgPopup.MSG_POPUP_TYPE.OK_CANCEL, tmpMsg, string.Empty, ReplaceStat);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, tmpMsg, string.Empty, ReplaceStat);
             }
             else
             {
@@ -505,9 +505,9 @@ public class NurtureTap : MonoBehaviour
 
         // brave and inte read the opposite item stat types from their names, and each is added to
         // the stat whose line uses that variable.
-        int leta = UserDataManager.GetInstance().GetHeroItemStatType(_selectHeroData.OwnerHeroID, EItemStatType.LEADERSHIP, false);
-        int brave = UserDataManager.GetInstance().GetHeroItemStatType(_selectHeroData.OwnerHeroID, EItemStatType.INTELLECT, false);
-        int inte = UserDataManager.GetInstance().GetHeroItemStatType(_selectHeroData.OwnerHeroID, EItemStatType.BRAVE, false);
+        int leta = UserDataManager.GetInstance().GetHeroItemStatType(_selectHeroData.OwnerHeroID, (int)Enums.ItemAddAbilityType.LeaderShip, false);
+        int brave = UserDataManager.GetInstance().GetHeroItemStatType(_selectHeroData.OwnerHeroID, (int)Enums.ItemAddAbilityType.Intelligence, false);
+        int inte = UserDataManager.GetInstance().GetHeroItemStatType(_selectHeroData.OwnerHeroID, (int)Enums.ItemAddAbilityType.Brave, false);
 
 
         // A stat counts as maxed once it reaches the hero level plus 35: level 40 is maxed at 75,

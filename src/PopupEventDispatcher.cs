@@ -112,8 +112,9 @@ public class PopupEventDispatcher
 	/// <summary>
 	/// The onclick callback is handed to the subscriber untouched, and this dispatcher never calls
 	/// it. If no subscriber is attached, nothing shows and onclick never runs.
+	/// Without a title the popup shows an empty title; without onclick its OK button only closes it.
 	/// </summary>
-	public void OpenMsgPopupAction(int type, string msg, string title, OnClickOK onclick)
+	public void OpenMsgPopupAction(int type, string msg, string title = "", OnClickOK onclick = null)
 	{
 		if (OpenMsgPopupEvent != null)
 		{

@@ -136,7 +136,7 @@ public class SMReceiveManager {
 				Debug.Log("SystemError = " + error);
 
 				PopupEventDispatcher.GetInstance().OpenMsgPopupAction(
-					POPUP_BUTTON_TYPE.POPUP_BUTTON_ONE, errorStr, string.Empty);
+					(int)VMMsgPopup.MsgPopupType.OK, errorStr, string.Empty);
 				
 			
 			} else if (cmd.Equals("MESSAGE")) {
@@ -149,7 +149,7 @@ public class SMReceiveManager {
 				// The server text is shown as is, without a localization lookup.
 				string message = dt.GetUtfString("Message");
 				PopupEventDispatcher.GetInstance().OpenMsgPopupAction(
-					POPUP_BUTTON_TYPE.POPUP_BUTTON_ONE, message, string.Empty);
+					(int)VMMsgPopup.MsgPopupType.OK, message, string.Empty);
 			} else if (cmd.Equals("PLAYER_INFO")) {
 				// Indices 0 to 6 must always be present, and a shorter array throws into the catch
 				// block, so no scene change happens. Later flags are optional: a 10-entry array
@@ -1009,11 +1009,11 @@ public class SMReceiveManager {
 				if( nohero == 1 )
 				{
 				  PopupEventDispatcher.GetInstance().OpenMsgPopupAction(
-					POPUP_BUTTON_TYPE.POPUP_BUTTON_ONE, GameDataManager.GetInstance().STR_ERROR_BF_NOHERO);
+					(int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().STR_ERROR_BF_NOHERO);
 				}else
 				{
 				PopupEventDispatcher.GetInstance().OpenMsgPopupAction(
-					POPUP_BUTTON_TYPE.POPUP_BUTTON_TWO, GameDataManager.GetInstance().STR_ERROR_340203,
+					(int)VMMsgPopup.MsgPopupType.OK_CANCEL, GameDataManager.GetInstance().STR_ERROR_340203,
 				string.Empty, BuySolder);
 				}
 			}
@@ -1102,7 +1102,7 @@ public class SMReceiveManager {
 		} catch (Exception e) {
 			EventDispatcher.NetworkEventDispatcher.GetInstance().LoadingCloseAction();
 			PopupEventDispatcher.GetInstance().OpenMsgPopupAction(
-				POPUP_BUTTON_TYPE.POPUP_BUTTON_ONE
+				(int)VMMsgPopup.MsgPopupType.OK
 				, e.Message + ", " + e.StackTrace);
 		} finally {
 			// Every reply closes the loading indicator here, whether it was handled, ignored or
@@ -1155,7 +1155,7 @@ public class SMReceiveManager {
 		if( recruitLv <= 0 )
 		{
 			PopupEventDispatcher.GetInstance().OpenMsgPopupAction(
-				POPUP_BUTTON_TYPE.POPUP_BUTTON_ONE, GameDataManager.GetInstance().STR_ERROR_290004);
+				(int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().STR_ERROR_290004);
 			return;
 		}
 		PopupEventDispatcher.GetInstance().CloseSmallPopEventAction();

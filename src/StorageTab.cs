@@ -637,7 +637,7 @@ public class StorageTab : MonoBehaviour {
 		}
 		
 		private void buyGold(){
-			PopupEventDispatcher.GetInstance().OpenLargePopAction(LargePopupUIEnum.SHOP);
+			PopupEventDispatcher.GetInstance().OpenLargePopAction(Enums.LARGE_POPUP_EVENT.BUY_GOLD);
 		}
 		
 		/// <summary>탭 2 셋팅</summary>

@@ -718,7 +718,7 @@ public class StoreTab : MonoBehaviour
 
     private void buyGold()
     {
-        PopupEventDispatcher.GetInstance().OpenLargePopAction(PopupManager.PageType.CashShopPage);
+        PopupEventDispatcher.GetInstance().OpenLargePopAction(Enums.LARGE_POPUP_EVENT.BUY_GOLD);
     }
 
     /// <summary>

@@ -41,7 +41,7 @@ public class TimerController : MonoBehaviour
 					if (vo.RemainTime <= 0) {
 						// A finished building development frees one slot in the player's
 						// development count.
-						if (vo.EWaittingTimeTypeID == (int)Constant.EWaittingTimeType.DEVELOPMENT_BUILDING_CREATE) {
+						if (vo.EWaittingTimeTypeID == (int)Enums.WaittingTimeType.Build) {
 							int cnt = UserDataManager.GetInstance ().Player.GetCurDevelopBuildingCount ();
 							UserDataManager.GetInstance ().Player.UpdateCurDevelopBuildingCount (--cnt);
 						}

@@ -1,8 +1,6 @@
 using UnityEngine;
 using Model.GameData.vo;
-using Model.GameData.enums;
 using Model.UserData.vo;
-using Model.Defines;
 using EventDispatcher;
 
 /// <summary>
@@ -313,17 +311,17 @@ public class VBarVisitPopup : MonoBehaviour
 			{
 				getMsg += ", ";
 			}
-			if(arrItem[1] == (int)ConstDefine.ITEM_TYPE.PART)
+			if(arrItem[1] == (int)Enums.ItemType.PartsItem)
 			{
 				getMsg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetPartItemData
 				                                                (arrItem[0]).Name);
 			}
-			else if(arrItem[1] == (int)ConstDefine.ITEM_TYPE.NORMAL_ITEM)
+			else if(arrItem[1] == (int)Enums.ItemType.TimeItem)
 			{
 				getMsg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetNormalItemData
 				                                                (arrItem[0]).Name);
 			}
-			else if(arrItem[1] == (int)ConstDefine.ITEM_TYPE.TREASURE_BOX)
+			else if(arrItem[1] == (int)Enums.ItemType.TreasureItem)
 			{
 				getMsg += GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetTreasureBoxItemIData
 				                                                (arrItem[0]).Name);

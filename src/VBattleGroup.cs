@@ -765,12 +765,12 @@ public class VBattleGroup : MonoBehaviour
         {
             npc.Damag = 0;
             npc.Heal = 0;
-            npc.NPCDefanceStatus = (int)VBattleNpc.NpcDefanceStatus.DefanceNone;
-            npc.NPCAttackStatus = (int)VBattleNpc.NpcAttackStatus.AttackNone;
+            npc.NPCDefanceStatus = (int)Enums.NPCDefanceStatus.None;
+            npc.NPCAttackStatus = (int)Enums.NPCAttackStatus.None;
 
             if (npc.NPCAddEffect == 0)
             {
-                npc.NPCAddEffect = (int)VBattleNpc.NpcTurnAddEffect.NomalAction;
+                npc.NPCAddEffect = (int)Enums.NPCAddEffect.None;
             }
 
             npc.IsAttackNpc = false;
@@ -781,12 +781,12 @@ public class VBattleGroup : MonoBehaviour
         {
             npc.Damag = 0;
             npc.Heal = 0;
-            npc.NPCDefanceStatus = (int)VBattleNpc.NpcDefanceStatus.DefanceNone;
-            npc.NPCAttackStatus = (int)VBattleNpc.NpcAttackStatus.AttackNone;
+            npc.NPCDefanceStatus = (int)Enums.NPCDefanceStatus.None;
+            npc.NPCAttackStatus = (int)Enums.NPCAttackStatus.None;
 
             if (npc.NPCAddEffect == 0)
             {
-                npc.NPCAddEffect = (int)VBattleNpc.NpcTurnAddEffect.NomalAction;
+                npc.NPCAddEffect = (int)Enums.NPCAddEffect.None;
             }
 
             npc.IsAttackNpc = false;
@@ -1190,7 +1190,7 @@ public class VBattleGroup : MonoBehaviour
 
         if (mNpc.CriticalRate >= rnd)
         {
-            mNpc.NPCAttackStatus = (int)VBattleNpc.NpcAttackStatus.AttackCrri;
+            mNpc.NPCAttackStatus = (int)Enums.NPCAttackStatus.Critical;
             mNpc.SetStatus();
 
             _isCritical = true;
@@ -1215,7 +1215,7 @@ public class VBattleGroup : MonoBehaviour
                 // defence event continues the turn.
                 if (!isSkillPlay)
                 {
-                    _attTargetNpc.NPCDefanceStatus = (int)VBattleNpc.NpcDefanceStatus.DefanceMiss;
+                    _attTargetNpc.NPCDefanceStatus = (int)Enums.NPCDefanceStatus.SkillAttackFail;
                     _attTargetNpc.DoNpcAction();
                     return;
                 }
@@ -1242,7 +1242,7 @@ public class VBattleGroup : MonoBehaviour
                         _skillTargetNpcList = null;
                         _skillTargetNpcList = new List<VBattleNpc>();
                         _skillTargetNpcList.Add(_attTargetNpc);
-                        _attTargetNpc.NPCAttackStatus = (int)VBattleNpc.NpcAttackStatus.AttackResist;
+                        _attTargetNpc.NPCAttackStatus = (int)Enums.NPCAttackStatus.Resistance;
                         _countAttNpc = _attTargetNpc;
                         _attTargetNpc.SkillAttackName = string.Empty;
 
@@ -1278,7 +1278,7 @@ public class VBattleGroup : MonoBehaviour
                         _skillTargetNpcList = null;                        
                         _skillTargetNpcList = new List<VBattleNpc>();
                         _skillTargetNpcList.Add(_attTargetNpc);
-                        _attTargetNpc.NPCAttackStatus = (int)VBattleNpc.NpcAttackStatus.AttackCounter;
+                        _attTargetNpc.NPCAttackStatus = (int)Enums.NPCAttackStatus.Counterattack;
                         _attTargetNpc.SkillAttackName = string.Empty;
                         _countAttNpc = _attTargetNpc;
 
@@ -1313,7 +1313,7 @@ public class VBattleGroup : MonoBehaviour
                     _skillTargetNpcList = new List<VBattleNpc>();
                     _skillTargetNpcList.Add(_attTargetNpc);
                     _attTargetNpc.SkillAttackName = string.Empty;
-                    _attTargetNpc.NPCAttackStatus = (int)VBattleNpc.NpcAttackStatus.AttackMiss;
+                    _attTargetNpc.NPCAttackStatus = (int)Enums.NPCAttackStatus.Avert;
 
                     _attTargetNpc.DoNpcAction();
 
@@ -1571,18 +1571,18 @@ public class VBattleGroup : MonoBehaviour
             npc.PlayNpcEffect("SkillEffect_47");
         }
 
-        if (npc.NPCAddEffect == (int)VBattleNpc.NpcTurnAddEffect.Protection)
+        if (npc.NPCAddEffect == (int)Enums.NPCAddEffect.Protection)
         {
             npc.PlayNpcEffect("SkillEffect_5");
         }
         
-        if (npc.NPCAddEffect == (int)VBattleNpc.NpcTurnAddEffect.CloseFormation)
+        if (npc.NPCAddEffect == (int)Enums.NPCAddEffect.CloseFormation)
         {
             npc.PlayNpcEffect("SkillEffect_8");
         }
         
         // The stun marker is skipped for effects 36 and 7, which draw their own stun visuals.
-        if (npc.NPCAddEffect == (int)VBattleNpc.NpcTurnAddEffect.AddStun &&
+        if (npc.NPCAddEffect == (int)Enums.NPCAddEffect.Stun &&
                 _heroSkill.EffectName != "SkillEffect_36" &&
                 _heroSkill.EffectName != "SkillEffect_7" &&
                 npc.NPCAddEffect != 0)
@@ -1623,7 +1623,7 @@ public class VBattleGroup : MonoBehaviour
 
             if (!isSkillPlay)
             {
-                targetNpc.NPCDefanceStatus = (int)VBattleNpc.NpcDefanceStatus.DefanceMiss;// 리얼타임
+                targetNpc.NPCDefanceStatus = (int)Enums.NPCDefanceStatus.SkillAttackFail;// 리얼타임
                 return;
             }
         }
@@ -1661,7 +1661,7 @@ public class VBattleGroup : MonoBehaviour
                 rndNo = GameDataManager.GetInstance().GetRandom(_rndSeedIndex ++);
                 if (_sRate >= rndNo)
                 {
-                    targetNpc.NPCAddEffect = (int)VBattleNpc.NpcTurnAddEffect.AddStun;
+                    targetNpc.NPCAddEffect = (int)Enums.NPCAddEffect.Stun;
                     targetNpc.StunCount = _eRound;
                     targetNpc.SkillAttackName = _heroSkill.EffectName;
                 }
@@ -1682,7 +1682,7 @@ public class VBattleGroup : MonoBehaviour
                 if (_sRate >= rndNo)
                 {
                     targetNpc.DotType = _heroSkill.EnemyAddEffectID;
-                    targetNpc.NPCAddEffect = (int)VBattleNpc.NpcTurnAddEffect.AddDot;
+                    targetNpc.NPCAddEffect = (int)Enums.NPCAddEffect.Dot;
                     targetNpc.DotCount = _eRound;
                 }
                 else
@@ -1772,7 +1772,7 @@ public class VBattleGroup : MonoBehaviour
                 }
 
                 targetNpc.Damag = _damage;
-                targetNpc.NPCDefanceStatus = (int)VBattleNpc.NpcDefanceStatus.Defance;
+                targetNpc.NPCDefanceStatus = (int)Enums.NPCDefanceStatus.NormalDefance;
             }
 
             // Drain. The caster's heal equals the damage taken, reduced to 40% under protection.
@@ -1855,13 +1855,13 @@ public class VBattleGroup : MonoBehaviour
                     }
                 }
 
-                targetNpc.NPCDefanceStatus = (int)VBattleNpc.NpcDefanceStatus.DefanceSP;
+                targetNpc.NPCDefanceStatus = (int)Enums.NPCDefanceStatus.MagicDefance;
             }
 
             // defence panic
             if (_damage != 0 && _enDownSP != 0)
 			{
-                targetNpc.NPCDefanceStatus = (int)VBattleNpc.NpcDefanceStatus.DefancePanic;
+                targetNpc.NPCDefanceStatus = (int)Enums.NPCDefanceStatus.MagicPlusNormalDefance;
             }
         }
 		// mynpc heal
@@ -1871,7 +1871,7 @@ public class VBattleGroup : MonoBehaviour
             if (_heroSkill.ArmyAddEffect == 4)
 			{
                 targetNpc.IsCloseFormation = true;
-                targetNpc.NPCAddEffect = (int)VBattleNpc.NpcTurnAddEffect.CloseFormation;
+                targetNpc.NPCAddEffect = (int)Enums.NPCAddEffect.CloseFormation;
                 targetNpc.CFormationCount = _myRound;
             }
 
@@ -1879,21 +1879,21 @@ public class VBattleGroup : MonoBehaviour
             if (_heroSkill.ArmyAddEffect == 5)
 			{
                 targetNpc.IsProtection = true;
-                targetNpc.NPCAddEffect = (int)VBattleNpc.NpcTurnAddEffect.Protection;
+                targetNpc.NPCAddEffect = (int)Enums.NPCAddEffect.Protection;
                 targetNpc.ProtectionCount = _myRound;
             }
 
             if (_heroSkill.ArmyAddEffect == 8 && targetNpc.StunCount > 0)
 			{
                 targetNpc.StunCount = 0;
-                targetNpc.NPCAddEffect = (int)VBattleNpc.NpcTurnAddEffect.NomalAction;
+                targetNpc.NPCAddEffect = (int)Enums.NPCAddEffect.None;
                 targetNpc.StunAniDisable();
             }
 
             if (_heroSkill.ArmyAddEffect == 9 && targetNpc.DotCount > 0)
 			{
                 targetNpc.DotCount = 0;
-                targetNpc.NPCAddEffect = (int)VBattleNpc.NpcTurnAddEffect.NomalAction;
+                targetNpc.NPCAddEffect = (int)Enums.NPCAddEffect.None;
                 targetNpc.DotAniDisable();
             }
 
@@ -1903,13 +1903,13 @@ public class VBattleGroup : MonoBehaviour
                 if (targetNpc.StunCount > 0)
 				{
                     targetNpc.StunCount = 0;
-                    targetNpc.NPCAddEffect = (int)VBattleNpc.NpcTurnAddEffect.NomalAction;
+                    targetNpc.NPCAddEffect = (int)Enums.NPCAddEffect.None;
                     targetNpc.StunAniDisable();
                 }
                 if (targetNpc.DotCount > 0)
 				{
                     targetNpc.DotCount = 0;
-                    targetNpc.NPCAddEffect = (int)VBattleNpc.NpcTurnAddEffect.NomalAction;
+                    targetNpc.NPCAddEffect = (int)Enums.NPCAddEffect.None;
                     targetNpc.DotAniDisable();
                 }
             }
@@ -1987,7 +1987,7 @@ public class VBattleGroup : MonoBehaviour
             }
 
             // heal
-            targetNpc.NPCDefanceStatus = (int)VBattleNpc.NpcDefanceStatus.Heal;
+            targetNpc.NPCDefanceStatus = (int)Enums.NPCDefanceStatus.Heal;
         }
     }
 

@@ -5,10 +5,7 @@ using Model.UserData.vo;
 using Model.GameData;
 using Model.GameData.vo;
 
-using UI;
 using Util;
-using UILoader;
-using network;
 
 /// <summary>
 /// One city on the seasonal event map, showing ownership, flag, move or attack range, skill targets

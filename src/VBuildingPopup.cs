@@ -402,7 +402,9 @@ public class VBuildingPopup : MonoBehaviour
 				// cost of 0 or less sends nothing and shows no message.
 				if (needCoin < curCoin)
 				{
-					SMSendManager.GetInstance().RequestBuildingUpgrade( _curBuildingIdx );
+					// The upgrade's time goes to a queue slot that still takes time (IsWait 0), or to a new slot (0).
+					VoUdWaittingTime slot = list.Find(w => w.IsWait == 0);
+					SMSendManager.GetInstance().RequestBuildingUpgrade( _curBuildingIdx, slot != null ? slot.OwnerWaittingTimeID : 0 );
 				}
 				else
 				{
@@ -535,16 +537,16 @@ public class VBuildingPopup : MonoBehaviour
 				imgBtn.hoverSprite = "img_UI_botten_02";
 				imgBtn.pressedSprite = "img_UI_botten_02";
 				imgBtn.disabledSprite = "img_UI_botten_03";
-				if(	_curBuildingIdx == (int)EBuildingIndex.TAVERN_2 		// 술집
-					|| _curBuildingIdx == (int)EBuildingIndex.SCHOOL_5 		// 학교
-					|| _curBuildingIdx == (int)EBuildingIndex.WAREHOUSE_7 	// 창고
-					|| _curBuildingIdx == (int)EBuildingIndex.INSTITUTE_8 	// 기술국
-					|| _curBuildingIdx == (int)EBuildingIndex.BARRACKS_12	// 병영
-					|| _curBuildingIdx == (int)EBuildingIndex.DIPLO_14 	// 외교국
-					|| _curBuildingIdx == (int)EBuildingIndex.BLACK_15 	// 암시장
-					|| _curBuildingIdx == (int)EBuildingIndex.WEP_17 		// 무기고
-					|| _curBuildingIdx == (int)EBuildingIndex.INTEL_19 	// 첩보국
-					|| _curBuildingIdx == (int)EBuildingIndex.JAIL_22 	// 감옥
+				if(	_curBuildingIdx == (int)Enums.BuildingIdx.House1 		// 술집
+					|| _curBuildingIdx == (int)Enums.BuildingIdx.House2 		// 학교
+					|| _curBuildingIdx == (int)Enums.BuildingIdx.House3 	// 창고
+					|| _curBuildingIdx == (int)Enums.BuildingIdx.House4 	// 기술국
+					|| _curBuildingIdx == (int)Enums.BuildingIdx.House5	// 병영
+					|| _curBuildingIdx == (int)Enums.BuildingIdx.House6 	// 외교국
+					|| _curBuildingIdx == (int)Enums.BuildingIdx.House7 	// 암시장
+					|| _curBuildingIdx == (int)Enums.BuildingIdx.House8 		// 무기고
+					|| _curBuildingIdx == (int)Enums.BuildingIdx.House9 	// 첩보국
+					|| _curBuildingIdx == (int)Enums.BuildingIdx.House10 	// 감옥
 					)
 				{
 					if (UserDataManager.GetInstance().Player.GetLevel() < GameDataManager.GetInstance().GetWorldConfig().LimitLevelEnterBar)
@@ -592,7 +594,7 @@ public class VBuildingPopup : MonoBehaviour
 			if (lb.name == "lb_InputBuildingDesc")
 			{
 				lb.text = GameDataManager.GetInstance().GetLang(buildingData.Description);
-				if(_curBuildingIdx == (int)EBuildingIndex.BARRACKS_13)
+				if(_curBuildingIdx == (int)Enums.BuildingIdx.Barracks)
 				{
 					// Remaining free recruits for today, out of the same 6 used in OnClickEvent.
 					_consriptionCnt = 6 - UserDataManager.GetInstance().Player.ConscriptionFreeCount();
@@ -602,21 +604,21 @@ public class VBuildingPopup : MonoBehaviour
 					_maxSolderCount = GameDataManager.GetInstance().GetSaveLimitData( curBuildingLv ).MaxSoldierCount;
 					_curFood = UserDataManager.GetInstance().Player.GetFood();
 					_curSolderCount = UserDataManager.GetInstance ().Player.GetSoldierCount ();
-					_solderfoodRate = GameDataManager.GetInstance().GetConsumeFood( UserDataManager.GetInstance().Building.GetBuildingLevel( (int)EBuildingIndex.BARRACKS_13 ) );
+					_solderfoodRate = GameDataManager.GetInstance().GetConsumeFood( UserDataManager.GetInstance().Building.GetBuildingLevel( (int)Enums.BuildingIdx.Barracks ) );
 					
 					lb.text = lb.text + "\n" + CommonUtil.GetInstance().ConvTagMsg(_strUI_SMALLPOP_MAXSOLDER_COUNT, CommonUtil.GetInstance().ConvNumToStr( _maxSolderCount));
 				}
 				
 					
-				if( _curBuildingIdx == (int)EBuildingIndex.MINTFACTORY_3 	//1개 건물당 저장가능한 코인갯수
-					|| _curBuildingIdx == (int)EBuildingIndex.ORCHARD_9)	// 1개 건물당 저장가능한 식량갯수
+				if( _curBuildingIdx == (int)Enums.BuildingIdx.Bank 	//1개 건물당 저장가능한 코인갯수
+					|| _curBuildingIdx == (int)Enums.BuildingIdx.Storehouse)	// 1개 건물당 저장가능한 식량갯수
 				{
 					int iMaxCoinOrFood = 0;
-					if (_curBuildingIdx == (int)EBuildingIndex.MINTFACTORY_3)
+					if (_curBuildingIdx == (int)Enums.BuildingIdx.Bank)
 					{
 						iMaxCoinOrFood = GameDataManager.GetInstance().GetSaveLimitData(curBuildingLv).MaxCoin;
 					}
-					if (_curBuildingIdx == (int)EBuildingIndex.ORCHARD_9)
+					if (_curBuildingIdx == (int)Enums.BuildingIdx.Storehouse)
 					{
 						iMaxCoinOrFood = GameDataManager.GetInstance().GetSaveLimitData(curBuildingLv).MaxFood;
 					}
@@ -630,7 +632,7 @@ public class VBuildingPopup : MonoBehaviour
 				lb.text = GameDataManager.GetInstance().GetLang("UI_MSGBOX_COMMON_BTN_UPGRADE");
 			}
 			
-			if( _curBuildingIdx == (int)EBuildingIndex.BARRACKS_13)
+			if( _curBuildingIdx == (int)Enums.BuildingIdx.Barracks)
 			{
 				
 				if (lb.name ==  "lb_Upgrede_b")
@@ -778,7 +780,7 @@ public class VBuildingPopup : MonoBehaviour
 			
 			_slider.transform.localScale  = new Vector3(0.75F, 0.75F, 0.75F);
 		}
-		else if(_curBuildingIdx == (int)EBuildingIndex.SHIP_23)	// 시장
+		else if(_curBuildingIdx == (int)Enums.BuildingIdx.Pottery)	// 조선소 (the ship building, id 23)
 		{
 			//B2_1_7팝업에 이동에 해당하는 버튼
 			this._btn2.transform.localScale = new Vector3(1f, 1f, 1f);

@@ -43,7 +43,7 @@ public class VBuyGoldTab : MonoBehaviour
         _strBUYGOLD_CANCEL_MSG = GameDataManager.GetInstance().GetLang("BUYGOLD_CANCEL_MSG");
         transform.Find("UI_GETGOLD_WARNING").GetComponent<UILabel>().text = GameDataManager.GetInstance().GetLang("UI_GETGOLD_WARNING");
 
-        if (Config.AndroidStoreType == AndroidStoreType.GOOGLE_PLAY)
+        if (Config.AndroidStoreType == (int)Config.AndroidStoreTypes.GooglPlay)
         {
             // With an empty key, the plugin does no signature check of its own. Signature
             // auto-verification is also turned off; the signature is instead sent to the server
@@ -53,7 +53,7 @@ public class VBuyGoldTab : MonoBehaviour
         }
 
         // Any exception from T store setup is swallowed. On failure, the tab still opens.
-        if (Config.AndroidStoreType == AndroidStoreType.TSTORE)
+        if (Config.AndroidStoreType == (int)Config.AndroidStoreTypes.TStore)
         {
             // 티스토어 초기화
             try
@@ -261,11 +261,11 @@ public class VBuyGoldTab : MonoBehaviour
 			int[]	cntList = UserDataManager.GetInstance().GetItemListCount;
 
 			// typeList and cntList are indexed with the same i as indexList, so the three arrays
-			// must be the same length. Types other than PART, ITEM_NORMAL and ITEM_TREASURE are
+			// must be the same length. Types other than parts, normal and treasure-box items are
 			// left out of the list.
 			for(int i=0; i<indexList.Length; i++)
 			{
-				if(typeList[i] == (int)Model.vo.GameDataType.Kind.PART)
+				if(typeList[i] == (int)Enums.ItemType.PartsItem)
 				{
 					// A separator is added only once the list already has text, so the first entry
 					// has no leading comma.
@@ -275,7 +275,7 @@ public class VBuyGoldTab : MonoBehaviour
 					Model.GameData.vo.VoGdPartsItem	item = GameDataManager.GetInstance().GetPartItemData(indexList[i]);
 					strItemList += Util.CommonUtil.GetInstance().GetItemGradeColer(item.EGradeID) + GameDataManager.GetInstance().GetLang(item.Name) + "[-] " + GameDataManager.GetInstance().GetLang("BattleResultNumber").Replace("{1}", cntList[i].ToString());
 				}
-				else if(typeList[i] == (int)Model.vo.GameDataType.Kind.ITEM_NORMAL)
+				else if(typeList[i] == (int)Enums.ItemType.TimeItem)
 				{
 					if(strItemList.Length > 1)
 						strItemList += ", ";
@@ -283,7 +283,7 @@ public class VBuyGoldTab : MonoBehaviour
 					Model.GameData.vo.VoGdNormalItem	item = GameDataManager.GetInstance().GetNormalItemData(indexList[i]);
 					strItemList += GameDataManager.GetInstance().GetLang(item.Name) + " " + GameDataManager.GetInstance().GetLang("BattleResultNumber").Replace("{1}", cntList[i].ToString());
 				}
-				else if(typeList[i] == (int)Model.vo.GameDataType.Kind.ITEM_TREASURE)
+				else if(typeList[i] == (int)Enums.ItemType.TreasureItem)
 				{
 					if(strItemList.Length > 1)
 						strItemList += ", ";
@@ -375,7 +375,7 @@ public class VBuyGoldTab : MonoBehaviour
 	{
         // Store callbacks are subscribed here, not in Start. They exist only once the pack list
         // has loaded. OnDestroy removes the same set.
-        if (Config.AndroidStoreType == AndroidStoreType.GOOGLE_PLAY)
+        if (Config.AndroidStoreType == (int)Config.AndroidStoreTypes.GooglPlay)
         {
             GoogleIABManager.billingSupportedEvent += billingSupportedEvent;
             GoogleIABManager.billingNotSupportedEvent += billingNotSupportedEvent;
@@ -389,7 +389,7 @@ public class VBuyGoldTab : MonoBehaviour
             EventDispatcher.NetworkEventDispatcher.GetInstance().ScBillingKeyEvent += ScBillingKeyEvent;
         }
 
-        if (Config.AndroidStoreType == AndroidStoreType.TSTORE)
+        if (Config.AndroidStoreType == (int)Config.AndroidStoreTypes.TStore)
         {
             // TStore 가능 조건
             EventDispatcher.TStoreIapEventDispatcher.GetInstance().TIapRequestPaymentFailEvent += OnTIapRequestPaymentFailEvent;
@@ -484,7 +484,7 @@ public class VBuyGoldTab : MonoBehaviour
         }
         else
         {
-            if (Config.AndroidStoreType == AndroidStoreType.GOOGLE_PLAY)
+            if (Config.AndroidStoreType == (int)Config.AndroidStoreTypes.GooglPlay)
             {
                 SMSendManager.GetInstance().SendPlayer.CsBillingKey();
             }
@@ -703,7 +703,7 @@ public class VBuyGoldTab : MonoBehaviour
 		EventDispatcher.NetworkEventDispatcher.GetInstance().ScPointDataListEvent -= OnScPointDataListEvent;
 		EventDispatcher.NetworkEventDispatcher.GetInstance().ScBuyPointEvent -= OnScBuyPointEvent;
 
-        if (Config.AndroidStoreType == AndroidStoreType.GOOGLE_PLAY)
+        if (Config.AndroidStoreType == (int)Config.AndroidStoreTypes.GooglPlay)
         {
             GoogleIABManager.billingSupportedEvent -= billingSupportedEvent;
             GoogleIABManager.billingNotSupportedEvent -= billingNotSupportedEvent;
@@ -719,7 +719,7 @@ public class VBuyGoldTab : MonoBehaviour
             GoogleIAB.unbindService();
         }
 
-		if (Config.AndroidStoreType == AndroidStoreType.TSTORE)
+		if (Config.AndroidStoreType == (int)Config.AndroidStoreTypes.TStore)
 		{
 			// 티스토어 객체파괴
 			try

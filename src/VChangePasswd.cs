@@ -73,7 +73,7 @@ public class VChangePasswd : MonoBehaviour
 		_strCkPwd = CommonUtil.GetInstance ().GetLabel (_lbs, "lbCheckPwd").text;
 		
 		if (go.name == "BackBtn") {
-			GameDataManager.GetInstance().ScreenChange = GameDataManager.SCREEN_CHANGE.MENU;
+			GameDataManager.GetInstance().ScreenChange = (int)Enums.ScType.Login;
 		} else if (go.name == "btnCreate") {
 
 			// The flag is set before validation, so it stays true even when a check below rejects

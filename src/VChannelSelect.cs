@@ -470,7 +470,7 @@ public class VChannelSelect : MonoBehaviour {
 
             GameConfig.GetInstance().IsGooglePlayLogin = false;
 
-            if (Config.isGooglePlusLogin == true && Config.AndroidStoreType == (int)Config.ANDROID_STORE_TYPE.ASTORE_GOOGLEPLAY)
+            if (Config.isGooglePlusLogin == true && Config.AndroidStoreType == (int)Config.AndroidStoreTypes.GooglPlay)
             {
                 Config.isGooglePlusLogin = false;
                 Config.isGoogleLoginClick = false;
@@ -487,7 +487,7 @@ public class VChannelSelect : MonoBehaviour {
         if (go.name == "BackBtn")
         {
             ///닫기
-            GameDataManager.GetInstance().ScreenChange = (int)Config.SCREEN_TYPE.LOGIN;
+            GameDataManager.GetInstance().ScreenChange = (int)Enums.ScType.Login;
         }
 
         // Server buttons from both grids arrive here. Opening the popup and choosing a server are
@@ -497,17 +497,17 @@ public class VChannelSelect : MonoBehaviour {
             // through and may enter any of them.
             if (go.GetComponent<VBtnServer>().ServerInfoData.Status == (int)Config.ServerStatus.SERVER_STATUS_MANYUSER && UserDataManager.GetInstance().IsGameMaster == 0)
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)(PopupEventDispatcher.PopupType.ALERT), _strERR_SERVER_NOTOPEN, string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, _strERR_SERVER_NOTOPEN, string.Empty, null);
                 return;
             }
             else if (go.GetComponent<VBtnServer>().ServerInfoData.Status == (int)Config.ServerStatus.SERVER_STATUS_MAINTENANCE && UserDataManager.GetInstance().IsGameMaster == 0)
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)(PopupEventDispatcher.PopupType.ALERT), _strERR_SERVER_NOTOPEN, string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, _strERR_SERVER_NOTOPEN, string.Empty, null);
                 return;
             }
             else if (go.GetComponent<VBtnServer>().ServerInfoData.Status == (int)Config.ServerStatus.SERVER_STATUS_PREPARING && UserDataManager.GetInstance().IsGameMaster == 0)
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)(PopupEventDispatcher.PopupType.ALERT), _strERR_SERVER_NOTOPEN1, string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, _strERR_SERVER_NOTOPEN1, string.Empty, null);
                 return;
             }
 
@@ -519,7 +519,7 @@ public class VChannelSelect : MonoBehaviour {
 			// (ChannelSelect2).
 			if (_userchannel.Count == 0) {
 				_str = Util.CommonUtil.GetInstance().ConvTagMsg(_strUI_SERVERSELECT_Message, go.GetComponent<VBtnServer>().ServerInfoData.ChannelName);
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)(PopupEventDispatcher.PopupType.CONFIRM), _str, string.Empty, ChannelSelect2);
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, _str, string.Empty, ChannelSelect2);
 			} else {
 				int _chkCode = CheckChannelData(UserDataManager.GetInstance().SelectChannel);
 				if (_chkCode == 0) {
@@ -527,13 +527,13 @@ public class VChannelSelect : MonoBehaviour {
 					// confirm popup opens.
 					UserDataManager.GetInstance().SelectHeroType = UserDataManager.GetInstance().GetUserChannel(UserDataManager.GetInstance().SelectChannel).herotype;
 					_str = Util.CommonUtil.GetInstance().ConvTagMsg(_strUI_SERVERSELECT_Message, go.GetComponent<VBtnServer>().ServerInfoData.ChannelName);
-					PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)(PopupEventDispatcher.PopupType.CONFIRM), _str, string.Empty, ChannelSelect1);
+					PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, _str, string.Empty, ChannelSelect1);
 				} else if (_chkCode == 1) {
 					_str = Util.CommonUtil.GetInstance().ConvTagMsg(_strUI_SERVERSELECT_Message, go.GetComponent<VBtnServer>().ServerInfoData.ChannelName);
-					PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)(PopupEventDispatcher.PopupType.CONFIRM), _str, string.Empty, ChannelSelect3);
+					PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, _str, string.Empty, ChannelSelect3);
 				} else if(_chkCode == -1){
 					_str = Util.CommonUtil.GetInstance().ConvTagMsg(_strUI_SERVERSELECT_Message, go.GetComponent<VBtnServer>().ServerInfoData.ChannelName);
-					PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)(PopupEventDispatcher.PopupType.CONFIRM), _str, string.Empty, ChannelSelect2);
+					PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, _str, string.Empty, ChannelSelect2);
 				}
 			}
 			return;
@@ -546,7 +546,7 @@ public class VChannelSelect : MonoBehaviour {
             // so for masters as well. This branch does not set Config.ChannelKey.
             if (_server.ServerInfoData.Status == (int)Config.ServerStatus.SERVER_STATUS_MANYUSER)
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)(PopupEventDispatcher.PopupType.ALERT), _strERR_SERVER_NOTOPEN, string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, _strERR_SERVER_NOTOPEN, string.Empty, null);
                 return;
             }
 
@@ -556,13 +556,13 @@ public class VChannelSelect : MonoBehaviour {
 			if (_chkCode1 == 0) {
 				UserDataManager.GetInstance().SelectHeroType = UserDataManager.GetInstance().GetUserChannel(UserDataManager.GetInstance().SelectChannel).herotype;
 				_str = Util.CommonUtil.GetInstance().ConvTagMsg(_strUI_SERVERSELECT_Message, _server.ServerInfoData.ChannelName);
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)(PopupEventDispatcher.PopupType.CONFIRM), _str, string.Empty, ChannelSelect1);
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, _str, string.Empty, ChannelSelect1);
 			} else if (_chkCode1 == 1) {
 				_str = Util.CommonUtil.GetInstance().ConvTagMsg(_strUI_SERVERSELECT_Message, _server.ServerInfoData.ChannelName);
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)(PopupEventDispatcher.PopupType.CONFIRM), _str, string.Empty, ChannelSelect3);
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, _str, string.Empty, ChannelSelect3);
 			}  else if(_chkCode1 == -1){
 				_str = Util.CommonUtil.GetInstance().ConvTagMsg(_strUI_SERVERSELECT_Message, _server.ServerInfoData.ChannelName);
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)(PopupEventDispatcher.PopupType.CONFIRM), _str, string.Empty, ChannelSelect2);
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, _str, string.Empty, ChannelSelect2);
 			}
 			return;
 		}
@@ -594,7 +594,7 @@ public class VChannelSelect : MonoBehaviour {
 	void ChannelSelect3(){
 		UserDataManager.GetInstance().SKey = UserDataManager.GetInstance().GetUserChannel(UserDataManager.GetInstance().SelectChannel).sKey;
 		UserDataManager.GetInstance().FCode = UserDataManager.GetInstance().GetUserChannel(UserDataManager.GetInstance().SelectChannel).fCode;
-		GameDataManager.GetInstance().ScreenChange = (int) Config.SCREEN_TYPE.CREATE_CHARACTER;
+		GameDataManager.GetInstance().ScreenChange = (int)Enums.ScType.CreateNick;
 	}
 
     private void ActivateWebView(string url)

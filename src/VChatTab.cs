@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
 using EventDispatcher;
-using GameStateManager;
 using Model.GameData.vo;
 using Model.UserData.vo;
-using Network.PacketData;
-using PublicDefine;
-using PublicDefineForCs;
 using UnityEngine;
 using Util;
 

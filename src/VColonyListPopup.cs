@@ -1,14 +1,9 @@
 using UnityEngine;
 using Util;
 
-using EnumData;
-
 using System.Collections.Generic;
 using Model.UserData.vo;
 using Model.GameData.vo;
-using EClientMessage;
-using ENums;
-using Model.Common.vo;
 
 public class VColonyListPopup : MonoBehaviour
 {
@@ -112,7 +107,7 @@ public class VColonyListPopup : MonoBehaviour
 	}
 
 	private void BuySolder(){
-		long btLv = UserDataManager.GetInstance().Building.GetBuildingLevel((int)ECharacter.Barrack);
+		long btLv = UserDataManager.GetInstance().Building.GetBuildingLevel((int)Enums.BuildingIdx.Barracks);
 
 		// A barracks level of zero or less means no barracks is built, so an error is shown
 		// instead of the soldier popup.
@@ -252,6 +247,6 @@ public class VColonyListPopup : MonoBehaviour
 
 	public void OnGoShop()
 	{
-		PopupEventDispatcher.GetInstance().OpenLargePopAction((int)EPopupLarge.SHOP);
+		PopupEventDispatcher.GetInstance().OpenLargePopAction(Enums.LARGE_POPUP_EVENT.COLONY_ITEM_SHOP);
 	}
 }

@@ -309,7 +309,7 @@ public class VColonyPopup : MonoBehaviour
 						UIEventDispatcher.GetInstance().colonyPage = 1;
 						UserDataManager.GetInstance().currentColonyId = _data.EColonyCityID;
 						GameDataManager.GetInstance().ScreenChange = 14; 
-						SMSendManager.GetInstance().RequestColonyList(_data.EColonyCityID);
+						SMSendManager.GetInstance().RequestColonyList(_data.EColonyCityID, UIEventDispatcher.GetInstance().colonyPage - 1);
 					}
 
 				break;

@@ -324,7 +324,7 @@ public class VColonyStoreTab : MonoBehaviour {
             str = GameDataManager.GetInstance().GetLang("UI_SETTLEMENT_TEAM_MADELSTORE_CONVERT_COST_ASK");
             str = CommonUtil.GetInstance().ConvTagMsg(str, needMedal);
             // The purchase request is sent only when the player confirms.
-            PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.POPUP_TYPE.COM_OK_CANCEL_2, str, string.Empty, OnItemBuyEvent);
+            PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, str, string.Empty, OnItemBuyEvent);
         }
     }
 

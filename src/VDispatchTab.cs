@@ -127,7 +127,7 @@ public class VDispatchTab : MonoBehaviour
 			_lb_UI_APPOINT_TITLE_HORSE_0001.text		= _strUI_APPOINT_TITLE_HORSE_0004;
 			return;
 		}
-		if(_selectDealer.GetDispatchDealer().EDealerTypeID == EDispatchDealerType.HORSE_DEALER)
+		if(_selectDealer.GetDispatchDealer().EDealerTypeID == (int)Enums.DealerType.HorseDealer)
 		{
 			if(_UdDispatch.HorseDealer3 && f_flag)
 			{

@@ -46,7 +46,7 @@ public class VEverydayPurchasePopup : MonoBehaviour {
 		
 		// Billing setup also runs in Start through InitGoogleAB, so init is called twice when the
 		// popup opens.
-		if ( Config.AndroidStoreType == Config.ANDROID_STORE_TYPE.GOOGLE ) {
+		if ( Config.AndroidStoreType == (int)Config.AndroidStoreTypes.GooglPlay ) {
 			GoogleIAB.init( string.Empty );
 			// Signature checking is left to the server, which receives the signed data and
 			// signature in CsBuyPoint.
@@ -66,7 +66,7 @@ public class VEverydayPurchasePopup : MonoBehaviour {
 	}
 
 	private void AddEvent() {
-		if ( Config.AndroidStoreType == Config.ANDROID_STORE_TYPE.GOOGLE ) {
+		if ( Config.AndroidStoreType == (int)Config.AndroidStoreTypes.GooglPlay ) {
 			GoogleIABManager.billingSupportedEvent += BillingSupportedEvent;
 			GoogleIABManager.billingNotSupportedEvent += BillingNotSupportedEvent;
 			GoogleIABManager.queryInventoryFailedEvent += QueryInventoryFailedEvent;
@@ -94,7 +94,7 @@ public class VEverydayPurchasePopup : MonoBehaviour {
 	}
 
 	private void InitGoogleAB() {
-		if ( Config.AndroidStoreType != Config.ANDROID_STORE_TYPE.GOOGLE ) {
+		if ( Config.AndroidStoreType != (int)Config.AndroidStoreTypes.GooglPlay ) {
 			return;
 		}
 		GoogleIAB.init( string.Empty );
@@ -123,7 +123,7 @@ public class VEverydayPurchasePopup : MonoBehaviour {
 			// Debug builds skip the store completely and send placeholder receipt strings to the
 			// server.
 			SMSendManager.GetInstance().SendPlayer.CsBuyPoint(_currentPointData.productId, string.Empty, "iap_test", "iap_test", "unityplayer");
-		} else if ( Config.AndroidStoreType == Config.ANDROID_STORE_TYPE.GOOGLE ) {
+		} else if ( Config.AndroidStoreType == (int)Config.AndroidStoreTypes.GooglPlay ) {
 			SMSendManager.GetInstance().SendPlayer.CsBillingKey();
 		}
 	}
@@ -395,7 +395,7 @@ public class VEverydayPurchasePopup : MonoBehaviour {
 		
 		// Removal uses the same store check as AddEvent, so the two stay matched as long as
 		// Config.AndroidStoreType does not change at runtime.
-		if ( Config.AndroidStoreType == Config.ANDROID_STORE_TYPE.GOOGLE ) {
+		if ( Config.AndroidStoreType == (int)Config.AndroidStoreTypes.GooglPlay ) {
 			GoogleIABManager.billingSupportedEvent -= BillingSupportedEvent;
 			GoogleIABManager.billingNotSupportedEvent -= BillingNotSupportedEvent;
 			GoogleIABManager.queryInventoryFailedEvent -= QueryInventoryFailedEvent;

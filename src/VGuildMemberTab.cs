@@ -430,7 +430,7 @@ public class VGuildMemberTab : MonoBehaviour
 		_txtPlayerContribute.text 	= _currentData.DonationCoin.ToString();
 		_txtPlayerOffice.text		= GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetPlayerTitleData(_currentData.EPlayerTitleID).Name);
 		_txtPlayerUniontitle.text	= GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetGuildTitle(_currentData.EGuildTitleID).Name);
-		_txtPlayerTime.text			= GameTime.GetInstance().ConvertJavaMiliSecondToDateTime(_currentData.LastConnectTime).ToString(GameDataManager.GetInstance().GetLang("CONV_DATE_TIME3"));
+		_txtPlayerTime.text			= GameTime.GetInstance().ConvertJavaMiliSecondToDateTime((long)_currentData.LastConnectTime).ToString(GameDataManager.GetInstance().GetLang("CONV_DATE_TIME3"));
 		_txtPlayerMessage.text 		= _currentData.MemberMessage;
 		
 		//버튼 타입 설정	-내가 마스터일때, 내가임원일떄, 일반일떄, 내자신일때

@@ -138,7 +138,7 @@ public class VGuildNoticeTab : MonoBehaviour {
 		_sender.text = _ug.NoticeWriter;
 		_text.text = _ug.GuildNotice;
 		
-		_time.text = GameTime.GetInstance().ConvertJavaMiliSecondToDateTime(_ug.NoticeTime).ToString(GameDataManager.GetInstance().GetLang("CONV_DATE_TIME3"));
+		_time.text = GameTime.GetInstance().ConvertJavaMiliSecondToDateTime((long)_ug.NoticeTime).ToString(GameDataManager.GetInstance().GetLang("CONV_DATE_TIME3"));
 	}
 
 
@@ -160,7 +160,7 @@ public class VGuildNoticeTab : MonoBehaviour {
 				_list[i].GetComponent<UICheckbox>().isChecked = false;
 				_list[i].transform.Find("UI_MAIL_TITLE_24").GetComponent<UILabel>().text = _ol[i].Title;
 				_list[i].transform.Find("UI_MAIL_SENDER").GetComponent<UILabel>().text = _ol[i].NickName;
-				_list[i].transform.Find("UI_MAIL_TIME").GetComponent<UILabel>().text = GameTime.GetInstance().ConvertJavaMiliSecondToDateTime(_ol[i].InsertTime).ToString(GameDataManager.GetInstance().GetLang("CONV_DATE_TIME3"));
+				_list[i].transform.Find("UI_MAIL_TIME").GetComponent<UILabel>().text = GameTime.GetInstance().ConvertJavaMiliSecondToDateTime((long)_ol[i].InsertTime).ToString(GameDataManager.GetInstance().GetLang("CONV_DATE_TIME3"));
 			} else {
 				_list[i].SetActive(false);
 			}
@@ -250,7 +250,7 @@ public class VGuildNoticeTab : MonoBehaviour {
 			// current page of _ol.
 			_od = _ol[i];
 			_sender.text = _od.NickName;
-			_time.text = GameTime.GetInstance().ConvertJavaMiliSecondToDateTime(_od.InsertTime).ToString(GameDataManager.GetInstance().GetLang("CONV_DATE_TIME3"));
+			_time.text = GameTime.GetInstance().ConvertJavaMiliSecondToDateTime((long)_od.InsertTime).ToString(GameDataManager.GetInstance().GetLang("CONV_DATE_TIME3"));
 			_text.text = _od.Contents;
 			
 			// Edit and delete show for a member whose title has ManageOpinion, or for the member

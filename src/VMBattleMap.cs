@@ -4,7 +4,6 @@ using UnityEngine;
 using Model.UserData;
 using Model.GameData;
 using Model.GameData.vo;
-using Model.DataStructure;
 using Model.UserData.vo;
 using Util;
 

@@ -6,7 +6,6 @@ using EventDispatcher;
 
 using Model.GameData.vo;
 using Model.UserData.vo;
-using Model.VModel;
 
 /// <summary>
 /// City view: buildings unlock with player level, farm slots from level 10 and mine slots from
@@ -198,7 +197,7 @@ public class VMCity : DragablePanel
 	// 스토어 리뷰 팝업.
 	public void google_review()
 	{
-		PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)MSG_POPUP_TYPE.OK, GameDataManager.GetInstance().GetLang("UI_REVIEWPOPUP"), string.Empty, openReview);
+		PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().GetLang("UI_REVIEWPOPUP"), string.Empty, openReview);
 	}
 
 	void openReview()
@@ -353,7 +352,7 @@ public class VMCity : DragablePanel
 			{
 				if (go.GetComponentInChildren<UISprite>().spriteName == "farmgang2")
 				{
-					PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)MSG_POPUP_TYPE.CONFIRM, _strUI_TIPS_HOME_FARM , string.Empty, null);
+					PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, _strUI_TIPS_HOME_FARM , string.Empty, null);
 					return;
 				}
 
@@ -376,7 +375,7 @@ public class VMCity : DragablePanel
 					}
 				}
 				
-				GameDataManager.GetInstance().ScreenChange = (int)ScreenLoader.MAIN_SCREEN_VALUE.AREA;
+				GameDataManager.GetInstance().ScreenChange = (int)Enums.ScType.FarmProductMap;
 				
 				return;
 			}
@@ -385,7 +384,7 @@ public class VMCity : DragablePanel
 			{
 				if (go.GetComponentInChildren<UISprite>().spriteName == "minegang2")
 				{
-					PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)MSG_POPUP_TYPE.CONFIRM, _strUI_TIPS_HOME_MINE , string.Empty, null);
+					PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, _strUI_TIPS_HOME_MINE , string.Empty, null);
 					return;
 				}
 				
@@ -407,7 +406,7 @@ public class VMCity : DragablePanel
 					}
 				}
 				
-				GameDataManager.GetInstance().ScreenChange = (int)ScreenLoader.MAIN_SCREEN_VALUE.MINE;
+				GameDataManager.GetInstance().ScreenChange = (int)Enums.ScType.MineProductMap;
 			}
 			
 			return;
@@ -529,7 +528,7 @@ public class VMCity : DragablePanel
 			PlayBuildingEffect(btn);
 			
 			// Only a level-up centre upgrade may unlock new buildings or resource slots.
-			if (idx == (int)ScreenLoader.BUILDING_BTN_VALUE.LEVELUPCENTER)
+			if (idx == (int)Enums.BuildingIdx.Cityhall)
 			{
 				CheckCreateBuilding();
 				

@@ -2,16 +2,13 @@ using UnityEngine;
 using System;
 using System.Collections;
 using DataEnum;
-using Server.Common;
 using Util;
-using Server.Game.Network.CSService;
 using System.Collections.Generic;
 using Model.UserData.vo;
 using Model.GameData.vo;
 using Model.UserData;
 using Model.GameData;
 using EventDispatcher;
-using Common.Util;
 
 public class VMController : MonoBehaviour {
 	public GameObject GoSolderPopup;
@@ -219,7 +216,7 @@ public class VMController : MonoBehaviour {
             GameConfig.GetInstance().Tutorial = 111111;
         }
 
-        GameDataManager.GetInstance().ScreenChange = (int)ViewType.VIEW_CITY;
+        GameDataManager.GetInstance().ScreenChange = (int)Enums.ScType.City;
 
         // 튜토리얼 시작
         _tutoIdx = GameConfig.GetInstance().Tutorial;
@@ -291,7 +288,7 @@ public class VMController : MonoBehaviour {
 			string msgString = GameDataManager.GetInstance().GetLang("TIMEEVENTMESSAGE").Replace("{1}", _msg);
 			string titleString = GameDataManager.GetInstance().GetLang("TIMEEVENTTITLE");
 
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)PopUpButtonTypeInfo.PUP_BTN_TYPE_0, msgString, titleString);
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, msgString, titleString);
 		}
 	}
 
@@ -342,7 +339,7 @@ public class VMController : MonoBehaviour {
 
         for (int i = 0; i < _getItemId.Length; ++i)
         {
-            if (_getItemType[i] == (int)DefaultItemType.ITEM_TYPE_PARTS)
+            if (_getItemType[i] == (int)Enums.ItemType.PartsItem)
             {
                 // A separator is added only once the message already holds text.
                 if (_msg.Length > 1)
@@ -351,7 +348,7 @@ public class VMController : MonoBehaviour {
                 VoGdPartsItem _item = GameDataManager.GetInstance().GetPartItemData(_getItemId[i]);
                 _msg += Util.CommonUtil.GetInstance().GetItemGradeColer(_item.EGradeID) + GameDataManager.GetInstance().GetLang(_item.Name) + "[-] " + GameDataManager.GetInstance().GetLang("BattleResultNumber").Replace("{1}", _getItemCount[i].ToString());
             }
-            else if (_getItemType[i] == (int)DefaultItemType.ITEM_TYPE_GOODS)
+            else if (_getItemType[i] == (int)Enums.ItemType.TimeItem)
             {
                 if (_msg.Length > 1)
                     _msg += ", ";
@@ -359,7 +356,7 @@ public class VMController : MonoBehaviour {
                 VoGdNormalItem _item = GameDataManager.GetInstance().GetNormalItemData(_getItemId[i]);
                 _msg += GameDataManager.GetInstance().GetLang(_item.Name) + " " + GameDataManager.GetInstance().GetLang("BattleResultNumber").Replace("{1}", _getItemCount[i].ToString());
             }
-            else if (_getItemType[i] == (int)DefaultItemType.ITEM_TYPE_TREASURE_BOX)
+            else if (_getItemType[i] == (int)Enums.ItemType.TreasureItem)
             {
                 if (_msg.Length > 1)
                     _msg += ", ";
@@ -375,7 +372,7 @@ public class VMController : MonoBehaviour {
         UserDataManager.GetInstance().GetItemListCount = null;
 
         _title = GameDataManager.GetInstance().GetLang("UI_EverydayPurchasePopup_Title");
-        PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)PopUpButtonTypeInfo.PUP_BTN_TYPE_0, _msg, _title);
+        PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, _msg, _title);
     }
 
     public void CloseEventPackagePopup()
@@ -466,7 +463,7 @@ public class VMController : MonoBehaviour {
 
 	public void OnChangeScene(int idx)
 	{
-		if ((int)ViewType.VIEW_EVENT_BATTLE_MAIN_PAGE == idx)
+		if ((int)Enums.ScType.SummerBattleEvent == idx)
 		{
 			SMSendManager.GetInstance().RequestSEventJoin();
 		}
@@ -485,7 +482,7 @@ public class VMController : MonoBehaviour {
 
 		GoVmMainUI.gameObject.SetActive(true);
 
-		if ((int)ViewType.VIEW_AREA == idx)
+		if ((int)Enums.ScType.Local == idx)
 		{
 			BGMSoundManager.GetInstance().PlayBGMSound(BGMSoundManager.BGM_SOUND.CITY);
 			// Each view destroys the previous scene root before creating its own, so only one
@@ -500,7 +497,7 @@ public class VMController : MonoBehaviour {
 			GoScene.GetComponent<VMArea>().ShowMapPageIndex(UserDataManager.GetInstance().currentAreaPageIndex);
 			ChangeSceneEffect(GoScene);
 		}
-		else if ((int)ViewType.VIEW_WORLD_MAP == idx)
+		else if ((int)Enums.ScType.World == idx)
 		{
 			BGMSoundManager.GetInstance().PlayBGMSound(BGMSoundManager.BGM_SOUND.CITY);
 			ClearViewManager();
@@ -511,7 +508,7 @@ public class VMController : MonoBehaviour {
 			GoScene.transform.localPosition = new Vector3(_city.camX , _city.camY , 0f);
 			ChangeSceneEffect(GoScene);
 		}
-		else if ((int)ViewType.VIEW_CITY == idx)
+		else if ((int)Enums.ScType.City == idx)
 		{
 			BGMSoundManager.GetInstance().PlayBGMSound(BGMSoundManager.BGM_SOUND.CITY);
 			ClearViewManager();
@@ -540,7 +537,7 @@ public class VMController : MonoBehaviour {
 				Bg.transform.localScale = new Vector3(330f, 330f, 1f);
 			}
 		}
-		else if((int)ViewType.VIEW_SINGLE_BATTLE_MAP == idx)
+		else if((int)Enums.ScType.Battle == idx)
 		{
 			BGMSoundManager.GetInstance().PlayBGMSound(BGMSoundManager.BGM_SOUND.BATTLE);
 			ClearViewManager();
@@ -550,7 +547,7 @@ public class VMController : MonoBehaviour {
 			GoScene.transform.localPosition = new Vector3(0f ,0f ,0f);
 			ChangeSceneEffect(GoScene);	
 		}
-		else if((int)ViewType.VIEW_SINGLE_BATTEL_PLAY == idx)
+		else if((int)Enums.ScType.SingleBattlePlay == idx)
 		{
 			BGMSoundManager.GetInstance().PlayBGMSound(BGMSoundManager.BGM_SOUND.BATTLE);
 			ClearViewManager();
@@ -566,7 +563,7 @@ public class VMController : MonoBehaviour {
 			GoScene.AddComponent<VSingleBattle>();
 			ChangeSceneEffect(GoScene);
 		}
-		else if((int)ViewType.VIEW_MULTI_BATTLE_PLAY == idx)
+		else if((int)Enums.ScType.NPCMultyBattlePlay == idx)
 		{
 			UIEventDispatcher.GetInstance().OnWebviewDestroyAction();
 
@@ -582,7 +579,7 @@ public class VMController : MonoBehaviour {
 			GoScene.AddComponent<VNPCMultiBattle>();
 			ChangeSceneEffect(GoScene);
 		}
-		else if((int)ViewType.VIEW_GUILD_BATTLE_WAITTING == idx)
+		else if((int)Enums.ScType.HarborBattleWaitting == idx)
 		{
 			BGMSoundManager.GetInstance().PlayBGMSound(BGMSoundManager.BGM_SOUND.BATTLE);
 			ClearViewManager();
@@ -595,7 +592,7 @@ public class VMController : MonoBehaviour {
 			GoScene.transform.localPosition = new Vector3(0f ,0f ,-3f);
 			GoScene.AddComponent<VGuildBattleWaitting>();
 		}
-		else if((int)ViewType.VIEW_GUILD_BATTLE_START == idx)
+		else if((int)Enums.ScType.HarborBattleStart == idx)
 		{
 			UIEventDispatcher.GetInstance().OnWebviewDestroyAction();
 
@@ -610,7 +607,7 @@ public class VMController : MonoBehaviour {
 			GoScene.transform.localPosition = new Vector3(0f ,0f ,-40f);
 			GoScene.AddComponent<VGuildBattleStart>();
 		}
-		else if((int)ViewType.VIEW_CITY_RESOURCE == idx)
+		else if((int)Enums.ScType.FarmProductMap == idx)
 		{
 			BGMSoundManager.GetInstance().PlayBGMSound(BGMSoundManager.BGM_SOUND.CITY);
 			ClearViewManager();
@@ -621,7 +618,7 @@ public class VMController : MonoBehaviour {
 			GoScene.GetComponent<VResProductMap>().SetData(1);
 			ChangeSceneEffect(GoScene);
 		}
-		else if((int)ViewType.VIEW_AREA_RESOURCE == idx)
+		else if((int)Enums.ScType.MineProductMap == idx)
 		{
 			BGMSoundManager.GetInstance().PlayBGMSound(BGMSoundManager.BGM_SOUND.CITY);
 			ClearViewManager();
@@ -632,7 +629,7 @@ public class VMController : MonoBehaviour {
 			GoScene.GetComponent<VResProductMap>().SetData(0);
 			ChangeSceneEffect(GoScene);
 		}
-		else if((int)ViewType.VIEW_COLONY_MAIN_PAGE == idx)
+		else if((int)Enums.ScType.Colony == idx)
 		{
 			BGMSoundManager.GetInstance().PlayBGMSound(BGMSoundManager.BGM_SOUND.BATTLE);
 			ClearViewManager();
@@ -643,7 +640,7 @@ public class VMController : MonoBehaviour {
 			GoScene.GetComponent<VMColony>().Init();
 			ChangeSceneEffect(GoScene);
 		}
-		else if((int)ViewType.VIEW_COLONY_LIST_PAGE == idx)
+		else if((int)Enums.ScType.ColonyList == idx)
 		{
 			BGMSoundManager.GetInstance().PlayBGMSound(BGMSoundManager.BGM_SOUND.CITY);
 			ClearViewManager();
@@ -654,7 +651,7 @@ public class VMController : MonoBehaviour {
 			GoScene.GetComponent<VMColonyList>().Init(UserDataManager.GetInstance().currentColonyId);
 			ChangeSceneEffect(GoScene);
 		}
-		else if((int)ViewType.VIEW_EVENT_BATTLE_MAIN_PAGE == idx)
+		else if((int)Enums.ScType.SummerBattleEvent == idx)
 		{
             BGMSoundManager.GetInstance().PlayBGMSound(BGMSoundManager.BGM_SOUND.BATTLE);
 			ClearViewManager();
@@ -678,12 +675,12 @@ public class VMController : MonoBehaviour {
 	}
 
 	public void OnReciveColonyInforData(){
-		GameDataManager.GetInstance().ScreenChange = (int)ViewType.VIEW_COLONY_MAIN_PAGE;	
+		GameDataManager.GetInstance().ScreenChange = (int)Enums.ScType.Colony;	
 	}
 
 	public void OnReceiveEventBattleJoin()
 	{
-		GameDataManager.GetInstance().ScreenChange = (int)ViewType.VIEW_EVENT_BATTLE_MAIN_PAGE;
+		GameDataManager.GetInstance().ScreenChange = (int)Enums.ScType.SummerBattleEvent;
 	}
 
 	void OnOpenBReportPopEvent(List<VoUdBattleReplayInfo> list)
@@ -725,9 +722,9 @@ public class VMController : MonoBehaviour {
 	{
 		GoVMLargePopup.GetComponent<VMLargePopup>().OpenLargePopup(idx);
 
-		if (GameDataManager.GetInstance().ScreenChange == (int)ViewType.VIEW_EVENT_BATTLE_MAIN_PAGE) return;
+		if (GameDataManager.GetInstance().ScreenChange == (int)Enums.ScType.SummerBattleEvent) return;
 
-		if (idx !=  (int)LargePopupID.ID_MY_INFO)
+		if (idx !=  Enums.LARGE_POPUP_EVENT.MY_INFO)
 			OnSPopCloseEvent();
 	}
 
@@ -856,16 +853,16 @@ public class VMController : MonoBehaviour {
 			// Battle views send the back key to the component that was added to the VMBattlePlay
 			// clone by OnChangeScreenEvent. The case here must match the component type attached
 			// there.
-			case (int)ViewType.VIEW_SINGLE_BATTEL_PLAY:
+			case (int)Enums.ScType.SingleBattlePlay:
 				transform.Find("VMBattlePlay(Clone)").GetComponent<VSingleBattle>().BackKeyEvent();
 				return;
-			case (int)ViewType.VIEW_MULTI_BATTLE_PLAY:
+			case (int)Enums.ScType.NPCMultyBattlePlay:
 				transform.Find("VMBattlePlay(Clone)").GetComponent<VNPCMultiBattle>().BackKeyEvent();
 				return;
-			case (int)ViewType.VIEW_GUILD_BATTLE_WAITTING:
+			case (int)Enums.ScType.HarborBattleWaitting:
 				transform.Find("VMBattlePlay(Clone)").GetComponent<VGuildBattleWaitting>().BackKeyEvent();
 				return;
-			case (int)ViewType.VIEW_GUILD_BATTLE_START:
+			case (int)Enums.ScType.HarborBattleStart:
 				transform.Find("VMBattlePlay(Clone)").GetComponent<VGuildBattleStart>().BackKeyEvent();
 				return;
 		}
@@ -877,25 +874,25 @@ public class VMController : MonoBehaviour {
 		}else{
 			//씬 이동
 			switch(GameDataManager.GetInstance().ScreenChange){
-				case (int)ViewType.VIEW_CITY:
+				case (int)Enums.ScType.City:
 					endPopupOpen();
 					break;
-				case (int)ViewType.VIEW_COLONY_LIST_PAGE:
-					GameDataManager.GetInstance().ScreenChange = (int)ViewType.VIEW_COLONY_MAIN_PAGE;
+				case (int)Enums.ScType.ColonyList:
+					GameDataManager.GetInstance().ScreenChange = (int)Enums.ScType.Colony;
 					break;
-				case (int)ViewType.VIEW_AREA:
+				case (int)Enums.ScType.Local:
 					// Leaving the area view returns to the city only if the city was the previous
 					// screen; otherwise it goes to the world map.
-					if(GameDataManager.GetInstance().OldScreenIndex != (int)ViewType.VIEW_CITY){
-						GameDataManager.GetInstance().ScreenChange = (int)ViewType.VIEW_WORLD_MAP;
+					if(GameDataManager.GetInstance().OldScreenIndex != (int)Enums.ScType.City){
+						GameDataManager.GetInstance().ScreenChange = (int)Enums.ScType.World;
 					}else{
-						GameDataManager.GetInstance().ScreenChange = (int)ViewType.VIEW_CITY;
+						GameDataManager.GetInstance().ScreenChange = (int)Enums.ScType.City;
 						transform.Find("VMMainUI/UIFooter").GetComponent<VUIFooter>().SetCityFlagInit();
 					}
 					break;
 				// Every other screen goes back to the city and resets the footer's city flag.
 				default:
-					GameDataManager.GetInstance().ScreenChange = (int)ViewType.VIEW_CITY;
+					GameDataManager.GetInstance().ScreenChange = (int)Enums.ScType.City;
 					transform.Find("VMMainUI/UIFooter").GetComponent<VUIFooter>().SetCityFlagInit();
 					break;
 			}
@@ -1035,12 +1032,12 @@ public class VMController : MonoBehaviour {
 			// calls appEnd. None of the countdowns below are touched on this path.
 			if(!NetWorkManager.GetInstance.smartFox.IsConnected)
 			{
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)PopUpButtonTypeInfo.PUP_BTN_TYPE_0, GameDataManager.GetInstance().STR_UI_SERVER_DISCONNECTION_MSG, string.Empty, appEnd);
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().STR_UI_SERVER_DISCONNECTION_MSG, string.Empty, appEnd);
 				return;
 			}
 			else if(Temptime > 900)
 			{
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)PopUpButtonTypeInfo.PUP_BTN_TYPE_0, GameDataManager.GetInstance().STR_UI_SERVER_DISCONNECTION_MSG, string.Empty, appEnd);
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().STR_UI_SERVER_DISCONNECTION_MSG, string.Empty, appEnd);
 				return;
 			}
 			else
@@ -1169,8 +1166,8 @@ public class VMController : MonoBehaviour {
 									VoGdCity _city =  GameDataManager.GetInstance().GetCity(UserDataManager.GetInstance().Player.GetECityId());
 									VoGdBattleNPC _ai =  GameDataManager.GetInstance().GetBattleNpc(_city.ResourceEBattleArmyID);
 									// An owner ID of -1 and a guild ID of -1 mark the farm as
-									// NPC-held. RemainTime is then set to the default PVP value
-									// instead of 0.
+									// NPC-held, with no mark, no country and RemainTime 0, as
+									// TimerController resets them.
 									_arryFarm[i].OwnerPlayerID = -1;
 									_arryFarm[i].Name = _ai.Name;
 									_arryFarm[i].Level = _ai.NPCLevel;

@@ -387,7 +387,7 @@ public class VMMainUI : MonoBehaviour
 
         foreach (VoUdWaittingTime data in waitList)
         {
-            if (data.EWaittingTimeTypeID == (int)Define.EWaittingTimeType.BATTLE)
+            if (data.EWaittingTimeTypeID == (int)Enums.WaittingTimeType.Battle)
             {
                 if (data.RemainTime == 0)
                 {
@@ -451,37 +451,37 @@ public class VMMainUI : MonoBehaviour
     /// </summary>
     void SetTimeLabel(UILabel lb, int type)
     {
-        if (type == (int)Define.EWaittingTimeType.CONSTRUCTION)
+        if (type == (int)Enums.WaittingTimeType.Build)
         {
             lb.text = GameDataManager.GetInstance().GetLang("UI_LEFTMSG_BUILDING_COOLING");
         }
 
-        if (type == (int)Define.EWaittingTimeType.TAX)
+        if (type == (int)Enums.WaittingTimeType.Levy)
         {
             lb.text = GameDataManager.GetInstance().GetLang("UI_LEFTMSG_LEVY_COOLING");
         }
 
-        if (type == (int)Define.EWaittingTimeType.BATTLE)
+        if (type == (int)Enums.WaittingTimeType.Battle)
         {
             lb.text = GameDataManager.GetInstance().GetLang("UI_TIPS_MAIN_BATTLE_CD");
         }
 
-        if (type == (int)Define.EWaittingTimeType.RESEARCH)
+        if (type == (int)Enums.WaittingTimeType.Technical)
         {
             lb.text = GameDataManager.GetInstance().GetLang("UI_LEFTMSG_TECH_COOLING");
         }
 
-        if (type == (int)Define.EWaittingTimeType.TRADE)
+        if (type == (int)Enums.WaittingTimeType.Dispatch)
         {
             lb.text = GameDataManager.GetInstance().GetLang("UI_LEFTMSG_CARAVAN_CAN");
         }
 
-        if (type == (int)Define.EWaittingTimeType.EQUIPUPGRADE)
+        if (type == (int)Enums.WaittingTimeType.Strength)
         {
             lb.text = GameDataManager.GetInstance().GetLang("UI_LEFTMSG_WEAPONUP_COOLING");
         }
 
-        if (type == (int)Define.EWaittingTimeType.KEEP)
+        if (type == (int)Enums.WaittingTimeType.Training)
         {
             lb.text = GameDataManager.GetInstance().GetLang("ERROR_110308");
         }
@@ -843,7 +843,7 @@ public class VMMainUI : MonoBehaviour
         if (go.name == "ChatBtn")
         {
             EffectSoundManager.GetInstance().PlayEffectSound(EffectSoundManager.EFFECT_SOUND.BTN_1, false);
-            PopupEventDispatcher.GetInstance().OpenLargePopAction((int)Define.LARGE_POPUP_TYPE.CHATTING);
+            PopupEventDispatcher.GetInstance().OpenLargePopAction(Enums.LARGE_POPUP_EVENT.CHAT);
         }
     }
 

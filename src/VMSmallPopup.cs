@@ -60,34 +60,34 @@ public class VMSmallPopup : MonoBehaviour
 
 		// The checks below are independent ifs. If one screen type matched two branches, the later
 		// prefab would win and the earlier one would be orphaned.
-		if(scType == (int)UIScreenTypeDefine.SCREEN_TYPE.CITY_INFO)
+		if(scType == (int)Enums.ScType.City)
 		{
 			_goAddPrefab = Instantiate(Resources.Load("Prefabs/Popup/SmallPopup/pfVBuildingPopup")) as GameObject;
 			name = "city";
 		}
 
-		if(scType == (int)UIScreenTypeDefine.SCREEN_TYPE.POSITION_INFO)
+		if(scType == (int)Enums.ScType.Local)
 		{
 			_goAddPrefab = Instantiate(Resources.Load("Prefabs/Popup/SmallPopup/SmallPopup2")) as GameObject;
 			_goAddPrefab.AddComponent<VAreaPopup>();
 			name = "local";
 		}
 
-		if(scType == (int)UIScreenTypeDefine.SCREEN_TYPE.WORLD_MAP)
+		if(scType == (int)Enums.ScType.World)
 		{
 			_goAddPrefab = Instantiate (Resources.Load("Prefabs/Popup/SmallPopup/WorldPopup")) as GameObject;
 			_goAddPrefab.AddComponent<VWorldPopup>();
 			name = "world";
 		}
 
-		if(scType == (int)UIScreenTypeDefine.SCREEN_TYPE.BATTLE)
+		if(scType == (int)Enums.ScType.Battle)
 		{
 			_goAddPrefab = Instantiate  (Resources.Load("Prefabs/Battle/BattlePopup/pfBattleSmallPopup")) as GameObject;
 			name = "local";
 		}
 		if(
-			scType == (int)UIScreenTypeDefine.SCREEN_TYPE.OPEN_MATERAIL_INFO || 
-			scType == (int)UIScreenTypeDefine.SCREEN_TYPE.OPEN_FOOD_INFO
+			scType == (int)Enums.ScType.MineProductMap || 
+			scType == (int)Enums.ScType.FarmProductMap
 			)
 		{
 			_goAddPrefab = Instantiate(Resources.Load("Prefabs/Popup/SmallPopup/SmallPopup2")) as GameObject;
@@ -95,14 +95,14 @@ public class VMSmallPopup : MonoBehaviour
 			name = "local";
 		}
 
-		if(scType == (int)UIScreenTypeDefine.SCREEN_TYPE.COLONY_INFO)
+		if(scType == (int)Enums.ScType.Colony)
 		{
 			_goAddPrefab = Instantiate(Resources.Load("Prefabs/Popup/SmallPopup/ColonyPopup")) as GameObject;
 			_goAddPrefab.AddComponent<VColonyPopup>();
 			name = "local";
 		}
 
-		if(scType == (int)UIScreenTypeDefine.SCREEN_TYPE.COLONY_LIST)
+		if(scType == (int)Enums.ScType.ColonyList)
 		{
 			_goAddPrefab = Instantiate(Resources.Load("Prefabs/Popup/SmallPopup/SmallPopup2")) as GameObject;
 			_goAddPrefab.AddComponent<VColonyListPopup>();

@@ -44,7 +44,7 @@ public class VMapMovePopup : MonoBehaviour
         GameDataManager.GetInstance().SetLang(_lbs);
 		
 
-        _battleMapData = new BattleMapData(BattleMapData.GET_HERO_IMG_MODE.LIST);
+        _battleMapData = new BattleMapData(UserDataManager.GetInstance().Player.GetEBattleCityID());
 
         // This flag is set every time the popup opens.
         GameDataManager.GetInstance().IsOpenNpcClearAlarm = true;

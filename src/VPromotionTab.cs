@@ -257,7 +257,7 @@ public class VPromotionTab : MonoBehaviour
             {
                 string errMsg = GameDataManager.GetInstance().GetLang("ERROR_210001");
                 
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)PopupEventDispatcher.P_MSG.O_BTN, errMsg, string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK, errMsg, string.Empty, null);
             }
         }
     }

@@ -236,27 +236,27 @@ public class VRankTab:MonoBehaviour
             // most 25, body at most 150 characters.
             if( _mailName.text.Length == 0 )
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.POPUP_TYPE.OK, GameDataManager.GetInstance().GetLang( "UI_MAIL_SEND_TIPS1" ), GameDataManager.GetInstance().GetLang( "ERROR_TITLE1" ), null );
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().GetLang( "UI_MAIL_SEND_TIPS1" ), GameDataManager.GetInstance().GetLang( "ERROR_TITLE1" ), null );
             }
             else if( _mailTitle.text.Length == 0 || _mailTitle.text == GameDataManager.GetInstance().GetLang( "UI_MAIL_SEND_TIPS3" ) )
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.POPUP_TYPE.OK, GameDataManager.GetInstance().GetLang( "UI_MAIL_SEND_TIPS3" ), GameDataManager.GetInstance().GetLang( "ERROR_TITLE1" ), null );
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().GetLang( "UI_MAIL_SEND_TIPS3" ), GameDataManager.GetInstance().GetLang( "ERROR_TITLE1" ), null );
             }
             else if( _mailText.text.Length == 0 || _mailText.text == GameDataManager.GetInstance().GetLang( "UI_MAIL_SEND_TIPS6" ) )
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.POPUP_TYPE.OK, GameDataManager.GetInstance().GetLang( "UI_MAIL_SEND_TIPS2" ), GameDataManager.GetInstance().GetLang( "ERROR_TITLE1" ), null );
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().GetLang( "UI_MAIL_SEND_TIPS2" ), GameDataManager.GetInstance().GetLang( "ERROR_TITLE1" ), null );
             }
             else if( _mailName.text.Length > 8 )
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.POPUP_TYPE.OK, GameDataManager.GetInstance().GetLang( "UI_MAIL_SEND_TIPS9" ), GameDataManager.GetInstance().GetLang( "ERROR_TITLE1" ), null );
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().GetLang( "UI_MAIL_SEND_TIPS9" ), GameDataManager.GetInstance().GetLang( "ERROR_TITLE1" ), null );
             }
             else if( _mailTitle.text.Length > 25 )
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.POPUP_TYPE.OK, GameDataManager.GetInstance().GetLang( "UI_MAIL_SEND_TIPS8" ), GameDataManager.GetInstance().GetLang( "ERROR_TITLE1" ), null );
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().GetLang( "UI_MAIL_SEND_TIPS8" ), GameDataManager.GetInstance().GetLang( "ERROR_TITLE1" ), null );
             }
             else if( _mailText.text.Length > 150 )
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.POPUP_TYPE.OK, GameDataManager.GetInstance().GetLang( "UI_MAIL_SEND_TIPS4" ), GameDataManager.GetInstance().GetLang( "ERROR_TITLE1" ), null );
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().GetLang( "UI_MAIL_SEND_TIPS4" ), GameDataManager.GetInstance().GetLang( "ERROR_TITLE1" ), null );
             }
             else
             {
@@ -274,7 +274,7 @@ public class VRankTab:MonoBehaviour
     public void OnSucessSendMail()
     {
         _mailTab.SetActive(false);
-        PopupEventDispatcher.GetInstance().OpenMsgPopupAction( PopupEventDispatcher.POPUP_TYPE.OK, GameDataManager.GetInstance().GetLang( "UI_MAIL_SEND_TIPS5" ), GameDataManager.GetInstance().GetLang( "ERROR_TITLE1" ), null );
+        PopupEventDispatcher.GetInstance().OpenMsgPopupAction( (int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().GetLang( "UI_MAIL_SEND_TIPS5" ), GameDataManager.GetInstance().GetLang( "ERROR_TITLE1" ), null );
     }
 
     /// <summary>

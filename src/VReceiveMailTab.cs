@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Lang;
 using Util;
-using World;
-using Shared;
-using ConnAPI;
 
 /// <summary>
 /// Receive-mail tab for player mail. It loads pages of received mail from the server, builds one
@@ -193,7 +189,7 @@ public class VReceiveMailTab : MonoBehaviour
 	
 	public void OnSucessSendMail()
 	{
-		PopupEventDispatcher.GetInstance().OpenMsgPopupAction(EMsgPopupType.OK, GameDataManager.GetInstance().GetLang("UI_MAIL_SEND_TIPS5"), GameDataManager.GetInstance().GetLang("ERROR_TITLE1"), null);
+		PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().GetLang("UI_MAIL_SEND_TIPS5"), GameDataManager.GetInstance().GetLang("ERROR_TITLE1"), null);
 		_sendForm.Hide();
 		
 		// All buttons are removed first so that setListTab rebuilds every entry. _currentData is
@@ -250,7 +246,7 @@ public class VReceiveMailTab : MonoBehaviour
 		// Delete-all works for every mail type, so it is checked outside the type switch.
 		if( go.name == "UI_MAIL_BTN_DEL_ALL" ){
 			EffectSoundManager.GetInstance().PlayEffectSound(EffectSoundManager.EFFECT_SOUND.BTN_1);
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction(EMsgPopupType.YES_NO, GameDataManager.GetInstance().GetLang("UI_MAIL_DELETE_CONFIRM"), string.Empty, this.OnYes);
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, GameDataManager.GetInstance().GetLang("UI_MAIL_DELETE_CONFIRM"), string.Empty, this.OnYes);
 		}
 	}
 

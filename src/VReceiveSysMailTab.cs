@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Lang;
 using Util;
-using World;
-using Shared;
-using ConnAPI;
 
 /// <summary>
 /// System-mail tab. It works like the user tab but reads the system mail lists and counts, and
@@ -189,7 +185,7 @@ public class VReceiveSysMailTab : MonoBehaviour
 	
 	public void OnSucessSendMail()
 	{
-		PopupEventDispatcher.GetInstance().OpenMsgPopupAction(EMsgPopupType.OK, GameDataManager.GetInstance().GetLang("UI_MAIL_SEND_TIPS5"), GameDataManager.GetInstance().GetLang("ERROR_TITLE1"), null);
+		PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().GetLang("UI_MAIL_SEND_TIPS5"), GameDataManager.GetInstance().GetLang("ERROR_TITLE1"), null);
 		_sendForm.Hide();
 		
 		// Everything is cleared and rebuilt, and the selection is reset to the first mail.
@@ -240,7 +236,7 @@ public class VReceiveSysMailTab : MonoBehaviour
 		// Delete-all is handled the same way for every mail type.
 		if( go.name == "UI_MAIL_BTN_DEL_ALL" ){
 			EffectSoundManager.GetInstance().PlayEffectSound(EffectSoundManager.EFFECT_SOUND.BTN_1);
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction(EMsgPopupType.YES_NO, GameDataManager.GetInstance().GetLang("UI_MAIL_DELETE_CONFIRM"), string.Empty, this.OnYes);
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, GameDataManager.GetInstance().GetLang("UI_MAIL_DELETE_CONFIRM"), string.Empty, this.OnYes);
 		}
 	}
 

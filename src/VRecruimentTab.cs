@@ -2,9 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using EventDispatcher;
-using GameStructType;
-using PublicEnum;
-using PublicEnumType;
 using Model.GameData.vo;
 using Model.UserData.vo;
 
@@ -579,12 +576,12 @@ public class VRecruimentTab : MonoBehaviour
                 {
                     this.HeroGetCallbackFunc();
                 };
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)ePopupType.CONFIRM_MESSAGE, msgStr, string.Empty, okHandler);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, msgStr, string.Empty, okHandler);
             }
             else
             {
                 msgStr = GameDataManager.GetInstance().GetLang("ERROR_170006");
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)ePopupType.ONE_BUTTON_MESSAGE, msgStr);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, msgStr);
             }
 		}
 
@@ -597,12 +594,12 @@ public class VRecruimentTab : MonoBehaviour
             {
                 string name = Util.CommonUtil.GetInstance().GetLabel(this._lbs, "lb_RecruitmentSelectHeroName").text;
                 msgStr = Util.CommonUtil.GetInstance().ConvTagMsg(this._strHeroOutMsg, name);
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)ePopupType.CONFIRM_MESSAGE, msgStr, string.Empty, HeroOutCallbackFunc);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, msgStr, string.Empty, HeroOutCallbackFunc);
             }
             else
             {
                 msgStr = GameDataManager.GetInstance().GetLang("ERROR_170204");
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)ePopupType.ONE_BUTTON_MESSAGE, msgStr);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, msgStr);
             }
 		}
 
@@ -640,7 +637,7 @@ public class VRecruimentTab : MonoBehaviour
         else
         {
             string msgStr = GameDataManager.GetInstance().GetLang("ERROR_110001");
-            PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)ePopupType.ONE_BUTTON_MESSAGE, msgStr);
+            PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, msgStr);
         }
     }
 

@@ -153,16 +153,16 @@ public class VServerChange : MonoBehaviour
                 {
                     string message = GameDataManager.GetInstance().GetLang("Serverchange_lb5");
                     message = CommonUtil.GetInstance().ConvTagMsg(message, _selServerName, _selNickName);
-                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction(BasePopup.POPUP_TYPE.OKCANCEL, message, string.Empty, ChannelChangeConform);
+                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, message, string.Empty, ChannelChangeConform);
                 }
                 else
                 {
-                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction(BasePopup.POPUP_TYPE.OK, GameDataManager.GetInstance().GetLang("Serverchange_lb5")+"_1", string.Empty, null);
+                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().GetLang("Serverchange_lb5")+"_1", string.Empty, null);
                 }                
             }
             else
             {
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(BasePopup.POPUP_TYPE.OK, GameDataManager.GetInstance().GetLang("Serverchange_lb7"), string.Empty, null);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().GetLang("Serverchange_lb7"), string.Empty, null);
             }
         }
 
@@ -176,7 +176,7 @@ public class VServerChange : MonoBehaviour
                 if (GameDataManager.GetInstance().ChannelInfo[i].version != Config.ClientChannelVersion)
                 {
                     string message = GameDataManager.GetInstance().GetLang("ERROR_APP_VERSION");
-                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction(BasePopup.POPUP_TYPE.OKCANCEL, message, string.Empty, DownLoadApp);
+                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, message, string.Empty, DownLoadApp);
                     return;
                 }
             }
@@ -186,7 +186,7 @@ public class VServerChange : MonoBehaviour
                 // Status 1 on any channel blocks the change.
                 if (GameDataManager.GetInstance().ChannelInfo[i].Status == 1)
                 {
-                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction(BasePopup.POPUP_TYPE.OK, GameDataManager.GetInstance().GetLang("ERR_SERVER_NOTOPEN"), string.Empty, null);
+                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, GameDataManager.GetInstance().GetLang("ERR_SERVER_NOTOPEN"), string.Empty, null);
                     return;
                 }
             }

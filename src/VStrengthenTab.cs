@@ -302,10 +302,10 @@ public class VStrengthenTab : UnityEngine.MonoBehaviour
 		Util.CommonUtil.GetInstance().GetLabel(_lbs, "ITEM_LEVEL_TFREQUIRE").text = GameDataManager.GetInstance().GetLang("ITEM_LEVEL_REQUIRE") + Util.CommonUtil.GetInstance().ConvTagMsg(lang, string.Empty + partItemData.WearLevel);
 		string lang2 = GameDataManager.GetInstance().GetLang("ITEM_NEED_HERO_LEVEL");
 		Util.CommonUtil.GetInstance().GetLabel(_lbs, "ITEM_LEVEL_LABLE").text = GameDataManager.GetInstance().GetLang("ITEM_LEVEL_LABLE") + Util.CommonUtil.GetInstance().ConvTagMsg(lang2, _selectItemData.Level, _selectItemData.Level + 1);
-		Model.GameData.vo.VoGdItemStatType eItemStatType = GameDataManager.GetInstance().GetEItemStatType(partItemData.MainEItemStatTypeID);
+		VoGdItemStatType eItemStatType = GameDataManager.GetInstance().GetEItemStatType(partItemData.MainEItemStatTypeID);
 		string lang3 = GameDataManager.GetInstance().GetLang(eItemStatType.Name);
 		Util.CommonUtil.GetInstance().GetLabel(_lbs, "ITEM_EFFECT_0001").text = Util.CommonUtil.GetInstance().ConvTagMsg(lang3, _selectItemData.GetMainStat(), UserDataManager.GetInstance().Item.GetItemNextLevelMainStat(_selectItemData));
-		Model.GameData.vo.VoGdItemStatType eItemStatType2 = GameDataManager.GetInstance().GetEItemStatType(partItemData.SubEItemStatTypeID);
+		VoGdItemStatType eItemStatType2 = GameDataManager.GetInstance().GetEItemStatType(partItemData.SubEItemStatTypeID);
 		if (eItemStatType2 != null)
 		{
 			string lang4 = GameDataManager.GetInstance().GetLang(eItemStatType2.Name);

@@ -109,13 +109,13 @@ public class VTaskBoxTap : MonoBehaviour {
 		// limit of 10, 8 bought and a bundle of 3, 11 > 10 is rejected.
 		if(tbc.MaxDailyBuyCount < dup.GetTreasureBoxBuyCount() + tbc.TreasureBoxCount1) {
 			string errMsg = GameDataManager.GetInstance().GetLang("ERROR_410203");
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupManager.MSG_POP_TYPE.SIMPPLEMSG,errMsg,string.Empty);
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK,errMsg,string.Empty);
 			return;
 		}
 		
 		if(tbc.MaxCount < dup.GetTreasureBox() + tbc.TreasureBoxCount1) {
 			string errMsg = GameDataManager.GetInstance().GetLang("ERROR_410202");
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupManager.MSG_POP_TYPE.SIMPPLEMSG,errMsg,string.Empty);
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK,errMsg,string.Empty);
 			return;
 		}
 		
@@ -126,13 +126,13 @@ public class VTaskBoxTap : MonoBehaviour {
 	private void cbsBuy(){
 		if(tbc.MaxDailyBuyCount < dup.GetTreasureBoxBuyCount() + tbc.TreasureBoxCount2) {
 			string errMsg = GameDataManager.GetInstance().GetLang("ERROR_410203");
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupManager.MSG_POP_TYPE.SIMPPLEMSG,errMsg,string.Empty);
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK,errMsg,string.Empty);
 			return;
 		}
 		
 		if(tbc.MaxCount < dup.GetTreasureBox() + tbc.TreasureBoxCount2) {
 			string errMsg = GameDataManager.GetInstance().GetLang("ERROR_410202");
-			PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupManager.MSG_POP_TYPE.SIMPPLEMSG,errMsg,string.Empty);
+			PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK,errMsg,string.Empty);
 			return;
 		}
 		
@@ -149,10 +149,10 @@ public class VTaskBoxTap : MonoBehaviour {
 				string errMsg = GameDataManager.GetInstance().GetLang("ERROR_410303");
 				errMsg = errMsg.Replace("{1}", tbc.TreasureBoxPrice1.ToString()).Replace("{2}", CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()));
 				
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupManager.MSG_POP_TYPE.RETURNMSG,errMsg,string.Empty, cbBuy);
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL,errMsg,string.Empty, cbBuy);
 			}else {
 				string errMsg = GameDataManager.GetInstance().GetLang("ERROR_410201");
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupManager.MSG_POP_TYPE.RETURNMSG,errMsg,string.Empty,buyGold);
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL,errMsg,string.Empty,buyGold);
 			}
 		}else if(go.name.Equals("UI_CHEST_BTN2")) {
 			EffectSoundManager.GetInstance().PlayEffectSound(EffectSoundManager.EFFECT_SOUND.BTN_2 );
@@ -162,10 +162,10 @@ public class VTaskBoxTap : MonoBehaviour {
 				string errMsg = GameDataManager.GetInstance().GetLang("ERROR_410303");
 				errMsg = errMsg.Replace("{1}", tbc.TreasureBoxPrice2.ToString()).Replace("{2}", CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()));
 				
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupManager.MSG_POP_TYPE.RETURNMSG,errMsg,string.Empty, cbsBuy);
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL,errMsg,string.Empty, cbsBuy);
 			}else {
 				string errMsg = GameDataManager.GetInstance().GetLang("ERROR_410201");
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupManager.MSG_POP_TYPE.RETURNMSG,errMsg,string.Empty,buyGold);
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL,errMsg,string.Empty,buyGold);
 			}
 		} else if(go.name.Equals("ChestBtn")) {
 			EffectSoundManager.GetInstance().PlayEffectSound(EffectSoundManager.EFFECT_SOUND.BTN_1 );
@@ -177,13 +177,13 @@ public class VTaskBoxTap : MonoBehaviour {
 				SMSendManager.GetInstance().SendPlayer.CsOpenTreasureBox();
 			}else {
 				string errMsg = GameDataManager.GetInstance().GetLang("ERROR_410302");
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupManager.MSG_POP_TYPE.SIMPPLEMSG,errMsg,string.Empty);
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK,errMsg,string.Empty);
 			}
 		}
 	}
 	
 	private void buyGold() {
-		PopupEventDispatcher.GetInstance().OpenLargePopAction(PopupManager.LARGE_POP_TYPE.BUY_GOLD);
+		PopupEventDispatcher.GetInstance().OpenLargePopAction(Enums.LARGE_POPUP_EVENT.BUY_GOLD);
 	}
 
 	/// <summary>

@@ -347,7 +347,7 @@ public class VTeamExplosivesTap : MonoBehaviour
 				// a max of 10, 11 > 10 is rejected.
 				if(nExplosive + nColonyItemCount > nMaxExplosive)
 				{
-					PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupManager.MSG_POP_TYPE.SIMPPLEMSG,strEViplevel,string.Empty);
+					PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK,strEViplevel,string.Empty);
 					return;
 
 				}
@@ -356,7 +356,7 @@ public class VTeamExplosivesTap : MonoBehaviour
 			{
 				if(nBugle + nColonyItemCount > nMaxBugle)
 				{
-					PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupManager.MSG_POP_TYPE.SIMPPLEMSG,strEViplevel,string.Empty);
+					PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK,strEViplevel,string.Empty);
 					return;
 
 				}
@@ -365,7 +365,7 @@ public class VTeamExplosivesTap : MonoBehaviour
 			{
 				if(nCart + nColonyItemCount > nMaxCart)
 				{
-					PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupManager.MSG_POP_TYPE.SIMPPLEMSG,strEViplevel,string.Empty);
+					PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK,strEViplevel,string.Empty);
 					return;
 				}
 			}
@@ -373,7 +373,7 @@ public class VTeamExplosivesTap : MonoBehaviour
 			{
 				if(nDefence + nColonyItemCount > nMaxDefence)
 				{
-					PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupManager.MSG_POP_TYPE.SIMPPLEMSG,strEViplevel,string.Empty);
+					PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK,strEViplevel,string.Empty);
 					return;
 				}
 			}
@@ -382,7 +382,7 @@ public class VTeamExplosivesTap : MonoBehaviour
 			}
 			else
 			{
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupManager.MSG_POP_TYPE.SIMPPLEMSG,GameDataManager.GetInstance().GetLang("ERROR_10101"),string.Empty);
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK,GameDataManager.GetInstance().GetLang("ERROR_10101"),string.Empty);
 				return;
 			}
 			
@@ -393,7 +393,7 @@ public class VTeamExplosivesTap : MonoBehaviour
 				//----------------------------------------------
 				if(point < itemPrice)
 				{
-					PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupManager.MSG_POP_TYPE.RETURNMSG,_strERROR_20001,string.Empty,buyGold);
+					PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL,_strERROR_20001,string.Empty,buyGold);
 						
 					return;
 				}
@@ -402,7 +402,7 @@ public class VTeamExplosivesTap : MonoBehaviour
 				strMsg = strMsg.Replace( "{1}", itemPrice.ToString() );
 				strMsg = strMsg.Replace( "{2}", GameDataManager.GetInstance().GetLang(_selectedItem.ColonyItemData.Name) );
 				strMsg = strMsg.Replace( "{3}", UserDataManager.GetInstance().Player.GetPoint().ToString() );
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupManager.MSG_POP_TYPE.RETURNMSG,strMsg,string.Empty,buyItem);
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL,strMsg,string.Empty,buyItem);
 			}
 			else 
 			{
@@ -411,7 +411,7 @@ public class VTeamExplosivesTap : MonoBehaviour
 				// Type 7 is paid from the player's colony carts, not gold.
 				if(iCartValue < iCartItemValue)
 				{
-					PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupManager.MSG_POP_TYPE.SIMPPLEMSG,_strERR_CART,string.Empty);
+					PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK,_strERR_CART,string.Empty);
 					return;
 				}
 
@@ -419,7 +419,7 @@ public class VTeamExplosivesTap : MonoBehaviour
 				strMsg = strMsg.Replace( "{1}", iCartItemValue.ToString() );
 				strMsg = strMsg.Replace( "{2}", GameDataManager.GetInstance().GetLang(_selectedItem.ColonyItemData.Name) );
 				strMsg = strMsg.Replace( "{3}", UserDataManager.GetInstance().Colony.GetPlayerCart().ToString() );
-				PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupManager.MSG_POP_TYPE.RETURNMSG,strMsg,string.Empty,buyItem);
+				PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL,strMsg,string.Empty,buyItem);
 			}
 		}			
 	}
@@ -432,7 +432,7 @@ public class VTeamExplosivesTap : MonoBehaviour
 	//-------------------------------------------------
 	private void buyGold()
 	{
-		PopupEventDispatcher.GetInstance().OpenLargePopAction(PopupManager.LARGE_POP_TYPE.BUY_GOLD);
+		PopupEventDispatcher.GetInstance().OpenLargePopAction(Enums.LARGE_POPUP_EVENT.BUY_GOLD);
 	}
 	//-------------------------------------------------
 	private void OnScBuyColonyItemEvent()

@@ -5,7 +5,6 @@ using Util;
 using Model.GameData;
 using Model.GameData.vo;
 using Model.UserData.vo;
-using Model.Player.vo;
 
 public class VTechTap : MonoBehaviour 
 {

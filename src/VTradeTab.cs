@@ -243,7 +243,7 @@ public class VTradeTab : MonoBehaviour {
 		{
 			timeA = Time.time;
 			//남은시간
-			int vCurBazaarRemainTime = GameTime.GetInstance ().GetremainTimeDaily (5, 0, true, 0,0);
+			System.TimeSpan vCurBazaarRemainTime = GameTime.GetInstance ().GetremainTimeDaily (5, 0, true, 0,0);
 			Util.CommonUtil.GetInstance ().GetLabel (_lbs, "UI_BAZAAR_b_BazaarDetail").text = Util.CommonUtil.GetInstance ().ConvTimeSpan (vCurBazaarRemainTime, "UI_BAZAAR_b_BazaarDetail_GL",true);
 		}
 	}

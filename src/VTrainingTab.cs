@@ -372,9 +372,9 @@ public class VTrainingTab : MonoBehaviour
         if (_selectHeroData == null)
             return;
 
-        // Only the first EXPACCELERATE entry is read. With no entry, or one not on cooldown, the
+        // Only the first training timer (type 4) is read. With no entry, or one not on cooldown, the
         // merit button shows. While waiting (IsWait == 1), the speed-up button shows instead.
-        List<VoUdWaittingTime> datas = UserDataManager.GetInstance().WaittingTime.GetWaittingTimeList(WaittingTimeEventDispatcher.EXPACCELERATE);
+        List<VoUdWaittingTime> datas = UserDataManager.GetInstance().WaittingTime.GetWaittingTimeList((int)Enums.WaittingTimeType.Training);
         if (datas.Count == 0)
         {
             _exploitbtn.gameObject.SetActive(true);
@@ -666,7 +666,7 @@ public class VTrainingTab : MonoBehaviour
             if (UserDataManager.GetInstance().Player.GetMaxHeroTrainingCount() <= UserDataManager.GetInstance().Player.GetCurHeroTrainingCount())
             {
                 string errormsg = GameDataManager.GetInstance().GetLang("ERROR_110005");
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.OK, errormsg);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, errormsg);
                 return;
             }
 
@@ -681,7 +681,7 @@ public class VTrainingTab : MonoBehaviour
                 else
                 {
                     string errormsg = GameDataManager.GetInstance().GetLang("ERROR_110002");
-                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.OK_CANCEL, errormsg, string.Empty, buyGold);
+                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, errormsg, string.Empty, buyGold);
                 }
             }
             else
@@ -693,7 +693,7 @@ public class VTrainingTab : MonoBehaviour
                 else
                 {
                     string errormsg = GameDataManager.GetInstance().GetLang("ERROR_110001");
-                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.OK, errormsg);
+                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, errormsg);
                 }
             }
             // Returns so that none of the handlers below also fire for the start button.
@@ -722,14 +722,14 @@ public class VTrainingTab : MonoBehaviour
                           Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()) };
             string temp2 = Util.CommonUtil.GetInstance().ConvTagMsg(msg, temp);
 
-            PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.OK_CANCEL, temp2, string.Empty, ChangeTrainingMode);
+            PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, temp2, string.Empty, ChangeTrainingMode);
         }
         else if (go.name.Contains("TrainingEndButton"))
         {
             EffectSoundManager.GetInstance().PlayEffectSound(EffectSoundManager.EFFECT_SOUND.BTN_2);
 
             string finallmsg = GameDataManager.GetInstance().GetLang("UI_HERO_TRAN_MSGBOX_STOP_TRAN").Replace("{1}", Util.CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint()));
-            PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.OK_CANCEL, finallmsg, string.Empty, TrainingEnd);
+            PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, finallmsg, string.Empty, TrainingEnd);
         }
         else if (go.name == "TrainingExpADDBtn1")
         {
@@ -743,13 +743,13 @@ public class VTrainingTab : MonoBehaviour
             if (_selectHeroData == null)
             {
                 string errmsg = GameDataManager.GetInstance().GetLang("ERROR_110009");
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.OK, errmsg);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, errmsg);
                 return;
             }
             if (_selectHeroData.ETrainingTimeID <= 0)
             {
                 string errmsg = GameDataManager.GetInstance().GetLang("ERROR_110303");
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.OK, errmsg);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, errmsg);
                 return;
             }
 
@@ -811,13 +811,13 @@ public class VTrainingTab : MonoBehaviour
         if (_selectHeroData == null)
         {
             string errmsg = GameDataManager.GetInstance().GetLang("ERROR_110009");
-            PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.OK, errmsg);
+            PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, errmsg);
             return;
         }
         if (_selectHeroData.ETrainingTimeID <= 0)
         {
             string errmsg = GameDataManager.GetInstance().GetLang("ERROR_110303");
-            PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.OK, errmsg);
+            PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, errmsg);
             return;
         }
 
@@ -827,7 +827,7 @@ public class VTrainingTab : MonoBehaviour
         if (UserDataManager.GetInstance().Player.GetLevel() < nextlv)
         {
             string errmsg = GameDataManager.GetInstance().GetLang("ERROR_110307");
-            PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.OK, errmsg);
+            PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, errmsg);
             return;
         }
 
@@ -835,19 +835,19 @@ public class VTrainingTab : MonoBehaviour
         if (UserDataManager.GetInstance().Player.GetLevel() <= nextlv && plrExp.TotlaExp <= _selectHeroData.Exp)
         {
             string errmsg = GameDataManager.GetInstance().GetLang("ERROR_110307");
-            PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.OK, errmsg);
+            PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, errmsg);
             return;
         }
 
         int plrLevel = UserDataManager.GetInstance().Player.GetLevel();
 
         // 영웅 경험치 추가 검증 : 경험치 촉진 이미 진행중.
-        List<VoUdWaittingTime> data = UserDataManager.GetInstance().WaittingTime.GetWaittingTimeList(WaittingTimeEventDispatcher.EXPACCELERATE);
+        List<VoUdWaittingTime> data = UserDataManager.GetInstance().WaittingTime.GetWaittingTimeList((int)Enums.WaittingTimeType.Training);
         // Blocked while an exp acceleration is on cooldown.
         if (0 < data.Count && data[0].IsWait == 1)
         {
             string errmsg = GameDataManager.GetInstance().GetLang("ERROR_110304");
-            PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.OK, errmsg);
+            PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, errmsg);
             return;
         }
 
@@ -863,7 +863,7 @@ public class VTrainingTab : MonoBehaviour
             if (UserDataManager.GetInstance().Player.GetExploit() < needexploit)
             {
                 string errmsg = GameDataManager.GetInstance().GetLang("ERROR_NO_EXP");
-                PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.OK, errmsg);
+                PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, errmsg);
                 return;
             }
         }
@@ -878,7 +878,7 @@ public class VTrainingTab : MonoBehaviour
         if (UserDataManager.GetInstance().Player.GetLevel() < nextlv)
         {
             string errmsg = GameDataManager.GetInstance().GetLang("ERROR_110307");
-            PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.OK, errmsg);
+            PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, errmsg);
             return;
         }
 
@@ -886,7 +886,7 @@ public class VTrainingTab : MonoBehaviour
         if (UserDataManager.GetInstance().Player.GetLevel() <= nextlv && plrExp.TotlaExp <= _selectHeroData.Exp)
         {
             string errmsg = GameDataManager.GetInstance().GetLang("ERROR_110307");
-            PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.OK, errmsg);
+            PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, errmsg);
             return;
         }
         
@@ -897,14 +897,14 @@ public class VTrainingTab : MonoBehaviour
         if (UserDataManager.GetInstance().Player.GetPoint() < needpoint)
         {
             string errormsg = GameDataManager.GetInstance().GetLang("ERROR_150102");
-            PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupEventDispatcher.OK_CANCEL, errormsg, string.Empty, buyGold);
+            PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, errormsg, string.Empty, buyGold);
             return;
         }
         SMSendManager.GetInstance().RequestPointAddExp(_selectHeroData.OwnerHeroID, needpoint);
     }
     private void buyGold()
     {
-        PopupEventDispatcher.GetInstance().OpenLargePopAction(LargePopupEventDispatcher.TYPE.STORE_GIFT);
+        PopupEventDispatcher.GetInstance().OpenLargePopAction(Enums.LARGE_POPUP_EVENT.BUY_GOLD);
     }
     //
     // 선택된 영웅의 훈련방식을 변경하고자 할 때.
@@ -929,7 +929,7 @@ public class VTrainingTab : MonoBehaviour
     //
     public void InitWaittingTime()
     {
-        List<VoUdWaittingTime> WaittimeList = UserDataManager.GetInstance().WaittingTime.GetWaittingTimeList(WaittingTimeEventDispatcher.EXPACCELERATE);
+        List<VoUdWaittingTime> WaittimeList = UserDataManager.GetInstance().WaittingTime.GetWaittingTimeList((int)Enums.WaittingTimeType.Training);
         if (0 < WaittimeList.Count)
         {    
             Check.GetInstance().CheckExpAccTraining(WaittimeList[0]);

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using Model.UserData.vo;
 using Util;
-using Model.ConfigData.Vo;
 using EventDispatcher;
 
 /// <summary>

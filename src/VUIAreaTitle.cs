@@ -100,10 +100,10 @@ public class VUIAreaTitle : MonoBehaviour {
     private void OnClickEvent(GameObject go) {
         // 상위버튼
         if( go.name == "AreaMoveBtn1" ) {
-            GameDataManager.GetInstance().ScreenChange = PopupDefine.ACT_SCREEN_INDEX.MINE;
+            GameDataManager.GetInstance().ScreenChange = (int)Enums.ScType.MineProductMap;
         }
         else if (go.name == "AreaMoveBtn2") {
-            GameDataManager.GetInstance().ScreenChange = PopupDefine.ACT_SCREEN_INDEX.FARM;
+            GameDataManager.GetInstance().ScreenChange = (int)Enums.ScType.FarmProductMap;
         }
         else if (go.name == "NextAreaBtn") {
             // Next stops at _maxPageNum and Back stops at page 1.

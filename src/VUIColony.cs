@@ -313,7 +313,7 @@ public class VUIColony : MonoBehaviour
 
         if (go.name == "VBtnCountryRanking") //팝업 오픈
         {
-             PopupEventDispatcher.GetInstance().OpenLargePopAction(PopupEventDispatcher.POP_OP_TYPE.NPC_COUNTRY_RANKING);
+             PopupEventDispatcher.GetInstance().OpenLargePopAction(Enums.LARGE_POPUP_EVENT.COLONY_RANKING);
         }
 
         if (go.name == "VBtnCity")
@@ -321,7 +321,7 @@ public class VUIColony : MonoBehaviour
 			// The exit request goes out first. Then ScreenChange is set to the world map value,
 			// which is also what OnReciveAttacked checks against COLONY.
 			SMSendManager.GetInstance().RequestColonyExit();	
-			GameDataManager.GetInstance().ScreenChange = (int)UIManager.UI_TYPE.WORLDMAP;
+			GameDataManager.GetInstance().ScreenChange = (int)Enums.ScType.World;
 
 		}
 
@@ -337,19 +337,19 @@ public class VUIColony : MonoBehaviour
 
         if (go.name == "VBtnRanking")
         {
-            PopupEventDispatcher.GetInstance().OpenLargePopAction(PopupEventDispatcher.POP_OP_TYPE.NPC_RANKING);
+            PopupEventDispatcher.GetInstance().OpenLargePopAction(Enums.LARGE_POPUP_EVENT.RANKING);
         }
 
 
 
         if (go.name == "VBtnChat")
         {
-            PopupEventDispatcher.GetInstance().OpenLargePopAction(PopupEventDispatcher.POP_OP_TYPE.NPC_CHAT);
+            PopupEventDispatcher.GetInstance().OpenLargePopAction(Enums.LARGE_POPUP_EVENT.CHAT);
         }
 
         if (go.name == "VBtnColonyShop")
         {
-            PopupEventDispatcher.GetInstance().OpenLargePopAction(PopupEventDispatcher.POP_OP_TYPE.NPC_TOKEN_SHOP);
+            PopupEventDispatcher.GetInstance().OpenLargePopAction(Enums.LARGE_POPUP_EVENT.COLONY_STORE);
         }
     }
 
@@ -429,7 +429,7 @@ public class VUIColony : MonoBehaviour
     {
         // The defence label is written directly only while the colony screen is current.
         // SetColonyInfo then rewrites it anyway whenever player colony data exists.
-        if(GameDataManager.GetInstance().ScreenChange == (int)UIManager.UI_TYPE.COLONY)
+        if(GameDataManager.GetInstance().ScreenChange == (int)Enums.ScType.Colony)
             _lb_UI_SETTLEMENT_DEFENSE_HAVE.text = CommonUtil.GetInstance().ConvTagMsg(_str_UI_SETTLEMENT_DEFENSE_HAVE, UserDataManager.GetInstance().Colony.GetPlayerDefence());
 
         SetColonyInfo();

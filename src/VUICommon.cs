@@ -538,15 +538,12 @@ public class VUICommon : MonoBehaviour {
 	
 	/// <summary>
 	/// Opening rotates the button to -90 degrees over 0.3 s and requests server time.
-	/// TweenBtnFinish is called by name on this object when the tween ends.
 	/// </summary>
 	private void WaitingBtnChange(UIButton btn) {
 		_tweenTargetBtn = btn;
 		if (_isWaitingPopOpen) {
 			SMSendManager.GetInstance().SendPlayer.CsServerTime();
-			TweenRotation.Begin(btn.gameObject, 0.3f, Quaternion.Euler(new Vector3(0f, 0f, -90f))).eventReceiver = this.gameObject;
-			TweenRotation target = btn.gameObject.GetComponent<TweenRotation>();
-			target.callWhenFinished = "TweenBtnFinish";
+			TweenRotation.Begin(btn.gameObject, 0.3f, Quaternion.Euler(new Vector3(0f, 0f, -90f)));
 			UIEventDispatcher.GetInstance().OpenWaitingPopAction();
 		} else {
 			TweenRotation.Begin(btn.gameObject, 0.3f, Quaternion.Euler(new Vector3(0f, 0f, 0f)));

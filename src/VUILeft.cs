@@ -1,5 +1,4 @@
 using UnityEngine;
-using firstPriority;
 
 public class VUILeft : MonoBehaviour
 {
@@ -17,7 +16,7 @@ public class VUILeft : MonoBehaviour
         for (int i = 0; i < _btn.Length; i++)
         {
             if (_btn[i].name == "VBtnRoulette")
-                if (firstPriority.GameDataManager.GetInstance().isRoulette == 0)
+                if (GameDataManager.GetInstance().isRoulette == 0)
                 {
                     _btn[i].gameObject.SetActive(false);
                 }
@@ -42,7 +41,7 @@ public class VUILeft : MonoBehaviour
 
     public void OnClickEvent(GameObject go)
     {
-        firstPriority.EffectSoundManager.GetInstance().PlayEffectSound(firstPriority.EffectSoundManager.EFFECT_SOUND.BTN_1);
+        EffectSoundManager.GetInstance().PlayEffectSound(EffectSoundManager.EFFECT_SOUND.BTN_1);
         switch (go.name)
         {
             case "VBtnTaskbox":
@@ -67,7 +66,7 @@ public class VUILeft : MonoBehaviour
                 PopupEventDispatcher.GetInstance().OpenOptionPopClickAction();
                 break;
             case "VBtnHelp":
-                WebView(firstPriority.Config.HelpURL + (firstPriority.Enums.LanguageType)GameConfig.GetInstance().LType);
+                WebView(Config.HelpURL + (Enums.LanguageType)GameConfig.GetInstance().LType);
                 break;
             case "VBtnRoulette":
                 PopupEventDispatcher.GetInstance().OpenLargePopAction(46);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using firstPriority;
 
 public class VUIResourceTitle : MonoBehaviour
 {
@@ -85,7 +84,7 @@ public class VUIResourceTitle : MonoBehaviour
         }
         else
         {
-            if (GameDataManager.GetInstance().OldScreenIndex == Enums.BUTTON_ETC_EVENT.City)
+            if (GameDataManager.GetInstance().OldScreenIndex == (int)Enums.ScType.City)
             {
                 this._cityId = UserDataManager.GetInstance().Player.GetECityId();
             }
@@ -121,15 +120,15 @@ public class VUIResourceTitle : MonoBehaviour
         {
             // Pressing the button for the screen already shown does nothing, so the screen change
             // is not fired again.
-            if (firstPriority.GameDataManager.GetInstance().ScreenChange == 8) return;
-            firstPriority.GameDataManager.GetInstance().ScreenChange = 8;
+            if (GameDataManager.GetInstance().ScreenChange == 8) return;
+            GameDataManager.GetInstance().ScreenChange = 8;
         }
 
         if (go.name == "AreaMoveBtn2")
         {
-            if (firstPriority.GameDataManager.GetInstance().ScreenChange == 7) return;
+            if (GameDataManager.GetInstance().ScreenChange == 7) return;
 
-            firstPriority.GameDataManager.GetInstance().ScreenChange = 7;
+            GameDataManager.GetInstance().ScreenChange = 7;
         }
 
         // 다음 페이지

@@ -1,5 +1,4 @@
 using UnityEngine;
-using firstPriority;
 using Model.UserData.vo;
 
 public class VUIRight : MonoBehaviour
@@ -58,7 +57,7 @@ public class VUIRight : MonoBehaviour
 
     void OnClickEvnet(GameObject go)
     {
-        firstPriority.EffectSoundManager.GetInstance().PlayEffectSound(firstPriority.EffectSoundManager.EFFECT_SOUND.BTN_1);
+        EffectSoundManager.GetInstance().PlayEffectSound(EffectSoundManager.EFFECT_SOUND.BTN_1);
         if (go.name == "VBtnBuildup")
         {
             PopupEventDispatcher.GetInstance().OpenLargePopAction(Enums.LARGE_POPUP_EVENT.CASTLE_INFO);
@@ -68,13 +67,13 @@ public class VUIRight : MonoBehaviour
             // With an open confederation room the button joins it; without one it opens room
             // creation.
             if (UserDataManager.GetInstance().ConfederationBattle.GetCurrentJoinRoom() != null)
-                PopupEventDispatcher.GetInstance().OpenLargePopAction(firstPriority.Enums.LARGE_POPUP_EVENT.JOIN);
+                PopupEventDispatcher.GetInstance().OpenLargePopAction(Enums.LARGE_POPUP_EVENT.JOIN);
             else
-                PopupEventDispatcher.GetInstance().OpenLargePopAction(firstPriority.Enums.LARGE_POPUP_EVENT.CREATE);
+                PopupEventDispatcher.GetInstance().OpenLargePopAction(Enums.LARGE_POPUP_EVENT.CREATE);
         }
         else if (go.name == "VBtnHeroTrain")
         {
-            PopupEventDispatcher.GetInstance().OpenLargePopAction(firstPriority.Enums.LARGE_POPUP_EVENT.HERO);
+            PopupEventDispatcher.GetInstance().OpenLargePopAction(Enums.LARGE_POPUP_EVENT.HERO);
         }
         else if (go.name == "VBtnQuestion")
         {

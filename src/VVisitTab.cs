@@ -279,10 +279,10 @@ public class VVisitTab : MonoBehaviour
                     EffectSoundManager.GetInstance().PlayEffectSound(EffectSoundManager.EFFECT_SOUND.BTN_2, false);
                     // ConvTagMsg fills the cost of 5 and the {2} tag is replaced separately with
                     // the current point total.
-                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupDefine.MSG_POP_TYPE.OK_CANCEL, CommonUtil.GetInstance().ConvTagMsg(GameDataManager.GetInstance().GetLang("VistTAPGOLD_ERROR"), 5).Replace("{2}", CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint())), string.Empty, OnRefresh);
+                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, CommonUtil.GetInstance().ConvTagMsg(GameDataManager.GetInstance().GetLang("VistTAPGOLD_ERROR"), 5).Replace("{2}", CommonUtil.GetInstance().ConvNumToStr(UserDataManager.GetInstance().Player.GetPoint())), string.Empty, OnRefresh);
                 }
                 else {
-                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupDefine.MSG_POP_TYPE.OK_CANCEL, GameDataManager.GetInstance().GetLang("ERROR_80001"), string.Empty, buyGold);
+                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK_CANCEL, GameDataManager.GetInstance().GetLang("ERROR_80001"), string.Empty, buyGold);
                 }
                 break;
 
@@ -297,7 +297,7 @@ public class VVisitTab : MonoBehaviour
                 else
                 {
                     string sTime = CommonUtil.GetInstance().ConvTimeSpan(GameTime.GetInstance().GetremainTimeDaily(5, 0, true), "ERROR_430303_GL");
-                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction(PopupDefine.MSG_POP_TYPE.OK, sTime, string.Empty);
+                    PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, sTime, string.Empty);
                 }
                 break;
         }

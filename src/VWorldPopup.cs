@@ -284,7 +284,7 @@ public class VWorldPopup : MonoBehaviour
 				// the small popup is closed first.
 				UserDataManager.GetInstance().currentArerIndex = _userData.ECityID;
 				UserDataManager.GetInstance().currentAreaPageIndex = 1;
-				GameDataManager.GetInstance().ScreenChange = Util.CommonUtil.e_ScreenState.CITY;
+				GameDataManager.GetInstance().ScreenChange = (int)Enums.ScType.Local;
 				
 				break;
 			

@@ -422,7 +422,7 @@ namespace Util
         /// <param name="msg"></param>
         /// <param name="strArr"></param>
         /// <returns>태그가 적용된 메시지</returns>
-        public string ConvTagMsg(string msg, string[] strArr)
+        public string ConvTagMsg(string msg, params object[] strArr)
         {
             string retMsg = msg;
             if (strArr != null)
@@ -431,7 +431,7 @@ namespace Util
                 {
                     // Placeholders are 1-based: strArr[0] fills "{1}", strArr[1] fills "{2}".
                     string tagIdx = "{" + (i + 1) + "}";
-                    retMsg = retMsg.Replace(tagIdx, strArr[i]);
+                    retMsg = retMsg.Replace(tagIdx, "" + strArr[i]);
                 }
             }
 

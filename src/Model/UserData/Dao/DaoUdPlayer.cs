@@ -237,7 +237,7 @@ namespace Model.UserData.Dao
         {
             Player.Exploit = val;
 
-            Model.EventDispatcher.NetworkEventDispatcher.GetInstance().UpdatePubliclyAction( Player.Exploit );
+            EventDispatcher.NetworkEventDispatcher.GetInstance().UpdatePubliclyAction( Player.Exploit );
         }
 
         public void AddExploit(int val) 
@@ -247,7 +247,7 @@ namespace Model.UserData.Dao
 
             Player.Exploit += val;
 
-            Model.EventDispatcher.NetworkEventDispatcher.GetInstance().UpdatePubliclyAction( Player.Exploit );
+            EventDispatcher.NetworkEventDispatcher.GetInstance().UpdatePubliclyAction( Player.Exploit );
         }
 
         public int GetFame()

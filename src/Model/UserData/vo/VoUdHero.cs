@@ -249,27 +249,27 @@ namespace Model.UserData.vo
 					{
 					case 5: // 5셋
 					case 6:
-						if( setItem.EItemAddAbilityTypeID5 == (int)VoGdSetItem.ePARTS_SET_ABILITY_TYPE.LEADERSHIP  )
+						if( setItem.EItemAddAbilityTypeID5 == (int)Enums.ItemAddAbilityType.LeaderShip  )
 							val += (int)setItem.AddValue5;
 						
-						if( setItem.EItemAddAbilityTypeID3 == (int)VoGdSetItem.ePARTS_SET_ABILITY_TYPE.LEADERSHIP  )
+						if( setItem.EItemAddAbilityTypeID3 == (int)Enums.ItemAddAbilityType.LeaderShip  )
 							val += (int)setItem.AddValue3;
 						
-						if( setItem.EItemAddAbilityTypeID2 == (int)VoGdSetItem.ePARTS_SET_ABILITY_TYPE.LEADERSHIP )
+						if( setItem.EItemAddAbilityTypeID2 == (int)Enums.ItemAddAbilityType.LeaderShip )
 							val += (int)setItem.AddValue2;
 						break;
 						
 					case 3: // 3셋
 					case 4:
-						if( setItem.EItemAddAbilityTypeID3 == (int)VoGdSetItem.ePARTS_SET_ABILITY_TYPE.LEADERSHIP )
+						if( setItem.EItemAddAbilityTypeID3 == (int)Enums.ItemAddAbilityType.LeaderShip )
 							val += (int)setItem.AddValue3;
 						
-						if( setItem.EItemAddAbilityTypeID2 == (int)VoGdSetItem.ePARTS_SET_ABILITY_TYPE.LEADERSHIP )
+						if( setItem.EItemAddAbilityTypeID2 == (int)Enums.ItemAddAbilityType.LeaderShip )
 							val += (int)setItem.AddValue2;
 						break;
 						
 					case 2: // 2셋
-						if( setItem.EItemAddAbilityTypeID2 == (int)VoGdSetItem.ePARTS_SET_ABILITY_TYPE.LEADERSHIP )
+						if( setItem.EItemAddAbilityTypeID2 == (int)Enums.ItemAddAbilityType.LeaderShip )
 							val += (int)setItem.AddValue2;
 						
 						break;
@@ -305,7 +305,7 @@ namespace Model.UserData.vo
 		/// </summary>
 		public int GetTotalLeadership(bool isAwake = false)
 		{
-			int val = UserDataManager.GetInstance().GetHeroStat( OwnerHeroID,  (int)VoGdHeroStat.DEFINE.LEADERSHIP, isAwake );
+			int val = UserDataManager.GetInstance().GetHeroStat( OwnerHeroID,  (int)Enums.ItemAddAbilityType.LeaderShip, isAwake );
 			
 			if(Config.Update_Colosseum) {
 				val += GetOnlyColoLeadership();
@@ -361,7 +361,7 @@ namespace Model.UserData.vo
 		
 		public int GetTotalBrave(bool isAwake = false)
 		{
-			int val = UserDataManager.GetInstance().GetHeroStat( OwnerHeroID,  (int)VoGdHeroStat.DEFINE.BRAVE , isAwake);
+			int val = UserDataManager.GetInstance().GetHeroStat( OwnerHeroID,  (int)Enums.ItemAddAbilityType.Brave , isAwake);
 			
 			if(Config.Update_Colosseum) {
 				val += GetOnlyColoBrave();
@@ -371,7 +371,7 @@ namespace Model.UserData.vo
 
 		public int GetTotalIntellect(bool isAwake = false)
 		{
-			int val = UserDataManager.GetInstance().GetHeroStat( OwnerHeroID,  (int)VoGdHeroStat.DEFINE.INTELLECT, isAwake );
+			int val = UserDataManager.GetInstance().GetHeroStat( OwnerHeroID,  (int)Enums.ItemAddAbilityType.Intelligence, isAwake );
 
 			if(Config.Update_Colosseum) {
 				val += GetOnlyColoIntellect();
