@@ -1,54 +1,31 @@
 using UnityEngine;
 using Model.UserData.vo;
+using Util;
 
 /// <summary>
-/// One open ship-building room of the room list (Prefabs/Popup/LargePopup/buttons/JointBtn, added as
-/// BtnShipRoomList{n}). VListShipRoom adds this component, sets the room and whether the list
-/// allows joining, and on click sends the join request when IsJoin() (else ERROR_440509).
+/// Open ship-building room of the room list: owner, ship and members.
 /// </summary>
 public class VBtnShipRoomList : MonoBehaviour
 {
-	/// <summary>Players a room holds (the room form has three player slots).</summary>
-	private const int MAX_MEMBER = 3;
+	// A room has three player slots.
+	const int MAX_MEMBER = 3;
 
-	private VoUdMakeShipRoom _data;
-	private bool _isJoin;
-
-	private UILabel _lbNickName;
-	private UILabel _lbShipName;
-	private UILabel _lbMemberCount;
-	private bool _bound;
+	VoUdMakeShipRoom _data;
+	bool _isJoin;
+	UILabel[] _lbs;
 
 	void Awake()
 	{
-		Bind();
-	}
-
-	private void Bind()
-	{
-		if (_bound) return;
-		_bound = true;
-		Transform t = transform.Find("lb_NickName");
-		_lbNickName = t != null ? t.GetComponent<UILabel>() : null;
-		t = transform.Find("lb_ShipName");
-		_lbShipName = t != null ? t.GetComponent<UILabel>() : null;
-		t = transform.Find("lb_MemberCount");
-		_lbMemberCount = t != null ? t.GetComponent<UILabel>() : null;
+		_lbs = gameObject.GetComponentsInChildren<UILabel>();
 	}
 
 	public void SetData(VoUdMakeShipRoom data, bool isJoin)
 	{
-		Bind();
 		_data = data;
 		_isJoin = isJoin;
-
-		if (_lbNickName != null) _lbNickName.text = _data != null && _data.NickName != null ? _data.NickName : string.Empty;
-		if (_lbShipName != null)
-		{
-			string name = _data != null && _data.ship != null ? GameDataManager.GetInstance().GetLang(_data.ship.Name) : null;
-			_lbShipName.text = name ?? string.Empty;
-		}
-		if (_lbMemberCount != null) _lbMemberCount.text = _data != null ? _data.MemberCount + "/" + MAX_MEMBER : string.Empty;
+		CommonUtil.GetInstance().GetLabel(_lbs, "lb_NickName").text = data.NickName;
+		CommonUtil.GetInstance().GetLabel(_lbs, "lb_ShipName").text = GameDataManager.GetInstance().GetLang(data.ship.Name);
+		CommonUtil.GetInstance().GetLabel(_lbs, "lb_MemberCount").text = data.MemberCount + "/" + MAX_MEMBER;
 	}
 
 	public VoUdMakeShipRoom GetData()
@@ -57,22 +34,12 @@ public class VBtnShipRoomList : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The room can be joined from this list: the list allows joining, the room is not full and,
-	/// for a guild-only room (a guild id above 0), the player is in that guild.
+	/// The list allows joining, the room is not full and a guild room (guild id above 0) is the
+	/// player's guild's.
 	/// </summary>
 	public bool IsJoin()
 	{
-		if (!_isJoin || _data == null) return false;
-		if (_data.MemberCount >= MAX_MEMBER) return false;
-		if (_data.OwnerGuildID > 0 && _data.OwnerGuildID != UserDataManager.GetInstance().Player.GetOwnerGuildID()) return false;
-		return true;
-	}
-
-	void OnDestroy()
-	{
-		_data = null;
-		_lbNickName = null;
-		_lbShipName = null;
-		_lbMemberCount = null;
+		return _isJoin && _data.MemberCount < MAX_MEMBER
+			&& (_data.OwnerGuildID <= 0 || _data.OwnerGuildID == UserDataManager.GetInstance().Player.GetOwnerGuildID());
 	}
 }

@@ -1,61 +1,34 @@
 using UnityEngine;
 
 /// <summary>
-/// One of the twenty treasure boxes of the treasure tab (Tap1/TreasureList/TreasureBtn1..20).
-/// VTreasureTab numbers the boxes through Idx, registers the click and opens or closes them from
-/// the jar table state; a closed box sends the open request when clicked, an open one does nothing.
+/// One of the twenty boxes of the treasure tab, shown open or closed.
 /// </summary>
 public class VBtnTreasureBox : MonoBehaviour
 {
-	/// <summary>1-based box number sent with the open request.</summary>
 	public int Idx { get; set; }
-
-	/// <summary>True after SetOpen, false after SetClose (and at start).</summary>
 	public bool IsOpen { get; private set; }
 
-	private GameObject _goClose;
-	private GameObject _goOpen;
-	private bool _bound;
+	GameObject _close;
+	GameObject _open;
 
 	void Awake()
 	{
-		Bind();
-	}
-
-	private void Bind()
-	{
-		if (_bound) return;
-		_bound = true;
-		Transform t = transform.Find("spClose");
-		_goClose = t != null ? t.gameObject : null;
-		t = transform.Find("spOpen");
-		_goOpen = t != null ? t.gameObject : null;
-		Show();
+		_close = transform.Find("spClose").gameObject;
+		_open = transform.Find("spOpen").gameObject;
+		SetClose();
 	}
 
 	public void SetOpen()
 	{
-		Bind();
 		IsOpen = true;
-		Show();
+		_close.SetActive(false);
+		_open.SetActive(true);
 	}
 
 	public void SetClose()
 	{
-		Bind();
 		IsOpen = false;
-		Show();
-	}
-
-	private void Show()
-	{
-		if (_goClose != null) _goClose.SetActive(!IsOpen);
-		if (_goOpen != null) _goOpen.SetActive(IsOpen);
-	}
-
-	void OnDestroy()
-	{
-		_goClose = null;
-		_goOpen = null;
+		_close.SetActive(true);
+		_open.SetActive(false);
 	}
 }

@@ -1,49 +1,27 @@
 using UnityEngine;
 
 /// <summary>
-/// One chat line (Prefabs/lb_chatMsg: the line is the label itself). VChatTab keeps a list of
-/// them per panel, sets ChatData, redraws through InitLabel / SetLabel and on click reads ChatData
-/// back (whisper to the sender, join a room from a room message).
+/// One chat line (the label itself), showing the message of ChatData.
 /// </summary>
 public class VChatLabel : MonoBehaviour
 {
 	public VoUdChatMsg ChatData { get; set; }
 
-	private UILabel _label;
-
-	private UILabel Label()
-	{
-		if (_label == null)
-		{
-			_label = GetComponent<UILabel>();
-			if (_label == null) _label = GetComponentInChildren<UILabel>();
-		}
-		return _label;
-	}
+	UILabel _lb;
 
 	void Awake()
 	{
-		Label();
+		_lb = GetComponent<UILabel>();
 	}
 
-	/// <summary>Clears the text; ChatData is kept.</summary>
+	// Clears the text; ChatData is kept.
 	public void InitLabel()
 	{
-		UILabel lb = Label();
-		if (lb != null) lb.text = string.Empty;
+		_lb.text = string.Empty;
 	}
 
-	/// <summary>Writes the chat text of ChatData, built by GameDataManager.MakeMessage.</summary>
 	public void SetLabel()
 	{
-		UILabel lb = Label();
-		if (lb == null) return;
-		lb.text = ChatData != null ? GameDataManager.GetInstance().MakeMessage(ChatData) : string.Empty;
-	}
-
-	void OnDestroy()
-	{
-		ChatData = null;
-		_label = null;
+		_lb.text = GameDataManager.GetInstance().MakeMessage(ChatData);
 	}
 }

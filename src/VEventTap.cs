@@ -1,189 +1,121 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Model.UserData.vo;
+using Util;
 
 /// <summary>
-/// The event tab (large popup 26, Prefabs/Popup/LargePopup/EventTap, found by NetReciveEvent as
-/// "EventTap(Clone)"). Two events run side by side, A and B (EEventType), one per tab button. The
-/// tab asks the server for the shown event (Event.INFO with its type); the reply handler stores it
-/// and calls tabStart, which draws the event's name, description, remaining time, the player's
-/// points and rank and the top ten of the standings. The award button asks for the reward
-/// (Event.REQUITAL with the type) while it is not yet received; the reply handler calls
-/// ReceiveEnd. The remaining time counts down here, once a second; VMController takes the time
-/// spent in the background off it through GetEventTime / SetEventTime.
+/// Event tab of the large popup: events A and B with their standings, reward and remaining time.
 /// </summary>
 public class VEventTap : MonoBehaviour
 {
-	private const int RANK_ROWS = 10;
-
-	private int _type;
-	private int _eventTime;
-	private float _tick;
-
-	private GameObject _tabBtnA;
-	private GameObject _tabBtnB;
-	private GameObject _getBtn;
-
 	private UILabel _lbName;
 	private UILabel _lbDesc;
 	private UILabel _lbTime;
 	private UILabel _lbPoint;
 	private UILabel _lbRank;
 	private UILabel _lbRequital;
-
-	/// <summary>Per standings row: UserName, UserPoint, UserRank.</summary>
-	private UILabel[][] _rankLbs;
-
-	private bool _bound;
+	private UILabel[][] _slotLbl;
+	private GameObject _getBtn;
+	private int _type;
+	private int _eventTime;
+	private float _tick;
 
 	void Awake()
 	{
-		Bind();
+		_lbName = transform.Find("Tap2/LabelSystem/lb_EventName").GetComponent<UILabel>();
+		_lbDesc = transform.Find("Tap2/LabelSystem/lb_EventDesc").GetComponent<UILabel>();
+		_lbTime = transform.Find("Tap2/LabelSystem/lb_EventTime").GetComponent<UILabel>();
+		_lbPoint = transform.Find("Tap2/LabelSystem/lb_EventPoint").GetComponent<UILabel>();
+		_lbRank = transform.Find("Tap2/LabelSystem/lb_EventRank").GetComponent<UILabel>();
+		_lbRequital = transform.Find("Tap2/LabelSystem/lb_EventRequital").GetComponent<UILabel>();
+
+		_slotLbl = new UILabel[10][];
+		for (int i = 0; i < 10; i++)
+		{
+			Transform row = transform.Find("Tap1/RankingPanel/Slot/Ranker" + i);
+			_slotLbl[i] = new UILabel[3];
+			_slotLbl[i][0] = row.Find("UserName").GetComponent<UILabel>();
+			_slotLbl[i][1] = row.Find("UserPoint").GetComponent<UILabel>();
+			_slotLbl[i][2] = row.Find("UserRank").GetComponent<UILabel>();
+		}
+
+		_getBtn = transform.Find("Tap2/GetawardBtn").gameObject;
+		UIEventListener.Get(_getBtn).onClick += OnClickEvent;
+		UIEventListener.Get(transform.Find("TapBtn/EventTabbtn1").gameObject).onClick += OnClickEvent;
+		UIEventListener.Get(transform.Find("TapBtn/EventTabbtn2").gameObject).onClick += OnClickEvent;
 	}
 
 	void Start()
 	{
 		_type = (int)EEventType.A;
-		Clear();
+		clearTab();
 		SMSendManager.GetInstance().RequestEventInfo(_type);
 	}
 
-	private void Bind()
-	{
-		if (_bound) return;
-		_bound = true;
-
-		_tabBtnA = FindGo("TapBtn/EventTabbtn1");
-		_tabBtnB = FindGo("TapBtn/EventTabbtn2");
-		_getBtn = FindGo("Tap2/GetawardBtn");
-
-		_lbName = FindLabel("Tap2/LabelSystem/lb_EventName");
-		_lbDesc = FindLabel("Tap2/LabelSystem/lb_EventDesc");
-		_lbTime = FindLabel("Tap2/LabelSystem/lb_EventTime");
-		_lbPoint = FindLabel("Tap2/LabelSystem/lb_EventPoint");
-		_lbRank = FindLabel("Tap2/LabelSystem/lb_EventRank");
-		_lbRequital = FindLabel("Tap2/LabelSystem/lb_EventRequital");
-
-		_rankLbs = new UILabel[RANK_ROWS][];
-		for (int i = 0; i < RANK_ROWS; i++)
-		{
-			string row = "Tap1/RankingPanel/Slot/Ranker" + i + "/";
-			_rankLbs[i] = new UILabel[3];
-			_rankLbs[i][0] = FindLabel(row + "UserName");
-			_rankLbs[i][1] = FindLabel(row + "UserPoint");
-			_rankLbs[i][2] = FindLabel(row + "UserRank");
-		}
-
-		if (_tabBtnA != null) UIEventListener.Get(_tabBtnA).onClick += OnClickEvent;
-		if (_tabBtnB != null) UIEventListener.Get(_tabBtnB).onClick += OnClickEvent;
-		if (_getBtn != null)
-		{
-			UIEventListener.Get(_getBtn).onClick += OnClickEvent;
-			_getBtn.SetActive(false);
-		}
-	}
-
 	/// <summary>
-	/// Redraws the tab from the stored event of the shown type; called by the EVENT_INFO reply
-	/// handler while the tab is open.
+	/// Redraws the tab from the stored event of the shown type; an event not running leaves it
+	/// empty but for the standings.
 	/// </summary>
 	public void tabStart()
 	{
-		Bind();
+		clearTab();
 		DaoUdEvent dao = UserDataManager.GetInstance().Event;
 		VoUdEvent ev = dao.getEvent();
+		List<VoUdEventPlayer> players = _type == (int)EEventType.B ? dao.getPlayerB() : dao.getPlayerA();
 
-		string name = null;
-		string desc = null;
-		int remain = 0;
-		bool received = false;
-		bool hasEvent = false;
-		List<VoUdEventPlayer> players;
-		if (_type == (int)EEventType.B)
+		// The player's own line in the standings gives the rank.
+		int myRank = 0;
+		for (int i = 0; i < players.Count; i++)
 		{
-			hasEvent = ev.bEvent != null;
-			if (hasEvent)
+			if (players[i].OwnerID == UserDataManager.GetInstance().Player.GetOwnerPlayerID())
+				myRank = players[i].Ranking;
+			if (i < 10)
 			{
-				name = ev.bEvent.Name;
-				desc = ev.bEvent.Desc;
+				_slotLbl[i][0].text = players[i].NickName;
+				_slotLbl[i][1].text = CommonUtil.GetInstance().ConvNumToStr(players[i].Point);
+				_slotLbl[i][2].text = players[i].Ranking.ToString();
 			}
+		}
+
+		int remain;
+		bool received;
+		if (_type == (int)EEventType.A && ev.aEvent != null)
+		{
+			_lbName.text = GameDataManager.GetInstance().GetLang(ev.aEvent.Name);
+			_lbDesc.text = GameDataManager.GetInstance().GetLang(ev.aEvent.Desc);
+			// A rewards the coins of the rank reward table.
+			if (myRank > 0)
+				_lbRequital.text = CommonUtil.GetInstance().ConvNumToStr(GameDataManager.GetInstance().GetEventVal(myRank));
+			remain = ev.aEventRemainTime;
+			received = ev.aEventIsReceive;
+		}
+		else if (_type == (int)EEventType.B && ev.bEvent != null)
+		{
+			_lbName.text = GameDataManager.GetInstance().GetLang(ev.bEvent.Name);
+			_lbDesc.text = GameDataManager.GetInstance().GetLang(ev.bEvent.Desc);
+			// B rewards reaching the points it needs.
+			_lbRequital.text = dao.CurrentPoint + "/" + ev.bEvent.RequitalNeedPN;
 			remain = ev.bEventRemainTime;
 			received = ev.bEventIsReceive;
-			players = dao.getPlayerB();
 		}
 		else
 		{
-			hasEvent = ev.aEvent != null;
-			if (hasEvent)
-			{
-				name = ev.aEvent.Name;
-				desc = ev.aEvent.Desc;
-			}
-			remain = ev.aEventRemainTime;
-			received = ev.aEventIsReceive;
-			players = dao.getPlayerA();
+			return;
 		}
 
-		SetText(_lbName, hasEvent ? Lang(name) : string.Empty);
-		SetText(_lbDesc, hasEvent ? Lang(desc) : string.Empty);
-		SetText(_lbPoint, hasEvent ? Util.CommonUtil.GetInstance().ConvNumToStr(dao.CurrentPoint) : string.Empty);
-
-		// The player's own line in the standings gives the rank; not listed shows "-".
-		int myRank = 0;
-		double me = UserDataManager.GetInstance().Player.GetOwnerPlayerID();
-		if (players != null)
-		{
-			foreach (VoUdEventPlayer p in players)
-			{
-				if (p != null && p.OwnerID == me) myRank = p.Ranking;
-			}
-		}
-		SetText(_lbRank, !hasEvent ? string.Empty : (myRank > 0 ? myRank.ToString() : "-"));
-
-		// A: the coins of the rank reward table for the player's rank; B: points against the
-		// points the reward needs.
-		string requital = string.Empty;
-		if (hasEvent)
-		{
-			if (_type == (int)EEventType.B)
-			{
-				requital = dao.CurrentPoint + "/" + ev.bEvent.RequitalNeedPN;
-			}
-			else if (myRank > 0)
-			{
-				requital = Util.CommonUtil.GetInstance().ConvNumToStr(GameDataManager.GetInstance().GetEventVal(myRank));
-			}
-		}
-		SetText(_lbRequital, requital);
-
-		ClearRanking();
-		if (players != null)
-		{
-			int row = 0;
-			foreach (VoUdEventPlayer p in players)
-			{
-				if (row >= RANK_ROWS) break;
-				if (p == null) continue;
-				SetText(_rankLbs[row][0], p.NickName ?? string.Empty);
-				SetText(_rankLbs[row][1], Util.CommonUtil.GetInstance().ConvNumToStr(p.Point));
-				SetText(_rankLbs[row][2], p.Ranking.ToString());
-				row++;
-			}
-		}
-
+		_lbPoint.text = CommonUtil.GetInstance().ConvNumToStr(dao.CurrentPoint);
+		_lbRank.text = myRank > 0 ? myRank.ToString() : "-";
 		// The reward can be asked for once per event; the server decides whether it is earned.
-		if (_getBtn != null) _getBtn.SetActive(hasEvent && !received);
-
-		SetEventTime(hasEvent ? remain : 0);
+		_getBtn.SetActive(!received);
+		SetEventTime(remain);
 	}
 
-	/// <summary>Called by the EVENT_REQUITAL reply handler once the reward is stored.</summary>
 	public void ReceiveEnd()
 	{
 		tabStart();
 	}
 
-	/// <summary>Remaining event time in seconds.</summary>
+	// Seconds; VMController takes the time spent in the background off it.
 	public int GetEventTime()
 	{
 		return _eventTime;
@@ -191,10 +123,9 @@ public class VEventTap : MonoBehaviour
 
 	public void SetEventTime(int seconds)
 	{
-		Bind();
-		_eventTime = seconds > 0 ? seconds : 0;
+		_eventTime = seconds;
 		_tick = 0f;
-		ShowTime();
+		_lbTime.text = GameTime.GetInstance().ConvertSecToMin(_eventTime);
 	}
 
 	void Update()
@@ -202,102 +133,50 @@ public class VEventTap : MonoBehaviour
 		if (_eventTime <= 0) return;
 		_tick += Time.deltaTime;
 		if (_tick < 1f) return;
+		// Whole seconds come off the remaining time; the fraction is kept.
 		int elapsed = (int)_tick;
 		_tick -= elapsed;
 		_eventTime = _eventTime > elapsed ? _eventTime - elapsed : 0;
-		ShowTime();
+		_lbTime.text = GameTime.GetInstance().ConvertSecToMin(_eventTime);
 	}
 
-	private void OnClickEvent(GameObject go)
+	void OnClickEvent(GameObject go)
 	{
 		EffectSoundManager.GetInstance().PlayEffectSound(EffectSoundManager.EFFECT_SOUND.BTN_1, false);
-		if (go == _tabBtnA || go == _tabBtnB)
-		{
-			int type = go == _tabBtnB ? (int)EEventType.B : (int)EEventType.A;
-			_type = type;
-			Clear();
-			SMSendManager.GetInstance().RequestEventInfo(_type);
-			return;
-		}
-		if (go == _getBtn)
+		if (go.name == "GetawardBtn")
 		{
 			SMSendManager.GetInstance().RequestReceiveRequital(_type);
+			return;
 		}
+		// EventTabbtn1 shows event A, EventTabbtn2 event B.
+		_type = go.name == "EventTabbtn2" ? (int)EEventType.B : (int)EEventType.A;
+		clearTab();
+		SMSendManager.GetInstance().RequestEventInfo(_type);
 	}
 
-	private void ShowTime()
+	void clearTab()
 	{
-		SetText(_lbTime, GameTime.GetInstance().ConvertSecToMin(_eventTime));
-	}
-
-	/// <summary>Empties the tab while the shown event is asked for.</summary>
-	private void Clear()
-	{
-		Bind();
-		SetText(_lbName, string.Empty);
-		SetText(_lbDesc, string.Empty);
-		SetText(_lbPoint, string.Empty);
-		SetText(_lbRank, string.Empty);
-		SetText(_lbRequital, string.Empty);
-		ClearRanking();
-		if (_getBtn != null) _getBtn.SetActive(false);
-		SetEventTime(0);
-	}
-
-	private void ClearRanking()
-	{
-		for (int i = 0; i < RANK_ROWS; i++)
+		_lbName.text = string.Empty;
+		_lbDesc.text = string.Empty;
+		_lbPoint.text = string.Empty;
+		_lbRank.text = string.Empty;
+		_lbRequital.text = string.Empty;
+		for (int i = 0; i < 10; i++)
 		{
 			for (int c = 0; c < 3; c++)
 			{
-				SetText(_rankLbs[i][c], string.Empty);
+				_slotLbl[i][c].text = string.Empty;
 			}
 		}
+		_getBtn.SetActive(false);
+		SetEventTime(0);
 	}
 
-	private GameObject FindGo(string path)
-	{
-		Transform t = transform.Find(path);
-		return t != null ? t.gameObject : null;
-	}
-
-	private UILabel FindLabel(string path)
-	{
-		Transform t = transform.Find(path);
-		return t != null ? t.GetComponent<UILabel>() : null;
-	}
-
-	private static void SetText(UILabel lb, string text)
-	{
-		if (lb != null) lb.text = text;
-	}
-
-	private static string Lang(string key)
-	{
-		string s = GameDataManager.GetInstance().GetLang(key);
-		return s ?? string.Empty;
-	}
-
-	/// <summary>Disabling the popup destroys the tab, as the other large-popup tabs do.</summary>
+	/// <summary>
+	/// Disabling the popup destroys the tab, as the other large-popup tabs do.
+	/// </summary>
 	void OnDisable()
 	{
 		Destroy(gameObject);
-	}
-
-	void OnDestroy()
-	{
-		if (_tabBtnA != null) UIEventListener.Get(_tabBtnA).onClick -= OnClickEvent;
-		if (_tabBtnB != null) UIEventListener.Get(_tabBtnB).onClick -= OnClickEvent;
-		if (_getBtn != null) UIEventListener.Get(_getBtn).onClick -= OnClickEvent;
-		_tabBtnA = null;
-		_tabBtnB = null;
-		_getBtn = null;
-		_lbName = null;
-		_lbDesc = null;
-		_lbTime = null;
-		_lbPoint = null;
-		_lbRank = null;
-		_lbRequital = null;
-		_rankLbs = null;
 	}
 }
