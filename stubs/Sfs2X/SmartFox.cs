@@ -131,9 +131,10 @@ namespace Sfs2X
             LastJoinedRoom = null;
         }
 
+        // Dispatches the events queued before the call; what a listener causes (e.g. Disconnect's CONNECTION_LOST) waits for the next call.
         public void ProcessEvents()
         {
-            while (queue.TryDequeue(out var item))
+            for (int n = queue.Count; n > 0 && queue.TryDequeue(out var item); n--)
             {
                 var e = item as BaseEvent ?? Receive((ISFSObject)item);
                 if (e == null) continue;

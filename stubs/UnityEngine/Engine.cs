@@ -10,12 +10,14 @@ namespace UnityEngine
     {
         public static string AssetsRoot = "Assets";
         public static string PrefsFile;
+        public static SystemLanguage SystemLanguage = SystemLanguage.English; // the device's language (Application.systemLanguage)
         public static bool QuitRequested { get; internal set; }
         public static List<Exception> Errors { get; } = new List<Exception>();
         public static IEnumerable<GameObject> Roots => Scene.roots.ToArray();
 
         public static void LoadLevel(string name) => Scene.LoadLevelNow(name);
         public static void PressKey(KeyCode key) => Input.s_pending.Add(key);
+        public static void PressMouseButton(int button) => Input.s_pendingButtons.Add(button);
 
         public static void Frame(float deltaTime)
         {
@@ -51,7 +53,7 @@ namespace UnityEngine
             Scene.Reset();
             Coroutines.Reset();
             Resources.s_cache.Clear();
-            Input.s_pending.Clear(); Input.s_now.Clear();
+            Input.s_pending.Clear(); Input.s_now.Clear(); Input.s_pendingButtons.Clear(); Input.s_nowButtons.Clear();
             Time.s_time = Time.s_levelTime = 0; Time.s_delta = 0f; Time.s_frame = 0;
             QuitRequested = false;
             Errors.Clear();

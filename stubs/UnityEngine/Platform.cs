@@ -24,7 +24,7 @@ namespace UnityEngine
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static bool isEditor => false;
         public static bool isWebPlayer => false;
-        public static SystemLanguage systemLanguage => SystemLanguage.English;
+        public static SystemLanguage systemLanguage => EngineHost.SystemLanguage;
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 
         public static void LoadLevel(string name) { Scene.pendingLevel = name; Scene.pendingOp = null; }
@@ -56,15 +56,19 @@ namespace UnityEngine
     public sealed class Input
     {
         internal static readonly HashSet<KeyCode> s_pending = new HashSet<KeyCode>(), s_now = new HashSet<KeyCode>();
+        internal static readonly HashSet<int> s_pendingButtons = new HashSet<int>(), s_nowButtons = new HashSet<int>();
         internal static void BeginFrame()
         {
             s_now.Clear();
             s_now.UnionWith(s_pending);
             s_pending.Clear();
+            s_nowButtons.Clear();
+            s_nowButtons.UnionWith(s_pendingButtons);
+            s_pendingButtons.Clear();
         }
         public static bool GetKeyDown(KeyCode key) => s_now.Contains(key);
         public static bool GetKeyUp(KeyCode key) => s_now.Contains(key);
-        public static bool GetMouseButtonDown(int button) => false;
+        public static bool GetMouseButtonDown(int button) => s_nowButtons.Contains(button);
         public static int touchCount => 0;
         public static Touch GetTouch(int index) => new Touch();
     }
@@ -95,15 +99,17 @@ namespace UnityEngine
         public static bool ready => true;
     }
 
+    // No Java here: calls do nothing; a call or field giving a Java object gives another such do-nothing object, others their default.
     public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args) { }
         public void Dispose() { }
         public void Call(string methodName, params object[] args) { }
-        public ReturnType Call<ReturnType>(string methodName, params object[] args) => default(ReturnType);
-        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) => default(ReturnType);
-        public FieldType Get<FieldType>(string fieldName) => default(FieldType);
-        public FieldType GetStatic<FieldType>(string fieldName) => default(FieldType);
+        public ReturnType Call<ReturnType>(string methodName, params object[] args) => Nothing<ReturnType>();
+        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) => Nothing<ReturnType>();
+        public FieldType Get<FieldType>(string fieldName) => Nothing<FieldType>();
+        public FieldType GetStatic<FieldType>(string fieldName) => Nothing<FieldType>();
+        static T Nothing<T>() => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("") : default(T);
     }
 
     public class AndroidJavaClass : AndroidJavaObject

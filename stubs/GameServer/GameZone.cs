@@ -1,0 +1,59 @@
+// Stand-in for the game server (zone RomeExtension): log-in with the session key the login zone issued; request groups answer the game's requests.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Sfs2X.Entities.Data;
+
+namespace GameServer
+{
+    // A group of game-zone requests: the commands "<Group>.<NAME>" (Player.LOGIN, Hero.LIST...). Every non-abstract class of this
+    // assembly implementing it is made once per server (constructor taking the GameZone, or none) and gets its group's requests.
+    internal interface IRequestGroup
+    {
+        string Group { get; }
+        void Handle(Session s, string cmd, ISFSObject p);  // s.Account / s.Character: the logged-in player
+    }
+
+    internal sealed class GameZone : IZone
+    {
+        internal const string ZoneName = "RomeExtension";
+        internal readonly Server Server;
+        readonly Dictionary<string, IRequestGroup> groups = new Dictionary<string, IRequestGroup>();
+
+        internal GameZone(Server server)
+        {
+            Server = server;
+            foreach (var t in typeof(GameZone).Assembly.GetTypes())
+            {
+                if (t.IsAbstract || !typeof(IRequestGroup).IsAssignableFrom(t)) continue;
+                var ctor = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, new[] { typeof(GameZone) });
+                var g = (IRequestGroup)(ctor != null ? ctor.Invoke(new object[] { this }) : Activator.CreateInstance(t, true));
+                groups.Add(g.Group, g);
+            }
+        }
+
+        public string Name => ZoneName;
+
+        // NetWorkManager.LoginServer: LoginRequest(e-mail, session key, zone, {s chkey, i seed, i sval, d opid}).
+        public void Login(Session s, string user, string key, ISFSObject p)
+        {
+            var c = Server.Accounts.BySessionKey(key);
+            double opid = p.GetDouble("opid");
+            if (c == null || !string.Equals(c.Account.Email, user, StringComparison.OrdinalIgnoreCase) || (opid != 0 && opid != c.Idx))
+            {
+                s.SendLoginError(3, "Bad session key for " + user);   // SFS code 3: bad password -> LOGIN_ERROR
+                return;
+            }
+            s.Account = c.Account; s.Character = c; s.LoggedIn = true;
+            s.SendLogin(user, null);
+        }
+
+        public void Request(Session s, string cmd, ISFSObject p)
+        {
+            int dot = cmd.IndexOf('.');
+            if (groups.TryGetValue(dot < 0 ? cmd : cmd.Substring(0, dot), out var g)) g.Handle(s, cmd, p);
+        }
+
+        public void Disconnected(Session s) { }
+    }
+}
