@@ -19,6 +19,7 @@ namespace GameServer
         internal const string ZoneName = "RomeExtension";
         internal readonly Server Server;
         readonly Dictionary<string, IRequestGroup> groups = new Dictionary<string, IRequestGroup>();
+        readonly Dictionary<int, PlayerState> states = new Dictionary<int, PlayerState>();   // by character id, for the server's life
 
         internal GameZone(Server server)
         {
@@ -52,6 +53,17 @@ namespace GameServer
         {
             int dot = cmd.IndexOf('.');
             if (groups.TryGetValue(dot < 0 ? cmd : cmd.Substring(0, dot), out var g)) g.Handle(s, cmd, p);
+            else Console.Error.WriteLine("[GameServer] no request group answers " + cmd);
+        }
+
+        // The logged-in character's state, made from the seed the first time (also kept in s.State).
+        internal PlayerState StateOf(Session s)
+        {
+            if (s.State is PlayerState st) return st;
+            if (!states.TryGetValue(s.Character.Idx, out st))
+                states[s.Character.Idx] = st = PlayerState.FromSeed(s.Character.Idx, s.Character.NickName, PlayerState.Now());
+            s.State = st;
+            return st;
         }
 
         public void Disconnected(Session s) { }

@@ -210,7 +210,7 @@ namespace Sfs2X.Core
     {
         public const string CONNECTION = "connection", CONNECTION_LOST = "connectionLost", LOGIN = "login", LOGIN_ERROR = "loginError",
             EXTENSION_RESPONSE = "extensionResponse", SOCKET_ERROR = "socketError";
-        internal SFSEvent(string type, Hashtable args) : base(type, args) { }
+        public SFSEvent(string type, Hashtable args) : base(type, args) { }   // public as in the SDK
     }
 
     public class SFSErrorCodes

@@ -291,15 +291,23 @@ namespace UnityEngine
                 var path = name.TrimStart('/');
                 int i = path.IndexOf('/');
                 string first = i < 0 ? path : path.Substring(0, i), rest = i < 0 ? "" : path.Substring(i + 1);
-                foreach (var r in roots)
-                {
-                    if (r.name != first || !r.m_activeSelf) continue;
-                    var t = rest.Length == 0 ? r.m_transform : r.m_transform.Find(rest);
-                    if (t != null && t.m_gameObject.activeInHierarchy) return t.m_gameObject;
-                }
+                bool rootOnly = name[0] == '/';
+                foreach (var r in roots.ToArray()) { var g = FindPath(r, first, rest, rootOnly); if (g != null) return g; }
                 return null;
             }
             foreach (var r in roots.ToArray()) { var g = FindRec(r, name); if (g != null) return g; }
+            return null;
+        }
+        static GameObject FindPath(GameObject g, string first, string rest, bool rootOnly)
+        {
+            if (!g.m_activeSelf) return null;
+            if (g.name == first)
+            {
+                var t = rest.Length == 0 ? g.m_transform : g.m_transform.Find(rest);
+                if (t != null && t.m_gameObject.activeInHierarchy) return t.m_gameObject;
+            }
+            if (rootOnly) return null;
+            foreach (var c in g.m_transform.m_children) { var r = FindPath(c.m_gameObject, first, rest, false); if (r != null) return r; }
             return null;
         }
         static GameObject FindRec(GameObject g, string name)

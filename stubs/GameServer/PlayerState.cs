@@ -1,0 +1,203 @@
+// Stand-in for the game server (game zone): one character's state, made from seed.json on its first Player.LOGIN and kept in memory for the server's life.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using Sfs2X.Entities.Data;
+
+namespace GameServer
+{
+    // Field names follow the client's Vo fields; PLAYER_INFO (PlayerInfo) writes them under the keys and SFS types the client's handlers read.
+    public sealed class PlayerState
+    {
+        // OwnerPlayer P1..P55 (NetRecivePlayer.ScPlayerInfo). P4, the player's level, is the level of building 1.
+        public double OwnerPlayerID;
+        public string NickName = "", Message = "";
+        public int Coin, MaxCoin, Food, MaxFood, SoldierCount, MaxSoldierCount, Point, Exploit, Fame, OldFame, MilitaryCommand;
+        public int EPlayerTitleID, EVIPID, VIPPoint, ECountryTypeID, ECityID, PageIndex, EObjectPositionID, CityLoyalty;
+        public int MaxDevelopBuildingCount, MaxHeroTrainingCount, MaxRecruitHeroCount, ESeasonID, EBattleCityID, DayForceBattleCount;
+        public int ProtectTime, MigrationTime, TutorialIndex, TutorialChar;   // times in seconds
+        public double OwnerGuildID = -1;
+        public int TreasureBox, TreasureBoxBuyCount, Offering, HighOffering, ExpBook, FreeResetHeroStat, GameBuff, PushOption, MCBuyCount;
+        public int[] AwakeningItems = new int[3];                            // A, B, C
+        public int ItemResetCount, FreeJarCount, FBSyncType, FaceBookState = -1, FaceBookCount, FaceBookTodayCount;
+        public double FaceBookID;
+        public string FaceBookName = "";
+        public int MaxInventoryCount, InvestmentCount, InvestmentRemainTime;
+
+        // OwnerBuilding: B1 upgrades today, B2/B3 free conscriptions and their wait (s), Building1..N the levels.
+        public int DayBuildingUpgradeCount, ConscriptionFreeCount, ConscriptionFreeRemainTime;
+        public int[] Buildings = new int[0];
+
+        public List<WaittingTime> WaittingTimes = new List<WaittingTime>();
+        public List<Hero> Heroes = new List<Hero>();
+        public List<Item> Items = new List<Item>();
+        public int[] Research = new int[22];                                 // R1..R22
+        public int ResearchUpgradeCount;                                     // R23
+        public string[] InfoBoard = new string[0];
+        public bool[] Update = new bool[7];                                  // feature flags, Config.Update_* ... MoreGameFlag
+        public int[] State = new int[4];                                     // isRoulette, eventFlg, worldFlg, Special_Event, winter..., NationalIndex
+
+        public int Level => Buildings.Length > 0 ? Buildings[0] : 0;
+
+        public sealed class WaittingTime
+        {
+            public double OwnerWaittingTimeID;
+            public int EWaittingTimeTypeID, IsWait;
+            public int RemainSeconds;   // in the seed; becomes EndsAt when the state is made
+            public long EndsAt;         // server clock (ms)
+            public ISFSObject ToSfs(long now)
+            {
+                var o = new SFSObject();
+                o.PutDouble("W1", OwnerWaittingTimeID); o.PutInt("W2", EWaittingTimeTypeID);
+                o.PutInt("W3", (int)Math.Max(0, (EndsAt - now + 999) / 1000)); o.PutInt("W4", IsWait);
+                return o;
+            }
+        }
+
+        public sealed class Hero
+        {
+            public double OwnerHeroID;
+            public int EHeroID, Level, Exp, SoldierCount, LeaderShip, Brave, Intellect, ESoldierTitleID, RebirthCount;
+            public int ETrainingTypeID, ETrainingTimeID, RemainTime, IsRecruit = 1, NewLeaderShip, NewBrave, NewIntellect, RebirthValue;
+            public int NormalAttack, NormalDefence, SkillAttack, SkillDefence, MagicAttack, MagicDefence;
+            public double CounterAttack, Resist, Critical, Evasion;
+            public int AAwakeningItem, BAwakeningItem, CAwakeningItem;
+            public ISFSObject ToSfs()   // NetReciveHero.GetConvertHero
+            {
+                var o = new SFSObject();
+                o.PutDouble("H1", OwnerHeroID);
+                int[] ints = { EHeroID, Level, Exp, SoldierCount, LeaderShip, Brave, Intellect, ESoldierTitleID, RebirthCount, ETrainingTypeID,
+                    ETrainingTimeID, RemainTime, IsRecruit, NewLeaderShip, NewBrave, NewIntellect, RebirthValue, NormalAttack, NormalDefence,
+                    SkillAttack, SkillDefence, MagicAttack, MagicDefence };
+                for (int i = 0; i < ints.Length; i++) o.PutInt("H" + (i + 2), ints[i]);
+                o.PutDouble("H25", CounterAttack); o.PutDouble("H26", Resist); o.PutDouble("H27", Critical); o.PutDouble("H28", Evasion);
+                o.PutInt("H29", AAwakeningItem); o.PutInt("H30", BAwakeningItem); o.PutInt("H31", CAwakeningItem);
+                return o;
+            }
+        }
+
+        public sealed class Item
+        {
+            public double OwnerItemID, OwnerHeroID;     // OwnerHeroID 0: in the storage
+            public int EItemID, EItemTypeID, Level, MainStat, SubStat, Count, IsTempItem, RemainTime;   // type 1 normal, 2 part, 3 treasure box
+            public int[] Jewelry = new int[4];
+            public int[] AddAbility = new int[3];
+            public double[] AddAbilityValue = new double[3];
+            public ISFSObject ToSfs()   // NetReciveItem.ConvertItem
+            {
+                var o = new SFSObject();
+                o.PutDouble("I1", OwnerItemID); o.PutDouble("I2", OwnerHeroID);
+                int[] ints = { EItemID, EItemTypeID, Level, MainStat, SubStat, Count, IsTempItem, RemainTime, Jewelry[0], Jewelry[1], Jewelry[2], Jewelry[3] };
+                for (int i = 0; i < ints.Length; i++) o.PutInt("I" + (i + 3), ints[i]);
+                for (int i = 0; i < 3; i++) { o.PutInt("I" + (15 + 2 * i), AddAbility[i]); o.PutDouble("I" + (16 + 2 * i), AddAbilityValue[i]); }
+                return o;
+            }
+        }
+
+        static readonly JsonSerializerOptions Json = new JsonSerializerOptions
+        {
+            IncludeFields = true, PropertyNameCaseInsensitive = true, ReadCommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true
+        };
+        static string seedText;
+
+        public static long Now() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+
+        // A new character's state: the seed file (seed.json beside this assembly) with the character's id and nickname. The seed's ids
+        // (heroes, items, waiting times) are numbered per character: OwnerPlayerID * 1000 + the seed's id.
+        public static PlayerState FromSeed(int ownerPlayerId, string nickName, long now)
+        {
+            seedText ??= File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(PlayerState).Assembly.Location), "seed.json"));
+            var s = JsonSerializer.Deserialize<PlayerState>(seedText, Json);
+            double Id(double seedId) => ownerPlayerId * 1000.0 + seedId;
+            s.OwnerPlayerID = ownerPlayerId;
+            s.NickName = nickName ?? "";
+            foreach (var h in s.Heroes) h.OwnerHeroID = Id(h.OwnerHeroID);
+            foreach (var i in s.Items) { i.OwnerItemID = Id(i.OwnerItemID); if (i.OwnerHeroID > 0) i.OwnerHeroID = Id(i.OwnerHeroID); }
+            foreach (var w in s.WaittingTimes) { w.OwnerWaittingTimeID = Id(w.OwnerWaittingTimeID); w.EndsAt = now + w.RemainSeconds * 1000L; }
+            return s;
+        }
+
+        public Hero FindHero(double ownerHeroId) => Heroes.Find(h => h.OwnerHeroID == ownerHeroId);
+
+        // The PLAYER_INFO reply (SMReceiveManager.OnExtensionResponse, NetRecivePlayer.ScPlayerInfo and the converters it calls).
+        public SFSObject PlayerInfo(long now)
+        {
+            var d = new SFSObject();
+            d.PutBoolArray("Update", Update);
+            d.PutSFSObject("OwnerPlayer", OwnerPlayer());
+
+            var b = new SFSObject();
+            b.PutInt("B1", DayBuildingUpgradeCount); b.PutInt("B2", ConscriptionFreeCount); b.PutInt("B3", ConscriptionFreeRemainTime);
+            for (int i = 0; i < Buildings.Length; i++) b.PutInt("Building" + (i + 1), Buildings[i]);
+            d.PutSFSObject("OwnerBuilding", b);
+
+            var waits = new SFSArray();
+            foreach (var w in WaittingTimes) if (w.EndsAt > now) waits.AddSFSObject(w.ToSfs(now));   // a finished one is not listed
+            d.PutSFSArray("OwnerWaittingTime", waits);
+            var heroes = new SFSArray();
+            foreach (var h in Heroes) heroes.AddSFSObject(h.ToSfs());
+            d.PutSFSArray("OwnerHero", heroes);
+            d.PutSFSArray("OwnerBattleFormation", new SFSArray());   // the data has no ebattleformation rows
+            d.PutDouble("Time", now);
+            d.PutSFSArray("Farm2", new SFSArray());
+            d.PutSFSArray("Mine2", new SFSArray());
+
+            var trade = new SFSObject();   // no trades: building level, received and sent counts 0
+            var t1 = new SFSObject();
+            t1.PutInt("T1", 0); t1.PutInt("T2", 0); t1.PutInt("T3", 0);
+            trade.PutSFSObject("T1", t1); trade.PutInt("T2", 0); trade.PutInt("T3", 0);
+            d.PutSFSObject("Trade", trade);
+
+            var quest = new SFSObject();   // no quests (the data has no equest rows), no expedition
+            quest.PutIntArray("Q1", new int[0]); quest.PutIntArray("Q2", new int[0]);
+            var senate = new SFSObject();
+            senate.PutInt("Q1", 0); senate.PutSFSArray("Q2", new SFSArray()); senate.PutInt("Q3", 0); senate.PutInt("Q4", 0);
+            quest.PutSFSObject("Q3", senate);
+            d.PutSFSObject("OwnerQuest", quest);
+
+            var research = new SFSObject();
+            for (int i = 0; i < 22; i++) research.PutInt("R" + (i + 1), i < Research.Length ? Research[i] : 0);
+            research.PutInt("R23", ResearchUpgradeCount);
+            d.PutSFSObject("OwnerResearch", research);
+
+            d.PutUtfStringArray("OwnerInfoBoard", InfoBoard);
+            d.PutInt("rlt", 0);
+            d.PutIntArray("State", State);
+            d.PutDoubleArray("FaceBookFriend", new double[0]);
+            d.PutSFSArray("SEVENT", new SFSArray());
+
+            var items = new SFSArray();
+            int inStorage = 0;
+            foreach (var i in Items) { items.AddSFSObject(i.ToSfs()); if (i.OwnerHeroID == 0 && i.IsTempItem != 1) inStorage++; }
+            d.PutSFSArray("OwnerItem", items);
+            d.PutInt("ItemCount", inStorage);
+
+            var city = new SFSObject();   // the player's city: ECityID, prosperity, country, share rate, page
+            city.PutInt("C1", ECityID); city.PutInt("C2", 0); city.PutInt("C3", ECountryTypeID); city.PutInt("C4", 0); city.PutInt("C5", PageIndex);
+            var cities = new SFSArray();
+            cities.AddSFSObject(city);
+            d.PutSFSArray("City", cities);
+            return d;
+        }
+
+        SFSObject OwnerPlayer()
+        {
+            var p = new SFSObject();
+            p.PutDouble("P1", OwnerPlayerID); p.PutUtfString("P2", NickName); p.PutUtfString("P3", Message);
+            int[] p4to31 = { Level, Coin, MaxCoin, Food, MaxFood, SoldierCount, MaxSoldierCount, Point, Exploit, Fame, OldFame, MilitaryCommand,
+                EPlayerTitleID, EVIPID, VIPPoint, ECountryTypeID, ECityID, PageIndex, EObjectPositionID, CityLoyalty, MaxDevelopBuildingCount,
+                MaxHeroTrainingCount, MaxRecruitHeroCount, ESeasonID, EBattleCityID, DayForceBattleCount, ProtectTime, MigrationTime };
+            for (int i = 0; i < p4to31.Length; i++) p.PutInt("P" + (i + 4), p4to31[i]);
+            p.PutDouble("P32", OwnerGuildID);
+            int[] p33to43 = { TutorialIndex, TutorialChar, TreasureBox, TreasureBoxBuyCount, Offering, HighOffering, ExpBook, FreeResetHeroStat,
+                GameBuff, PushOption, MCBuyCount };
+            for (int i = 0; i < p33to43.Length; i++) p.PutInt("P" + (i + 33), p33to43[i]);
+            p.PutIntArray("P44", AwakeningItems);
+            p.PutInt("P45", ItemResetCount); p.PutInt("P46", FreeJarCount); p.PutInt("P47", FBSyncType); p.PutInt("P48", FaceBookState);
+            p.PutDouble("P49", FaceBookID); p.PutUtfString("P50", FaceBookName); p.PutInt("P51", FaceBookCount); p.PutInt("P52", FaceBookTodayCount);
+            p.PutInt("P53", MaxInventoryCount); p.PutInt("P54", InvestmentCount); p.PutInt("P55", InvestmentRemainTime);
+            return p;
+        }
+    }
+}
