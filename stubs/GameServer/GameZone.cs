@@ -61,7 +61,7 @@ namespace GameServer
         {
             if (s.State is PlayerState st) return st;
             if (!states.TryGetValue(s.Character.Idx, out st))
-                states[s.Character.Idx] = st = PlayerState.FromSeed(s.Character.Idx, s.Character.NickName, PlayerState.Now());
+                states[s.Character.Idx] = st = PlayerState.FromSeed(s.Character.Idx, s.Character.NickName, PlayerState.Now(), Server.Beginners);
             s.State = st;
             return st;
         }

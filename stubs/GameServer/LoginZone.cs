@@ -1,17 +1,24 @@
 // Stand-in for the game's login server (zone LoginGlobalExtension): sign-up, log-in, password change, channel list, channel select, nickname, server merge.
 using System;
+using System.Linq;
 using Sfs2X.Entities.Data;
 
 namespace GameServer
 {
-    // Answers what SmartFoxConnection_Login sends (MsgLogin; ChannelSelect.* from VChannelSelect, VServerChange, the CreateName screen)
+    // Answers what SmartFoxConnection_Login sends (MsgLogin; ChannelSelect.* from VChannelSelect, VServerChange, VCreateName)
     // with the keys its OnLogin / OnExtResponse read. Errors the client has no code for come back as `emsg` (shown as a popup).
     internal sealed class LoginZone : IZone
     {
-        internal const int ChannelIdx = 1;
+        // Two channels, both the game zone on this server: Local 1, and Local 2 which is being merged into it (ismerge 1:
+        // VServerChange offers to move a Local 2 character to MergeDestinationChannel).
+        internal const int ChannelIdx = 1, MergedChannelIdx = 2, MergeDestinationChannel = ChannelIdx;
         internal const int ChannelVersion = 0;   // = Config.ClientChannelVersion, which the client never assigns
-        internal const string ChannelName = "Local 1", ChannelKey = "local1";
-        internal string[] Notices = new string[0];   // `noti`: VChannelSelect shows each in its notice panel
+        static readonly string[] ChannelNames = { "Local 1", "Local 2" }, ChannelKeys = { "local1", "local2" };
+        internal string[] Notices =              // `noti`: VChannelSelect shows them one by one in its notice panel
+        {
+            "Welcome! Local 2 is being merged into Local 1: a Local 2 character can move there from the server list.",
+            "Maintenance every Thursday from 04:00 to 06:00 (server time).",
+        };
 
         readonly Server server;
         internal LoginZone(Server server) { this.server = server; }
@@ -38,7 +45,8 @@ namespace GameServer
                         d.PutInt("createok", 1);
                         d.PutInt("idx", s.Account.Idx);
                         d.PutSFSArray("channelinfo", Channels());
-                        d.PutInt("MergeDestinationChannel", ChannelIdx);
+                        d.PutInt("MergeDestinationChannel", MergeDestinationChannel);
+                        d.PutUtfStringArray("noti", Notices);
                     }
                     break;
                 case -1:
@@ -64,7 +72,7 @@ namespace GameServer
             d.PutInt("useridx", a.Idx);
             d.PutInt("status", 0);
             d.PutInt("isgm", 0);
-            d.PutInt("MergeDestinationChannel", ChannelIdx);
+            d.PutInt("MergeDestinationChannel", MergeDestinationChannel);
             d.PutSFSArray("chinfo", Channels());
             var chars = new SFSArray();
             foreach (var c in a.Characters)
@@ -79,17 +87,24 @@ namespace GameServer
             d.PutUtfStringArray("noti", Notices);
         }
 
-        // The one channel: the game zone on this same server.
         SFSArray Channels()
         {
-            var o = new SFSObject();
-            o.PutInt("idx", ChannelIdx); o.PutUtfString("ip", "127.0.0.1"); o.PutInt("port", server.Port);
-            o.PutUtfString("zonename", GameZone.ZoneName); o.PutUtfString("channelname", ChannelName); o.PutUtfString("channelkey", ChannelKey);
-            o.PutInt("status", 0); o.PutInt("max", 1000); o.PutInt("count", 0); o.PutInt("version", ChannelVersion); o.PutInt("ismerge", 0);
             var a = new SFSArray();
-            a.AddSFSObject(o);
+            for (int i = 0; i < ChannelNames.Length; i++)
+            {
+                var o = new SFSObject();
+                o.PutInt("idx", i + 1); o.PutUtfString("ip", "127.0.0.1"); o.PutInt("port", server.Port);
+                o.PutUtfString("zonename", GameZone.ZoneName); o.PutUtfString("channelname", ChannelNames[i]); o.PutUtfString("channelkey", ChannelKeys[i]);
+                o.PutInt("status", 0); o.PutInt("max", 1000); o.PutInt("count", 0); o.PutInt("version", ChannelVersion);
+                o.PutInt("ismerge", i + 1 == MergedChannelIdx ? 1 : 0);
+                a.AddSFSObject(o);
+            }
             return a;
         }
+
+        // ChkNick: -1 not 2 to 12 long, 1 not only letters and digits, 2 taken, 0 free.
+        int CheckNick(string nick) =>
+            nick.Length < 2 || nick.Length > 12 ? -1 : !nick.All(char.IsLetterOrDigit) ? 1 : Accounts.NickTaken(nick, null) ? 2 : 0;
 
         public void Request(Session s, string cmd, ISFSObject p)
         {
@@ -101,30 +116,35 @@ namespace GameServer
             {
                 case "ChannelSelect.CHSelect": // {i cidx, i loginUidx} -> the account's character there, made (no nickname) if new
                     reply = "CHSelectResult";
-                    if (p.GetInt("cidx") != ChannelIdx) { r.PutInt("result", 2); break; }
-                    c = Accounts.CharacterOn(a, ChannelIdx);
+                    int cidx = p.GetInt("cidx");
+                    if (cidx < 1 || cidx > ChannelNames.Length) { r.PutInt("result", 2); break; }
+                    c = Accounts.CharacterOn(a, cidx);
+                    s.State = c;   // the character that ChkNick / CNick name next
                     r.PutInt("result", 1);
                     r.PutInt("chidx", c.ChannelId); r.PutInt("uchidx", c.Idx);
                     r.PutUtfString("sk", c.SessionKey); r.PutUtfString("fc", c.FCode);
                     break;
-                case "ChannelSelect.ChkNick": // {s nick} -> result 0 free, 1 empty, 2 taken
+                case "ChannelSelect.ChkNick": // {s nick}
                     reply = "ChkNickResult";
-                    r.PutInt("result", nick.Length == 0 ? 1 : Accounts.NickTaken(nick, a.Characters.Find(x => x.ChannelId == ChannelIdx)) ? 2 : 0);
+                    r.PutInt("result", CheckNick(nick));
                     break;
-                case "ChannelSelect.CNick": // {s nick, i htype?} -> the account's character on the channel takes the nickname
+                case "ChannelSelect.CNick": // {s nick, i htype} -> the character being made (CHSelect, or the account's unnamed one) takes them
                     reply = "CNickResult";
-                    if (nick.Length == 0) { r.PutUtfString("emsg", "Empty nickname"); break; }
-                    c = Accounts.CharacterOn(a, ChannelIdx);
-                    if (Accounts.NickTaken(nick, c)) { r.PutInt("result", 2); break; }
+                    c = s.State as Character ?? a.Characters.Find(x => x.NickName.Length == 0);
+                    if (c == null || c.NickName.Length > 0) { r.PutUtfString("emsg", "No character to name"); break; }
+                    int check = CheckNick(nick);
+                    if (check == 2) { r.PutInt("result", 2); break; }
+                    if (check != 0) { r.PutUtfString("emsg", "Invalid nickname: " + nick); break; }
                     c.NickName = nick;
-                    if (p.ContainsKey("htype")) c.HeroType = p.GetInt("htype");
+                    c.HeroType = p.GetInt("htype");
                     r.PutInt("result", 1);
                     break;
-                case "ChannelSelect.ChannelChange": // {i uid, i schid, d opid} -> that character moves to the merge destination (the one channel)
+                case "ChannelSelect.ChannelChange": // {i uid, i schid, d opid} -> that character of the merged channel moves to the destination
                     reply = "CChResult";
                     c = a.Characters.Find(x => x.ChannelId == p.GetInt("schid") && x.Idx == (int)p.GetDouble("opid"));
-                    if (c == null) { r.PutInt("result", 2); break; }
-                    c.ChannelId = ChannelIdx;
+                    if (c == null || p.GetInt("uid") != a.Idx || c.ChannelId != MergedChannelIdx || a.Characters.Exists(x => x.ChannelId == MergeDestinationChannel))
+                    { r.PutInt("result", 2); break; }
+                    c.ChannelId = MergeDestinationChannel;
                     r.PutInt("result", 1); r.PutDouble("opid", c.Idx);
                     break;
                 default:

@@ -20,10 +20,24 @@ namespace GameServer
                     break;
                 case "Player.START": // {s PlayerID}, sent from the city: the client handles no reply
                     break;
+                case "Player.ADDSLOT": // {i P1 slot kind} -> PLAYER_DEVELOPSLOT
+                    PlayerSlots.AddSlot(zone, s, p);
+                    break;
+                case "Player.BUYMC": // {i P1 commands}: bought for espendtable MilitaryCommandGold (row: buys today + 1) -> P1 command, P2 buys, P3 gold
+                    var b = zone.StateOf(s);
+                    b.Point -= zone.Row("espendtable", "idx", b.MCBuyCount + 1)?.Int("MilitaryCommandGold") ?? 0;
+                    b.MilitaryCommand += p.GetInt("P1"); b.MCBuyCount++;
+                    var mc = new SFSObject();
+                    mc.PutInt("P1", b.MilitaryCommand); mc.PutInt("P2", b.MCBuyCount); mc.PutInt("P3", b.Point);
+                    s.SendExt("PLAYER_BUYMC", mc);
+                    break;
                 case "Player.SERVERTIME": // -> P1 the server time (Java ms)
                     var r = new SFSObject();
                     r.PutDouble("P1", PlayerState.Now());
                     s.SendExt("PLAYER_SERVERTIME", r);
+                    break;
+                case "Player.TAXINFO": case "Player.TAXRECEIVE": case "Player.TAXFORCEDRECEIVE": case "Player.CHOICETAXEVENT":
+                    TaxRequests.Handle(zone, s, cmd, p);
                     break;
             }
         }

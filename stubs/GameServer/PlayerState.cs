@@ -2,7 +2,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using Sfs2X.Entities.Data;
 
 namespace GameServer
@@ -24,6 +26,15 @@ namespace GameServer
         public double FaceBookID;
         public string FaceBookName = "";
         public int MaxInventoryCount, InvestmentCount, InvestmentRemainTime;
+
+        // Tax (VoUdTax): collections left today, paid collections today, the pending tax event (0: none). Promotion: the title's
+        // salary not yet taken, and when the next donation is allowed (server clock, ms).
+        public int DayReceiveTaxCount, DayForcedReceiveTaxCount, ETaxEventID;
+        public bool IsReceivePay = true;
+        public long DonationEndsAt;
+
+        // Tavern (VoUdBar): talks today, the visitor there (ebarvisit idx), refreshes today.
+        public int BarVisitCount, EBarVisitID = 1, BarRefreshCount;
 
         // OwnerBuilding: B1 upgrades today, B2/B3 free conscriptions and their wait (s), Building1..N the levels.
         public int DayBuildingUpgradeCount, ConscriptionFreeCount, ConscriptionFreeRemainTime;
@@ -103,12 +114,20 @@ namespace GameServer
 
         public static long Now() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
-        // A new character's state: the seed file (seed.json beside this assembly) with the character's id and nickname. The seed's ids
-        // (heroes, items, waiting times) are numbered per character: OwnerPlayerID * 1000 + the seed's id.
-        public static PlayerState FromSeed(int ownerPlayerId, string nickName, long now)
+        // A new character's state: the seed file (seed.json beside this assembly) with the character's id and nickname; for a beginner,
+        // with the fields of the seed's "Beginner" entry in place of its own. The seed's ids (heroes, items, waiting times) are numbered
+        // per character: OwnerPlayerID * 1000 + the seed's id.
+        public static PlayerState FromSeed(int ownerPlayerId, string nickName, long now, bool beginner = false)
         {
             seedText ??= File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(PlayerState).Assembly.Location), "seed.json"));
-            var s = JsonSerializer.Deserialize<PlayerState>(seedText, Json);
+            string seed = seedText;
+            if (beginner)
+            {
+                var o = JsonNode.Parse(seed, null, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }).AsObject();
+                foreach (var kv in o["Beginner"].AsObject().ToArray()) o[kv.Key] = kv.Value?.DeepClone();
+                seed = o.ToJsonString();
+            }
+            var s = JsonSerializer.Deserialize<PlayerState>(seed, Json);
             double Id(double seedId) => ownerPlayerId * 1000.0 + seedId;
             s.OwnerPlayerID = ownerPlayerId;
             s.NickName = nickName ?? "";
@@ -156,10 +175,7 @@ namespace GameServer
             quest.PutSFSObject("Q3", senate);
             d.PutSFSObject("OwnerQuest", quest);
 
-            var research = new SFSObject();
-            for (int i = 0; i < 22; i++) research.PutInt("R" + (i + 1), i < Research.Length ? Research[i] : 0);
-            research.PutInt("R23", ResearchUpgradeCount);
-            d.PutSFSObject("OwnerResearch", research);
+            // OwnerResearch is optional and left out: the research tab asks for it (Research.INFO, ResearchGroup) when first opened.
 
             d.PutUtfStringArray("OwnerInfoBoard", InfoBoard);
             d.PutInt("rlt", 0);

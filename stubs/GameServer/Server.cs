@@ -18,6 +18,8 @@ namespace GameServer
         internal readonly Dictionary<string, IZone> Zones = new Dictionary<string, IZone>();
         readonly HashSet<Session> sessions = new HashSet<Session>();
         readonly AssetServer assets;
+        public bool Beginners;   // new characters start as the game makes them (level 1, tutorial not played: seed.json's "Beginner")
+        internal readonly string AssetsRoot;   // the Assets folder: Bundles/data/*.csv are the tables the zones read (GameData)
         TcpListener listener;
         int nextSessionId;
         bool disposed;
@@ -25,6 +27,7 @@ namespace GameServer
         public Server(string assetsRoot)
         {
             assets = new AssetServer(assetsRoot);
+            AssetsRoot = assetsRoot;
             foreach (var z in new IZone[] { new LoginZone(this), new GameZone(this) }) Zones[z.Name] = z;
         }
 

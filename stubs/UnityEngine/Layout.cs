@@ -7,12 +7,16 @@ namespace UnityEngine
 {
     // One object a line, two spaces of indent a level: "[-]Name[: Component Component ...][ = text]".
     // '-' = starts inactive; text goes to the first component with a public settable string 'text'; "\n" in text = newline.
+    // "Component(field=value,...)" sets public fields of primitive, string or enum type (no spaces) before the object wakes; a field
+    // holding an object (GameObject, Transform, a component) takes the path of an object under this one (Transform.Find), bound
+    // once the whole layout is built, as a prefab's serialized reference.
     internal static class Layout
     {
         internal static List<GameObject> Build(string source, string origin, bool intoScene)
         {
             var roots = new List<GameObject>();
             var stack = new List<GameObject>();
+            var bindings = new List<Action>();
             var lines = source.Replace("\r", "").Split('\n');
             for (int n = 0; n < lines.Length; n++)
             {
@@ -44,16 +48,21 @@ namespace UnityEngine
                 if (stack.Count > depth) stack.RemoveRange(depth, stack.Count - depth);
                 stack.Add(go);
 
-                foreach (var cname in comps)
+                foreach (var spec in comps)
                 {
+                    int paren = spec.IndexOf('(');
+                    string cname = paren < 0 ? spec : spec.Substring(0, paren);
                     if (cname == "Transform") continue;
                     var t = TypeResolver.FindComponent(cname);
                     if (t == null) { Console.Error.WriteLine("Warning: " + origin + ":" + (n + 1) + ": unknown component '" + cname + "' on " + name); continue; }
-                    try { go.AddComponent(t); }
-                    catch (Exception e) { EngineHost.Report(e); }
+                    Component c;
+                    try { c = go.AddComponent(t); }
+                    catch (Exception e) { EngineHost.Report(e); continue; }
+                    if (paren >= 0 && c != null) SetFields(c, spec.Substring(paren + 1).TrimEnd(')'), origin, n + 1, bindings);
                 }
                 if (text != null) SetText(go, text.Replace("\\n", "\n"), origin, n + 1);
             }
+            foreach (var b in bindings) b();
             if (intoScene)
                 foreach (var r in roots) { SetInScene(r); Scene.roots.Add(r); }
             return roots;
@@ -63,6 +72,31 @@ namespace UnityEngine
         {
             g.m_inScene = true;
             foreach (var c in g.m_transform.m_children) SetInScene(c.m_gameObject);
+        }
+
+        static void SetFields(Component c, string assignments, string origin, int line, List<Action> bindings)
+        {
+            foreach (var a in assignments.Split(',', StringSplitOptions.RemoveEmptyEntries))
+            {
+                int eq = a.IndexOf('=');
+                var f = eq < 0 ? null : c.GetType().GetField(a.Substring(0, eq), BindingFlags.Public | BindingFlags.Instance);
+                var ft = f?.FieldType;
+                if (f != null && !f.IsInitOnly && typeof(Object).IsAssignableFrom(ft)) { string path = a.Substring(eq + 1); bindings.Add(() => Bind(c, f, path, origin, line)); continue; }
+                if (f == null || f.IsInitOnly || !(ft.IsPrimitive || ft.IsEnum || ft == typeof(string)))
+                { Console.Error.WriteLine("Warning: " + origin + ":" + line + ": " + c.GetType().Name + " has no public primitive, string, enum or object field for '" + a + "'"); continue; }
+                string v = a.Substring(eq + 1);
+                try { f.SetValue(c, ft.IsEnum ? Enum.Parse(ft, v) : ft == typeof(string) ? v : Convert.ChangeType(v, ft, System.Globalization.CultureInfo.InvariantCulture)); }
+                catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException)
+                { Console.Error.WriteLine("Warning: " + origin + ":" + line + ": bad value for " + c.GetType().Name + "." + f.Name + ": " + v); }
+            }
+        }
+
+        static void Bind(Component c, FieldInfo f, string path, string origin, int line)
+        {
+            var t = c.transform.Find(path);
+            object v = t == null ? null : f.FieldType == typeof(GameObject) ? t.gameObject : f.FieldType == typeof(Transform) ? t : t.GetComponent(f.FieldType);
+            if (v == null) Console.Error.WriteLine("Warning: " + origin + ":" + line + ": no " + f.FieldType.Name + " at '" + path + "' for " + c.GetType().Name + "." + f.Name);
+            else f.SetValue(c, v);
         }
 
         static void SetText(GameObject go, string text, string origin, int line)

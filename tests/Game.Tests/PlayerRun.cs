@@ -3,16 +3,22 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 
-// Runs the Player (stubs/Player) as a child process, a fresh game each time, with the game server stand-in in-process on
-// free ports: types the commands on its stdin and returns what it printed for each command (its echo "> command" first).
+// Runs the Player (stubs/Player) as a child process, a fresh game each time, against one game server stand-in started here
+// in-process on free ports for the whole test (an account signed up in one run is there in the next, as the prefs file is):
+// types the commands on its stdin and returns what it printed for each command (its echo "> command" first).
 sealed class PlayerRun : IDisposable
 {
     public readonly string Prefs = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N") + ".prefs");
+    readonly GameServer.Server server = new GameServer.Server(Assets());
+
+    // beginners: the server's new characters start as the game makes them (level 1, before the tutorial: Server.Beginners).
+    public PlayerRun(bool beginners = false) { server.Beginners = beginners; server.Start(0, 0); }
 
     public List<string> Run(string[] settings, params string[] commands)
     {
         var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
-        foreach (var a in new[] { Path.Combine(AppContext.BaseDirectory, "Player.dll"), "--free-ports", "--prefs", Prefs }) start.ArgumentList.Add(a);
+        foreach (var a in new[] { Path.Combine(AppContext.BaseDirectory, "Player.dll"), "--server", "127.0.0.1:" + server.Port,
+            "--assets", "127.0.0.1:" + server.HttpPort, "--prefs", Prefs }) start.ArgumentList.Add(a);
         foreach (var a in settings) start.ArgumentList.Add(a);
         using var p = Process.Start(start);
         p.ErrorDataReceived += (_, _) => { };
@@ -30,5 +36,25 @@ sealed class PlayerRun : IDisposable
 
     public List<string> Run(params string[] commands) => Run(new string[0], commands);
 
-    public void Dispose() => File.Delete(Prefs);
+    public void Dispose()
+    {
+        server.Dispose();
+        File.Delete(Prefs);
+    }
+
+    // The repository's Assets folder, above the test's output folder.
+    static string Assets()
+    {
+        for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+            if (File.Exists(Path.Combine(dir.FullName, "Assets", "Views", "start.layout"))) return Path.Combine(dir.FullName, "Assets");
+        throw new DirectoryNotFoundException("no Assets folder above " + AppContext.BaseDirectory);
+    }
+}
+
+// The start of the city jobs: a new account and character through the sign-up and nickname screens, then the city, with the
+// season notice it opens on closed.
+static class City
+{
+    public static string[] SignUpAndEnter(string email, string nickname) =>
+        Start.SignUp(email).Then(Start.NewCharacter("ServerBtn1", nickname)).Then("wait 2", "click SeasonPopup/CloseBtn");
 }

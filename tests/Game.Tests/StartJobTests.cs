@@ -1,13 +1,27 @@
 using Xunit;
 
-// The jobs of the start level (notes/jobs.md 2.A), each in a fresh Player with the commands a person types. The accounts are
-// the game server stand-in's: player@mail.test (character "Marcus" on Local 1) and new@mail.test (no character), password secret1.
+// The jobs of the start level (notes/jobs.md 2.A), each with the commands a person types, in fresh Players that share one game
+// server stand-in (PlayerRun). The server starts without accounts: a test signs up through the sign-up screen first.
 static class Start
 {
-    public const string Boot = "wait 4", CloseLanguages = "click Popup Menu/Button", EmailLogIn = "click LorroviaLogin";
+    public const string Boot = "wait 4", CloseLanguages = "click Popup Menu/Button", EmailLogIn = "click LorroviaLogin", Password = "secret1";
+    public const string GameZoneLost = "The connection to the server was lost.";
 
+    // From the first start: a new account, which ends on the server list (logged in; the next start offers to log in with it).
+    public static string[] SignUp(string email) =>
+        new[] { Boot, CloseLanguages, EmailLogIn, "click JoinBtn", "type Email " + email, "type Pwd " + Password, "type CheckPwd " + Password,
+            "click btnCreate", "wait 1", "click Okbtn" };
+
+    // From the log-in screen.
     public static string[] LogIn(string email, string password) =>
-        new[] { Boot, CloseLanguages, EmailLogIn, "type UserID " + email, "type UserPW " + password, "click Connection", "wait 1" };
+        new[] { EmailLogIn, "type UserID " + email, "type UserPW " + password, "click Connection", "wait 1" };
+
+    // From the server list: a character on the server of that button, which ends logged in to the game zone.
+    public static string[] NewCharacter(string serverButton, string nickname) =>
+        new[] { "click " + serverButton, "click Okbtn", "wait 1", "type NickName " + nickname, "click btnCreate", "wait 1" };
+
+    // A later start, with the e-mail saved by the last log-in: the server list.
+    public static readonly string[] NextStart = { Boot, "click StartBtn", "wait 1" };
 
     public static string[] Then(this string[] first, params string[] more) => [.. first, .. more];
 }
@@ -29,13 +43,15 @@ public class BootJobs
     public void OnAKoreanDeviceTheTermsMustBeTickedBeforeConfirming()
     {
         using var game = new PlayerRun();
-        var o = game.Run(new[] { "--system-language", "Korean" }, Start.Boot, "show TermsPopup(Clone)", "click CheckTerms1",
-            "click TermsConfirmBtn", "click CheckTerms1", "click TermsConfirmBtn", "show");
+        var o = game.Run(new[] { "--system-language", "Korean" }, Start.Boot, "show TermsPopup(Clone)", "click TermsConfirmBtn",
+            "click CheckTerms1", "click TermsConfirmBtn", "click CheckTerms2", "click TermsConfirmBtn", "show");
+        Assert.Contains("CheckTerms1 unchecked", o[1]);
         Assert.Contains("TermsConfirmBtn (button off)", o[1]);
         Assert.Contains("게임 이용약관", o[1]);
-        Assert.Contains("has its collider disabled", o[3]);
-        Assert.Contains("clicked Panel/TermsPopup(Clone)/Button/TermsConfirmBtn", o[5]);
-        Assert.DoesNotContain("TermsPopup", o[6]);
+        Assert.Contains("has its collider disabled", o[2]);
+        Assert.Contains("has its collider disabled", o[4]);
+        Assert.Contains("clicked Panel/TermsPopup(Clone)/Button/TermsConfirmBtn", o[6]);
+        Assert.DoesNotContain("TermsPopup", o[7]);
     }
 
     [Fact]
@@ -75,20 +91,20 @@ public class LogInJobs
     public void AWrongPasswordShowsTheErrorPopup()
     {
         using var game = new PlayerRun();
-        var o = game.Run(Start.LogIn("player@mail.test", "wrong1").Then("show"));
+        var o = game.Run(Start.SignUp("ann@mail.test").Then("click LogoutBtn").Then(Start.LogIn("ann@mail.test", "wrong1")).Then("show"));
         Assert.Contains("lb_MsgText \"The e-mail address or password is wrong.\"", o[^1]);
         Assert.DoesNotContain("ServerSelectPopup", o[^1]);
     }
 
     [Fact]
-    public void LoggingInListsTheServersAndTheNextStartLogsInWithTheSavedEmail()
+    public void TheNextStartLogsInWithTheSavedEmailAndListsTheServersAndCharacters()
     {
         using var game = new PlayerRun();
-        var first = game.Run(Start.LogIn("player@mail.test", "secret1").Then("show ServerSelectPopup(Clone)"));
-        Assert.Contains("lb_UserName \"Marcus\"", first[^1]);
-        var second = game.Run(Start.Boot, "show", "click StartBtn", "wait 1", "show ServerSelectPopup(Clone)");
-        Assert.Contains("StartPanel(Clone)", second[1]);
-        Assert.Contains("lb_chName \"Local 1\"", second[4]);
+        game.Run(Start.SignUp("ann@mail.test").Then(Start.NewCharacter("ServerBtn1", "Marcus")));
+        var o = game.Run(Start.Boot, "show", "click StartBtn", "wait 1", "show ServerSelectPopup(Clone)");
+        Assert.Contains("StartPanel(Clone)", o[1]);
+        Assert.Matches("lb_chName \"Local 1\"\\s*lb_UserName \"Marcus\"", o[4]);
+        Assert.Contains("lb_chName \"Local 2\"", o[4]);
     }
 
     [Fact]
@@ -106,29 +122,36 @@ public class LogInJobs
 public class AccountJobs
 {
     [Fact]
-    public void SignUpOpensTheCreateIdScreenWhoseScriptIsMissing()
+    public void SigningUpChecksTheFieldsThenCreatesTheAccountAndListsTheServers()
     {
         using var game = new PlayerRun();
-        var o = game.Run(Start.Boot, Start.CloseLanguages, Start.EmailLogIn, "click JoinBtn", "show CreateID(Clone)");
-        Assert.StartsWith("CreateID(Clone)\n", o[4].Substring(o[4].IndexOf('\n') + 1));
+        var o = game.Run(Start.Boot, Start.CloseLanguages, Start.EmailLogIn, "click JoinBtn", "show CreateID(Clone)",
+            "type Email ann@mail.test", "type Pwd secret1", "type CheckPwd secret2", "click btnCreate", "show VMMsgPopup", "click Okbtn",
+            "type CheckPwd secret1", "click btnCreate", "wait 1", "show VMMsgPopup", "click Okbtn", "show ServerSelectPopup(Clone)");
+        Assert.Contains("UI_SIGNUP_TITLE_2 \"New account\"", o[4]);
+        Assert.Contains("lb_MsgText \"The passwords do not match.\"", o[9]);
+        Assert.Contains("lb_MsgText \"Your account has been created.\"", o[14]);
+        Assert.Contains("lb_chName \"Local 1\"", o[^1]);
+        Assert.Contains("lb_chName \"Local 2\"", o[^1]);
+        Assert.DoesNotContain("LastServerBtn", o[^1]);
     }
 
     [Fact]
     public void ChangingThePasswordLogsOutAndTheNewPasswordLogsIn()
     {
         using var game = new PlayerRun();
-        var o = game.Run(Start.Boot, Start.CloseLanguages, Start.EmailLogIn, "click PWSearchBtn", "type Email player@mail.test",
-            "type Pwd secret2", "type CheckPwd secret2", "click btnCreate", "wait 1", "show VMMsgPopup", "click Okbtn", "click BackBtn",
-            Start.EmailLogIn, "type UserID player@mail.test", "type UserPW secret2", "click Connection", "wait 1", "show ServerSelectPopup(Clone)");
-        Assert.Contains("lb_MsgText \"Your password has been changed. Please log in again.\"", o[9]);
-        Assert.Contains("lb_UserName \"Marcus\"", o[^1]);
+        var o = game.Run(Start.SignUp("ann@mail.test").Then("click LogoutBtn", Start.EmailLogIn, "click PWSearchBtn", "type Email ann@mail.test",
+            "type Pwd secret2", "type CheckPwd secret2", "click btnCreate", "wait 1", "show VMMsgPopup", "click Okbtn", "click BackBtn")
+            .Then(Start.LogIn("ann@mail.test", "secret2")).Then("show ServerSelectPopup(Clone)"));
+        Assert.Contains("lb_MsgText \"Your password has been changed. Please log in again.\"", o[^9]);
+        Assert.Contains("lb_chName \"Local 1\"", o[^1]);
     }
 
     [Fact]
     public void LoggingOutGoesBackToTheLogIn()
     {
         using var game = new PlayerRun();
-        var o = game.Run(Start.LogIn("player@mail.test", "secret1").Then("show", "click LogoutBtn", "show"));
+        var o = game.Run(Start.SignUp("ann@mail.test").Then("show", "click LogoutBtn", "show"));
         Assert.Contains("ServerSelectPopup(Clone)", o[^3]);
         Assert.Contains("LoginPanel(Clone)", o[^1]);
         Assert.DoesNotContain("ServerSelectPopup", o[^1]);
@@ -141,42 +164,61 @@ public class ServerJobs
     public void TheServerListShowsTheNoticesOneByOne()
     {
         using var game = new PlayerRun();
-        var o = game.Run(Start.LogIn("player@mail.test", "secret1").Then("show HelpPopup", "click CloseBtn", "show HelpPopup",
-            "click ServerList", "show ServerListPopup"));
-        Assert.Contains("Notice \"", o[^5]);
-        Assert.NotEqual(o[^5].Substring(o[^5].IndexOf("Notice")), o[^3].Substring(o[^3].IndexOf("Notice")));
+        var o = game.Run(Start.SignUp("ann@mail.test").Then("show HelpPopup", "click CloseBtn", "show HelpPopup", "click CloseBtn",
+            "show ServerSelectPopup(Clone)", "click ServerList", "show ServerListPopup"));
+        Assert.Contains("Notice \"Welcome!", o[^7]);
+        Assert.Contains("Notice \"Maintenance", o[^5]);
+        Assert.DoesNotContain("HelpPopup", o[^3]);
         Assert.Contains("PopServerBtn1 (button)", o[^1]);
+        Assert.Contains("PopServerBtn2 (button)", o[^1]);
     }
 
     [Fact]
-    public void PickingANewServerAsksTheServerThenOpensTheNicknameScreenWhoseScriptIsMissing()
+    public void ANewServerAsksForAFreeNicknameAndAHeroThenLogsInToTheGameZone()
     {
         using var game = new PlayerRun();
-        var o = game.Run(Start.LogIn("new@mail.test", "secret1").Then("click ServerBtn1", "show VMMsgPopup", "click Okbtn", "wait 1",
-            "show CreateName(Clone)"));
-        Assert.Contains("lb_MsgText \"Enter Local 1?\"", o[^4]);
-        Assert.StartsWith("CreateName(Clone)\n", o[^1].Substring(o[^1].IndexOf('\n') + 1));
+        game.Run(Start.SignUp("ann@mail.test").Then(Start.NewCharacter("ServerBtn1", "Marcus")));
+        var o = game.Run(Start.NextStart.Then("click ServerBtn2", "show VMMsgPopup", "click Okbtn", "wait 1", "show CreateName(Clone)",
+            "type NickName Marcus", "click btnCheck", "show VMMsgPopup", "click Okbtn", "type NickName Livia", "click btnCheck", "click HeroBtn3",
+            "show", "click btnCreate", "wait 2", "show VMMsgPopup"));
+        Assert.Contains("lb_MsgText \"Enter Local 2?\"", o[4]);
+        Assert.Contains("UI_CREATENAME_TITLE \"Choose a nickname and your first hero\"", o[7]);
+        Assert.Contains("lb_MsgText \"This nickname is already taken.\"", o[10]);
+        Assert.Contains("NickName input \"Livia\"", o[15]);
+        Assert.Contains("spHero sprite Hero_400", o[15]);
+        Assert.DoesNotContain("VMMsgPopup", o[15]);
+        Assert.DoesNotContain("error:", string.Concat(o.GetRange(0, 16)));
+        Assert.DoesNotContain(Start.GameZoneLost, o[^1]);
     }
 
     [Fact]
     public void EnteringAServerWithACharacterLogsInToTheGameZone()
     {
         using var game = new PlayerRun();
-        var o = game.Run(Start.LogIn("player@mail.test", "secret1").Then("click LastServerBtn1", "click Okbtn", "wait 2", "show"));
-        Assert.Contains("clicked Panel/ServerSelectPopup(Clone)/LastServerListGrid/LastServerBtn1", o[^4]);
-        Assert.DoesNotContain("VMMsgPopup", o[^1]);
-        Assert.DoesNotContain("error:", string.Concat(o));
+        game.Run(Start.SignUp("ann@mail.test").Then(Start.NewCharacter("ServerBtn1", "Marcus")));
+        var o = game.Run(Start.NextStart.Then("click LastServerBtn1", "show VMMsgPopup", "click Okbtn", "wait 2", "show VMMsgPopup"));
+        Assert.Contains("clicked Panel/ServerSelectPopup(Clone)/LastServerListGrid/LastServerBtn1", o[3]);
+        Assert.Contains("lb_MsgText \"Enter Local 1?\"", o[4]);
+        Assert.DoesNotContain("error:", string.Concat(o.GetRange(0, 5)));
+        Assert.DoesNotContain(Start.GameZoneLost, o[^1]);
     }
 
     [Fact]
-    public void AServerMarkedMergedOffersTheTransferOfItsCharacter()
+    public void ACharacterOnTheMergedServerMovesToTheOtherWhenTheBoxIsTicked()
     {
         using var game = new PlayerRun();
-        var o = game.Run(Start.LogIn("player@mail.test", "secret1").Then("show ServerChange", "click CharBtn/ServerBtn1", "show CheckPopup",
-            "click ServerChangeBtn", "click Okbtn", "wait 2", "show"));
-        Assert.Contains("lb_NickName \"", o[^7]);
-        Assert.Contains("agreecheckbox checked", o[^5]);
-        Assert.DoesNotContain("VMMsgPopup", o[^1]);
-        Assert.DoesNotContain("error:", string.Concat(o));
+        game.Run(Start.SignUp("ann@mail.test").Then(Start.NewCharacter("ServerBtn2", "Marcus")));
+        var o = game.Run(Start.NextStart.Then("show ServerChange", "click CharBtn/ServerBtn1", "show CheckPopup", "click ServerChangeBtn",
+            "show VMMsgPopup", "click Okbtn", "click agreecheckbox", "click ServerChangeBtn", "show VMMsgPopup", "click Okbtn", "wait 2", "show VMMsgPopup"));
+        Assert.Contains("lb_ServerName \"Local 2\"", o[3]);
+        Assert.Contains("lb_NickName \"Marcus\"", o[3]);
+        Assert.Contains("agreecheckbox unchecked", o[5]);
+        Assert.Contains("lb_MsgText \"Tick the box to agree first.\"", o[7]);
+        Assert.Contains("lb_MsgText \"Move the character Marcus from Local 2 to the merged server?\"", o[11]);
+        Assert.DoesNotContain("error:", string.Concat(o.GetRange(0, 12)));
+        Assert.DoesNotContain(Start.GameZoneLost, o[^1]);
+        var after = game.Run(Start.NextStart.Then("show ServerSelectPopup(Clone)"));
+        Assert.Matches("lb_chName \"Local 1\"\\s*lb_UserName \"Marcus\"", after[^1]);
+        Assert.DoesNotContain("ServerChange", after[^1]);
     }
 }
