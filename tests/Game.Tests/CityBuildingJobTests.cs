@@ -100,12 +100,13 @@ public class CityBuildingJobs
         using var game = new PlayerRun();
         var o = game.Run(Enter("city@mail.test", "click VBuild1-1", "click btn2", "wait 1", "show PupTap(Clone)", "click CommunicationBtn", "wait 1",
             "show VMAlarmPopup", "show PupTap(Clone)", "click RefreshBtn", "show VMMsgPopup", "click Okbtn", "wait 1", "show PupTap(Clone)",
-            "show lb_UIPoint"));
-        Assert.Contains("HeroFace sprite barvisit_1\n  UI_INDEMNIFICATION_DESP \"A travelling merchant\"\n  UI_FREECOMMUNICATIONCOUNT \"Free talks left today: 3\"\n  UI_REFRESHGOLD \"New visitor: 2 gold\"", o[^11]);
-        Assert.Contains("lb_AlarmMsg \"Coins +500\"", o[^8]);
-        Assert.Contains("UI_INDEMNIFICATION_DESP \"A farmer from the hills\"\n  UI_FREECOMMUNICATIONCOUNT \"Free talks left today: 2\"", o[^7]);
-        Assert.Contains("lb_MsgText \"Call a new visitor for 2 gold?\"", o[^5]);
-        Assert.Contains("UI_INDEMNIFICATION_DESP \"An old veteran\"", o[^2]);
-        Assert.Contains("lb_UIPoint \"98\"", o[^1]);
+            "show lb_UIPoint", "show lb_UICoin"));
+        Assert.Contains("HeroFace sprite barvisit_1\n  UI_INDEMNIFICATION_DESP \"A travelling merchant\"\n  UI_FREECOMMUNICATIONCOUNT \"Free talks left today: 3\"\n  UI_REFRESHGOLD \"New visitor: 2 gold\"", o[^12]);
+        Assert.Contains("lb_AlarmMsg \"Coins +500\"", o[^9]);
+        Assert.Contains("UI_INDEMNIFICATION_DESP \"A farmer from the hills\"\n  UI_FREECOMMUNICATIONCOUNT \"Free talks left today: 2\"", o[^8]);
+        Assert.Contains("lb_MsgText \"Call a new visitor for 2 gold?\"", o[^6]);
+        Assert.Contains("UI_INDEMNIFICATION_DESP \"An old veteran\"", o[^3]);
+        Assert.Contains("lb_UIPoint \"98\"", o[^2]);
+        Assert.Contains("lb_UICoin \"5,500\"", o[^1]);
     }
 }
