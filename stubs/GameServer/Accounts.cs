@@ -52,6 +52,15 @@ namespace GameServer
             return c;
         }
 
+        // The character of that nickname (any channel), or null.
+        internal Character ByNick(string nick)
+        {
+            foreach (var a in byEmail.Values)
+                foreach (var c in a.Characters)
+                    if (string.Equals(c.NickName, nick, StringComparison.OrdinalIgnoreCase)) return c;
+            return null;
+        }
+
         internal bool NickTaken(string nick, Character except)
         {
             foreach (var a in byEmail.Values)

@@ -20,6 +20,7 @@ namespace GameServer
         internal readonly Server Server;
         readonly Dictionary<string, IRequestGroup> groups = new Dictionary<string, IRequestGroup>();
         readonly Dictionary<int, PlayerState> states = new Dictionary<int, PlayerState>();   // by character id, for the server's life
+        internal readonly List<Session> Sessions = new List<Session>();                      // the logged-in sessions (pushes to every player)
 
         internal GameZone(Server server)
         {
@@ -46,6 +47,7 @@ namespace GameServer
                 return;
             }
             s.Account = c.Account; s.Character = c; s.LoggedIn = true;
+            Sessions.Add(s);
             s.SendLogin(user, null);
         }
 
@@ -66,6 +68,6 @@ namespace GameServer
             return st;
         }
 
-        public void Disconnected(Session s) { }
+        public void Disconnected(Session s) => Sessions.Remove(s);
     }
 }

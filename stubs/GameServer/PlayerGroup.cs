@@ -31,10 +31,22 @@ namespace GameServer
                     mc.PutInt("P1", b.MilitaryCommand); mc.PutInt("P2", b.MCBuyCount); mc.PutInt("P3", b.Point);
                     s.SendExt("PLAYER_BUYMC", mc);
                     break;
+                case "Player.INCREASESLOT": // one more bag slot for espendtable AddInventoryCount (row: slots + 1) -> INVENTORY_SLOT P1 slots, P2 gold
+                    var inv = zone.StateOf(s);
+                    inv.Point -= PlayerSlots.Spend(zone, inv.MaxInventoryCount + 1, "AddInventoryCount");
+                    var slot = new SFSObject();
+                    slot.PutInt("P1", ++inv.MaxInventoryCount); slot.PutInt("P2", inv.Point);
+                    s.SendExt("INVENTORY_SLOT", slot);
+                    break;
                 case "Player.SERVERTIME": // -> P1 the server time (Java ms)
                     var r = new SFSObject();
                     r.PutDouble("P1", PlayerState.Now());
                     s.SendExt("PLAYER_SERVERTIME", r);
+                    break;
+                case "Player.OPTION": // {i P1 the push options: hundreds/tens/ones = 1 for options 1/2/3 off} -> OPTION P1
+                    var o = new SFSObject();
+                    o.PutInt("P1", zone.StateOf(s).PushOption = p.GetInt("P1"));
+                    s.SendExt("OPTION", o);
                     break;
                 case "Player.TAXINFO": case "Player.TAXRECEIVE": case "Player.TAXFORCEDRECEIVE": case "Player.CHOICETAXEVENT":
                     TaxRequests.Handle(zone, s, cmd, p);

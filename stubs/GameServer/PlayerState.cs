@@ -33,6 +33,11 @@ namespace GameServer
         public bool IsReceivePay = true;
         public long DonationEndsAt;
 
+        // Market (VoUdPlayer prices): yesterday's and today's food price (coins a food), food traded today at the day's price.
+        public double[] FoodPrices = { 1.2, 1.5 };
+        public int TradeValue;
+        public Dictionary<int, int> CashItemsBought = new Dictionary<int, int>();   // gold shop: item id -> bought today
+
         // Tavern (VoUdBar): talks today, the visitor there (ebarvisit idx), refreshes today.
         public int BarVisitCount, EBarVisitID = 1, BarRefreshCount;
 
@@ -42,6 +47,7 @@ namespace GameServer
 
         public List<WaittingTime> WaittingTimes = new List<WaittingTime>();
         public List<Hero> Heroes = new List<Hero>();
+        public List<Hero> Candidates = new List<Hero>();                     // the tavern's heroes for hire (IsRecruit 0), Hero.LIST
         public List<Item> Items = new List<Item>();
         public int[] Research = new int[22];                                 // R1..R22
         public int ResearchUpgradeCount;                                     // R23
@@ -74,12 +80,13 @@ namespace GameServer
             public int NormalAttack, NormalDefence, SkillAttack, SkillDefence, MagicAttack, MagicDefence;
             public double CounterAttack, Resist, Critical, Evasion;
             public int AAwakeningItem, BAwakeningItem, CAwakeningItem;
+            public long TrainingEndsAt, ExpCountedAt;   // server clock (ms) while in training: its end, and the last exp counted (HeroGroup)
             public ISFSObject ToSfs()   // NetReciveHero.GetConvertHero
             {
                 var o = new SFSObject();
                 o.PutDouble("H1", OwnerHeroID);
                 int[] ints = { EHeroID, Level, Exp, SoldierCount, LeaderShip, Brave, Intellect, ESoldierTitleID, RebirthCount, ETrainingTypeID,
-                    ETrainingTimeID, RemainTime, IsRecruit, NewLeaderShip, NewBrave, NewIntellect, RebirthValue, NormalAttack, NormalDefence,
+                    ETrainingTimeID, TrainingEndsAt > 0 ? (int)Math.Max(0, (TrainingEndsAt - Now() + 999) / 1000) : RemainTime, IsRecruit, NewLeaderShip, NewBrave, NewIntellect, RebirthValue, NormalAttack, NormalDefence,
                     SkillAttack, SkillDefence, MagicAttack, MagicDefence };
                 for (int i = 0; i < ints.Length; i++) o.PutInt("H" + (i + 2), ints[i]);
                 o.PutDouble("H25", CounterAttack); o.PutDouble("H26", Resist); o.PutDouble("H27", Critical); o.PutDouble("H28", Evasion);
@@ -131,7 +138,7 @@ namespace GameServer
             double Id(double seedId) => ownerPlayerId * 1000.0 + seedId;
             s.OwnerPlayerID = ownerPlayerId;
             s.NickName = nickName ?? "";
-            foreach (var h in s.Heroes) h.OwnerHeroID = Id(h.OwnerHeroID);
+            foreach (var h in s.Heroes.Concat(s.Candidates)) h.OwnerHeroID = Id(h.OwnerHeroID);
             foreach (var i in s.Items) { i.OwnerItemID = Id(i.OwnerItemID); if (i.OwnerHeroID > 0) i.OwnerHeroID = Id(i.OwnerHeroID); }
             foreach (var w in s.WaittingTimes) { w.OwnerWaittingTimeID = Id(w.OwnerWaittingTimeID); w.EndsAt = now + w.RemainSeconds * 1000L; }
             return s;

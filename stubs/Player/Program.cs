@@ -14,7 +14,7 @@ namespace Player
     {
         const float FrameSeconds = 1f / 30f;
         const float SettleSeconds = 0.3f;
-        const string Commands = "commands: show [NAME|PATH], click NAME|PATH, type NAME|PATH TEXT, wait SECONDS, back, quit";
+        const string Commands = "commands: show [NAME|PATH], click NAME|PATH, type NAME|PATH TEXT, wait SECONDS, back, pause SECONDS, quit";
         const string Usage = "usage: Player [--server HOST:PORT] [--assets HOST:PORT] [--free-ports] [--beginners] [--prefs FILE] [--system-language English|Korean]\n"
             + "  Without --server/--assets the game server stand-in runs in-process on 127.0.0.1 (ports 9933 and 8080, or free ports\n"
             + "  with --free-ports; --beginners: its new characters start at level 1, before the tutorial). Commands are read from stdin, one a line; " + Commands + ".";
@@ -140,6 +140,14 @@ namespace Player
                     { Console.WriteLine("wait needs a number of seconds"); return; }
                     Run(seconds);
                     Console.WriteLine("waited " + rest + " s");
+                    return;
+                case "pause":
+                    // The app goes to the background (home button, a call) for that many seconds, then comes back.
+                    if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out float away) || away < 0)
+                    { Console.WriteLine("pause needs a number of seconds"); return; }
+                    EngineHost.Background(away);
+                    Console.WriteLine("paused " + rest + " s in the background, resumed");
+                    Run(SettleSeconds);
                     return;
                 case "back":
                     // The device's back button: the game reads Escape on Android and the right mouse button elsewhere.

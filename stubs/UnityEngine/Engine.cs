@@ -40,6 +40,9 @@ namespace UnityEngine
                 if (!mb.m_destroyed && mb.m_gameObject.IsLive) { var m = Messages.Of(mb.GetType()).OnApplicationPause; if (m != null) Messages.Call(mb, m, paused); }
         }
 
+        // The app sent to the background for that long and back: the real clock runs on while no frame runs (Time.time stands still).
+        public static void Background(float seconds) { Pause(true); Time.s_background += seconds; Pause(false); }
+
         public static void Quit()
         {
             foreach (var mb in Scene.Behaviours())
@@ -54,7 +57,7 @@ namespace UnityEngine
             Coroutines.Reset();
             Resources.s_cache.Clear();
             Input.s_pending.Clear(); Input.s_now.Clear(); Input.s_pendingButtons.Clear(); Input.s_nowButtons.Clear();
-            Time.s_time = Time.s_levelTime = 0; Time.s_delta = 0f; Time.s_frame = 0;
+            Time.s_time = Time.s_levelTime = Time.s_background = 0; Time.s_delta = 0f; Time.s_frame = 0;
             QuitRequested = false;
             Errors.Clear();
             PlayerPrefs.s_loadedFrom = null;
@@ -70,13 +73,13 @@ namespace UnityEngine
 
     public sealed class Time
     {
-        internal static double s_time, s_levelTime;
+        internal static double s_time, s_levelTime, s_background;
         internal static float s_delta;
         internal static int s_frame;
         internal const double Eps = 1e-4;
         public static float time => (float)s_time;
         public static float deltaTime => s_delta;
-        public static float realtimeSinceStartup => (float)s_time;
+        public static float realtimeSinceStartup => (float)(s_time + s_background);
         public static float timeSinceLevelLoad => (float)(s_time - s_levelTime);
     }
 

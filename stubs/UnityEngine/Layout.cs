@@ -8,8 +8,8 @@ namespace UnityEngine
     // One object a line, two spaces of indent a level: "[-]Name[: Component Component ...][ = text]".
     // '-' = starts inactive; text goes to the first component with a public settable string 'text'; "\n" in text = newline.
     // "Component(field=value,...)" sets public fields of primitive, string or enum type (no spaces) before the object wakes; a field
-    // holding an object (GameObject, Transform, a component) takes the path of an object under this one (Transform.Find), bound
-    // once the whole layout is built, as a prefab's serialized reference.
+    // holding an object (GameObject, Transform, a component) takes the path of an object under this one (Transform.Find; a leading
+    // ".." is the parent), bound once the whole layout is built, as a prefab's serialized reference.
     internal static class Layout
     {
         internal static List<GameObject> Build(string source, string origin, bool intoScene)
@@ -93,7 +93,9 @@ namespace UnityEngine
 
         static void Bind(Component c, FieldInfo f, string path, string origin, int line)
         {
-            var t = c.transform.Find(path);
+            var t = c.transform;   // leading "../" steps go up, for a reference to an ancestor (an NGUI radio group's root)
+            for (; path.StartsWith("..") && t != null; path = path.Substring(2).TrimStart('/')) t = t.parent;
+            t = t?.Find(path);
             object v = t == null ? null : f.FieldType == typeof(GameObject) ? t.gameObject : f.FieldType == typeof(Transform) ? t : t.GetComponent(f.FieldType);
             if (v == null) Console.Error.WriteLine("Warning: " + origin + ":" + line + ": no " + f.FieldType.Name + " at '" + path + "' for " + c.GetType().Name + "." + f.Name);
             else f.SetValue(c, v);

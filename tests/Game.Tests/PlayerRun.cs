@@ -10,23 +10,33 @@ sealed class PlayerRun : IDisposable
 {
     public readonly string Prefs = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N") + ".prefs");
     readonly GameServer.Server server = new GameServer.Server(Assets());
+    public readonly System.Text.StringBuilder Log = new();   // what the Players wrote on stderr (debug output, URLs opened)
 
     // beginners: the server's new characters start as the game makes them (level 1, before the tutorial: Server.Beginners).
     public PlayerRun(bool beginners = false) { server.Beginners = beginners; server.Start(0, 0); }
 
-    public List<string> Run(string[] settings, params string[] commands)
+    public List<string> Run(string[] settings, params string[] commands) => Run(settings, commands, null);
+
+    // onLine sees each line the Player prints as it prints it (the Player does the commands in turn: what follows has not run yet).
+    List<string> Run(string[] settings, string[] commands, Action<string> onLine)
     {
         var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
         foreach (var a in new[] { Path.Combine(AppContext.BaseDirectory, "Player.dll"), "--server", "127.0.0.1:" + server.Port,
             "--assets", "127.0.0.1:" + server.HttpPort, "--prefs", Prefs }) start.ArgumentList.Add(a);
         foreach (var a in settings) start.ArgumentList.Add(a);
         using var p = Process.Start(start);
-        p.ErrorDataReceived += (_, _) => { };
+        p.ErrorDataReceived += (_, e) => { lock (Log) Log.AppendLine(e.Data); };
         p.BeginErrorReadLine();
-        var output = p.StandardOutput.ReadToEndAsync();
+        var output = onLine == null ? p.StandardOutput.ReadToEndAsync() : System.Threading.Tasks.Task.Run(() =>
+        {
+            var all = new System.Text.StringBuilder();
+            for (string line; (line = p.StandardOutput.ReadLine()) != null;) { all.Append(line).Append('\n'); onLine(line); }
+            return all.ToString();
+        });
         foreach (var c in commands) p.StandardInput.WriteLine(c);
         p.StandardInput.Close();
         if (!p.WaitForExit(120_000)) { p.Kill(true); throw new TimeoutException("the Player did not end:\n" + output.Result); }
+        p.WaitForExit();
         var blocks = new List<string>();
         foreach (var line in output.Result.Split('\n'))
             if (line.StartsWith("> ")) blocks.Add(line + "\n");
@@ -35,6 +45,15 @@ sealed class PlayerRun : IDisposable
     }
 
     public List<string> Run(params string[] commands) => Run(new string[0], commands);
+
+    // As Run, but the game server stand-in goes away (stops) once the Player has done the commands `before`; then `after` are typed.
+    public List<string> RunThenStopServer(string[] before, params string[] after)
+    {
+        const string mark = "show server-stops-here";
+        var o = Run(new string[0], [.. before, mark, .. after], line => { if (line.StartsWith("no active object server-stops-here")) server.Dispose(); });
+        o.RemoveAt(before.Length);
+        return o;
+    }
 
     public void Dispose()
     {
