@@ -68,6 +68,8 @@ namespace GameServer
             return st;
         }
 
+        internal IEnumerable<PlayerState> States => states.Values;   // every character the server has (Area.LIST)
+
         public void Disconnected(Session s) => Sessions.Remove(s);
     }
 }

@@ -20,6 +20,11 @@ namespace GameServer
                     break;
                 case "Player.START": // {s PlayerID}, sent from the city: the client handles no reply
                     break;
+                case "Player.MESSAGE": // {s P1 the city's message} -> PLAYER_MESSAGE P1
+                    zone.StateOf(s).Message = p.GetUtfString("P1") ?? "";
+                    var m = new SFSObject(); m.PutUtfString("P1", zone.StateOf(s).Message);
+                    s.SendExt("PLAYER_MESSAGE", m);
+                    break;
                 case "Player.ADDSLOT": // {i P1 slot kind} -> PLAYER_DEVELOPSLOT
                     PlayerSlots.AddSlot(zone, s, p);
                     break;

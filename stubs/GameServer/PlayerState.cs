@@ -49,6 +49,9 @@ namespace GameServer
         public List<Hero> Heroes = new List<Hero>();
         public List<Hero> Candidates = new List<Hero>();                     // the tavern's heroes for hire (IsRecruit 0), Hero.LIST
         public List<Item> Items = new List<Item>();
+        // Quests (OwnerQuest): story quest ids (negative: done, its reward to claim); daily quest counts by the client's daily index
+        // (QuestGroup.DailyIds; -1: claimed).
+        public int[] Quests = new int[0], DailyQuests = new int[0];
         public int[] Research = new int[22];                                 // R1..R22
         public int ResearchUpgradeCount;                                     // R23
         public string[] InfoBoard = new string[0];
@@ -175,8 +178,8 @@ namespace GameServer
             trade.PutSFSObject("T1", t1); trade.PutInt("T2", 0); trade.PutInt("T3", 0);
             d.PutSFSObject("Trade", trade);
 
-            var quest = new SFSObject();   // no quests (the data has no equest rows), no expedition
-            quest.PutIntArray("Q1", new int[0]); quest.PutIntArray("Q2", new int[0]);
+            var quest = new SFSObject();   // the story and daily quests, no expedition
+            quest.PutIntArray("Q1", Quests); quest.PutIntArray("Q2", DailyQuests);
             var senate = new SFSObject();
             senate.PutInt("Q1", 0); senate.PutSFSArray("Q2", new SFSArray()); senate.PutInt("Q3", 0); senate.PutInt("Q4", 0);
             quest.PutSFSObject("Q3", senate);

@@ -43,7 +43,7 @@ namespace UnityEngine
 
         static Object LoadUncached(string path, Type type)
         {
-            var full = Path.Combine(EngineHost.AssetsRoot ?? "", "Resources", path);
+            var full = Folders(Path.Combine(EngineHost.AssetsRoot ?? "", "Resources"), path);
             var leaf = Path.GetFileName(path);
             bool wantsObject = type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type);
             if (wantsObject && File.Exists(full + ".layout"))
@@ -63,6 +63,21 @@ namespace UnityEngine
             var ph = Placeholder(path, leaf, type);
             Console.Error.WriteLine("Warning: Resources.Load(\"" + path + "\"): no asset here; using a blank " + (ph == null ? "(none)" : ph.GetType().Name));
             return ph;
+        }
+
+        // Unity's Resources paths ignore case ("Prefabs/world/..." and "Prefabs/World/..." are one folder).
+        static string Folders(string dir, string path)
+        {
+            var parts = path.Split('/');
+            for (int i = 0; i < parts.Length - 1; i++)
+            {
+                var next = Path.Combine(dir, parts[i]);
+                if (!Directory.Exists(next) && Directory.Exists(dir))
+                    foreach (var d in Directory.GetDirectories(dir))
+                        if (string.Equals(Path.GetFileName(d), parts[i], StringComparison.OrdinalIgnoreCase)) next = d;
+                dir = next;
+            }
+            return Path.Combine(dir, parts[^1]);
         }
 
         static GameObject Template(string path, string file)

@@ -128,7 +128,7 @@ public static class CityResearchJobs
             var o = game.Run(City.SignUpAndEnter("cmd@mail.test", "Brutus").Then("click CommandAddBtn", "show VMMsgPopup", "click Okbtn",
                 "wait 1", "show lb_UIMCommand", "show lb_UIPoint"));
             Assert.Contains("lb_MsgText \"Buy military command for 10 gold? (Gold: 100)\"", o[^5]);
-            Assert.Contains("lb_UIMCommand \"11\"", o[^2]);
+            Assert.Matches("lb_UIMCommand \"1[12]\"", o[^2]);   // the client itself adds one at :00 and :30 (SeasonTimer)
             Assert.Contains("lb_UIPoint \"90\"", o[^1]);
         }
     }

@@ -19,7 +19,7 @@ public static class HeroJobs
             using var game = new PlayerRun();
             var o = game.Run(Enter("Hilda").Then(OpenHiring).Then("show GetHeroTap(Clone)/Tap1", "show T2ScrollButton"));
             Assert.Contains("lb_getheroCnt \"Heroes: 3 / 5\"", o[^2]);
-            Assert.Contains("T1HeroSelectBtn3 unchecked (button)\n          lb_HeroName \"Gaius\"", o[^2]);
+            Assert.Contains("T1HeroSelectBtn3 unchecked (button)\n      lb_HeroName \"Gaius\"", o[^2]);
             Assert.Matches("lb_HeroName \"Titus\"[^>]*lb_HeroName \"Quintus\"[^>]*lb_HeroName \"Decimus\"", o[^1]);
         }
 
@@ -53,7 +53,7 @@ public static class HeroJobs
             using var game = new PlayerRun();
             var o = game.Run(Enter("Hilda").Then(OpenHiring).Then("click AddHeroBtn", "show VMMsgPopup", "click Okbtn", "wait 1",
                 "show lb_getheroCnt", "show lb_UI_AddHeroBtn", "show lb_UIPoint"));
-            Assert.Contains("lb_MsgText \"Add a recruit slot for 20 gold? (Gold: 100)\"", o[^7]);
+            Assert.Contains("lb_MsgText \"Add a recruit slot for 20 gold? (Gold: 100)\"", o[^6]);
             Assert.Contains("lb_getheroCnt \"Heroes: 3 / 6\"", o[^3]);
             Assert.Contains("lb_UI_AddHeroBtn \"Extra slots 1 / 2\"", o[^2]);
             Assert.Contains("lb_UIPoint \"80\"", o[^1]);
@@ -131,7 +131,7 @@ public static class HeroJobs
             using var game = new PlayerRun();
             var o = game.Run(Enter("Tiro").Then(OpenTraining).Then(StartTwoHours).Then("click TrainingExpADDBtn2", "show GoldSpeedPopup",
                 "click GlodExpBtn1", "wait 1", "show lb_TrainingHeroNeedPer", "show lb_UIPoint"));
-            Assert.Contains("UI_HERO_TRAN_TUFEI_GLODFIRST \"300 experience\"", o[^4]);
+            Assert.Contains("UI_HERO_TRAN_TUFEI_GLODFIRST \"300 experience\"", o[^5]);
             Assert.Contains("lb_TrainingHeroNeedPer \"300\"", o[^2]);
             Assert.Contains("lb_UIPoint \"99\"", o[^1]);
         }

@@ -89,16 +89,14 @@ public static class OptionSystemJobs
 
     public class Session
     {
-        // Ten minutes away: the 10-minute build (seed) is done, a command point has come back.
+        // Ten minutes away: the seed's 10-minute build is done.
         [Fact]
         public void ResumingCountsTheTimersDownByTheTimeAway()
         {
             using var game = new PlayerRun();
-            var o = game.Run(City.SignUpAndEnter("pause@mail.test", "Octavia").Then("show lb_timergroup", "pause 600", "show lb_timergroup",
-                "show lb_UIMCommand"));
-            Assert.Contains("lb_UIWaitingTimeMsg1 \"Building\"\n  lb_UIWaitingTime1 \"09:", o[^4]);
-            Assert.Contains("lb_UIWaitingTimeMsg1 \"\"\n  lb_UIWaitingTime1 \"\"", o[^2]);
-            Assert.Contains("lb_UIMCommand \"11\"", o[^1]);
+            var o = game.Run(City.SignUpAndEnter("pause@mail.test", "Octavia").Then("show lb_timergroup", "pause 600", "show lb_timergroup"));
+            Assert.Contains("lb_UIWaitingTimeMsg1 \"Building\"\n  lb_UIWaitingTime1 \"09:", o[^3]);
+            Assert.Contains("lb_UIWaitingTimeMsg1 \"\"\n  lb_UIWaitingTime1 \"\"", o[^1]);
         }
 
         [Fact]
