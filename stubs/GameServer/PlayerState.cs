@@ -52,6 +52,10 @@ namespace GameServer
         // Quests (OwnerQuest): story quest ids (negative: done, its reward to claim); daily quest counts by the client's daily index
         // (QuestGroup.DailyIds; -1: claimed).
         public int[] Quests = new int[0], DailyQuests = new int[0];
+        // Senate quests (OwnerQuest Q3): clears today, the accepted one (1-based, -1: none), the top difficulty, the list: each
+        // { esenatequest idx, level, clears so far, parts item id (0: none) }.
+        public int SenateClearCount, SenateSelected = -1, SenateMaxLevel;
+        public List<int[]> SenateQuests = new List<int[]>();
         public int[] Research = new int[22];                                 // R1..R22
         public int ResearchUpgradeCount;                                     // R23
         public string[] InfoBoard = new string[0];
@@ -178,10 +182,10 @@ namespace GameServer
             trade.PutSFSObject("T1", t1); trade.PutInt("T2", 0); trade.PutInt("T3", 0);
             d.PutSFSObject("Trade", trade);
 
-            var quest = new SFSObject();   // the story and daily quests, no expedition
+            var quest = new SFSObject();   // the story, daily and senate quests
             quest.PutIntArray("Q1", Quests); quest.PutIntArray("Q2", DailyQuests);
             var senate = new SFSObject();
-            senate.PutInt("Q1", 0); senate.PutSFSArray("Q2", new SFSArray()); senate.PutInt("Q3", 0); senate.PutInt("Q4", 0);
+            senate.PutInt("Q1", SenateClearCount); senate.PutSFSArray("Q2", SenateList()); senate.PutInt("Q3", SenateSelected); senate.PutInt("Q4", SenateMaxLevel);
             quest.PutSFSObject("Q3", senate);
             d.PutSFSObject("OwnerQuest", quest);
 
@@ -205,6 +209,19 @@ namespace GameServer
             cities.AddSFSObject(city);
             d.PutSFSArray("City", cities);
             return d;
+        }
+
+        // The senate quest list as NetReciveQuest.ConvertSenateQeust reads it.
+        public SFSArray SenateList()
+        {
+            var a = new SFSArray();
+            foreach (var q in SenateQuests)
+            {
+                var o = new SFSObject();
+                for (int i = 0; i < 4; i++) o.PutInt("Q" + (i + 1), q[i]);
+                a.AddSFSObject(o);
+            }
+            return a;
         }
 
         SFSObject OwnerPlayer()

@@ -1,4 +1,5 @@
-// Stand-in for the game server (game zone): the Quest.* requests (NetSendQuest): claiming a story or daily quest's reward (equest row).
+// Stand-in for the game server (game zone): the Quest.* requests (NetSendQuest): claiming a story or daily quest's reward (equest row),
+// the senate quests (accept, give up, claim, refresh, instant clear; esenatequest rows, worldconfig gold).
 using System;
 using System.Linq;
 using Sfs2X.Entities.Data;
@@ -33,6 +34,35 @@ namespace GameServer
                     st.DailyQuests[i] = -1;
                     r.PutSFSObject("Q1", Reward(st, d)); r.PutInt("Q2", d);
                     s.SendExt("DQUEST_REQUITAL", r);
+                    break;
+                case "Quest.ACCEPT": // {i Q1 senate quest, 1-based} -> SQUEST_ACCEPT Q1 the accepted one
+                    r.PutInt("Q1", st.SenateSelected = p.GetInt("Q1"));
+                    s.SendExt("SQUEST_ACCEPT", r);
+                    break;
+                case "Quest.GIVEUP": // -> SQUEST_GIVEUP Q1 the quest given up (its clears back to 0, none accepted)
+                    if (st.SenateSelected < 1) return;
+                    st.SenateQuests[st.SenateSelected - 1][2] = 0;
+                    r.PutInt("Q1", st.SenateSelected); st.SenateSelected = -1;
+                    s.SendExt("SQUEST_GIVEUP", r);
+                    break;
+                case "Quest.SREQUITAL": // the accepted quest's reward: exploit (ExploitPN x the player's level) and gold (RecivePoint)
+                case "Quest.CLEAR":     // the same, done at once for worldconfig SanateQuestClearPoint gold
+                    if (st.SenateSelected < 1) return;
+                    var done = st.SenateQuests[st.SenateSelected - 1];
+                    var row = zone.Row("esenatequest", "idx", done[1]);   // by difficulty, as the tab shows it
+                    if (cmd == "Quest.CLEAR") st.Point -= zone.Row("worldconfig", "idx", 1).Int("SanateQuestClearPoint");
+                    st.Exploit += row.Int("ExploitPN") * st.Level; st.Point += row.Int("RecivePoint");
+                    st.SenateQuests.Remove(done); st.SenateSelected = -1; st.SenateClearCount++;
+                    r.PutSFSArray("Q1", st.SenateList()); r.PutInt("Q2", st.SenateClearCount); r.PutInt("Q3", st.Exploit);
+                    if (cmd == "Quest.CLEAR") { r.PutInt("Q5", st.Point); r.PutInt("Q6", st.SenateMaxLevel); s.SendExt("SQUEST_CLEAR", r); }
+                    else { r.PutInt("Q5", st.SenateMaxLevel); r.PutInt("Q6", st.Point); s.SendExt("SQUEST_REQUITAL", r); }
+                    break;
+                case "Quest.RESET": // the list again, for worldconfig SanateQuestListResetPoint gold: clears back to 0, none accepted
+                    st.Point -= zone.Row("worldconfig", "idx", 1).Int("SanateQuestListResetPoint");
+                    foreach (var q in st.SenateQuests) q[2] = 0;
+                    st.SenateSelected = -1;
+                    r.PutInt("Q1", st.Point); r.PutSFSArray("Q2", st.SenateList());
+                    s.SendExt("SQUEST_RESET", r);
                     break;
             }
         }

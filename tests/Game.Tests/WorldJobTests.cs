@@ -1,0 +1,57 @@
+using Xunit;
+
+// The world map and area jobs (notes/jobs.md 2.J), each from the start with the commands a person types: a new character (seed:
+// Rome, city 1, page 1, country 1, so no faction choice) opens the world map from the footer (VBtnWorld, City.LIST), taps a city
+// (ecity 3 Athens; Rome and city 2 are not drawn for a country-1 player), enters its area (btn1, Area.LIST), or goes to its own
+// area (VBtnLocal), taps its castle (Area.INFO) and edits the city message (Player.MESSAGE).
+public static class WorldJobs
+{
+    static string[] Enter(string who) => City.SignUpAndEnter(who + "@mail.test", who);
+
+    public class World
+    {
+        [Fact]
+        public void TheWorldMapListsTheCitiesAndATapOpensTheCityPopup()
+        {
+            using var game = new PlayerRun();
+            var o = game.Run(Enter("Wanda").Then("click VBtnWorld", "wait 1", "show VMWorld(Clone)", "click ECITY_NAME_3", "wait 1", "show VMSmallPopup"));
+            Assert.Contains("lb_CityName \"Athens\"", o[^4]);
+            Assert.Contains("lb_CityName \"Alexandria\"", o[^4]);
+            Assert.DoesNotContain("Rome", o[^4]);
+            Assert.Contains("CITY_0001 \"Athens\"", o[^1]);
+            Assert.Contains("UI_MSGBOX_CITYINFO_GUSY \"Prosperity: 150\"", o[^1]);
+            Assert.Contains("UI_MSGBOX_CITY_BTN_ENTER \"Enter\"", o[^1]);
+        }
+
+        [Fact]
+        public void EnteringACityShowsItsAreaWithThePlayersTheServerHasThere()
+        {
+            using var game = new PlayerRun();
+            var o = game.Run(Enter("Wanda").Then("click VBtnWorld", "wait 1", "click ECITY_NAME_3", "wait 1", "click btn1", "wait 1",
+                "show UITitle", "show VMArea(Clone)"));
+            Assert.Contains("lb_HereAreaName \"Athens\"\n  lb_HereArea \"1\"", o[^2]);
+            Assert.DoesNotContain("VBtnCastle", o[^1]);
+        }
+    }
+
+    public class OwnCity
+    {
+        static readonly string[] OwnArea = { "click VBtnLocal", "wait 1" };
+
+        [Fact]
+        public void TheOwnCastlesMessageIsEditedThenGoingHomeShowsTheCity()
+        {
+            using var game = new PlayerRun();
+            var o = game.Run(Enter("Wanda").Then(OwnArea).Then("show VMArea(Clone)", "click VBtnCastle1", "wait 1", "show VMSmallPopup",
+                "click btn2", "type MsgInput Welcome to my city", "click Okbtn", "wait 1", "click VBtnCastle1", "wait 1", "show VMSmallPopup",
+                "click btn1", "wait 1", "show VMCity(Clone)"));
+            Assert.Contains("VBtnCastle1 (button)", o[^14]);
+            Assert.Contains("lb_Castle \"Wanda\"\n    lb_Level \"Lv.5\"", o[^14]);
+            Assert.Contains("lb_UI_MSGBOX_RES_TITLE \"Wanda\"", o[^11]);
+            Assert.Contains("lb_UI_MSGBOX_RES_YIELD \"Lord: none\"", o[^11]);
+            Assert.Contains("lb_Resbtn1Name \"Go home\"", o[^11]);
+            Assert.Contains("lb_UI_MSGBOX_RES_DESP \"Welcome to my city\"", o[^4]);
+            Assert.Contains("VBuild0 (button)", o[^1]);
+        }
+    }
+}
