@@ -18,6 +18,9 @@ public class VChangePasswd : MonoBehaviour
 	private string _strUI_SIGNUP_Message6;
 	private string _strUI_SIGNUP_Message8;
 
+	// True for this screen; the sign-up screen (VCreateID) runs the same form to create an account.
+	protected virtual bool PasswordChange { get { return true; } }
+
 	void Awake ()
 	{
 		_lbs = gameObject.GetComponentsInChildren <UILabel> ();
@@ -76,9 +79,9 @@ public class VChangePasswd : MonoBehaviour
 			GameDataManager.GetInstance().ScreenChange = (int)Enums.ScType.Login;
 		} else if (go.name == "btnCreate") {
 
-			// The flag is set before validation, so it stays true even when a check below rejects
+			// The flag is set before validation, so it stays set even when a check below rejects
 			// the input.
-			GameDataManager.IsPasswordChange = true;
+			GameDataManager.IsPasswordChange = PasswordChange;
 			
 			// Checks run in a fixed order and only the first failure is shown: email empty, email
 			// format, password empty, length, characters, confirmation empty, mismatch.
