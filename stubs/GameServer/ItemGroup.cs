@@ -1,5 +1,6 @@
 // Stand-in for the game server (game zone): the Item.* requests of the storage and the store (NetSendItem): the temporary bag's
-// list, selling, opening a treasure box, buying from the coin shop (eshopitem) and the gold shop (ecashshopitem).
+// list, selling, opening a treasure box, buying from the coin shop (eshopitem) and the gold shop (ecashshopitem),
+// strengthening a part (VStrengthenTab: Item.REINFORCEMENT, Item.UPGRADE).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -42,7 +43,37 @@ namespace GameServer
                 case "Item.BUY": // {i It6_a item id, i It6_b 0 coin shop / 1 gold shop} -> ITEM_BUY
                     Buy(s, st, p.GetInt("It6_a"), p.GetInt("It6_b"));
                     break;
+                case "Item.REINFORCEMENT": // {b I1 parts too, b I2 heroes too}: the success rates -> ITEM_REINFORCEMENT
+                    if (p.GetBool("I1")) { var parts = new SFSArray(); foreach (var i in st.Items.Where(i => i.EItemTypeID == 2)) parts.AddSFSObject(i.ToSfs()); r.PutSFSArray("I1", parts); }
+                    if (p.GetBool("I2")) { var hs = new SFSArray(); foreach (var h in st.Heroes) hs.AddSFSObject(h.ToSfs()); r.PutSFSArray("I4", hs); r.PutInt("I5", st.Heroes.Count); }
+                    r.PutInt("I2", Rate); r.PutInt("I3", Rate);
+                    s.SendExt("ITEM_REINFORCEMENT", r);
+                    break;
+                case "Item.UPGRADE": // {d I1 part, i I2 1: with gold} -> ITEM_UPGRADE
+                    Upgrade(s, st, p.GetDouble("I1"), p.GetInt("I2") == 1);
+                    break;
             }
+        }
+
+        const int Rate = 70;   // the strengthening success rate (%) shown; the stand-in does not roll: every strengthening succeeds
+
+        // Strengthening a part: level +1 for ereinforcement PNValue (next level) x epartstype EGradeID<grade+1> coins, and with gold
+        // 100 - rate gold too (VStrengthenTab.GetUpGradeNeedCoin/GetUpgradeNeedPoint). -> I1 the part, I2 coins, I3 gold, I4 the
+        // strengthen waiting time (type 5, idle), I5 1 success, I8/I9 the rates.
+        void Upgrade(Session s, PlayerState st, double id, bool gold)
+        {
+            var it = st.Items.Find(i => i.OwnerItemID == id && i.EItemTypeID == 2);
+            if (it == null) return;
+            var part = ItemRow(2, it.EItemID);
+            st.Coin -= zone.Row("ereinforcement", "Level", it.Level + 1).Int("PNValue") * zone.Row("epartstype", "idx", part.Int("EPartsTypeID")).Int("EGradeID" + (part.Int("EGradeID") + 1));
+            if (gold) st.Point -= 100 - Rate;
+            it.Level++;
+            var wt = st.WaittingTimes.Find(w => w.EWaittingTimeTypeID == 5);
+            if (wt == null) st.WaittingTimes.Add(wt = new PlayerState.WaittingTime { OwnerWaittingTimeID = st.WaittingTimes.Select(w => w.OwnerWaittingTimeID).DefaultIfEmpty(st.OwnerPlayerID * 1000).Max() + 1, EWaittingTimeTypeID = 5, EndsAt = PlayerState.Now() });
+            var r = new SFSObject();
+            r.PutSFSObject("I1", it.ToSfs()); r.PutInt("I2", st.Coin); r.PutInt("I3", st.Point); r.PutSFSObject("I4", wt.ToSfs(PlayerState.Now()));
+            r.PutInt("I5", 1); r.PutInt("I8", Rate); r.PutInt("I9", Rate);
+            s.SendExt("ITEM_UPGRADE", r);
         }
 
         static int InStorage(PlayerState st) => st.Items.Count(i => i.OwnerHeroID == 0 && i.IsTempItem != 1);

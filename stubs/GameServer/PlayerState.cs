@@ -58,6 +58,22 @@ namespace GameServer
         public List<int[]> SenateQuests = new List<int[]>();
         public int[] Research = new int[22];                                 // R1..R22
         public int ResearchUpgradeCount;                                     // R23
+        // Battle formations (OwnerBattleFormation, NetReciveBattleFormation): B1..B5 the slots' hero ids (0: empty), B6 the id, B7 the
+        // ebattleformation idx, B8 the level, B9 1 for the selected one.
+        public List<Formation> Formations = new List<Formation>();
+        public sealed class Formation
+        {
+            public double OwnerBattleFormationID;
+            public int EBattleFormationID, Level, IsSelected;
+            public double[] Heroes = new double[5];
+            public SFSObject ToSfs()
+            {
+                var o = new SFSObject();
+                for (int i = 0; i < 5; i++) o.PutDouble("B" + (i + 1), Heroes[i]);
+                o.PutDouble("B6", OwnerBattleFormationID); o.PutInt("B7", EBattleFormationID); o.PutInt("B8", Level); o.PutInt("B9", IsSelected);
+                return o;
+            }
+        }
         public string[] InfoBoard = new string[0];
         public bool[] Update = new bool[7];                                  // feature flags, Config.Update_* ... MoreGameFlag
         public int[] State = new int[4];                                     // isRoulette, eventFlg, worldFlg, Special_Event, winter..., NationalIndex
@@ -147,6 +163,7 @@ namespace GameServer
             s.NickName = nickName ?? "";
             foreach (var h in s.Heroes.Concat(s.Candidates)) h.OwnerHeroID = Id(h.OwnerHeroID);
             foreach (var i in s.Items) { i.OwnerItemID = Id(i.OwnerItemID); if (i.OwnerHeroID > 0) i.OwnerHeroID = Id(i.OwnerHeroID); }
+            foreach (var f in s.Formations) { f.OwnerBattleFormationID = Id(f.OwnerBattleFormationID); for (int k = 0; k < 5; k++) if (f.Heroes[k] > 0) f.Heroes[k] = Id(f.Heroes[k]); }
             foreach (var w in s.WaittingTimes) { w.OwnerWaittingTimeID = Id(w.OwnerWaittingTimeID); w.EndsAt = now + w.RemainSeconds * 1000L; }
             return s;
         }
@@ -171,7 +188,9 @@ namespace GameServer
             var heroes = new SFSArray();
             foreach (var h in Heroes) heroes.AddSFSObject(h.ToSfs());
             d.PutSFSArray("OwnerHero", heroes);
-            d.PutSFSArray("OwnerBattleFormation", new SFSArray());   // the data has no ebattleformation rows
+            var formations = new SFSArray();
+            foreach (var f in Formations) formations.AddSFSObject(f.ToSfs());
+            d.PutSFSArray("OwnerBattleFormation", formations);
             d.PutDouble("Time", now);
             d.PutSFSArray("Farm2", new SFSArray());
             d.PutSFSArray("Mine2", new SFSArray());

@@ -18,4 +18,21 @@ public class StrengthenJobs
         Assert.Contains("ItemUpgradeBtn (button)\n    Background sprite\n    UI_EQUIPSTRENGTH_BTN_UPGRADE \"Strengthen\"", o[^1]);
         Assert.Contains("UI_EQUIPSTRENGTH_BTN_BOAST \"Brag\"", o[^1]);
     }
+
+    // A part (epartsitem 1, level 1) is picked and strengthened: Item.UPGRADE -> ITEM_UPGRADE, level 2 for the 100 coins the tab shows
+    // (ereinforcement level 2 PNValue 100 x epartstype 1 EGradeID1 1); the seed's 5000 coins become 4900.
+    [Fact]
+    public void StrengtheningAPartRaisesItsLevelAndSpendsTheCoins()
+    {
+        using var game = new PlayerRun();
+        var o = game.Run(City.SignUpAndEnter("anvil@mail.test", "Hephaestus").Then(OpenFromWaitingPanel)
+            .Then("click ItemBtn1", "wait 1", "show StrengthenTap(Clone)", "click ItemUpgradeBtn", "wait 1", "show StrengthenTap(Clone)", "show lb_UICoin"));
+        Assert.DoesNotContain("error:", string.Join("\n", o));
+        Assert.Contains("ITEM_LEVEL_LABLE \"Strength+1 -> +2\"", o[^5]);
+        Assert.Contains("UpGradeCoin \"Cost: 100 coins\"", o[^5]);
+        Assert.Contains("ITEM_LEVEL_LABLE \"Strength+2 -> +3\"", o[^2]);
+        Assert.Contains("UI_EQUIPSTRENGTH_MONEY \"Coins: 4900\"", o[^2]);
+        Assert.Contains("UpGradeCoin \"Cost: 200 coins\"", o[^2]);
+        Assert.Contains("\"4,900\"", o[^1]);
+    }
 }
