@@ -63,7 +63,7 @@ namespace GameServer
         {
             if (s.State is PlayerState st) return st;
             if (!states.TryGetValue(s.Character.Idx, out st))
-                states[s.Character.Idx] = st = PlayerState.FromSeed(s.Character.Idx, s.Character.NickName, PlayerState.Now(), Server.Beginners);
+                states[s.Character.Idx] = st = PlayerState.FromSeed(s.Character.Idx, s.Character.NickName, PlayerState.Now(), Server.Beginners, Server.Veterans);
             s.State = st;
             return st;
         }

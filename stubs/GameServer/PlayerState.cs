@@ -145,16 +145,16 @@ namespace GameServer
         public static long Now() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
         // A new character's state: the seed file (seed.json beside this assembly) with the character's id and nickname; for a beginner,
-        // with the fields of the seed's "Beginner" entry in place of its own. The seed's ids (heroes, items, waiting times) are numbered
+        // with the fields of the seed's "Beginner" entry in place of its own, for a veteran those of its "Veteran" entry. The seed's ids (heroes, items, waiting times) are numbered
         // per character: OwnerPlayerID * 1000 + the seed's id.
-        public static PlayerState FromSeed(int ownerPlayerId, string nickName, long now, bool beginner = false)
+        public static PlayerState FromSeed(int ownerPlayerId, string nickName, long now, bool beginner = false, bool veteran = false)
         {
             seedText ??= File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(PlayerState).Assembly.Location), "seed.json"));
             string seed = seedText;
-            if (beginner)
+            if (beginner || veteran)
             {
                 var o = JsonNode.Parse(seed, null, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }).AsObject();
-                foreach (var kv in o["Beginner"].AsObject().ToArray()) o[kv.Key] = kv.Value?.DeepClone();
+                foreach (var kv in o[beginner ? "Beginner" : "Veteran"].AsObject().ToArray()) o[kv.Key] = kv.Value?.DeepClone();
                 seed = o.ToJsonString();
             }
             var s = JsonSerializer.Deserialize<PlayerState>(seed, Json);

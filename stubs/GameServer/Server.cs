@@ -19,6 +19,7 @@ namespace GameServer
         readonly HashSet<Session> sessions = new HashSet<Session>();
         readonly AssetServer assets;
         public bool Beginners;   // new characters start as the game makes them (level 1, tutorial not played: seed.json's "Beginner")
+        public bool Veterans;    // new characters start far on (level 70, every feature open: seed.json's "Veteran")
         internal readonly string AssetsRoot;   // the Assets folder: Bundles/data/*.csv are the tables the zones read (GameData)
         TcpListener listener;
         int nextSessionId;

@@ -13,7 +13,8 @@ sealed class PlayerRun : IDisposable
     public readonly System.Text.StringBuilder Log = new();   // what the Players wrote on stderr (debug output, URLs opened)
 
     // beginners: the server's new characters start as the game makes them (level 1, before the tutorial: Server.Beginners).
-    public PlayerRun(bool beginners = false) { server.Beginners = beginners; server.Start(0, 0); }
+    // veterans: they start far on (seed.json's "Veteran": level 70, every feature open).
+    public PlayerRun(bool beginners = false, bool veterans = false) { server.Beginners = beginners; server.Veterans = veterans; server.Start(0, 0); }
 
     public List<string> Run(string[] settings, params string[] commands) => Run(settings, commands, null);
 
