@@ -63,7 +63,10 @@ namespace GameServer
         {
             if (s.State is PlayerState st) return st;
             if (!states.TryGetValue(s.Character.Idx, out st))
+            {
                 states[s.Character.Idx] = st = PlayerState.FromSeed(s.Character.Idx, s.Character.NickName, PlayerState.Now(), Server.Beginners, Server.Veterans);
+                AreaGroup.Place(this, st);   // its castle on a free place of its city
+            }
             s.State = st;
             return st;
         }

@@ -13,8 +13,11 @@ namespace GameServer
 
         public void Handle(Session s, string cmd, ISFSObject p)
         {
+            if (cmd == "Hero.FIRSTHERO") { SBattleGroup.FirstHero(zone, s, p); return; }   // the tutorial's first hero (SBattleGroup)
             var st = zone.StateOf(s);
             var r = new SFSObject();
+            if (cmd is "Hero.RESETSTAT" or "Hero.CHANGESTAT" or "Hero.REBIRTH" or "Hero.AWAKENING_LIST" or "Hero.AWAKENING_COUNT" or "Hero.AWAKENING")
+            { HeroGrowth.Handle(zone, s, cmd, p); return; }   // growth and awakening
             if (cmd == "Hero.LIST")
             {
                 // {i H1 isrecruit, i H2 offset, i H3 count} -> H1 the number of heroes of that list, H2 the page (the tavern's at 0).

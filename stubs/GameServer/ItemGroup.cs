@@ -52,6 +52,8 @@ namespace GameServer
                 case "Item.UPGRADE": // {d I1 part, i I2 1: with gold} -> ITEM_UPGRADE
                     Upgrade(s, st, p.GetDouble("I1"), p.GetInt("I2") == 1);
                     break;
+                case "Item.EQUIP": case "Item.DISMOUNT": case "Item.ALLDISMOUNT": ItemEquip.Handle(zone, s, cmd, p); break;   // wearing parts
+                case "Item.REGISTER": case "Item.DOWNGRADE": case "Item.RESETABILITY": ItemRefundRequests.Handle(zone, s, cmd, p); break;   // keeping, refunds
             }
         }
 

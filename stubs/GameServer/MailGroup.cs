@@ -84,8 +84,10 @@ namespace GameServer
                 }
                 case "Mail.SEND": // M1 nickname, M2 title, M3 contents, M4 to the guild -> MAIL_SEND M1 the sent mail, M2 sent mails
                 {
-                    var to = new List<Character>();   // (the guild members of M4 true: not kept yet)
-                    if (zone.Server.Accounts.ByNick(p.GetUtfString("M1")) is Character c) to.Add(c);
+                    var to = new List<Character>();   // M4 true: every member of the sender's guild (the sender too)
+                    double guild = zone.StateOf(s).OwnerGuildID;
+                    if (p.GetBool("M4")) to.AddRange(zone.States.Where(x => x.OwnerGuildID == guild).Select(x => zone.Server.Accounts.ByNick(x.NickName)).Where(c => c != null));
+                    else if (zone.Server.Accounts.ByNick(p.GetUtfString("M1")) is Character c) to.Add(c);
                     if (to.Count == 0) { r.PutUtfString("Message", "ERROR_MAIL_NOUSER"); s.SendExt("ERROR", r); break; }
                     double now = PlayerState.Now();
                     Mail New(int owner, string receiver) => new Mail { Id = nextId++, Owner = owner, Sender = me, Time = now, Title = p.GetUtfString("M2"),

@@ -16,7 +16,7 @@ namespace GameServer
                 case "Player.LOGIN": // {d PlayerID, s PlayerPW, i htype, s nick, ...}: the character logged in with its session key
                     var st = zone.StateOf(s);
                     if (st.NickName.Length == 0) st.NickName = s.Character.NickName.Length > 0 ? s.Character.NickName : p.GetUtfString("nick") ?? "";
-                    s.SendExt("PLAYER_INFO", st.PlayerInfo(PlayerState.Now()));
+                    s.SendExt("PLAYER_INFO", LoginBonus.PlayerInfo(st));   // with a later day's gifts (LoginBonus.cs)
                     break;
                 case "Player.START": // {s PlayerID}, sent from the city: the client handles no reply
                     break;
@@ -43,6 +43,7 @@ namespace GameServer
                     slot.PutInt("P1", ++inv.MaxInventoryCount); slot.PutInt("P2", inv.Point);
                     s.SendExt("INVENTORY_SLOT", slot);
                     break;
+                case "Player.SUSPENSION": AreaTruce.Handle(zone, s, p); break;   // the truce (AreaGroup.cs)
                 case "Player.SERVERTIME": // -> P1 the server time (Java ms)
                     var r = new SFSObject();
                     r.PutDouble("P1", PlayerState.Now());
@@ -56,6 +57,10 @@ namespace GameServer
                 case "Player.TAXINFO": case "Player.TAXRECEIVE": case "Player.TAXFORCEDRECEIVE": case "Player.CHOICETAXEVENT":
                     TaxRequests.Handle(zone, s, cmd, p);
                     break;
+                case "Player.BUYTBOX": case "Player.OPENTBOX": TreasureRequests.Handle(zone, s, cmd, p); break;
+                case "Player.ROULETTEINFO": case "Player.ROULETTE": case "Player.BUYOFFERING": case "Player.HIGHROULETTEINFO": case "Player.HIGHROULETTE":
+                case "Player.BUYHIGHOFFERING": RouletteRequests.Handle(zone, s, cmd, p); break;
+                case "Player.RANKING": case "Player.RINFO": case "Player.RRESEARCH": case "Player.FAMERANKING": case "Player.RANKINGREQUITAL": RankingRequests.Handle(zone, s, cmd, p); break;
             }
         }
     }

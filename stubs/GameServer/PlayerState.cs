@@ -20,12 +20,23 @@ namespace GameServer
         public int MaxDevelopBuildingCount, MaxHeroTrainingCount, MaxRecruitHeroCount, ESeasonID, EBattleCityID, DayForceBattleCount;
         public int ProtectTime, MigrationTime, TutorialIndex, TutorialChar;   // times in seconds
         public double OwnerGuildID = -1;
+        public Func<ISFSObject> GuildMember;                                 // OwnerGuildMember while in a guild (GuildGroup)
+        public Func<ISFSObject> GuildInfo;                                   // the guild itself (G1..G33) while in one (GuildGroup)
         public int TreasureBox, TreasureBoxBuyCount, Offering, HighOffering, ExpBook, FreeResetHeroStat, GameBuff, PushOption, MCBuyCount;
         public int[] AwakeningItems = new int[3];                            // A, B, C
+        public int[] Jewelry = new int[0];                                   // gems owned, by ejewelry idx - 1 (JewelryGroup)
         public int ItemResetCount, FreeJarCount, FBSyncType, FaceBookState = -1, FaceBookCount, FaceBookTodayCount;
         public double FaceBookID;
         public string FaceBookName = "";
         public int MaxInventoryCount, InvestmentCount, InvestmentRemainTime;
+        // Events (EventRequests): points in events A and B, their rewards taken; gold bought in all (VIP, Point.SPoint); the server day
+        // (days since 1970, UTC) of the last log-in (LoginBonus: 0 before the first).
+        public int[] EventPoints = new int[2];
+        public bool[] EventReceived = new bool[2];
+        public double SumPoint;
+        public long LastLoginDay;
+        // Battle map (P2, BattleReplies/SBattleGroup): per battle city 1..60, 100..103, 200, the armies cleared (bit n-1: the city's n-th army).
+        public double[] BattleClear = new double[65];
 
         // Tax (VoUdTax): collections left today, paid collections today, the pending tax event (0: none). Promotion: the title's
         // salary not yet taken, and when the next donation is allowed (server clock, ms).
@@ -36,6 +47,7 @@ namespace GameServer
         // Market (VoUdPlayer prices): yesterday's and today's food price (coins a food), food traded today at the day's price.
         public double[] FoodPrices = { 1.2, 1.5 };
         public int TradeValue;
+        public int TradeReceiveCount = 1, TradeSendCount = 1;   // caravans (TradeGroup): receipts and sendings left today (etrade counts)
         public Dictionary<int, int> CashItemsBought = new Dictionary<int, int>();   // gold shop: item id -> bought today
 
         // Tavern (VoUdBar): talks today, the visitor there (ebarvisit idx), refreshes today.
@@ -58,6 +70,7 @@ namespace GameServer
         public List<int[]> SenateQuests = new List<int[]>();
         public int[] Research = new int[22];                                 // R1..R22
         public int ResearchUpgradeCount;                                     // R23
+        public WorkshopState Workshop = new WorkshopState();                 // artisans and shipyard (WorkShopGroup, MakeShipGroup)
         // Battle formations (OwnerBattleFormation, NetReciveBattleFormation): B1..B5 the slots' hero ids (0: empty), B6 the id, B7 the
         // ebattleformation idx, B8 the level, B9 1 for the selected one.
         public List<Formation> Formations = new List<Formation>();
@@ -191,14 +204,13 @@ namespace GameServer
             var formations = new SFSArray();
             foreach (var f in Formations) formations.AddSFSObject(f.ToSfs());
             d.PutSFSArray("OwnerBattleFormation", formations);
+            if (GuildMember?.Invoke() is ISFSObject gm) d.PutSFSObject("OwnerGuildMember", gm);
             d.PutDouble("Time", now);
             d.PutSFSArray("Farm2", new SFSArray());
             d.PutSFSArray("Mine2", new SFSArray());
 
-            var trade = new SFSObject();   // no trades: building level, received and sent counts 0
-            var t1 = new SFSObject();
-            t1.PutInt("T1", 0); t1.PutInt("T2", 0); t1.PutInt("T3", 0);
-            trade.PutSFSObject("T1", t1); trade.PutInt("T2", 0); trade.PutInt("T3", 0);
+            var trade = new SFSObject();   // the trade building's level and what is left today (TradeGroup)
+            trade.PutSFSObject("T1", TradeGroup.Counts(this)); trade.PutInt("T2", 0); trade.PutInt("T3", 0);
             d.PutSFSObject("Trade", trade);
 
             var quest = new SFSObject();   // the story, daily and senate quests
@@ -212,6 +224,9 @@ namespace GameServer
 
             d.PutUtfStringArray("OwnerInfoBoard", InfoBoard);
             d.PutInt("rlt", 0);
+            var clear = new SFSObject();   // the battle map's cleared armies; no captain army has been stormed (M2)
+            clear.PutDoubleArray("M1", BattleClear); clear.PutUtfString("M2", "");
+            d.PutSFSObject("P2", clear);
             d.PutIntArray("State", State);
             d.PutDoubleArray("FaceBookFriend", new double[0]);
             d.PutSFSArray("SEVENT", new SFSArray());

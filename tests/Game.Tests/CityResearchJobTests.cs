@@ -1,7 +1,3 @@
-using System.Collections;
-using Sfs2X.Core;
-using Sfs2X.Entities.Data;
-using UnityEngine;
 using Xunit;
 
 // The laboratory's research, the barracks' conscription, buying military command and the tutorial offer (notes/jobs.md 2.E, 2.G,
@@ -77,45 +73,6 @@ public static class CityResearchJobs
             Assert.Contains("lb_AlarmMsg \"100 soldiers joined your army.\\nFree recruits left: 4\"", o[^3].Replace("\n", "\\n"));
             Assert.Contains("lb_UIArmy \"400\"", o[^2]);
             Assert.Matches("lb_btn2 \"59:5\\d\"", o[^1]);
-        }
-    }
-
-    // The "no soldiers" prompt: the client raises it on the server's ZERO_SOLDIER (its answer to a battle request with no soldiers)
-    // or on its own check before a battle; no battle screen exists yet, so the reply is handed to the client's handler in this
-    // process, in the city a new character's PLAYER_INFO builds, as NetWorkManager hands it over.
-    [Collection("Engine")]
-    public class NoSoldiers
-    {
-        static void Reply(string cmd, ISFSObject p) => SMReceiveManager.GetInstance().OnExtensionResponse(
-            new SFSEvent(SFSEvent.EXTENSION_RESPONSE, new Hashtable { ["cmd"] = cmd, ["params"] = SFSObject.NewFromBinaryData(p.ToBinary()) }));
-        static void Frames(int n) { for (int i = 0; i < n; i++) EngineHost.Frame(1 / 30f); }
-        static string Text(string path) => GameObject.Find(path).GetComponent<UILabel>().text;
-
-        [Fact]
-        public void ZeroSoldierOffersToRecruitAndOkOpensTheSoldierPopup()
-        {
-            Download.StartLevel();
-            long now = GameServer.PlayerState.Now();
-            var state = GameServer.PlayerState.FromSeed(1001, "Cato", now);
-            state.SoldierCount = 0;
-            try
-            {
-                Reply("PLAYER_INFO", state.PlayerInfo(now));
-                Frames(60);
-                var zero = new SFSObject();
-                zero.PutInt("isnohero", 0);
-                Reply("ZERO_SOLDIER", zero);
-                Frames(5);
-                Assert.Equal("You have no soldiers. Recruit some now?", Text("VMMsgPopup/lb_MsgText"));
-                GameObject.Find("VMMsgPopup/Button/Okbtn").SendMessage("OnClick");
-                Frames(2);
-                Assert.Null(GameObject.Find("VMMsgPopup"));
-                GameObject.Find("SoliderPopup/btnOther").SendMessage("OnClick");   // Max
-                Frames(2);
-                Assert.Equal("Soldiers: 1000", Text("SoliderPopup/lb_barracksSoldier"));
-                Assert.Equal("Food: 100", Text("SoliderPopup/lb_barracksFood"));
-            }
-            finally { EngineHost.Reset(); }
         }
     }
 

@@ -69,6 +69,9 @@ sealed class PlayerRun : IDisposable
             if (File.Exists(Path.Combine(dir.FullName, "Assets", "Views", "start.layout"))) return Path.Combine(dir.FullName, "Assets");
         throw new DirectoryNotFoundException("no Assets folder above " + AppContext.BaseDirectory);
     }
+
+    // A day passes for the server's characters: their last log-in moves a day back (the next one is a later day's, LoginBonus).
+    public void DayPasses() { lock (server.Gate) foreach (var st in ((GameServer.GameZone)server.Zones["RomeExtension"]).States) st.LastLoginDay--; }
 }
 
 // The start of the city jobs: a new account and character through the sign-up and nickname screens, then the city, with the

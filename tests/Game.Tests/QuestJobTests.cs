@@ -2,7 +2,7 @@ using Xunit;
 
 // The quest jobs (notes/jobs.md 2.R), each from the start with the commands a person types: a new character enters the city (seed:
 // story quest 1 done, daily quest 113 at 1 of 1, 114 at 0 of 3, senate quest 1 accepted and done; 5,000 coins, 100 gold), taps the
-// quest button (VBtnQuestion, large popup 24: tabs 24 story, 25 daily, 27 senate) and claims a reward. Amounts are equest's rows.
+// quest button (VBtnQuestion, large popup 24: tabs 24 story, 25 daily, 26 events, 27 senate) and claims a reward. Amounts are equest's rows.
 public static class QuestJobs
 {
     static string[] OpenQuests(string email) => City.SignUpAndEnter(email, "Quintus").Then("click VBtnQuestion", "wait 1");
@@ -62,7 +62,7 @@ public static class QuestJobs
         public void TheDoneQuestIsClaimedThenAnotherAcceptedAndGivenUp()
         {
             using var game = new PlayerRun();
-            var o = game.Run(OpenQuests("senate@mail.test").Then("click VLargePopupBtn3", "wait 1", "show Tap2", "click UI_TASK_BTN_ACTION_1",
+            var o = game.Run(OpenQuests("senate@mail.test").Then("click VLargePopupBtn4", "wait 1", "show Tap2", "click UI_TASK_BTN_ACTION_1",
                 "wait 1", "show VMAlarmPopup", "click UI_TASK_BTN_ACTION_1", "wait 1", "show MissionHardTap(Clone)", "click UI_TASK_BTN_ACTION_1",
                 "wait 1", "show UI_TASK_BTN_ACTION_1", "click UI_BTN_UPDATE", "show lb_MsgText"));
             Assert.Contains("UI_TASK_FINISH \"1 / 1\"", o[^12]);

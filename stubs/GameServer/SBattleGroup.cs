@@ -1,0 +1,117 @@
+// Stand-in for the game server (game zone): the SBattle.* requests (NetSendSingleBattle): the battle map's NPC armies, their
+// attempt count and attacking one (a normal attack or a storm paid with gold); and the tutorial's first hero (Hero.FIRSTHERO).
+using System;
+using System.Linq;
+using Sfs2X.Entities.Data;
+
+namespace GameServer
+{
+    internal sealed class SBattleGroup : IRequestGroup
+    {
+        const int BattleWaitSeconds = 60;   // the battle cooldown a fight starts (EWaittingTimeTypeID 7)
+
+        readonly GameZone zone;
+        internal SBattleGroup(GameZone zone) { this.zone = zone; }
+        public string Group => "SBattle";
+
+        public void Handle(Session s, string cmd, ISFSObject p)
+        {
+            var st = zone.StateOf(s);
+            int armyId = p.GetInt("S1");
+            var army = zone.Row("ebattlearmy", "idx", armyId);
+            if (army == null) return;
+            var r = new SFSObject();
+            if (cmd == "SBattle.COUNT")
+            {
+                // {i S1 army} -> B1 0, B2 the attacks left today: the army's MaxBattleCount
+                r.PutInt("B1", 0); r.PutInt("B2", army.Int("MaxBattleCount"));
+                s.SendExt("SINGLE_COUNT", r);
+                return;
+            }
+            if (cmd != "SBattle.START") return;
+
+            // {i S1 army, b S2 storm}: the selected formation fights the army (BattleReplies.Fight). No hero in the formation, or no
+            // soldiers -> ZERO_SOLDIER {isnohero 1 / 0}.
+            var heroes = BattleReplies.FormationHeroes(st).Where(h => h != null).ToList();
+            if (heroes.Count == 0 || st.SoldierCount <= 0 || BattleReplies.FormationSoldiers(st) <= 0)
+            {
+                r.PutInt("isnohero", heroes.Count == 0 ? 1 : 0);
+                s.SendExt("ZERO_SOLDIER", r);
+                return;
+            }
+            bool storm = p.GetBool("S2");
+            int before = BattleReplies.FormationSoldiers(st);
+            var f = BattleReplies.Fight(zone, st, BattleReplies.NpcSoldiers(zone, armyId));
+            st.SoldierCount = Math.Max(0, st.SoldierCount - (before - f.AttackerLeft));
+            if (storm)
+            {
+                st.Point -= zone.Row("espendtable", "idx", st.DayForceBattleCount + 1)?.Int("ForceAttackPoint") ?? 0;
+                st.DayForceBattleCount++;
+            }
+            st.MilitaryCommand = Math.Max(0, st.MilitaryCommand - 1);
+
+            // -> S1 the battle (BattleReplies.Battle), S2 the battle cooldown (@WT), S3 {S1 army, S4 exploit, S5 military command, S6 buff,
+            // S7 storms today, S8 gold; on a win the army's item: SI [@Item], SDI, SII/SIT/SIC the item shown}
+            var s3 = new SFSObject();
+            s3.PutInt("S1", armyId);
+            if (f.Result >= 6)
+            {
+                st.Exploit += army.Int("DefaultExploit");
+                int city = army.Int("EBattleCityID"), n = zone.Rows("ebattlearmy").Where(a => a.Int("EBattleCityID") == city).ToList().FindIndex(a => a.Int("idx") == armyId);
+                int slot = city <= 60 ? city - 1 : city >= 100 && city <= 103 ? city - 40 : 64;
+                st.BattleClear[slot] = (double)((long)st.BattleClear[slot] | (1L << n));
+                int type = army.Int("EItemTypeID"), item = army.Int("EItemID");
+                if (type > 0)
+                {
+                    var it = type == 1 ? st.Items.Find(i => i.EItemTypeID == 1 && i.EItemID == item && i.OwnerHeroID == 0) : null;
+                    if (it == null)
+                    {
+                        it = new PlayerState.Item { OwnerItemID = st.OwnerPlayerID * 1000 + 500 + st.Items.Count, EItemID = item, EItemTypeID = type, Level = 1 };
+                        st.Items.Add(it);
+                    }
+                    it.Count++;
+                    var si = new SFSArray();
+                    si.AddSFSObject(it.ToSfs());
+                    s3.PutSFSArray("SI", si); s3.PutDoubleArray("SDI", new double[0]);
+                    s3.PutIntArray("SII", new[] { item }); s3.PutIntArray("SIT", new[] { type }); s3.PutIntArray("SIC", new[] { 1 });
+                }
+            }
+            s3.PutInt("S4", st.Exploit); s3.PutInt("S5", st.MilitaryCommand); s3.PutInt("S6", st.GameBuff);
+            s3.PutInt("S7", st.DayForceBattleCount); s3.PutInt("S8", st.Point);
+            r.PutSFSObject("S1", BattleReplies.Battle(zone, st, f));
+            r.PutSFSObject("S2", BattleWait(st).ToSfs(PlayerState.Now()));
+            r.PutSFSObject("S3", s3);
+            ReplayGroup.Add(zone, armyId, st, f);
+            s.SendExt("SINGLE_RESULT", r);
+        }
+
+        // The battle cooldown: a fight starts it anew (IsWait 1: no other fight until it ends or is skipped, WaittingTime.INIT).
+        static PlayerState.WaittingTime BattleWait(PlayerState st)
+        {
+            var w = st.WaittingTimes.Find(x => x.EWaittingTimeTypeID == 7);
+            if (w == null) st.WaittingTimes.Add(w = new PlayerState.WaittingTime { OwnerWaittingTimeID = st.OwnerPlayerID * 1000 + 700, EWaittingTimeTypeID = 7 });
+            w.IsWait = 1;
+            w.EndsAt = PlayerState.Now() + BattleWaitSeconds * 1000L;
+            return w;
+        }
+
+        // Hero.FIRSTHERO {i H1 tutorial step} (HeroGroup hands it here): the tutorial's first hero (ehero 1) joins
+        // -> HERO_FIRSTHERO {o H1 the hero, i H2 the tutorial index (1: given)}.
+        internal static void FirstHero(GameZone zone, Session s, ISFSObject p)
+        {
+            var st = zone.StateOf(s);
+            var r = new SFSObject();
+            if (st.TutorialIndex == 0)
+            {
+                var e = zone.Row("ehero", "idx", 1);
+                var h = new PlayerState.Hero { OwnerHeroID = st.OwnerPlayerID * 1000 + 100, EHeroID = 1, Level = 1, SoldierCount = e?.Int("SoldierCount") ?? 0,
+                    LeaderShip = e?.Int("LeaderShip") ?? 0, Brave = e?.Int("Brave") ?? 0, Intellect = e?.Int("Intellect") ?? 0, ESoldierTitleID = e?.Int("ESoldierTitleID") ?? 1 };
+                st.Heroes.Add(h);
+                st.TutorialIndex = 1;
+                r.PutSFSObject("H1", h.ToSfs());
+            }
+            r.PutInt("H2", st.TutorialIndex);
+            s.SendExt("HERO_FIRSTHERO", r);
+        }
+    }
+}

@@ -1,0 +1,100 @@
+using Xunit;
+
+// The battle map's jobs (notes/jobs.md L, U, G): a new character (seed: heroes Marcus, Lucius, Gaius, 300 soldiers, 100 gold; the
+// formation Wedge empty) puts Lucius (100 soldiers) in its formation, opens the battle map (footer VBtBattle, screen 3: Latium's
+// Bandit Camp, 100 bandits, and Rebel Fort) and fights (screen 4, the playback). A fight's side with at least as many soldiers wins;
+// each side loses as many as the smaller one had.
+public class BattleJobs
+{
+    static string[] Enter(string who) => City.SignUpAndEnter(who + "@mail.test", who);
+    static readonly string[] PlaceLucius = { "click VBuild6", "click btn1", "wait 1", "click HeroSelectBtn2", "click FormationHeroBtn5", "wait 1", "back" };
+    static readonly string[] OpenBanditCamp = { "click VBtBattle", "wait 1", "click NPCUnitType1(Clone)", "wait 1" };
+    static readonly string[] FightBandits = [.. PlaceLucius, .. OpenBanditCamp, "click Battle_ATTACK_BTN", "wait 1"];
+    static readonly string[] SkipAndLeave = { "click BattleSkipBtn", "click BattleOutBtn", "wait 1" };
+
+    [Fact]
+    public void TheBattleMapShowsItsArmiesAndAnArmysAttacksLeft()
+    {
+        using var game = new PlayerRun();
+        var o = game.Run(Enter("Varro").Then(OpenBanditCamp).Then("show VMBattleMap(Clone)", "show pfBattleSmallPopup(Clone)"));
+        Assert.Contains("NPCUnitType1(Clone) (button)\n    lb_Name \"Bandit Camp\"", o[^2]);
+        Assert.Contains("NPCUnitType2(Clone) (button)\n    lb_Name \"Rebel Fort\"", o[^2]);
+        Assert.Contains("lb_UI_MSGBOX_NPC_LEVEL \"Level 1\"", o[^1]);
+        Assert.Contains("lb_UI_MSGBOX_NPC_NUMLIMIT \"Attacks left today: 5\"", o[^1]);
+        Assert.Contains("lb_ITEM_ID_0001_NAME \"Construction Speed-up\"", o[^1]);
+    }
+
+    [Fact]
+    public void AttackingAnArmyPlaysTheFightToItsRewardsAndBackToTheMap()
+    {
+        using var game = new PlayerRun();
+        var o = game.Run(Enter("Sulla").Then(FightBandits).Then("show BattlePlayerName2", "wait 8", "show ResultPopUp", "click BattleOutBtn", "wait 1",
+            "show VMBattleMap(Clone)", "show lb_UIArmy"));
+        Assert.Contains("BattlePlayerName2 \"Bandits\"", o[^7]);
+        Assert.Contains("lb_UI_SINGLEBATTLE_RESULT \"Victory\"", o[^5]);
+        Assert.Contains("Lb_MyUnitNumber \"100\"", o[^5]);
+        Assert.Contains("lb_BattleGetItemName \"Construction Speed-up x1\"", o[^5]);
+        Assert.Contains("Flag sprite\n    lb_Name \"Bandit Camp\"", o[^2]);
+        Assert.Contains("lb_UIArmy \"200\"", o[^1]);
+    }
+
+    [Fact]
+    public void AnArmysReplayPlaysBackShowsAUnitAndCanBeSkippedReplayedAndLeft()
+    {
+        using var game = new PlayerRun();
+        var o = game.Run(Enter("Cinna").Then(FightBandits).Then(SkipAndLeave).Then("click NPCUnitType1(Clone)", "wait 1", "click Battle_REPORT_BTN",
+            "wait 1", "show RePlayBtn1", "click RePlayBtn1", "wait 1", "click BattleUnit_2(Clone)", "show lb_battleUnitName_My", "click MCloseBtn",
+            "click BattleSkipBtn", "show ResultPopUp", "click ReplayBtn",
+            "show VMBattlePlay(Clone)", "click BattleSkipBtn", "click BattleOutBtn", "wait 1", "show VMBattleMap(Clone)"));
+        Assert.Contains("RePlayUserName \"Cinna\"\n  lb_ITEM_NEED_HERO_LEVEL \"Level 5\"", o[^14]);
+        Assert.Contains("lb_battleUnitName_My \"Lucius\"", o[^10]);
+        Assert.Contains("lb_UI_SINGLEBATTLE_RESULT \"Victory\"", o[^7]);
+        Assert.DoesNotContain("ResultPopUp", o[^5]);
+        Assert.Contains("BattlePlayerName1 \"Cinna\"", o[^5]);
+        Assert.Contains("lb_Name \"Bandit Camp\"", o[^1]);
+    }
+
+    [Fact]
+    public void StormingAnArmyCostsTheSpendTablesGold()
+    {
+        using var game = new PlayerRun();
+        var o = game.Run(Enter("Crassus").Then(PlaceLucius).Then(OpenBanditCamp).Then("click Battle_STORM_BTN", "show VMMsgPopup", "click Okbtn", "wait 1")
+            .Then(SkipAndLeave).Then("show lb_UIPoint"));
+        Assert.Contains("lb_MsgText \"Attack now for 5 gold? (Gold: 100)\"", o[^7]);
+        Assert.Contains("lb_UIPoint \"95\"", o[^1]);
+    }
+
+    // Lucius has no soldier left after the fight: the battle wait is skipped for gold, then the next attack gets ZERO_SOLDIER.
+    [Fact]
+    public void TheBattleWaitIsSkippedForGoldAndAnAttackWithoutSoldiersOpensTheSoldierPopup()
+    {
+        using var game = new PlayerRun();
+        var o = game.Run(Enter("Marius").Then(FightBandits).Then(SkipAndLeave).Then(OpenBanditCamp[2..]).Then("click Battle_ATTACK_BTN",
+            "show VMMsgPopup", "click Okbtn", "wait 1", "show lb_UIPoint", "click Battle_ATTACK_BTN", "wait 1", "show VMMsgPopup", "click Okbtn",
+            "show SoliderPopup"));
+        Assert.Contains("lb_MsgText \"Skip the battle wait for 1 gold? (Gold: 100)\"", o[^9]);
+        Assert.Contains("lb_UIPoint \"99\"", o[^6]);
+        Assert.Contains("lb_MsgText \"You have no soldiers. Recruit some now?\"", o[^3]);
+        Assert.Contains("SoliderPopup\n  lb_barracksSoldier", o[^1]);
+    }
+
+    [Fact]
+    public void ClearingTheLandsArmyOpensTheNextLand()
+    {
+        using var game = new PlayerRun();
+        var o = game.Run(Enter("Pompey").Then(FightBandits).Then(SkipAndLeave).Then("click VBtBattle", "wait 1", "show MapMovePopup(Clone)",
+            "click MapMoveBtn2", "wait 1", "show VMBattleMap(Clone)"));
+        Assert.Contains("lb_CurrentMapName \"Latium\"", o[^4]);
+        Assert.Contains("MapMoveBtn2 unchecked (button)\n      HeroImage sprite map_2\n      MAP_NAME \"Campania\"", o[^4]);
+        Assert.Contains("lb_Name \"Pirate Cove\"", o[^1]);
+    }
+
+    [Fact]
+    public void ABeginnersFirstBattleMapGivesTheTutorialsFirstHero()
+    {
+        using var game = new PlayerRun(beginners: true);
+        var o = game.Run(Enter("Nova").Then("click CancelBtn", "click VBtBattle", "wait 1", "click VBtnLocal", "wait 1", "click VBuild6", "click btn1",
+            "wait 1", "show FormationTab(Clone)/Tap1"));
+        Assert.Contains("HeroSelectBtn1 (button)\n    lb_HeroName \"Marcus\"", o[^1]);
+    }
+}

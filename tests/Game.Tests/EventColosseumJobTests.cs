@@ -1,0 +1,112 @@
+using System;
+using System.IO;
+using Xunit;
+
+// The colosseum and the event battles (notes/jobs.md 2.L, from "Boss team battle" on), for veteran characters (level 70, every
+// feature open). A challenger is a second account in another Player run against the same server, with its own prefs file.
+public static class EventColosseumJobs
+{
+    static string[] Enter(string who) => City.SignUpAndEnter(who + "@mail.test", who);
+    static readonly string[] HeroInFormation = { "click VBuild6", "click btn1", "wait 1", "click HeroSelectBtn1", "click FormationHeroBtn5",
+        "wait 1", "click VMLargePopup/LargePopupButtons/CloseBtn" };
+    static readonly string[] OpenColosseum = { "click VBuild2-1", "click btn3", "wait 1" };
+
+    static System.Collections.Generic.List<string> Second(PlayerRun game, params string[] commands)
+    {
+        string prefs = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N") + ".prefs");
+        try { return game.Run(new[] { "--prefs", prefs }, commands); } finally { File.Delete(prefs); }
+    }
+
+    public class Colosseum
+    {
+        [Fact]
+        public void AnotherPlayerIsChallengedTheWaitClearedTheRewardTakenAndSpentOnStatsAndTheReplayPlays()
+        {
+            using var game = new PlayerRun(veterans: true);
+            game.Run(Enter("Aldo").Then(HeroInFormation));
+            var o = Second(game, Enter("Bea").Then(HeroInFormation).Then(OpenColosseum).Then("click AWARDBTN", "show VMMsgPopup",
+                "click Okbtn", "show ArenaBattle(Clone)", "click Challenger1/UIPanel/ChallengeBtn", "wait 2", "show",
+                "click BattleSkipBtn", "wait 2", "show", "click BattleOutBtn", "wait 1", "click Challenger1/UIPanel/ChallengeBtn", "show VMMsgPopup",
+                "click Okbtn", "wait 1", "show LabelSystem", "click AWARDBTN", "click ArenabPopup/OkBtn", "wait 1", "show VMAlarmPopup",
+                "show lb_UICoin", "click VLargePopupBtn2", "wait 1", "click ARENATabbtn2", "click Sprite (arrow01)", "click Sprite (arrow01)",
+                "click ApplyBtn", "show VMMsgPopup", "click Okbtn", "wait 1", "show StatUP1", "show UI_ARENA_HAVEPOINT", "click ARENATabbtn3",
+                "click NomalChangeBtn", "show VMMsgPopup", "click Okbtn", "wait 1", "show VMAlarmPopup"));
+            Assert.Contains("lb_MsgText \"You need more ranking points for a reward (you have 0).\"", o[^38]);
+            Assert.Contains("UI_TIGER_ARENA_TODAY_CAN_CHALLENGE \"Challenges left today: 5\"", o[^36]);
+            Assert.Contains("PlayName \"Aldo\"", o[^36]);
+            Assert.Contains("BattlePlayerName2 \"Aldo\"", o[^33]);
+            Assert.Contains("lb_MsgText \"Clear the waiting time for 10 gold?\"", o[^26]);
+            Assert.Contains("UI_TIGER_ARENA_TODAY_CAN_CHALLENGE \"Challenges left today: 4\"", o[^23]);
+            Assert.Contains("UI_TIGER_ARENA_MYRANKING_DESP7 \"Next challenge in 00:00:00\"", o[^23]);
+            Assert.Contains("UI_TIGER_ARENA_MYRANKING_DESP8 \"Ranking points: 10\"", o[^23]);
+            Assert.Contains("50 colosseum points\"", o[^19]);
+            Assert.Contains("lb_UICoin \"505,000\"", o[^18]);
+            Assert.Contains("lb_MsgText \"Spend 4 colosseum points? (you have 50)\"", o[^11]);
+            Assert.Contains("UI_HERO_ATK_ACCRUEPOINT \"2\"", o[^8]);
+            Assert.Contains("UI_ARENA_HAVEPOINT \"Your colosseum points: 46\"", o[^7]);
+            Assert.Contains("lb_MsgText \"Return the points for 2 colosseum points?\"", o[^4]);
+            Assert.Contains("lb_AlarmMsg \"+2 colosseum points\"", o[^1]);
+            o = game.Run(Start.NextStart.Then("click ServerBtn1", "click Okbtn", "wait 3", "click SeasonPopup/CloseBtn").Then(OpenColosseum).Then(
+                "show BattleLog", "click BattleLog/List_UI_TIGER_ARENA_WORLD_TIPS(Clone)/ReplayBtn", "wait 2", "show"));
+            Assert.Matches("lb_Replay \"[0-9/ :]+: Bea challenged you and (won|lost)[.]\"", o[^4]);
+            Assert.Contains("BattlePlayerName1 \"Bea\"", o[^1]);
+        }
+
+        [Fact]
+        public void AHeroIsPlacedInAColosseumFormationAndAnotherFormationSelected()
+        {
+            using var game = new PlayerRun(veterans: true);
+            var o = game.Run(Enter("Nero").Then(OpenColosseum).Then("click VLargePopupBtn3", "wait 1", "click HeroSelectBtn2",
+                "click FormationHeroBtn4", "wait 1", "show FormationHeroBtn4", "click FormationBtn2", "click FormationSelectBtn", "wait 1",
+                "show Tap3"));
+            Assert.Contains("RecruitmentHeroImage sprite hero_2", o[^5]);
+            Assert.Contains("FormationBtn2 (button)\n    spJinbgx sprite", o[^1]);
+            Assert.Contains("lb_UI_FOMATION_0001_NAME \"Square\"", o[^1]);
+        }
+
+        [Fact]
+        public void TheStoreSellsForGoldButNotWithoutColosseumPointsAndTheItemIsEquipped()
+        {
+            using var game = new PlayerRun(veterans: true);
+            var o = game.Run(Enter("Rufus").Then(OpenColosseum).Then("click VLargePopupBtn4", "wait 1", "click StorageItemDownBtn",
+                "show VMMsgPopup", "click Okbtn", "click Item2", "click StorageItemDownBtn", "show VMMsgPopup", "click Okbtn", "wait 1",
+                "show VMAlarmPopup", "show lb_UIPoint", "click VLargePopupBtn2", "wait 1", "click ArenaItem1", "click ArenaSlot1",
+                "show EquipmentPopup", "click EquipBtn", "wait 1", "show ArenaSlot1"));
+            Assert.Contains("lb_MsgText \"You do not have enough colosseum points.\"", o[^17]);
+            Assert.Contains("lb_MsgText \"Buy it for 50 gold? (you have 10000)\"", o[^13]);
+            Assert.Contains("lb_AlarmMsg \"Champion's helm x1\"", o[^10]);
+            Assert.Contains("lb_UIPoint \"9,950\"", o[^9]);
+            Assert.Contains("UI_NewEquipmen_STAT2 \"Bravery 5\"", o[^4]);
+            Assert.Contains("lb_SlotItemName \"Champion's helm\"", o[^1]);
+        }
+    }
+
+    public class EventBattles
+    {
+        [Fact]
+        public void TheWinterBattleCountsDownAndTheAutumnBattleOpensItsMap()
+        {
+            using var game = new PlayerRun(veterans: true);
+            var o = game.Run(Enter("Cato").Then("click VBtAreaBattle", "show VMMsgPopup", "click Okbtn", "click VBtArousalBattle", "wait 2",
+                "show VMBattleMap(Clone)"));
+            Assert.Matches("lb_MsgText \"The winter event (opens in .*m|opens soon)[.]\"", o[^5]);
+            Assert.Contains("lb_Name \"Bandit Camp\"", o[^1]);
+        }
+
+        [Fact]
+        public void TheSummerEventIsJoinedAndACityScannedTakenAndPlunderedBeforeLeaving()
+        {
+            using var game = new PlayerRun(veterans: true);
+            var o = game.Run(Enter("Livia").Then("click VBtEventBattle", "wait 2", "click VBtnScan", "show VMMsgPopup", "click Okbtn",
+                "wait 1", "click BtnSummerEventCity_4", "wait 1", "show BtnSummerEventCity_4", "click VBtnPlunder", "wait 1",
+                "show VMAlarmPopup", "show lb_UICoin", "click VBtnCity", "wait 1", "show EventBattle(Clone)", "show UIFooter"));
+            Assert.Contains("lb_MsgText \"Scan the cities for 10 gold?\"", o[^14]);
+            Assert.Contains("Flag sprite areaplag01", o[^9]);   // taken for the player's country 1
+            Assert.Contains("Remain \"1\"", o[^9]);           // the player is there
+            Assert.Contains("lb_AlarmMsg \"Plundered 7000 coins, 700 food and 70 exploit.\"", o[^6]);
+            Assert.Contains("lb_UICoin \"507,000\"", o[^5]);
+            Assert.Contains("no active object EventBattle(Clone)", o[^2]);
+            Assert.Contains("VBtEventBattle", o[^1]);
+        }
+    }
+}

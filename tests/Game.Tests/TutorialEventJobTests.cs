@@ -1,0 +1,40 @@
+using Xunit;
+
+// The tutorial's jobs (notes/jobs.md 2.U) and the event and system jobs of 2.S/2.V, from the start in the Player.
+public class TutorialJobs
+{
+    // A level-1 player who turned the tutorial down and then raised the city hall to level 2 finds, on the next start, the
+    // tutorial's blinking hints on the battle and coin buttons (VMController.Start: the tutorial stage moves to 100000).
+    [Fact]
+    public void TheNextStartAtLevelTwoBlinksOnTheBattleAndCoinButtons()
+    {
+        using var game = new PlayerRun(beginners: true);
+        game.Run(City.SignUpAndEnter("blink@mail.test", "Blink").Then("click CancelBtn", "click VBuild0", "click btn4", "wait 1"));
+        var o = game.Run(Start.NextStart.Then("click LastServerBtn1", "click Okbtn", "wait 2", "show lb_UILevel", "show VBtBattle", "show VCoin"));
+        Assert.Contains("lb_UILevel \"2\"", o[^3]);
+        Assert.Contains("tutoani04(Clone)\n    2 sprite\n    4 sprite\n", o[^2]);   // parts 1, 3, 5, 6 and the pointer hidden
+        Assert.Contains("tutoani04(Clone)\n    1 sprite", o[^1]);
+    }
+
+    // The tutorial started from its offer: its text types itself out (a tap or the back key shows it all at once), then each text
+    // step goes on with a tap anywhere (the catcher tutoBoxCollider) or the back key; a step with a target points at it (etuto's
+    // ani: the effect put under the target) and goes on when the target is tapped: the colony button (open to a level-1 player
+    // during the tutorial), then the colony's city button; the last step's tap closes the tutorial.
+    [Fact]
+    public void TheTutorialsStepsGoOnByTapOrBackKeyAndPointAtTheirTargets()
+    {
+        using var game = new PlayerRun(beginners: true);
+        var enter = City.SignUpAndEnter("tuto@mail.test", "Tuto");
+        var o = game.Run(enter.Then("click Okbtn", "wait 0.5", "back", "show TutorialLabel", "back",
+            "wait 3", "show TutorialLabel", "click tutoBoxCollider", "wait 4", "click tutoBoxCollider", "wait 3", "show TutorialLabel",
+            "show VBtnColony", "click VBtnColony", "wait 3", "show Colony(Clone)", "back", "back", "back", "back", "back", "back", "back",
+            "wait 3", "show VBtnCity", "click VBtnCity", "wait 3", "click tutoBoxCollider", "show TutorialPopup"));
+        Assert.Contains("TutorialLabel \"Welcome to Rome, governor! Your city is small now: let us make it great.\"", o[enter.Length + 3]);
+        Assert.Contains("TutorialLabel \"The city hall is the heart of your city", o[enter.Length + 6]);
+        Assert.Contains("TutorialLabel \"Tap the colony button to have a look.\"", o[enter.Length + 11]);
+        Assert.Contains("VBtnColony (button)\n  tutoani04(Clone)\n    1 sprite", o[enter.Length + 12]);
+        Assert.StartsWith("> show Colony(Clone)\nColony(Clone)", o[enter.Length + 15]);
+        Assert.Contains("VBtnCity (button)\n  tutoani04(Clone)", o[^5]);
+        Assert.StartsWith("> show TutorialPopup\nno active object", o[^1]);
+    }
+}
