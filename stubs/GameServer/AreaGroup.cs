@@ -73,6 +73,7 @@ namespace GameServer
             r.PutSFSObject("A2", wait.ToSfs(PlayerState.Now()));
             r.PutSFSObject("A3", status);
             s.SendExt(occupy ? "AREA_OCCUPATION" : "AREA_ATTACK", r);
+            MailGroup.BattleReport(zone, foe, st.NickName, r.GetSFSObject("A1"));   // the owner's system mail, the battle attached
             var push = new SFSObject();
             push.PutSFSObject("A1", BattleReplies.Hp(foe));
             if (occupy) push.PutSFSObject("A2", OccupationGroup.Occupation(zone, foe));

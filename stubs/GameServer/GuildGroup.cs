@@ -232,6 +232,9 @@ namespace GameServer
                 {
                     int t = p.GetInt("G1"), coin = p.GetInt("G2");
                     st.Coin -= coin; g.Donations[t - 1] += coin; me.Donation += coin; me.DayDonation += coin;
+                    // the tech a level up, its donations less the level's eguildresearchdevelopcoin cost, each time they reach it
+                    for (DataRow row; (row = zone.Row("eguildresearchdevelopcoin", "Level", g.Levels[t - 1])) != null && g.Donations[t - 1] >= row.Int("Research" + t);)
+                    { g.Donations[t - 1] -= row.Int("Research" + t); g.Levels[t - 1]++; }
                     o.PutInt("G1", t); o.PutInt("G2", g.Donations[t - 1]); o.PutInt("G3", g.Levels[t - 1]); o.PutInt("G4", st.Coin);
                     o.PutInt("G5", me.Donation); o.PutInt("G6", me.DayDonation);
                     s.SendExt("GUILD_DONATION", o);

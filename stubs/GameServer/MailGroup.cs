@@ -1,8 +1,10 @@
 // Stand-in for the game server (game zone): the Mail.* requests (NetSendMail): each character's received, system and sent mail,
-// pages of four newest first, reading, deleting (one, or a whole box with id -1) and sending to a nickname.
+// pages of four newest first, reading, deleting (one, or a whole box with id -1) and sending to a nickname; the system mails other
+// groups store (BattleReport: a defender's report of an attack, emaileventtype 1, its battle attached) and playing one's battle back.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Sfs2X.Entities.Data;
 
 namespace GameServer
@@ -13,24 +15,37 @@ namespace GameServer
         readonly GameZone zone;
         readonly Dictionary<(int owner, int box), List<Mail>> boxes = new Dictionary<(int, int), List<Mail>>();   // box 0 system, 1 user, 2 sent
         double nextId = 1;
-        internal MailGroup(GameZone zone) { this.zone = zone; }
+        static readonly ConditionalWeakTable<GameZone, MailGroup> ofZone = new ConditionalWeakTable<GameZone, MailGroup>();
+        internal MailGroup(GameZone zone) { this.zone = zone; ofZone.AddOrUpdate(zone, this); }
         public string Group => "Mail";
 
         sealed class Mail
         {
             public double Id, Owner, Sender, Time;
             public string Title, Contents, ReceiverNick, SenderNick;
-            public int Read;
+            public int Read, EventType = -1;   // emaileventtype idx; -1 a player's mail
+            public ISFSObject Battle;          // a system mail's attached battle (BattleReplies.Battle: B1..B6); its replay id is the mail's
             public ISFSObject ToSfs()   // NetReciveMail.ConvertMail: M1..M17
             {
                 var o = new SFSObject();
                 o.PutDouble("M1", Id); o.PutDouble("M2", Owner); o.PutDouble("M3", Sender);
                 o.PutUtfString("M4", Title); o.PutUtfString("M5", Contents); o.PutUtfString("M6", ReceiverNick); o.PutUtfString("M7", SenderNick);
-                o.PutInt("M8", -1);   // a player's mail
+                o.PutInt("M8", EventType);
                 for (int i = 9; i <= 13; i++) o.PutUtfString("M" + i, "");
-                o.PutDouble("M14", -1); o.PutDouble("M15", Time); o.PutInt("M16", Read); o.PutInt("M17", 1);
+                o.PutDouble("M14", Battle == null ? -1 : Id); o.PutDouble("M15", Time); o.PutInt("M16", Read); o.PutInt("M17", EventType == -1 ? 1 : 0);
                 return o;
             }
+        }
+
+        // The attacked player's system mail: emaileventtype 1's title and contents ({1} the attacker), the battle (AREA_ATTACK's A1) attached.
+        internal static void BattleReport(GameZone zone, PlayerState to, string attacker, ISFSObject battle)
+        {
+            var g = ofZone.TryGetValue(zone, out var x) ? x : null;
+            var row = zone.Row("emaileventtype", "idx", 1);
+            if (g == null || row == null) return;
+            g.Box((int)to.OwnerPlayerID, 0).Insert(0, new Mail { Id = g.nextId++, Owner = to.OwnerPlayerID, Sender = -1, Time = PlayerState.Now(),
+                Title = row["MailTitle"], Contents = row["MailContents"].Replace("{1}", attacker), ReceiverNick = to.NickName, SenderNick = "",
+                EventType = 1, Battle = battle });
         }
 
         List<Mail> Box(int owner, int box) => boxes.TryGetValue((owner, box), out var l) ? l : boxes[(owner, box)] = new List<Mail>();
@@ -80,6 +95,15 @@ namespace GameServer
                     l.RemoveAll(gone.Contains);
                     r.PutInt("M1", box); r.PutDoubleArray("M2", gone.Select(m => m.Id).ToArray()); r.PutInt("M3", l.Count);
                     s.SendExt("MAIL_DELETE", r);
+                    break;
+                }
+                case "Mail.REPLAY": // M1 the mail's replay id -> M1 attacker's side, M2 defender's, M3 result, M4/M5 soldiers left, M6 seed
+                {
+                    var b = Box(me, 0).Find(m => m.Battle != null && m.Id == p.GetDouble("M1"))?.Battle;
+                    if (b == null) break;
+                    r.PutSFSObject("M1", b.GetSFSObject("B1")); r.PutSFSObject("M2", b.GetSFSObject("B2"));
+                    for (int i = 3; i <= 6; i++) r.PutInt("M" + i, b.GetInt("B" + i));
+                    s.SendExt("MAIL_REPLAY", r);
                     break;
                 }
                 case "Mail.SEND": // M1 nickname, M2 title, M3 contents, M4 to the guild -> MAIL_SEND M1 the sent mail, M2 sent mails

@@ -35,6 +35,7 @@ namespace GameServer
         public bool[] EventReceived = new bool[2];
         public double SumPoint;
         public long LastLoginDay;
+        public string EventPackage = "";   // the event package offered on log-in (PointGroup.EventPackage: PEVENT; "": none)
         // Battle map (P2, BattleReplies/SBattleGroup): per battle city 1..60, 100..103, 200, the armies cleared (bit n-1: the city's n-th army).
         public double[] BattleClear = new double[65];
 
@@ -230,6 +231,7 @@ namespace GameServer
             d.PutIntArray("State", State);
             d.PutDoubleArray("FaceBookFriend", new double[0]);
             d.PutSFSArray("SEVENT", new SFSArray());
+            if (PointGroup.EventPackage(EventPackage) is SFSObject package) d.PutSFSObject("PEVENT", package);
 
             var items = new SFSArray();
             int inStorage = 0;

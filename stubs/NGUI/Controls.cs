@@ -168,6 +168,8 @@ public class UISlider : MonoBehaviour
 {
     public delegate void OnValueChange(float val);
     public OnValueChange onValueChange;
+    public GameObject eventReceiver;                  // a prefab's listener: functionName(float) is sent to it on a change
+    public string functionName = "OnSliderChange";
     [SerializeField] float rawValue = 1f;
 
     public float sliderValue
@@ -178,6 +180,7 @@ public class UISlider : MonoBehaviour
             float v = Mathf.Clamp01(value);
             if (v == rawValue) return;
             rawValue = v;
+            if (eventReceiver != null && !string.IsNullOrEmpty(functionName)) eventReceiver.SendMessage(functionName, v, SendMessageOptions.DontRequireReceiver);
             if (onValueChange != null) onValueChange(v);
         }
     }

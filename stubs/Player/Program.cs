@@ -14,7 +14,7 @@ namespace Player
     {
         const float FrameSeconds = 1f / 30f;
         const float SettleSeconds = 0.3f;
-        const string Commands = "commands: show [NAME|PATH], click NAME|PATH, type NAME|PATH TEXT, wait SECONDS, back, pause SECONDS, quit";
+        const string Commands = "commands: show [NAME|PATH], click NAME|PATH, type NAME|PATH TEXT, slide NAME|PATH VALUE, wait SECONDS, back, pause SECONDS, quit";
         const string Usage = "usage: Player [--server HOST:PORT] [--assets HOST:PORT] [--free-ports] [--beginners] [--veterans] [--prefs FILE] [--system-language English|Korean]\n"
             + "  Without --server/--assets the game server stand-in runs in-process on 127.0.0.1 (ports 9933 and 8080, or free ports\n"
             + "  with --free-ports; --beginners: its new characters start at level 1, before the tutorial; --veterans: at level 70 with every feature open). Commands are read from stdin, one a line; " + Commands + ".";
@@ -133,6 +133,23 @@ namespace Player
                     {
                         input.text = text;
                         Console.WriteLine("typed \"" + text + "\" into " + Screen.PathOf(field));
+                    }
+                    Run(SettleSeconds);
+                    return;
+                case "slide":
+                    // A drag of the slider's thumb to VALUE (0..1): NGUI sets sliderValue, which tells its listeners.
+                    int sp3 = rest.LastIndexOf(' ');
+                    var bar = sp3 < 0 ? null : Screen.Find(rest.Substring(0, sp3));
+                    var slider = bar == null ? null : bar.GetComponent<UISlider>();
+                    if (sp3 < 0 || !float.TryParse(rest.Substring(sp3 + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out float to) || to < 0 || to > 1)
+                    { Console.WriteLine("slide needs a slider and a value from 0 to 1"); return; }
+                    if (bar == null) Console.WriteLine("no active object " + rest.Substring(0, sp3));
+                    else if (slider == null) Console.WriteLine(Screen.PathOf(bar) + " is not a slider (no UISlider)");
+                    else if (!slider.enabled) Console.WriteLine(Screen.PathOf(bar) + " has its slider disabled (NGUI drags enabled sliders only): not slid");
+                    else
+                    {
+                        slider.sliderValue = to;
+                        Console.WriteLine("slid " + Screen.PathOf(bar) + " to " + rest.Substring(sp3 + 1));
                     }
                     Run(SettleSeconds);
                     return;

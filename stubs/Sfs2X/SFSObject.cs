@@ -93,9 +93,10 @@ namespace Sfs2X.Entities.Data
         ISFSArray GetSFSArray(int index); ISFSObject GetSFSObject(int index);
     }
 
-    public class SFSArray : ISFSArray
+    public class SFSArray : ISFSArray, System.Collections.IEnumerable
     {
         internal readonly List<object> Items = new List<object>();
+        public System.Collections.IEnumerator GetEnumerator() => Items.GetEnumerator();   // as Sfs2X's: foreach over the values
         public static SFSArray NewInstance() => new SFSArray();
         T Get<T>(int i) => Items[i] is object v ? (T)v : default;
 

@@ -75,9 +75,9 @@ sealed class PlayerRun : IDisposable
 }
 
 // The start of the city jobs: a new account and character through the sign-up and nickname screens, then the city, with the
-// season notice it opens on closed.
+// season notice and the Facebook invitation it opens on closed.
 static class City
 {
     public static string[] SignUpAndEnter(string email, string nickname) =>
-        Start.SignUp(email).Then(Start.NewCharacter("ServerBtn1", nickname)).Then("wait 2", "click SeasonPopup/CloseBtn");
+        Start.SignUp(email).Then(Start.NewCharacter("ServerBtn1", nickname)).Then("wait 2", "click SeasonPopup/CloseBtn", "click FacebookPopup(Clone)/Button/CloseBtn");
 }

@@ -38,3 +38,18 @@ public class TutorialJobs
         Assert.StartsWith("> show TutorialPopup\nno active object", o[^1]);
     }
 }
+
+// The Facebook invitation (notes/jobs.md 2.S): the Facebook stand-in has nobody signed in, so connecting ends on its error.
+public class FacebookJobs
+{
+    [Fact]
+    public void ConnectingFromTheMenuEndsNotSignedInAndNotTodayClosesTheInvitation()
+    {
+        using var game = new PlayerRun();
+        var o = game.Run(City.SignUpAndEnter("fb@mail.test", "Fabius").Then("click VBtnFacebook", "show Facebook_label1", "click FacebookBtn",
+            "wait 3", "show VMMsgPopup", "click Okbtn", "click DayCheckBtn", "wait 1", "show FacebookPopup(Clone)"));
+        Assert.Contains("Facebook_label1 \"Connect with Facebook\"", o[^8]);
+        Assert.Contains("lb_MsgText \"Error Response:\\nnot signed in\"", o[^5]);
+        Assert.StartsWith("> show FacebookPopup(Clone)\nno active object", o[^1]);
+    }
+}
