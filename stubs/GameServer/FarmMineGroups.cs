@@ -98,7 +98,7 @@ namespace GameServer
             o.PutDouble(k + "4", site.Owner?.OwnerPlayerID ?? -1); o.PutUtfString(k + "5", site.Owner?.NickName ?? guard?["Name"] ?? "");
             o.PutInt(k + "6", city); o.PutInt(k + "7", site.Owner?.Level ?? guard?.Int("NPCLevel") ?? 1);
             o.PutDouble(k + "8", -1); o.PutInt(k + "9", 0); o.PutInt(k + "10", site.Owner?.ECountryTypeID ?? 0);
-            o.PutInt(k + "11", site.Owner == null ? 0 : (int)Math.Max(0, (site.EndsAt - PlayerState.Now()) / 1000)); o.PutInt(k + "12", 0);
+            o.PutInt(k + "11", site.Owner == null ? 0 : (int)Math.Max(0, (site.EndsAt - PlayerState.Now() + 999) / 1000)); o.PutInt(k + "12", 0);
             return o;
         }
     }

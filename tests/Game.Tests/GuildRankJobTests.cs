@@ -178,5 +178,19 @@ public static class RankingJobs
             Assert.Contains("\"Not in the top ten (50 fame)\"", o[^4]);
             Assert.Contains("lb_UI_B_FAMILY_NAME \"Brutus\"\n  CountryPointLabel1 \"0\"", o[^1]);
         }
+
+        // The reward of one's fame rank is claimed in the fourth season only (FameRankingTap), once.
+        [Fact]
+        public void TheFameRankRewardIsClaimedInTheFourthSeason()
+        {
+            using var game = new PlayerRun();
+            var before = game.Run(City.SignUpAndEnter("fama@mail.test", "Fama").Then(OpenRanking).Then("click VLargePopupBtn2", "wait 1", "show GetawardBtn"));
+            Assert.StartsWith("> show GetawardBtn\nno active object", before[^1]);
+            game.SeasonIs(4);
+            var o = game.Run(Start.NextStart.Then("click LastServerBtn1", "click Okbtn", "wait 2", "click SeasonPopup/CloseBtn").Then(OpenRanking)
+                .Then("click VLargePopupBtn2", "wait 1", "click GetawardBtn", "wait 1", "show lb_UICoin", "show GetawardBtn"));
+            Assert.Contains("lb_UICoin \"8,000\"", o[^2]);
+            Assert.StartsWith("> show GetawardBtn\nno active object", o[^1]);
+        }
     }
 }

@@ -72,6 +72,9 @@ sealed class PlayerRun : IDisposable
 
     // A day passes for the server's characters: their last log-in moves a day back (the next one is a later day's, LoginBonus).
     public void DayPasses() { lock (server.Gate) foreach (var st in ((GameServer.GameZone)server.Zones["RomeExtension"]).States) st.LastLoginDay--; }
+
+    // The season turns (eseason 1-4) for the server's characters; the client takes it from the next PLAYER_INFO.
+    public void SeasonIs(int season) { lock (server.Gate) foreach (var st in ((GameServer.GameZone)server.Zones["RomeExtension"]).States) st.ESeasonID = season; }
 }
 
 // The start of the city jobs: a new account and character through the sign-up and nickname screens, then the city, with the

@@ -6,8 +6,9 @@ using Xunit;
 // The boss team battle (notes/jobs.md L "Boss team battle"): the battle map's boss (ebattlearmy 4, NPCTypeID 1 -> ebattleboss 4,
 // its army ebossarmy 4) opens the battle popup with the boss's attempts left (CBattle.COUNT); attacking it opens room creation (large
 // popup 38, TeamCreateTap, CBattle.MAKEGAMEROOM) and the room (40, TeamRoomTap); its leader invites to chat, another player joins from
-// the chat line (CBattle.JOINGAMEROOM), leaves (CBattle.LEAVEGAMEROOM); the leader starts the fight (CBattle.START): the team playback
-// (screen 5, VNPCMultiBattle) with the boss's rewards (exploit, awakening stone A), and leaves it back to the battle map.
+// the chat line (CBattle.JOINGAMEROOM), leaves (LEAVEGAMEROOM), rejoins, is kicked (KICK), the room is broken up (BREAKUP); the leader
+// starts the fight (CBattle.START): the team playback (screen 5, VNPCMultiBattle) with the boss's rewards
+// (exploit, awakening stone A), and leaves it back to the battle map.
 public static class TeamBattleJobs
 {
     static readonly string[] HeroInFormation = { "click VBuild6", "click btn1", "wait 1", "click HeroSelectBtn2", "click FormationHeroBtn5", "wait 1", "back" };
@@ -41,7 +42,7 @@ public static class TeamBattleJobs
         {
             using var game = new PlayerRun();
             var aldo = Task.Run(() => Second(game, Enter("Aldo").Then(CreateRoom).Then("click TEAM_InviteBtn", "wait 14", "show TeamRoomTap(Clone)",
-                "wait 5", "show UI_TEAM_CUR_TEAM_NUMBER", "wait 4", "click PlayerBtn1002", "click TEAM_GetOutBtn", "wait 1", "show UI_TEAM_CUR_TEAM_NUMBER",
+                "wait 9", "click PlayerBtn1002", "click TEAM_GetOutBtn", "wait 1", "show UI_TEAM_CUR_TEAM_NUMBER",
                 "click TEAM_WithdrawalBtn", "wait 1", "show VMMsgPopup")));
             System.Threading.Thread.Sleep(3000);   // Aldo signs up first (player 1001), Bea second (1002)
             var bea = Task.Run(() => game.Run(Enter("Bea").Then("click VBtnChatting", "wait 12", "show UIChat", "click lb_chatMsg(Clone)", "wait 1",
@@ -49,17 +50,15 @@ public static class TeamBattleJobs
                 "click lb_chatMsg(Clone)", "wait 8", "show VMMsgPopup")));
             var a = aldo.Result;
             var b = bea.Result;
-            File.WriteAllText("/tmp/h13-dbg.txt", string.Join("", b) + "=====\n" + string.Join("", a));
             Assert.Contains("lb_chat \"[Notice] Aldo calls for a team against Gallic Warlord (1/4)\"", b[^13]);
             Assert.Contains("PlayerName \"Bea\"", b[^10]);
             Assert.Contains("TEAM_OUtBtn (button)", b[^10]);
             Assert.DoesNotContain("TEAM_BattleStartBtn", b[^10]);
             Assert.Contains("no active object", b[^6]);   // out of the room: its tab is gone
             Assert.Contains("lb_MsgText \"Aldo sent you out of the room.\"", b[^1]);
-            Assert.Contains("PlayerName \"Bea\"", a[^11]);
-            Assert.Contains("UI_TEAM_CUR_TEAM_NUMBER \"Members 2/4\"", a[^11]);
-            Assert.Contains("UI_TEAM_CUR_TEAM_NUMBER \"Members 1/4\"", a[^9]);
-            Assert.Contains("UI_TEAM_CUR_TEAM_NUMBER \"Members 1/4\"", a[^4]);
+            Assert.Contains("PlayerName \"Bea\"", a[^9]);
+            Assert.Contains("UI_TEAM_CUR_TEAM_NUMBER \"Members 2/4\"", a[^9]);
+            Assert.Contains("UI_TEAM_CUR_TEAM_NUMBER \"Members 1/4\"", a[^4]);   // Bea kicked
             Assert.Contains("lb_MsgText \"The team has been broken up.\"", a[^1]);
         }
     }

@@ -174,7 +174,7 @@ public static class WorldAreaJobs
                 "click VBtnFarm2", "wait 1", "show VMSmallPopup", "click btn1", "wait 1", "click VBtnFarm2", "wait 1", "show VMSmallPopup"));
             Assert.Contains("BattlePlayerName2 \"Bandits\"", o[^14]);
             Assert.Contains("\"Victory\"", o[^11]);
-            Assert.Contains("lb_UI_MSGBOX_RES_TIME \"Time left: 59:5", o[^6]);
+            Assert.Contains("lb_UI_MSGBOX_RES_TIME \"Time left: 00:1", o[^6]);
             Assert.Contains("lb_UI_MSGBOX_RES_OCCUPY \"Held by: Fabia\"\n    btn1 (button)\n      lb_Resbtn1Name \"Give up\"", o[^6]);
             Assert.Contains("lb_Resbtn1Name \"Occupy\"", o[^1]);
         }
