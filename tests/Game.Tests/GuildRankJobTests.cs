@@ -10,7 +10,7 @@ public static class GuildRankJobs
 {
     static readonly string[] OpenGuild = { "click VBtnCorps", "wait 1" };
     static readonly string[] CreateLegio = OpenGuild.Then("click btn2", "type NameInput Legio", "type MessageInput For Rome", "click EmblemBtn5",
-        "click GuildCreateBtn", "wait 1");
+        "click GuildCreateBtn", "wait 2");
     static readonly string[] Again = Start.NextStart.Then("click LastServerBtn1", "click Okbtn", "wait 2", "click SeasonPopup/CloseBtn");
 
     // A second player's Player runs (its own prefs file, kept for its next start), on the same server.
