@@ -28,16 +28,26 @@ namespace GameServer
                     int slot = p.GetInt("B3");
                     var row = zone.Row("ebattleformation", "idx", f?.EBattleFormationID ?? 0);
                     if (f == null || row == null) return;
-                    int k = Array.FindIndex(new[] { 1, 2, 3, 4, 5 }, i => row.Int("OpenSlotIndex" + i) == slot);
+                    int k = SlotAt(row, slot);
                     if (k < 0 || f.Level < row.Int("ResearchLevel" + (k + 1))) return;
                     double hero = p.GetDouble("B2");
-                    int old = hero > 0 ? Array.IndexOf(f.Heroes, hero) : -1;
-                    if (old >= 0) f.Heroes[old] = 0;
-                    f.Heroes[k] = hero > 0 ? hero : 0;
+                    int old = Place(f.Heroes, k, hero);
                     r.PutDouble("B1", f.OwnerBattleFormationID); r.PutDouble("B2", hero); r.PutInt("B3", k + 1); r.PutInt("B4", old >= 0 && old != k ? old + 1 : -1);
                     s.SendExt("FORMATION_ARRANGE", r);
                     break;
             }
+        }
+
+        // The formation's slot (0-based) at a grid slot of the arrange screen (OpenSlotIndex1..5 of its ebattleformation row), -1: none.
+        internal static int SlotAt(DataRow row, int gridSlot) => Array.FindIndex(new[] { 1, 2, 3, 4, 5 }, i => row.Int("OpenSlotIndex" + i) == gridSlot);
+
+        // Puts the hero (<= 0: nobody) in slot k, taking it out of the slot it held before; returns that slot (-1: none).
+        internal static int Place(double[] heroes, int k, double hero)
+        {
+            int old = hero > 0 ? Array.IndexOf(heroes, hero) : -1;
+            if (old >= 0) heroes[old] = 0;
+            heroes[k] = hero > 0 ? hero : 0;
+            return old;
         }
     }
 }

@@ -195,12 +195,10 @@ namespace GameServer
                     var cf = FormationsOf(a).Find(f => f.Id == p.GetInt("C1"));
                     var crow = zone.Row("ebattleformation", "idx", p.GetInt("C1"));
                     if (cf.Heroes == null || crow == null) return;
-                    int k = Array.FindIndex(new[] { 1, 2, 3, 4, 5 }, i => crow.Int("OpenSlotIndex" + i) == p.GetInt("C3"));
+                    int k = BFormationGroup.SlotAt(crow, p.GetInt("C3"));
                     if (k < 0) return;
                     double hero = p.GetDouble("C2");
-                    int was = hero > 0 ? Array.IndexOf(cf.Heroes, hero) : -1;
-                    if (was >= 0) cf.Heroes[was] = 0;
-                    cf.Heroes[k] = hero > 0 ? hero : 0;
+                    int was = BFormationGroup.Place(cf.Heroes, k, hero);
                     r.PutInt("C1", cf.Id); r.PutDouble("C2", hero); r.PutInt("C3", k + 1); r.PutInt("C4", was >= 0 && was != k ? was + 1 : -1);
                     s.SendExt("COLOSSEUM_ARRANGE", r);
                     break;
