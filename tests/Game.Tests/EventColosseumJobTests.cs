@@ -89,7 +89,7 @@ public static class EventColosseumJobs
             using var game = new PlayerRun(veterans: true);
             var o = game.Run(Enter("Cato").Then("click VBtAreaBattle", "show VMMsgPopup", "click Okbtn", "click VBtArousalBattle", "wait 2",
                 "show VMBattleMap(Clone)"));
-            Assert.Matches("lb_MsgText \"The winter event (opens in .*m|opens soon)[.]\"", o[^5]);
+            Assert.Matches("lb_MsgText \"The winter event (opens in [0-9hm ]+|opens soon)[.]\"", o[^5]);
             Assert.Contains("lb_Name \"Bandit Camp\"", o[^1]);
         }
 

@@ -8,7 +8,8 @@ public class EventPackageJobs
     public void TheStarterPackageOfferedAfterTheSeasonNoticeIsNotBoughtAndClosingItGrantsNothing()
     {
         using var game = new PlayerRun(beginners: true);
-        var o = game.Run(City.SignUpAndEnter("pack@mail.test", "Pack").Then("show EverydayPurchasePopup(Clone)", "click PurchaseBtn", "wait 2",
+        var o = game.Run(Start.SignUp("pack@mail.test").Then(Start.NewCharacter("ServerBtn1", "Pack")).Then("wait 3",
+            "click SeasonPopup/CloseBtn", "wait 1", "show EverydayPurchasePopup(Clone)", "click PurchaseBtn", "wait 2",
             "show lb_MsgText", "click VMMsgPopup/Button/Okbtn", "click EverydayPurchasePopup(Clone)/CloseBtn", "wait 1",
             "show EverydayPurchasePopup(Clone)", "show lb_UIPoint"));
         Assert.Contains("PackageItem \"Starter package: 300 gold + Treasure Box\"\n  PackagePrice \"$1.99\"", o[^9]);
