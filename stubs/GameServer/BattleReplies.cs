@@ -101,13 +101,18 @@ namespace GameServer
 
         internal static SFSObject Side(GameZone zone, PlayerState st)
         {
-            var s = new SFSObject();
             var f = st.Formations.Find(x => x.IsSelected == 1);
+            return Side(zone, st, f?.EBattleFormationID ?? 1, FormationHeroes(st));
+        }
+
+        // The side of a formation held elsewhere (the colosseum's): its ebattleformation and its heroes by slot (null: empty).
+        internal static SFSObject Side(GameZone zone, PlayerState st, int formation, List<PlayerState.Hero> heroes)
+        {
+            var s = new SFSObject();
             s.PutUtfString("S1", st.NickName);
             s.PutDoubleArray("S2", new[] { st.OwnerPlayerID, 0, 0 });
             var r = st.Research;
-            s.PutIntArray("S3", new[] { st.Level, st.EPlayerTitleID, r[10], r[14], r[15], r[16], r[17], r[18], r[19], r[20], r[21], f?.EBattleFormationID ?? 1 });
-            var heroes = FormationHeroes(st);
+            s.PutIntArray("S3", new[] { st.Level, st.EPlayerTitleID, r[10], r[14], r[15], r[16], r[17], r[18], r[19], r[20], r[21], formation });
             for (int k = 0, n = 4; k < heroes.Count; k++)
             {
                 var h = heroes[k];

@@ -1,6 +1,7 @@
 // Stand-in for the game server (game zone): the CBattle.* requests (NetSendConfederaionBattle): the team boss battle. A player
 // creates a room for a boss (ebattleboss / ebossarmy), others join it from the chat invitation, the leader starts the fight;
 // kick, leave and break up push to the other members. Rooms live in memory; a room's id is its leader's OwnerPlayerID.
+// The room list's lobby (CBattle.LOBBYJOIN/LOBBYEXIT, TeamJoinTap) is told of rooms made, joined or left, and gone.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +16,7 @@ namespace GameServer
         readonly GameZone zone;
         readonly List<Room> rooms = new List<Room>();
         readonly Dictionary<double, int> fights = new Dictionary<double, int>();   // boss fights per player
+        readonly List<Session> lobby = new List<Session>();                        // players looking at the room list
         internal CBattleGroup(GameZone zone) { this.zone = zone; }
         public string Group => "CBattle";
 
@@ -31,12 +33,24 @@ namespace GameServer
                     r.PutInt("Cb2", Math.Max(0, (zone.Row("ebattleboss", "idx", p.GetInt("Cb1"))?.Int("MaxVictoryCount") ?? 0) - n));
                     s.SendExt("CBATTLE_COUNT", r);
                     return;
+                case "CBattle.LOBBYJOIN":
+                    // -> CBATTLE_ROOMLIST {a List [@Room]}
+                    if (!lobby.Contains(s)) lobby.Add(s);
+                    var list = new SFSArray();
+                    foreach (var x in rooms) list.AddSFSObject(RoomSfs(x));
+                    r.PutSFSArray("List", list);
+                    s.SendExt("CBATTLE_ROOMLIST", r);
+                    return;
+                case "CBattle.LOBBYEXIT":
+                    lobby.Remove(s);
+                    return;
                 case "CBattle.MAKEGAMEROOM":
                     // {i C1 boss, i C2 level limit, i C3 option, b C4 auto start} -> CBATTLE_MAKEROOM {o C1 @Room, o C2 @User, o C3 @HP, i C4 military command}
                     if (mine != null) return;
                     var room = new Room { Id = st.OwnerPlayerID, Boss = p.GetInt("C1"), LimitLevel = p.GetInt("C2"), Option = p.GetInt("C3"), AutoStart = p.GetBool("C4") };
                     room.Members.Add(s);
                     rooms.Add(room);
+                    foreach (var m in lobby) m.SendExt("CBATTLE_NEWROOM", RoomSfs(room));
                     r.PutSFSObject("C1", RoomSfs(room)); r.PutSFSObject("C2", User(st)); r.PutSFSObject("C3", BattleReplies.Hp(st)); r.PutInt("C4", st.MilitaryCommand);
                     s.SendExt("CBATTLE_MAKEROOM", r);
                     return;
@@ -51,6 +65,7 @@ namespace GameServer
                     foreach (var m in to.Members) users.AddSFSObject(User(zone.StateOf(m)));
                     r.PutSFSObject("C1", RoomSfs(to)); r.PutSFSArray("C2", users); r.PutSFSObject("C3", BattleReplies.Hp(st)); r.PutInt("C4", st.MilitaryCommand);
                     s.SendExt("CBATTLE_JOINROOM", r);
+                    Count(to);
                     return;
                 }
                 case "CBattle.LEAVEGAMEROOM":
@@ -71,6 +86,7 @@ namespace GameServer
                     if (mine == null || mine.Id != st.OwnerPlayerID) return;
                     rooms.Remove(mine);
                     foreach (var m in mine.Members) m.SendExt("CBATTLE_BREAKUP", Left(zone.StateOf(m)));
+                    Gone(mine);
                     return;
                 case "CBattle.START":
                     if (mine == null || mine.Id != st.OwnerPlayerID) return;
@@ -86,6 +102,7 @@ namespace GameServer
         void Start(Room room)
         {
             rooms.Remove(room);
+            Gone(room);
             var boss = zone.Row("ebattleboss", "idx", room.Boss);
             var army = zone.Row("ebossarmy", "idx", room.Boss);
             int enemy = Enumerable.Range(1, 50).Sum(i => army == null ? 0 : BattleReplies.NpcSoldiers(zone, army.Int("EBattleArmyID" + i)));
@@ -134,6 +151,22 @@ namespace GameServer
             var e = new SFSObject();
             e.PutDouble("Cb1", room.Id); e.PutDouble("Cb2", id);
             foreach (var m in room.Members) m.SendExt("CBATTLE_EXITROOM", e);
+            Count(room);
+        }
+
+        // To the lobby: CBATTLE_USERCOUNT {d Cb1 room, i Cb2 members}; CBATTLE_REMOVEROOM {d[] C1 rooms}
+        void Count(Room room)
+        {
+            var c = new SFSObject();
+            c.PutDouble("Cb1", room.Id); c.PutInt("Cb2", room.Members.Count);
+            foreach (var m in lobby) m.SendExt("CBATTLE_USERCOUNT", c);
+        }
+
+        void Gone(Room room)
+        {
+            var g = new SFSObject();
+            g.PutDoubleArray("C1", new[] { room.Id });
+            foreach (var m in lobby) m.SendExt("CBATTLE_REMOVEROOM", g);
         }
 
         static SFSObject Left(PlayerState st)

@@ -17,7 +17,8 @@ namespace GameServer
             public Dictionary<int, int> Items = new Dictionary<int, int>();   // ecolosseumitem idx -> count
             public List<(int Id, double[] Heroes)> Formations;                // the colosseum's formations (ebattleformation), hero ids by slot
             public int Selected;
-            public Dictionary<double, int[]> Slots = new Dictionary<double, int[]>();   // a hero's five item slots (ecolosseumitem, 0: empty)
+            public Dictionary<double, int[]> Slots = new Dictionary<double, int[]>();   // a hero's five item slots (ecolosseumitem, 0: empty, -1: locked)
+            public Dictionary<double, int> SlotPoints = new Dictionary<double, int>();  // the colosseum points paid for opening a hero's slots
             public Dictionary<double, int[]> Stats = new Dictionary<double, int[]>();   // a hero's colosseum stats, in Colosseum.SETSTAT's order
             public long WaitEndsAt;   // server clock (ms)
         }
@@ -55,6 +56,14 @@ namespace GameServer
                 a.Selected = a.Formations.Count > 0 ? a.Formations[0].Id : 0;
             }
             return a.Formations;
+        }
+
+        // The heroes (by slot, null: empty) of the character's selected colosseum formation and the formation, as the colosseum fights.
+        (int Id, List<PlayerState.Hero> Heroes) Fighters(PlayerState st)
+        {
+            var a = Of(st);
+            var f = FormationsOf(a).Find(x => x.Id == a.Selected);
+            return (a.Selected, (f.Heroes ?? new double[0]).Select(st.FindHero).ToList());
         }
 
         int Ranking(PlayerState st) => 1 + zone.States.Count(o => o != st && Of(o).RankingPoint > Of(st).RankingPoint);
@@ -171,6 +180,31 @@ namespace GameServer
                     r.PutDouble("C1", rh); r.PutInt("C2", rs); r.PutInt("C3", back); r.PutInt("C4", a.Items[back]);
                     s.SendExt("COLOSSEUM_RELEASE", r);
                     break;
+                case "Colosseum.OEPNSLOT": // (sic) C1 the hero, C2 a locked slot: opened for colosseum points (NeedPointOpenSlot2..5 by the
+                    // slots open before it) -> C1 hero, C2 slot, C3 the points left
+                    double oh = p.GetDouble("C1");
+                    int os = p.GetInt("C2");
+                    if (st.FindHero(oh) == null || !a.Slots.TryGetValue(oh, out var locked) || os < 1 || os > 5 || locked[os - 1] >= 0) return;
+                    int cost = Config.Int("NeedPointOpenSlot" + (locked.Count(x => x >= 0) + 1));
+                    a.StatPoint -= cost; a.SlotPoints[oh] = a.SlotPoints.GetValueOrDefault(oh) + cost;
+                    locked[os - 1] = 0;
+                    r.PutDouble("C1", oh); r.PutInt("C2", os); r.PutInt("C3", a.StatPoint);
+                    s.SendExt("COLOSSEUM_OPENSLOT", r);
+                    break;
+                case "Colosseum.INITSLOT": // C1 the hero: its slots reset for gold (InitHeroSlot) to the first one open, their items back to the
+                    // items and the points paid for opening them back -> C1 hero, C2 points, C3 gold, C4/C5 the items back and their counts
+                    double ih = p.GetDouble("C1");
+                    if (st.FindHero(ih) == null) return;
+                    var slotsWere = a.Slots.GetValueOrDefault(ih) ?? new int[5];
+                    var backs = slotsWere.Where(x => x > 0).Distinct().ToArray();
+                    foreach (int x in slotsWere.Where(x => x > 0)) a.Items[x] = a.Items.GetValueOrDefault(x) + 1;
+                    a.Slots[ih] = new[] { 0, -1, -1, -1, -1 };
+                    a.StatPoint += a.SlotPoints.GetValueOrDefault(ih); a.SlotPoints.Remove(ih);
+                    st.Point -= Config.Int("InitHeroSlot");
+                    r.PutDouble("C1", ih); r.PutInt("C2", a.StatPoint); r.PutInt("C3", st.Point);
+                    r.PutIntArray("C4", backs); r.PutIntArray("C5", backs.Select(x => a.Items[x]).ToArray());
+                    s.SendExt("COLOSSEUM_INITSLOT", r);
+                    break;
                 case "Colosseum.FORMATIONINFO": // -> C1 [{C1 ebattleformation, C2..C6 the slots' heroes, C7 selected}]
                     var fl = new SFSArray();
                     foreach (var f in FormationsOf(a))
@@ -202,11 +236,13 @@ namespace GameServer
                     r.PutInt("C1", cf.Id); r.PutDouble("C2", hero); r.PutInt("C3", k + 1); r.PutInt("C4", was >= 0 && was != k ? was + 1 : -1);
                     s.SendExt("COLOSSEUM_ARRANGE", r);
                     break;
-                case "Colosseum.BATTLE": // C1 the challenger: the selected formations fight (BattleReplies) -> C1/C2 the sides, C3 result,
-                    // C4/C5 soldiers left, C6 seed, C7 the waiting time, C8 new challengers, C9..C12 ranking points, points, today's count, ranking
+                case "Colosseum.BATTLE": // C1 the challenger: the sides' selected colosseum formations fight (BattleReplies' rule) -> C1/C2
+                    // the sides, C3 result, C4/C5 soldiers left, C6 seed, C7 the waiting time, C8 new challengers, C9..C12 ranking points, points, today's count, ranking
                     var foe = zone.States.FirstOrDefault(x => x.OwnerPlayerID == p.GetDouble("C1"));
                     if (foe == null) return;
-                    int ours = BattleReplies.FormationSoldiers(st), theirs = BattleReplies.FormationSoldiers(foe), loss = Math.Min(ours, theirs);
+                    var (us, them) = (Fighters(st), Fighters(foe));
+                    int ours = us.Heroes.Where(h => h != null).Sum(h => h.SoldierCount), theirs = them.Heroes.Where(h => h != null).Sum(h => h.SoldierCount);
+                    int loss = Math.Min(ours, theirs);
                     bool won = ours > 0 && ours >= theirs;
                     a.RankingPoint += Config.Int(won ? "WinnerPoint" : "LoserPoint");
                     a.BattleCountOfDay++;
@@ -214,7 +250,7 @@ namespace GameServer
                     var fight = new Replay { Id = replays.Count + 1, StartTime = now, AttackerId = st.OwnerPlayerID, Attacker = st.NickName,
                         DefenderId = foe.OwnerPlayerID, Defender = foe.NickName, Result = won ? 6 : 1, AttackerLeft = ours - loss,
                         DefenderLeft = theirs - loss, Seed = new Random().Next(1, 100000), Ranking = Ranking(st),
-                        AttackSide = BattleReplies.Side(zone, st), DefenceSide = BattleReplies.Side(zone, foe) };
+                        AttackSide = BattleReplies.Side(zone, st, us.Id, us.Heroes), DefenceSide = BattleReplies.Side(zone, foe, them.Id, them.Heroes) };
                     replays.Add(fight);
                     r.PutSFSObject("C1", fight.AttackSide); r.PutSFSObject("C2", fight.DefenceSide);
                     r.PutInt("C3", fight.Result); r.PutInt("C4", fight.AttackerLeft); r.PutInt("C5", fight.DefenderLeft); r.PutInt("C6", fight.Seed);

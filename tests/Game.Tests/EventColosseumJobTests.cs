@@ -24,7 +24,7 @@ public static class EventColosseumJobs
         {
             using var game = new PlayerRun(veterans: true);
             game.Run(Enter("Aldo").Then(HeroInFormation));
-            var o = Second(game, Enter("Bea").Then(HeroInFormation).Then(OpenColosseum).Then("click AWARDBTN", "show VMMsgPopup",
+            var o = Second(game, Enter("Bea").Then(HeroInFormation).Then(OpenColosseum).Then(ColosseumSlots.HeroInColosseumFormation).Then("click AWARDBTN", "show VMMsgPopup",
                 "click Okbtn", "show ArenaBattle(Clone)", "click Challenger1/UIPanel/ChallengeBtn", "wait 2", "show",
                 "click BattleSkipBtn", "wait 2", "show", "click BattleOutBtn", "wait 1", "click Challenger1/UIPanel/ChallengeBtn", "show VMMsgPopup",
                 "click Okbtn", "wait 1", "show LabelSystem", "click AWARDBTN", "click ArenabPopup/OkBtn", "wait 1", "show VMAlarmPopup",
@@ -107,6 +107,42 @@ public static class EventColosseumJobs
             Assert.Contains("lb_UICoin \"507,000\"", o[^5]);
             Assert.Contains("no active object EventBattle(Clone)", o[^2]);
             Assert.Contains("VBtEventBattle", o[^1]);
+        }
+    }
+
+    // Colosseum hero slots (Colosseum.OEPNSLOT / INITSLOT) and the colosseum's own formations in its fights (Colosseum.BATTLE).
+    public class ColosseumSlots
+    {
+        internal static readonly string[] HeroInColosseumFormation = { "click VLargePopupBtn3", "wait 1", "click HeroSelectBtn1",
+            "click FormationHeroBtn5", "wait 1", "click VLargePopupBtn1", "wait 1" };
+
+        [Fact]
+        public void TheColosseumFormationFightsAndItsWinPaysForASlotOpenedAfterTheSlotsAreReset()
+        {
+            using var game = new PlayerRun(veterans: true);
+            game.Run(Enter("Otho").Then(HeroInFormation));   // a hero in the battle formation, none in the colosseum's
+            var o = Second(game, Enter("Pia").Then(OpenColosseum).Then(HeroInColosseumFormation).Then("click Challenger1/UIPanel/ChallengeBtn",
+                "wait 2", "click BattleSkipBtn", "wait 2", "show ResultPopUp", "click BattleOutBtn", "wait 1", "click AWARDBTN",
+                "click ArenabPopup/OkBtn", "wait 1", "click VLargePopupBtn2", "wait 1", "click SlotBackBtn", "click Okbtn", "wait 1",
+                "click ArenaSlot2", "click Okbtn", "wait 1", "show ArenaSlot2", "click ArenaSlot3", "show VMMsgPopup"));
+            Assert.Contains("lb_UI_SINGLEBATTLE_TYPE \"You defeated Otho!\"", o[^17]);
+            Assert.DoesNotContain("itemlock", o[^3]);
+            Assert.Contains("lb_MsgText \"Open this slot for 20 colosseum points? (you have 40)\"", o[^1]);
+        }
+
+        [Fact]
+        public void TheSlotsAreResetForGoldButNotTwiceAndALockedSlotNeedsColosseumPoints()
+        {
+            using var game = new PlayerRun(veterans: true);
+            var o = game.Run(Enter("Galba").Then(OpenColosseum).Then("click VLargePopupBtn2", "wait 1", "click SlotBackBtn", "show VMMsgPopup",
+                "click Okbtn", "wait 1", "show VMAlarmPopup", "show lb_UIPoint", "show ArenaSlot2", "click SlotBackBtn", "show VMMsgPopup",
+                "click Okbtn", "click ArenaSlot2", "click Okbtn", "wait 1", "show VMMsgPopup"));
+            Assert.Contains("lb_MsgText \"Reset the hero's slots for 1 gold? (you have 10000)\"", o[^13]);
+            Assert.Contains("lb_AlarmMsg \"+0 colosseum points\"", o[^10]);
+            Assert.Contains("lb_UIPoint \"9,999\"", o[^9]);
+            Assert.Contains("itemlock sprite", o[^8]);
+            Assert.Contains("lb_MsgText \"Only the first slot is open: there is nothing to reset.\"", o[^6]);
+            Assert.Contains("lb_MsgText \"You do not have enough colosseum points to open the slot.\"", o[^1]);
         }
     }
 }

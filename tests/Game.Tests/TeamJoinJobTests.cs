@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using Xunit;
+
+// The boss team battle's room list (notes/jobs.md L "Boss team battle: join room"): large popup 39 (TeamJoinTap) joins the lobby
+// (CBattle.LOBBYJOIN -> CBATTLE_ROOMLIST) and lists its rooms (VConfederationRoom rows: boss, leader, members); the lobby's pushes
+// keep it current (CBATTLE_USERCOUNT, CBATTLE_REMOVEROOM); a row joins its room (CBattle.JOINGAMEROOM -> the room, popup 40).
+public static class TeamJoinJobs
+{
+    static string[] Enter(string nick) => City.SignUpAndEnter(nick.ToLowerInvariant() + "@mail.test", nick);
+
+    static readonly string[] BossPopup = { "click VBtBattle", "wait 1", "click NPCUnitType4(Clone)", "wait 1", "click Battle_ATTACK_BTN", "wait 1" };
+
+    public class RoomList
+    {
+        [Fact]
+        public void ANewRoomComesToTheOpenListAPlayerJoinsItFromThereLeavesAndSeesItGoWhenItIsBrokenUp()
+        {
+            using var game = new PlayerRun();
+            var bea = Task.Run(() => Second(game, Enter("Bea").Then(BossPopup).Then("click VLargePopupBtn2", "wait 6", "show TeamJoinTap(Clone)",
+                "click ConfederationRoomBtn1002", "wait 1", "show TeamRoomTap(Clone)", "click TEAM_OUtBtn", "wait 1",
+                "show TeamJoinTap(Clone)", "wait 12", "show TeamJoinTap(Clone)")));
+            System.Threading.Thread.Sleep(3000);   // Bea signs up first (player 1001) and opens the list, Aldo (1002) then makes his room
+            game.Run(Enter("Aldo").Then(BossPopup).Then("click TEAM_CreateBtn", "wait 12", "click TEAM_WithdrawalBtn", "wait 1"));
+            var b = bea.Result;
+            Assert.Contains("GROUPBOSS_1_NAME \"Gallic Warlord\"", b[^9]);   // the new room came to the open list
+            Assert.Contains("TEAM_PlayerName \"Aldo\"", b[^9]);
+            Assert.Contains("TEAM_HNUMBER \"1/4\"", b[^9]);
+            Assert.Contains("PlayerName \"Aldo\"", b[^6]);
+            Assert.Contains("PlayerName \"Bea\"", b[^6]);
+            Assert.Contains("UI_TEAM_CUR_TEAM_NUMBER \"Members 2/4\"", b[^6]);
+            Assert.Contains("TEAM_HNUMBER \"1/4\"", b[^3]);   // the list again after leaving: Aldo alone
+            Assert.Contains("\nTeamJoinTap(Clone)\n", b[^1]);
+            Assert.DoesNotContain("ConfederationRoomBtn1002", b[^1]);   // broken up
+        }
+    }
+
+    static System.Collections.Generic.List<string> Second(PlayerRun game, params string[] commands)
+    {
+        string prefs = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N") + ".prefs");
+        try { return game.Run(new[] { "--prefs", prefs }, commands); } finally { File.Delete(prefs); }
+    }
+}
