@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Xunit;
 
 // The colony jobs (notes/jobs.md 2.J, "Colony"), each from the start with the commands a person types. The colony opens from level
@@ -8,12 +7,6 @@ using Xunit;
 public static class ColonyJobs
 {
     static string[] Enter(string who) => City.SignUpAndEnter(who + "@mail.test", who).Then("click VBtnColony", "wait 2");
-    // Another person's phone: a run with its own prefs file.
-    static System.Collections.Generic.List<string> Second(PlayerRun game, params string[] commands)
-    {
-        string prefs = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N") + ".prefs");
-        try { return game.Run(new[] { "--prefs", prefs }, commands); } finally { File.Delete(prefs); }
-    }
     static readonly string[] MoveTo5 = { "click BtnColony_5", "wait 1", "click btn3", "click Okbtn", "wait 1" };
 
     public class Colony
@@ -77,7 +70,7 @@ public static class ColonyJobs
         {
             using var game = new PlayerRun(veterans: true);
             game.Run(Enter("Cato"));
-            var o = Second(game, Enter("Livia").Then("click BtnColony_1", "wait 1", "click btn4", "wait 1", "show ColonyList(Clone)",
+            var o = game.RunOnAnotherDevice(Enter("Livia").Then("click BtnColony_1", "wait 1", "click btn4", "wait 1", "show ColonyList(Clone)",
                 "click ColonyList(Clone)/BtnColony_1", "wait 1", "show VMSmallPopup", "click Close", "wait 1", "show Colony(Clone)",
                 "click VBtnCity", "wait 2", "show VMWorld(Clone)"));
             Assert.Contains("lb_Name \"LV70 Cato\"", o[^10]);
@@ -117,7 +110,7 @@ public static class ColonyJobs
             using var game = new PlayerRun(veterans: true);
             game.Run(City.SignUpAndEnter("nero@mail.test", "Nero").Then("click VBtnWorld", "wait 1", "click ECITY_NAME_7", "wait 1", "click btn3",
                 "click Okbtn", "wait 1", "click VBtnColony", "wait 2", "click BtnColony_6", "wait 1", "click btn3", "click Okbtn", "wait 1"));
-            var o = Second(game, City.SignUpAndEnter("cato@mail.test", "Cato").Then("click VBuild6", "click btn1", "wait 1", "click HeroSelectBtn1",
+            var o = game.RunOnAnotherDevice(City.SignUpAndEnter("cato@mail.test", "Cato").Then("click VBuild6", "click btn1", "wait 1", "click HeroSelectBtn1",
                 "click FormationHeroBtn5", "wait 1", "click VMLargePopup/LargePopupButtons/CloseBtn", "click VBtnColony", "wait 2").Then(MoveTo5).Then(
                 "click BtnColony_6", "wait 1", "click btn4", "wait 1", "click ColonyList(Clone)/BtnColony_6", "wait 1", "show VMSmallPopup",
                 "click btn2", "click Type1", "click ColonyBombPopup/OkBtn", "wait 1", "show lb_MsgText", "click Okbtn", "show ColonyList(Clone)/BtnColony_6",

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -7,13 +6,6 @@ using Xunit;
 // commands a person types. The characters are veterans (level 70).
 public static class ColonyPagingJobs
 {
-    // Another person's phone: a run with its own prefs file.
-    static System.Collections.Generic.List<string> Phone(PlayerRun game, params string[] commands)
-    {
-        string prefs = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N") + ".prefs");
-        try { return game.Run(new[] { "--prefs", prefs }, commands); } finally { File.Delete(prefs); }
-    }
-
     public class ColonyPaging
     {
         // Eleven colonists of country 1 in its home camp: the camp's list shows ten a page, Next asks for the second (index 1) with the
@@ -25,8 +17,8 @@ public static class ColonyPagingJobs
             string[] names = { "Aulus", "Balbus", "Caius", "Decimus", "Faustus", "Gnaeus", "Lucius", "Marcus", "Numerius", "Publius", "Quintus" };
             foreach (var five in names.Take(10).Chunk(5))   // five phones at a time
                 System.Threading.Tasks.Task.WaitAll(five.Select(n => System.Threading.Tasks.Task.Run(() =>
-                    Phone(game, City.SignUpAndEnter(n + "@mail.test", n).Then("click VBtnColony", "wait 2")))).ToArray());
-            var o = Phone(game, City.SignUpAndEnter("quintus@mail.test", "Quintus").Then("click VBtnColony", "wait 2", "click BtnColony_1",
+                    game.RunOnAnotherDevice(City.SignUpAndEnter(n + "@mail.test", n).Then("click VBtnColony", "wait 2")))).ToArray());
+            var o = game.RunOnAnotherDevice(City.SignUpAndEnter("quintus@mail.test", "Quintus").Then("click VBtnColony", "wait 2", "click BtnColony_1",
                 "wait 1", "click btn4", "wait 1", "show ColonyList(Clone)", "click NextBtn", "wait 1", "show ColonyList(Clone)", "click BackBtn",
                 "wait 1", "show ColonyList(Clone)"));
             Assert.Equal(10, o[^7].Split("lb_Name \"LV70 ").Length - 1);

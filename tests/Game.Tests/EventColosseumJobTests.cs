@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Xunit;
 
 // The colosseum and the event battles (notes/jobs.md 2.L, from "Boss team battle" on), for veteran characters (level 70, every
@@ -11,12 +10,6 @@ public static class EventColosseumJobs
         "wait 1", "click VMLargePopup/LargePopupButtons/CloseBtn" };
     static readonly string[] OpenColosseum = { "click VBuild2-1", "click btn3", "wait 1" };
 
-    static System.Collections.Generic.List<string> Second(PlayerRun game, params string[] commands)
-    {
-        string prefs = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N") + ".prefs");
-        try { return game.Run(new[] { "--prefs", prefs }, commands); } finally { File.Delete(prefs); }
-    }
-
     public class Colosseum
     {
         [Fact]
@@ -24,7 +17,7 @@ public static class EventColosseumJobs
         {
             using var game = new PlayerRun(veterans: true);
             game.Run(Enter("Aldo").Then(HeroInFormation));
-            var o = Second(game, Enter("Bea").Then(HeroInFormation).Then(OpenColosseum).Then(ColosseumSlots.HeroInColosseumFormation).Then("click AWARDBTN", "show VMMsgPopup",
+            var o = game.RunOnAnotherDevice(Enter("Bea").Then(HeroInFormation).Then(OpenColosseum).Then(ColosseumSlots.HeroInColosseumFormation).Then("click AWARDBTN", "show VMMsgPopup",
                 "click Okbtn", "show ArenaBattle(Clone)", "click Challenger1/UIPanel/ChallengeBtn", "wait 2", "show",
                 "click BattleSkipBtn", "wait 2", "show", "click BattleOutBtn", "wait 1", "click Challenger1/UIPanel/ChallengeBtn", "show VMMsgPopup",
                 "click Okbtn", "wait 1", "show LabelSystem", "click AWARDBTN", "click ArenabPopup/OkBtn", "wait 1", "show VMAlarmPopup",
@@ -121,7 +114,7 @@ public static class EventColosseumJobs
         {
             using var game = new PlayerRun(veterans: true);
             game.Run(Enter("Otho").Then(HeroInFormation));   // a hero in the battle formation, none in the colosseum's
-            var o = Second(game, Enter("Pia").Then(OpenColosseum).Then(HeroInColosseumFormation).Then("click Challenger1/UIPanel/ChallengeBtn",
+            var o = game.RunOnAnotherDevice(Enter("Pia").Then(OpenColosseum).Then(HeroInColosseumFormation).Then("click Challenger1/UIPanel/ChallengeBtn",
                 "wait 2", "click BattleSkipBtn", "wait 2", "show ResultPopUp", "click BattleOutBtn", "wait 1", "click AWARDBTN",
                 "click ArenabPopup/OkBtn", "wait 1", "click VLargePopupBtn2", "wait 1", "click SlotBackBtn", "click Okbtn", "wait 1",
                 "click ArenaSlot2", "click Okbtn", "wait 1", "show ArenaSlot2", "click ArenaSlot3", "show VMMsgPopup"));

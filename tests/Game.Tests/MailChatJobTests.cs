@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -11,13 +10,6 @@ public static class MailChatJobs
     static readonly string[] OpenMail = { "click VBtnMail", "wait 1" };
     static readonly string[] OpenChat = { "click VBtnChatting", "wait 1" };
 
-    // A second player's Player run (its own prefs file), on the same server.
-    static System.Collections.Generic.List<string> Second(PlayerRun game, params string[] commands)
-    {
-        string prefs = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N") + ".prefs");
-        try { return game.Run(new[] { "--prefs", prefs }, commands); } finally { File.Delete(prefs); }
-    }
-
     public class Mail
     {
         [Fact]
@@ -25,7 +17,7 @@ public static class MailChatJobs
         {
             using var game = new PlayerRun();
             game.Run(City.SignUpAndEnter("bob@mail.test", "Bob"));
-            var a = Second(game, City.SignUpAndEnter("ann@mail.test", "Ann").Then(OpenMail).Then("click UI_MAIL_BTN_NEW",
+            var a = game.RunOnAnotherDevice(City.SignUpAndEnter("ann@mail.test", "Ann").Then(OpenMail).Then("click UI_MAIL_BTN_NEW",
                 "type MailTo Bob", "type MailTitle Grain", "type MailBody Send grain to Rome.", "click MailSendBtn", "wait 1",
                 "show VMMsgPopup", "click Okbtn", "click VLargePopupBtn3", "wait 1", "show SendMailTap(Clone)"));
             Assert.Contains("lb_MsgText \"The mail was sent.\"", a[^5]);
@@ -65,7 +57,7 @@ public static class MailChatJobs
             var bob = Task.Run(() => game.Run(City.SignUpAndEnter("bob@mail.test", "Bob").Then(OpenChat).Then("wait 12", "show Chat",
                 "show UIChat", "click lb_chatMsg(Clone)", "show ChatUserName", "click OkBtn", "type InputBtn see you", "click EnterBtn", "wait 2",
                 "show ChatJumptBtn")));
-            var ann = Task.Run(() => Second(game, City.SignUpAndEnter("ann@mail.test", "Ann").Then("wait 3").Then(OpenChat).Then(
+            var ann = Task.Run(() => game.RunOnAnotherDevice(City.SignUpAndEnter("ann@mail.test", "Ann").Then("wait 3").Then(OpenChat).Then(
                 "type InputBtn hello all", "click EnterBtn", "wait 2", "click ChatTap2", "type InputBtn hello romans", "click EnterBtn",
                 "wait 15", "show Chat", "show UIChat")));
             var b = bob.Result;

@@ -47,6 +47,13 @@ sealed class PlayerRun : IDisposable
 
     public List<string> Run(params string[] commands) => Run(new string[0], commands);
 
+    // As Run, for another person on a device of their own (a prefs file of its own), against the same server.
+    public List<string> RunOnAnotherDevice(params string[] commands)
+    {
+        string prefs = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N") + ".prefs");
+        try { return Run(new[] { "--prefs", prefs }, commands); } finally { File.Delete(prefs); }
+    }
+
     // As Run, but the game server stand-in goes away (stops) once the Player has done the commands `before`; then `after` are typed.
     public List<string> RunThenStopServer(string[] before, params string[] after)
     {

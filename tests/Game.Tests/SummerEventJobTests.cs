@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
@@ -58,7 +57,7 @@ public class SummerEventJobs
     public void AForcedMarchTakesThePlayerToACityOfHerCountry()
     {
         using var game = new PlayerRun(veterans: true);
-        Second(game, Join("Cato").Then("click BtnSummerEventCity_4", "wait 1"));
+        game.RunOnAnotherDevice(Join("Cato").Then("click BtnSummerEventCity_4", "wait 1"));
         var o = game.Run(Join("Livia").Then("click VBtnScan", "click Okbtn", "wait 1", "click VBtnSkill2", "click Okbtn", "wait 1",
             "click VBtnSkill2", "click BtnSummerEventCity_4", "wait 1", "show BtnSummerEventCity_4", "show MoveTime", "show VBtnSkill2"));
         Assert.Contains("Remain \"2\"", o[^3]);
@@ -73,7 +72,7 @@ public class SummerEventJobs
     {
         using var game = new PlayerRun(veterans: true);
         var watch = Enumerable.Range(0, 35).SelectMany(_ => new[] { "wait 1", "show lb_AlarmMsg", "show PlunderTime" }).ToArray();
-        var aldo = Task.Run(() => Second(game, Join("Aldo").Then("click BtnSummerEventCity_4").Then(watch)));
+        var aldo = Task.Run(() => game.RunOnAnotherDevice(Join("Aldo").Then("click BtnSummerEventCity_4").Then(watch)));
         Task.Delay(3000).Wait();
         var b = game.Run(Enter("Bea").Then("click VBtnWorld", "wait 1", "click ECITY_NAME_7", "wait 1", "click btn3", "click Okbtn", "wait 1",
             "click VBtEventBattle", "wait 2", "click VBtnSkill4", "click Okbtn", "wait 1", "click VBtnSkill4", "click BtnSummerEventCity_4",
@@ -92,7 +91,7 @@ public class SummerEventJobs
     {
         using var game = new PlayerRun(veterans: true);
         var watch = Enumerable.Range(0, 35).SelectMany(_ => new[] { "wait 1", "show lb_AlarmMsg", "show BtnSummerEventCity_2" }).ToArray();
-        var aldo = Task.Run(() => Second(game, Join("Aldo").Then("click VBtnScan", "click Okbtn", "wait 1", "click BtnSummerEventCity_4")
+        var aldo = Task.Run(() => game.RunOnAnotherDevice(Join("Aldo").Then("click VBtnScan", "click Okbtn", "wait 1", "click BtnSummerEventCity_4")
             .Then(watch).Then("show BtnSummerEventCity_1", "show BtnSummerEventCity_4")));
         Task.Delay(3000).Wait();
         var b = game.Run(Enter("Bea").Then("click VBtnWorld", "wait 1", "click ECITY_NAME_7", "wait 1", "click btn3", "click Okbtn", "wait 1",
@@ -104,11 +103,5 @@ public class SummerEventJobs
         Assert.Contains(a, x => x.Contains("lb_AlarmMsg \"Bea beat you: you are back at your capital.\""));
         Assert.Contains("Remain \"1\"", a[^2]);   // Aldo
         Assert.Contains("Flag sprite areaplag02\n  Remain \"1\"", a[^1]);   // Bea
-    }
-
-    static System.Collections.Generic.List<string> Second(PlayerRun game, params string[] commands)
-    {
-        string prefs = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N") + ".prefs");
-        try { return game.Run(new[] { "--prefs", prefs }, commands); } finally { File.Delete(prefs); }
     }
 }

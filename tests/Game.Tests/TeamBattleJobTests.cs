@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -41,7 +40,7 @@ public static class TeamBattleJobs
         public void AnotherPlayerJoinsFromTheChatInvitationLeavesRejoinsIsKickedAndTheRoomIsBrokenUp()
         {
             using var game = new PlayerRun();
-            var aldo = Task.Run(() => Second(game, Enter("Aldo").Then(CreateRoom).Then("click TEAM_InviteBtn", "wait 14", "show TeamRoomTap(Clone)",
+            var aldo = Task.Run(() => game.RunOnAnotherDevice(Enter("Aldo").Then(CreateRoom).Then("click TEAM_InviteBtn", "wait 14", "show TeamRoomTap(Clone)",
                 "wait 9", "click PlayerBtn1002", "click TEAM_GetOutBtn", "wait 1", "show UI_TEAM_CUR_TEAM_NUMBER",
                 "click TEAM_WithdrawalBtn", "wait 1", "show VMMsgPopup")));
             System.Threading.Thread.Sleep(3000);   // Aldo signs up first (player 1001), Bea second (1002)
@@ -61,11 +60,5 @@ public static class TeamBattleJobs
             Assert.Contains("UI_TEAM_CUR_TEAM_NUMBER \"Members 1/4\"", a[^4]);   // Bea kicked
             Assert.Contains("lb_MsgText \"The team has been broken up.\"", a[^1]);
         }
-    }
-
-    static System.Collections.Generic.List<string> Second(PlayerRun game, params string[] commands)
-    {
-        string prefs = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N") + ".prefs");
-        try { return game.Run(new[] { "--prefs", prefs }, commands); } finally { File.Delete(prefs); }
     }
 }

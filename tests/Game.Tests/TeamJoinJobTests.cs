@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -18,7 +17,7 @@ public static class TeamJoinJobs
         public void ANewRoomComesToTheOpenListAPlayerJoinsItFromThereLeavesAndSeesItGoWhenItIsBrokenUp()
         {
             using var game = new PlayerRun();
-            var bea = Task.Run(() => Second(game, Enter("Bea").Then(BossPopup).Then("click VLargePopupBtn2", "wait 6", "show TeamJoinTap(Clone)",
+            var bea = Task.Run(() => game.RunOnAnotherDevice(Enter("Bea").Then(BossPopup).Then("click VLargePopupBtn2", "wait 6", "show TeamJoinTap(Clone)",
                 "click ConfederationRoomBtn1002", "wait 1", "show TeamRoomTap(Clone)", "click TEAM_OUtBtn", "wait 1",
                 "show TeamJoinTap(Clone)", "wait 12", "show TeamJoinTap(Clone)")));
             System.Threading.Thread.Sleep(3000);   // Bea signs up first (player 1001) and opens the list, Aldo (1002) then makes his room
@@ -34,11 +33,5 @@ public static class TeamJoinJobs
             Assert.Contains("\nTeamJoinTap(Clone)\n", b[^1]);
             Assert.DoesNotContain("ConfederationRoomBtn1002", b[^1]);   // broken up
         }
-    }
-
-    static System.Collections.Generic.List<string> Second(PlayerRun game, params string[] commands)
-    {
-        string prefs = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N") + ".prefs");
-        try { return game.Run(new[] { "--prefs", prefs }, commands); } finally { File.Delete(prefs); }
     }
 }

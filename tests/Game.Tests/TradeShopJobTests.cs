@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -7,12 +6,6 @@ using Xunit;
 // and the gold shop (2.M). Veteran characters: the trade building needs a level.
 public static class TradeShopJobs
 {
-    static System.Collections.Generic.List<string> Second(PlayerRun game, params string[] commands)
-    {
-        string prefs = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N") + ".prefs");
-        try { return game.Run(new[] { "--prefs", prefs }, commands); } finally { File.Delete(prefs); }
-    }
-
     // Caravans: Ann sends one from her own area (Bob's castle, btn2: Trade.SEND) and sees it in her sent tab; Bob, in his trade tab
     // the while, gets it by the server's push (TRADE_RECEIVE), sends one back and answers; Ann's tab hears of it by the next pushes. A caravan
     // brings both sides worldconfig TraderDefaultProfit (500) coins and uses up one of the day's caravans (etrade: one each way).
@@ -32,7 +25,7 @@ public static class TradeShopJobs
             game.Run(City.SignUpAndEnter("bob@mail.test", "Bob"));
             var bob = Task.Run(() => game.Run(BobAgain("wait 22", "show CommerceTap(Clone)", "click CARAVANBtn", "wait 1", "click CommerceAgreeBtn",
                 "wait 1", "show VMAlarmPopup", "show CommerceTap(Clone)", "show lb_UICoin")));
-            var a = Second(game, City.SignUpAndEnter("ann@mail.test", "Ann").Then(SendToBob).Then(OpenTrade).Then(
+            var a = game.RunOnAnotherDevice(City.SignUpAndEnter("ann@mail.test", "Ann").Then(SendToBob).Then(OpenTrade).Then(
                 "show CommerceTap(Clone)", "wait 18", "show CommerceTap(Clone)", "show lb_UICoin"));
             var b = bob.Result;
             Assert.Contains("lb_AlarmMsg \"The caravan has set out.\"", a[^12]);
@@ -55,7 +48,7 @@ public static class TradeShopJobs
             using var game = new PlayerRun(veterans: true);
             game.Run(City.SignUpAndEnter("bob@mail.test", "Bob"));
             var bob = Task.Run(() => game.Run(BobAgain("wait 22", "click CommercCancelBtn", "wait 1", "show CommerceTap(Clone)")));
-            var a = Second(game, City.SignUpAndEnter("ann@mail.test", "Ann").Then(SendToBob).Then(OpenTrade).Then(
+            var a = game.RunOnAnotherDevice(City.SignUpAndEnter("ann@mail.test", "Ann").Then(SendToBob).Then(OpenTrade).Then(
                 "show Tab3", "wait 18", "show Tab3", "show lb_UICoin"));
             Assert.Contains("UI_TRADE_NO_CARAVAN", bob.Result[^1]);
             Assert.Contains("Tab3_Active_NameText \"Bob\"", a[^4]);
@@ -70,7 +63,7 @@ public static class TradeShopJobs
         {
             using var game = new PlayerRun(veterans: true);
             game.Run(City.SignUpAndEnter("bob@mail.test", "Bob"));
-            var a = Second(game, City.SignUpAndEnter("ann@mail.test", "Ann").Then(SendToBob).Then(OpenTrade).Then(
+            var a = game.RunOnAnotherDevice(City.SignUpAndEnter("ann@mail.test", "Ann").Then(SendToBob).Then(OpenTrade).Then(
                 "click ConquestFreeBtn", "wait 1", "show Tab3", "click LargePopupButtons/CloseBtn").Then(SendToBob).Then(OpenTrade).Then(
                 "click TaxCashUseBtn", "show lb_MsgText", "click Okbtn", "wait 1", "show VMAlarmPopup", "show Tab3", "show lb_UICoin", "show lb_UIPoint"));
             Assert.Contains("Tab3_Disable_TraderMinText \"1\"", a[^24]);
@@ -158,7 +151,7 @@ public static class TradeShopJobs
         public void AnItemBraggedInTheAllChannelReachesTheOtherPlayersChat()
         {
             using var game = new PlayerRun(veterans: true);
-            var ann = Task.Run(() => Second(game, City.SignUpAndEnter("ann@mail.test", "Ann").Then("click VBtnChatting", "wait 16", "show Chat")));
+            var ann = Task.Run(() => game.RunOnAnotherDevice(City.SignUpAndEnter("ann@mail.test", "Ann").Then("click VBtnChatting", "wait 16", "show Chat")));
             var o = game.Run(City.SignUpAndEnter("brag@mail.test", "Jactator").Then("wait 2").Then(OpenForge).Then("click BoastItem", "show JumpBtn",
                 "click ChatTypeBtn1", "wait 1", "show JumpBtn"));
             var a = ann.Result;

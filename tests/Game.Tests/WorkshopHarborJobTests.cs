@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
@@ -15,12 +14,6 @@ public static class WorkshopHarborJobs
 {
     static readonly string[] OpenVisits = { "click VBuild13", "click btn1", "wait 1" };
     static readonly string[] OpenShipyard = { "click VBuild13", "click btn2", "wait 1" };
-
-    static System.Collections.Generic.List<string> Second(PlayerRun game, params string[] commands)
-    {
-        string prefs = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N") + ".prefs");
-        try { return game.Run(new[] { "--prefs", prefs }, commands); } finally { File.Delete(prefs); }
-    }
 
     public class Artisans
     {
@@ -160,7 +153,7 @@ public static class WorkshopHarborJobs
             var nerva = Task.Run(() => game.Run(City.SignUpAndEnter("yard@mail.test", "Nerva").Then(OpenShipyard).Then("wait 4",
                 "click ShipTeamBtn", "show TeamCreate", "click CreateBtn", "wait 1", "click ExpUpbtn1", "wait 9", "show Team", "wait 5",
                 "show Player", "wait 7", "click Player2", "wait 1", "show Player", "click DismissBtn", "wait 1", "show Basic")));
-            var otho = Task.Run(() => Second(game, City.SignUpAndEnter("ship@mail.test", "Otho").Then(OpenShipyard).Then(
+            var otho = Task.Run(() => game.RunOnAnotherDevice(City.SignUpAndEnter("ship@mail.test", "Otho").Then(OpenShipyard).Then(
                 "click ShipTeamBtn", "wait 9", "show RoomList", "click BtnShipRoomList0", "wait 1", "show Team", "wait 7", "click QuitBtn",
                 "wait 1", "show Basic", "wait 4", "click ShipTeamBtn", "wait 1", "click BtnShipRoomList0", "wait 9", "show VMMsgPopup")));
             var n = nerva.Result;

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Xunit;
 
 // More world map and area jobs (notes/jobs.md 2.J, 2.C): investing in a city and moving to it from the world map's city popup (ecity 6
@@ -10,12 +9,6 @@ public static class WorldAreaJobs
 {
     static string[] Enter(string who) => City.SignUpAndEnter(who + "@mail.test", who);
     static readonly string[] Syracuse = { "click VBtnWorld", "wait 1", "click ECITY_NAME_6", "wait 1" };
-
-    static System.Collections.Generic.List<string> Second(PlayerRun game, params string[] commands)
-    {
-        string prefs = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N") + ".prefs");
-        try { return game.Run(new[] { "--prefs", prefs }, commands); } finally { File.Delete(prefs); }
-    }
 
     public class World
     {
@@ -60,7 +53,7 @@ public static class WorldAreaJobs
             var bea = System.Threading.Tasks.Task.Run(() => game.Run(Enter("Bea").Then(HeroInFormation).Then("click VBtnWorld", "wait 1",
                 "click ECITY_NAME_7", "wait 1", "click btn3", "click Okbtn", "wait 1", "show lb_UIArmy", "wait 30", "show lb_UIArmy")));
             System.Threading.Thread.Sleep(8000);
-            var aldo = Second(game, Enter("Aldo").Then(HeroInFormation).Then("click VBtnWorld", "wait 1", "click ECITY_NAME_7", "wait 1",
+            var aldo = game.RunOnAnotherDevice(Enter("Aldo").Then(HeroInFormation).Then("click VBtnWorld", "wait 1", "click ECITY_NAME_7", "wait 1",
                 "click btn1", "wait 1", "click VBtnCastle1", "wait 1", "show VMSmallPopup", "click btn1", "wait 3", "show VMBattlePlay(Clone)/Image"));
             var o = bea.Result;
             Assert.Contains("lb_UI_MSGBOX_RES_TITLE \"Bea\"", aldo[^4]);
@@ -75,7 +68,7 @@ public static class WorldAreaJobs
         public void AConqueredNeighbourIsListedAmongTheVassalsAndIsSetFree()
         {
             using var game = new PlayerRun(veterans: true);
-            Second(game, Enter("Vito").Then(HeroInFormation));
+            game.RunOnAnotherDevice(Enter("Vito").Then(HeroInFormation));
             var o = game.Run(Enter("Nero").Then(HeroInFormation).Then("click VBtnLocal", "wait 1", "click VBtnCastle1", "wait 1",
                 "show VMSmallPopup", "click btn3", "wait 3", "show lb_UI_SINGLEBATTLE_RESULT"));
             Assert.Contains("lb_btn3 \"Conquer\"", o[^4]);
@@ -105,7 +98,7 @@ public static class WorldAreaJobs
         {
             using var game = new PlayerRun();
             game.Run(Enter("Aldo"));
-            var o = Second(game, Enter("Bea").Then("click VBtnLocal", "wait 1", "show VMArea(Clone)", "click VBtnCastle1", "wait 1",
+            var o = game.RunOnAnotherDevice(Enter("Bea").Then("click VBtnLocal", "wait 1", "show VMArea(Clone)", "click VBtnCastle1", "wait 1",
                 "show VMSmallPopup"));
             Assert.Contains("VBtnCastle1 (button)", o[^4]);
             Assert.Contains("lb_Castle \"Aldo\"", o[^4]);
