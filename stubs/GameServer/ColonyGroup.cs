@@ -24,9 +24,8 @@ namespace GameServer
         readonly GameZone zone;
         readonly Dictionary<double, Colonist> colonists = new Dictionary<double, Colonist>();
         readonly int[] owners = { 0, 1, 2, 3, 0, 1, 2, 0 };   // colony city id -> the country holding it (0: none)
-        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<GameZone, ColonyGroup> byZone = new System.Runtime.CompilerServices.ConditionalWeakTable<GameZone, ColonyGroup>();
-        internal ColonyGroup(GameZone zone) { this.zone = zone; byZone.AddOrUpdate(zone, this); }
-        internal static ColonyGroup For(GameZone zone) => byZone.TryGetValue(zone, out var g) ? g : null;
+        internal ColonyGroup(GameZone zone) { this.zone = zone; }
+        internal static ColonyGroup For(GameZone zone) => (ColonyGroup)zone.GroupOf("Colony");
         public string Group => "Colony";
 
         DataRow Config => zone.Rows("colonyconfig")[0];

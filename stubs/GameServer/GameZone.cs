@@ -36,6 +36,9 @@ namespace GameServer
 
         public string Name => ZoneName;
 
+        // The zone's request group of that prefix (another group's state a request changes, e.g. the attacked player's mail).
+        internal IRequestGroup GroupOf(string prefix) => groups[prefix];
+
         // NetWorkManager.LoginServer: LoginRequest(e-mail, session key, zone, {s chkey, i seed, i sval, d opid}).
         public void Login(Session s, string user, string key, ISFSObject p)
         {

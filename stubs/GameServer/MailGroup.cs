@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Sfs2X.Entities.Data;
 
 namespace GameServer
@@ -15,8 +14,7 @@ namespace GameServer
         readonly GameZone zone;
         readonly Dictionary<(int owner, int box), List<Mail>> boxes = new Dictionary<(int, int), List<Mail>>();   // box 0 system, 1 user, 2 sent
         double nextId = 1;
-        static readonly ConditionalWeakTable<GameZone, MailGroup> ofZone = new ConditionalWeakTable<GameZone, MailGroup>();
-        internal MailGroup(GameZone zone) { this.zone = zone; ofZone.AddOrUpdate(zone, this); }
+        internal MailGroup(GameZone zone) { this.zone = zone; }
         public string Group => "Mail";
 
         sealed class Mail
@@ -40,9 +38,9 @@ namespace GameServer
         // The attacked player's system mail: emaileventtype 1's title and contents ({1} the attacker), the battle (AREA_ATTACK's A1) attached.
         internal static void BattleReport(GameZone zone, PlayerState to, string attacker, ISFSObject battle)
         {
-            var g = ofZone.TryGetValue(zone, out var x) ? x : null;
+            var g = (MailGroup)zone.GroupOf("Mail");
             var row = zone.Row("emaileventtype", "idx", 1);
-            if (g == null || row == null) return;
+            if (row == null) return;
             g.Box((int)to.OwnerPlayerID, 0).Insert(0, new Mail { Id = g.nextId++, Owner = to.OwnerPlayerID, Sender = -1, Time = PlayerState.Now(),
                 Title = row["MailTitle"], Contents = row["MailContents"].Replace("{1}", attacker), ReceiverNick = to.NickName, SenderNick = "",
                 EventType = 1, Battle = battle });
