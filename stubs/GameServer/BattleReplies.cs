@@ -40,7 +40,10 @@ namespace GameServer
             return f == null ? new List<PlayerState.Hero>() : f.Heroes.Select(st.FindHero).ToList();   // by slot; null: empty
         }
 
-        internal static int FormationSoldiers(PlayerState st) => FormationHeroes(st).Where(h => h != null).Sum(h => h.SoldierCount);
+        internal static int FormationSoldiers(PlayerState st) => Soldiers(FormationHeroes(st));
+
+        // The soldiers of a formation's heroes (by slot; null: empty).
+        internal static int Soldiers(List<PlayerState.Hero> heroes) => heroes.Where(h => h != null).Sum(h => h.SoldierCount);
 
         internal static int NpcSoldiers(GameZone zone, int ebattlearmyid)
         {

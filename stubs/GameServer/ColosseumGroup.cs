@@ -241,7 +241,7 @@ namespace GameServer
                     var foe = zone.States.FirstOrDefault(x => x.OwnerPlayerID == p.GetDouble("C1"));
                     if (foe == null) return;
                     var (us, them) = (Fighters(st), Fighters(foe));
-                    int ours = us.Heroes.Where(h => h != null).Sum(h => h.SoldierCount), theirs = them.Heroes.Where(h => h != null).Sum(h => h.SoldierCount);
+                    int ours = BattleReplies.Soldiers(us.Heroes), theirs = BattleReplies.Soldiers(them.Heroes);
                     int loss = Math.Min(ours, theirs);
                     bool won = ours > 0 && ours >= theirs;
                     a.RankingPoint += Config.Int(won ? "WinnerPoint" : "LoserPoint");
