@@ -18,6 +18,13 @@ sealed class PlayerRun : IDisposable
 
     public List<string> Run(string[] settings, params string[] commands) => Run(settings, commands, null);
 
+    // The Players of one test line up with two lines of their commands: "signal NAME", typed as a show of an object that is not
+    // there, is seen once that Player has done the commands before it; "await NAME", not typed, holds the next commands (and so the
+    // Player's frames) until some Player's "signal NAME" is seen. Neither leaves a block in what Run returns.
+    readonly Dictionary<string, System.Threading.ManualResetEventSlim> signals = new();
+    System.Threading.ManualResetEventSlim Signal(string name) { lock (signals) return signals.TryGetValue(name, out var s) ? s : signals[name] = new(); }
+    const string SignalShow = "show signal:";
+
     // onLine sees each line the Player prints as it prints it (the Player does the commands in turn: what follows has not run yet).
     List<string> Run(string[] settings, string[] commands, Action<string> onLine)
     {
@@ -28,20 +35,35 @@ sealed class PlayerRun : IDisposable
         using var p = Process.Start(start);
         p.ErrorDataReceived += (_, e) => { lock (Log) Log.AppendLine(e.Data); };
         p.BeginErrorReadLine();
-        var output = onLine == null ? p.StandardOutput.ReadToEndAsync() : System.Threading.Tasks.Task.Run(() =>
+        var output = System.Threading.Tasks.Task.Run(() =>
         {
             var all = new System.Text.StringBuilder();
-            for (string line; (line = p.StandardOutput.ReadLine()) != null;) { all.Append(line).Append('\n'); onLine(line); }
+            for (string line; (line = p.StandardOutput.ReadLine()) != null;)
+            {
+                all.Append(line).Append('\n');
+                if (line.StartsWith("> " + SignalShow)) Signal(line.Substring(2 + SignalShow.Length)).Set();
+                onLine?.Invoke(line);
+            }
             return all.ToString();
         });
-        foreach (var c in commands) p.StandardInput.WriteLine(c);
-        p.StandardInput.Close();
-        if (!p.WaitForExit(120_000)) { p.Kill(true); throw new TimeoutException("the Player did not end:\n" + output.Result); }
+        System.Threading.Tasks.Task.Run(() =>
+        {
+            try
+            {
+                foreach (var c in commands)
+                    if (c.StartsWith("await ")) Signal(c.Substring(6)).Wait(90_000);
+                    else p.StandardInput.WriteLine(c.StartsWith("signal ") ? SignalShow + c.Substring(7) : c);
+                p.StandardInput.Close();
+            }
+            catch (Exception e) when (e is IOException or ObjectDisposedException) { }   // the Player quit before its last commands
+        });
+        if (!p.WaitForExit(180_000)) { p.Kill(true); throw new TimeoutException("the Player did not end:\n" + output.Result); }
         p.WaitForExit();
         var blocks = new List<string>();
         foreach (var line in output.Result.Split('\n'))
             if (line.StartsWith("> ")) blocks.Add(line + "\n");
             else if (blocks.Count > 0) blocks[^1] += line + "\n";
+        blocks.RemoveAll(b => b.StartsWith("> " + SignalShow));
         return blocks;
     }
 

@@ -40,20 +40,22 @@ public static class TeamBattleJobs
         public void AnotherPlayerJoinsFromTheChatInvitationLeavesRejoinsIsKickedAndTheRoomIsBrokenUp()
         {
             using var game = new PlayerRun();
-            var aldo = Task.Run(() => game.RunOnAnotherDevice(Enter("Aldo").Then(CreateRoom).Then("click TEAM_InviteBtn", "wait 14", "show TeamRoomTap(Clone)",
-                "wait 9", "click PlayerBtn1002", "click TEAM_GetOutBtn", "wait 1", "show UI_TEAM_CUR_TEAM_NUMBER",
-                "click TEAM_WithdrawalBtn", "wait 1", "show VMMsgPopup")));
-            System.Threading.Thread.Sleep(3000);   // Aldo signs up first (player 1001), Bea second (1002)
-            var bea = Task.Run(() => game.Run(Enter("Bea").Then("click VBtnChatting", "wait 12", "show UIChat", "click lb_chatMsg(Clone)", "wait 1",
-                "show TeamRoomTap(Clone)", "wait 3", "click TEAM_OUtBtn", "wait 1", "show VLargePopupBtn3", "click VBtnChatting", "wait 1",
-                "click lb_chatMsg(Clone)", "wait 8", "show VMMsgPopup")));
+            var aldo = Task.Run(() => game.RunOnAnotherDevice(Enter("Aldo").Then("signal aldo-in").Then(CreateRoom).Then("await bea-chats",
+                "click TEAM_InviteBtn", "signal invited", "await bea-joined", "wait 1", "show TeamRoomTap(Clone)", "signal aldo-saw-bea",
+                "await bea-rejoined", "wait 1", "click PlayerBtn1002", "click TEAM_GetOutBtn", "wait 1", "show UI_TEAM_CUR_TEAM_NUMBER",
+                "signal bea-kicked", "click TEAM_WithdrawalBtn", "wait 1", "show VMMsgPopup")));
+            // Aldo signs up first (player 1001), Bea second (1002)
+            var bea = Task.Run(() => game.Run(new[] { "await aldo-in" }.Then(Enter("Bea")).Then("click VBtnChatting", "wait 1", "signal bea-chats",
+                "await invited", "wait 2", "show UIChat", "click lb_chatMsg(Clone)", "wait 1", "show TeamRoomTap(Clone)", "signal bea-joined",
+                "await aldo-saw-bea", "click TEAM_OUtBtn", "wait 1", "show VLargePopupBtn3", "click VBtnChatting", "wait 1",
+                "click lb_chatMsg(Clone)", "wait 1", "signal bea-rejoined", "await bea-kicked", "wait 2", "show VMMsgPopup")));
             var a = aldo.Result;
             var b = bea.Result;
             Assert.Contains("lb_chat \"[Notice] Aldo calls for a team against Gallic Warlord (1/4)\"", b[^13]);
             Assert.Contains("PlayerName \"Bea\"", b[^10]);
             Assert.Contains("TEAM_OUtBtn (button)", b[^10]);
             Assert.DoesNotContain("TEAM_BattleStartBtn", b[^10]);
-            Assert.Contains("no active object", b[^6]);   // out of the room: its tab is gone
+            Assert.Contains("no active object", b[^7]);   // out of the room: its tab is gone
             Assert.Contains("lb_MsgText \"Aldo sent you out of the room.\"", b[^1]);
             Assert.Contains("PlayerName \"Bea\"", a[^9]);
             Assert.Contains("UI_TEAM_CUR_TEAM_NUMBER \"Members 2/4\"", a[^9]);

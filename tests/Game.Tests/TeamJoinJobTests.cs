@@ -17,11 +17,12 @@ public static class TeamJoinJobs
         public void ANewRoomComesToTheOpenListAPlayerJoinsItFromThereLeavesAndSeesItGoWhenItIsBrokenUp()
         {
             using var game = new PlayerRun();
-            var bea = Task.Run(() => game.RunOnAnotherDevice(Enter("Bea").Then(BossPopup).Then("click VLargePopupBtn2", "wait 6", "show TeamJoinTap(Clone)",
-                "click ConfederationRoomBtn1002", "wait 1", "show TeamRoomTap(Clone)", "click TEAM_OUtBtn", "wait 1",
-                "show TeamJoinTap(Clone)", "wait 12", "show TeamJoinTap(Clone)")));
-            System.Threading.Thread.Sleep(3000);   // Bea signs up first (player 1001) and opens the list, Aldo (1002) then makes his room
-            game.Run(Enter("Aldo").Then(BossPopup).Then("click TEAM_CreateBtn", "wait 12", "click TEAM_WithdrawalBtn", "wait 1"));
+            // Bea signs up first (player 1001) and opens the list, Aldo (1002) then makes his room
+            var bea = Task.Run(() => game.RunOnAnotherDevice(Enter("Bea").Then(BossPopup).Then("click VLargePopupBtn2", "wait 1", "signal bea-lists",
+                "await room-made", "wait 2", "show TeamJoinTap(Clone)", "click ConfederationRoomBtn1002", "wait 1", "show TeamRoomTap(Clone)",
+                "click TEAM_OUtBtn", "wait 1", "show TeamJoinTap(Clone)", "signal bea-left", "await broken-up", "wait 2", "show TeamJoinTap(Clone)")));
+            game.Run(new[] { "await bea-lists" }.Then(Enter("Aldo")).Then(BossPopup).Then("click TEAM_CreateBtn", "wait 1", "signal room-made",
+                "await bea-left", "click TEAM_WithdrawalBtn", "wait 1", "signal broken-up"));
             var b = bea.Result;
             Assert.Contains("GROUPBOSS_1_NAME \"Gallic Warlord\"", b[^9]);   // the new room came to the open list
             Assert.Contains("TEAM_PlayerName \"Aldo\"", b[^9]);

@@ -51,10 +51,10 @@ public static class WorldAreaJobs
         {
             using var game = new PlayerRun();
             var bea = System.Threading.Tasks.Task.Run(() => game.Run(Enter("Bea").Then(HeroInFormation).Then("click VBtnWorld", "wait 1",
-                "click ECITY_NAME_7", "wait 1", "click btn3", "click Okbtn", "wait 1", "show lb_UIArmy", "wait 30", "show lb_UIArmy")));
-            System.Threading.Thread.Sleep(8000);
-            var aldo = game.RunOnAnotherDevice(Enter("Aldo").Then(HeroInFormation).Then("click VBtnWorld", "wait 1", "click ECITY_NAME_7", "wait 1",
-                "click btn1", "wait 1", "click VBtnCastle1", "wait 1", "show VMSmallPopup", "click btn1", "wait 3", "show VMBattlePlay(Clone)/Image"));
+                "click ECITY_NAME_7", "wait 1", "click btn3", "click Okbtn", "wait 1", "show lb_UIArmy", "signal bea-moved", "await attacked", "wait 2",
+                "show lb_UIArmy")));
+            var aldo = game.RunOnAnotherDevice(new[] { "await bea-moved" }.Then(Enter("Aldo")).Then(HeroInFormation).Then("click VBtnWorld", "wait 1", "click ECITY_NAME_7", "wait 1",
+                "click btn1", "wait 1", "click VBtnCastle1", "wait 1", "show VMSmallPopup", "click btn1", "wait 3", "show VMBattlePlay(Clone)/Image", "signal attacked"));
             var o = bea.Result;
             Assert.Contains("lb_UI_MSGBOX_RES_TITLE \"Bea\"", aldo[^4]);
             Assert.Contains("lb_Resbtn1Name \"Attack\"", aldo[^4]);
