@@ -20,6 +20,8 @@ namespace GameServer
             "Maintenance every Thursday from 04:00 to 06:00 (server time).",
         };
 
+        internal const string WebNotice = "http://notice.gameservice.example/event.html";   // `wn_a`: the web notice VChannelSelect opens after log-in
+
         readonly Server server;
         internal LoginZone(Server server) { this.server = server; }
         public string Name => "LoginGlobalExtension";
@@ -71,7 +73,7 @@ namespace GameServer
             d.PutInt("lResult", 1);
             d.PutInt("useridx", a.Idx);
             d.PutInt("status", 0);
-            d.PutInt("isgm", 0);
+            d.PutInt("isgm", string.Equals(a.Email, server.GameMaster, StringComparison.OrdinalIgnoreCase) ? 1 : 0);
             d.PutInt("MergeDestinationChannel", MergeDestinationChannel);
             d.PutSFSArray("chinfo", Channels());
             var chars = new SFSArray();
@@ -85,6 +87,7 @@ namespace GameServer
             }
             d.PutSFSArray("chdata", chars);
             d.PutUtfStringArray("noti", Notices);
+            d.PutUtfString("wn_a", WebNotice);
         }
 
         SFSArray Channels()

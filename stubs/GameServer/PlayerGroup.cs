@@ -16,6 +16,7 @@ namespace GameServer
                 case "Player.LOGIN": // {d PlayerID, s PlayerPW, i htype, s nick, ...}: the character logged in with its session key
                     var st = zone.StateOf(s);
                     if (st.NickName.Length == 0) st.NickName = s.Character.NickName.Length > 0 ? s.Character.NickName : p.GetUtfString("nick") ?? "";
+                    st.PushId = p.GetUtfString("pid") ?? "";
                     s.SendExt("PLAYER_INFO", LoginBonus.PlayerInfo(st));   // with a later day's gifts (LoginBonus.cs)
                     break;
                 case "Player.START": // {s PlayerID}, sent from the city: the client handles no reply

@@ -28,6 +28,8 @@ namespace GameServer
         public int ItemResetCount, FreeJarCount, FBSyncType, FaceBookState = -1, FaceBookCount, FaceBookTodayCount;
         public double FaceBookID;
         public string FaceBookName = "";
+        public List<double> FaceBookFriends = new List<double>();            // the Facebook friends invited (FaceBookGroup)
+        public string PushId = "";                                           // the device's push id the last Player.LOGIN sent (pid)
         public int MaxInventoryCount, InvestmentCount, InvestmentRemainTime;
         // Events (EventRequests): points in events A and B, their rewards taken; gold bought in all (VIP, Point.SPoint); the server day
         // (days since 1970, UTC) of the last log-in (LoginBonus: 0 before the first).
@@ -229,7 +231,7 @@ namespace GameServer
             clear.PutDoubleArray("M1", BattleClear); clear.PutUtfString("M2", "");
             d.PutSFSObject("P2", clear);
             d.PutIntArray("State", State);
-            d.PutDoubleArray("FaceBookFriend", new double[0]);
+            d.PutDoubleArray("FaceBookFriend", FaceBookFriends.ToArray());
             d.PutSFSArray("SEVENT", new SFSArray());
             if (PointGroup.EventPackage(EventPackage) is SFSObject package) d.PutSFSObject("PEVENT", package);
 

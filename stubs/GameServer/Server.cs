@@ -20,6 +20,7 @@ namespace GameServer
         readonly AssetServer assets;
         public bool Beginners;   // new characters start as the game makes them (level 1, tutorial not played: seed.json's "Beginner")
         public bool Veterans;    // new characters start far on (level 70, every feature open: seed.json's "Veteran")
+        public string GameMaster;   // the account (its log-in e-mail) that logs in as a game master (isgm 1)
         internal readonly string AssetsRoot;   // the Assets folder: Bundles/data/*.csv are the tables the zones read (GameData)
         TcpListener listener;
         int nextSessionId;

@@ -15,16 +15,17 @@ namespace Player
         const float FrameSeconds = 1f / 30f;
         const float SettleSeconds = 0.3f;
         const string Commands = "commands: show [NAME|PATH], click NAME|PATH, type NAME|PATH TEXT, slide NAME|PATH VALUE, wait SECONDS, back, pause SECONDS, quit";
-        const string Usage = "usage: Player [--server HOST:PORT] [--assets HOST:PORT] [--free-ports] [--beginners] [--veterans] [--prefs FILE] [--system-language English|Korean]\n"
+        const string Usage = "usage: Player [--server HOST:PORT] [--assets HOST:PORT] [--free-ports] [--beginners] [--veterans] [--prefs FILE] [--system-language English|Korean] [--signed-in NAME] [--game-master EMAIL]\n"
             + "  Without --server/--assets the game server stand-in runs in-process on 127.0.0.1 (ports 9933 and 8080, or free ports\n"
-            + "  with --free-ports; --beginners: its new characters start at level 1, before the tutorial; --veterans: at level 70 with every feature open). Commands are read from stdin, one a line; " + Commands + ".";
+            + "  with --free-ports; --beginners: its new characters start at level 1, before the tutorial; --veterans: at level 70 with every feature open; --game-master: that account is a game master).\n"
+            + "  --signed-in NAME: the device's Google and Facebook account NAME is signed in. Commands are read from stdin, one a line; " + Commands + ".";
 
         static readonly Stopwatch clock = Stopwatch.StartNew();
         static int errorsSeen;
 
         static int Main(string[] args)
         {
-            string login = null, assetServer = null, prefs = null, language = null;
+            string login = null, assetServer = null, prefs = null, language = null, gameMaster = null;
             bool freePorts = false, beginners = false, veterans = false;
             for (int i = 0; i < args.Length; i++)
             {
@@ -40,6 +41,8 @@ namespace Player
                         case "--veterans": veterans = true; break;
                         case "--prefs": prefs = Next(); break;
                         case "--system-language": language = Next(); break;
+                        case "--signed-in": DeviceAccount.Name = Next(); break;
+                        case "--game-master": gameMaster = Next(); break;
                         case "-h": case "--help": Console.WriteLine(Usage); return 0;
                         default: throw new ArgumentException("unknown setting " + args[i]);
                     }
@@ -58,7 +61,7 @@ namespace Player
             GameServer.Server server = null;
             if (login == null || assetServer == null)
             {
-                server = new GameServer.Server(assets) { Beginners = beginners, Veterans = veterans };
+                server = new GameServer.Server(assets) { Beginners = beginners, Veterans = veterans, GameMaster = gameMaster };
                 server.Start(freePorts ? 0 : 9933, freePorts ? 0 : 8080);
                 login ??= "127.0.0.1:" + server.Port;
                 assetServer ??= "127.0.0.1:" + server.HttpPort;

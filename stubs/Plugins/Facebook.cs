@@ -1,4 +1,6 @@
-// Stand-in for the Facebook Unity SDK (FB, FBResult, its delegates, Facebook.MiniJSON): no Facebook here, so nobody is ever signed in; Init completes at once and Login/AppRequest call back with the error "not signed in".
+// Stand-in for the Facebook Unity SDK (FB, FBResult, its delegates, Facebook.MiniJSON): no Facebook here; Init completes at once, and Login/AppRequest
+// call back with the error "not signed in" unless the device has an account signed in (DeviceAccount): then Login logs it in and an invitation
+// goes to its three friends (ids: its own + 1, 2, 3).
 using System.Collections.Generic;
 using System.Text.Json;
 
@@ -18,8 +20,10 @@ public static class FB
 {
 	const string NotSignedIn = "not signed in";
 
-	public static bool IsLoggedIn { get { return false; } }
-	public static string UserId { get { return ""; } }
+	static bool loggedIn;
+
+	public static bool IsLoggedIn { get { return loggedIn; } }
+	public static string UserId { get { return loggedIn ? DeviceAccount.Id : ""; } }
 
 	public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null)
 	{
@@ -28,14 +32,18 @@ public static class FB
 
 	public static void Login(string scope, FacebookDelegate callback)
 	{
-		if (callback != null) callback(new FBResult("", NotSignedIn));
+		loggedIn = DeviceAccount.Name != null;
+		if (callback != null) callback(loggedIn ? new FBResult("{}", null) : new FBResult("", NotSignedIn));
 	}
 
-	public static void Logout() { }
+	public static void Logout() { loggedIn = false; }
 
 	public static void AppRequest(string message, string[] to, string filters, string[] excludeIds, int? maxRecipients, string data, string title, FacebookDelegate callback)
 	{
-		if (callback != null) callback(new FBResult("", NotSignedIn));
+		if (callback == null) return;
+		if (!loggedIn) { callback(new FBResult("", NotSignedIn)); return; }
+		ulong id = ulong.Parse(DeviceAccount.Id);
+		callback(new FBResult("{\"request\":\"1\",\"to\":[\"" + (id + 1) + "\",\"" + (id + 2) + "\",\"" + (id + 3) + "\"]}", null));
 	}
 }
 

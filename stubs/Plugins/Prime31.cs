@@ -1,4 +1,4 @@
-// Stand-in for the Prime31 plug-ins (Google IAB billing, Play Game Services, P31 Utils): billing answers UNPAID (not supported, empty inventory, every purchase and consume fails, none can succeed) and Play Game Services answer "not signed in"; each answer arrives as the plug-in's event on the next frame, as a native plug-in's would.
+// Stand-in for the Prime31 plug-ins (Google IAB billing, Play Game Services, P31 Utils): billing answers UNPAID (not supported, empty inventory, every purchase and consume fails, none can succeed) and Play Game Services answer "not signed in" unless the device has an account signed in (DeviceAccount: it is the player, its achievements and scores are logged); each answer arrives as the plug-in's event on the next frame, as a native plug-in's would.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -73,19 +73,23 @@ public static class PlayGameServices
 
 	public static void enableDebugLog(bool shouldEnable) { }
 
-	public static bool isSignedIn() { return false; }
+	public static bool isSignedIn() { return DeviceAccount.Name != null; }
 
-	public static void authenticate() { P31Events.Post(() => GPGManager.AuthenticationFailed("not signed in")); }
+	public static void authenticate()
+	{
+		if (isSignedIn()) { string id = getLocalPlayerInfo().playerId; P31Events.Post(() => GPGManager.AuthenticationSucceeded(id)); }
+		else P31Events.Post(() => GPGManager.AuthenticationFailed("not signed in"));
+	}
 
 	public static void signOut() { }
 
-	public static GPGPlayerInfo getLocalPlayerInfo() { return new GPGPlayerInfo(); }
+	public static GPGPlayerInfo getLocalPlayerInfo() { return new GPGPlayerInfo { playerId = isSignedIn() ? "g" + DeviceAccount.Id : "" }; }
 
-	public static void showAchievements() { }
+	public static void showAchievements() { Debug.Log("PlayGameServices: would show the achievements of " + DeviceAccount.Name); }
 
-	public static void unlockAchievement(string achievementId, bool showsCompletionNotification) { }
+	public static void unlockAchievement(string achievementId, bool showsCompletionNotification) { Debug.Log("PlayGameServices: achievement unlocked " + achievementId); }
 
-	public static void submitScore(string leaderboardId, long score) { }
+	public static void submitScore(string leaderboardId, long score) { Debug.Log("PlayGameServices: score " + score + " on " + leaderboardId); }
 }
 
 public static class GPGManager
@@ -97,6 +101,7 @@ public static class GPGManager
 	public static event Action<string> finishedSharingEvent;
 	public static event Action userSignedOutEvent;
 
+	internal static void AuthenticationSucceeded(string playerId) { if (authenticationSucceededEvent != null) authenticationSucceededEvent(playerId); }
 	internal static void AuthenticationFailed(string error) { if (authenticationFailedEvent != null) authenticationFailedEvent(error); }
 }
 

@@ -100,11 +100,18 @@ namespace UnityEngine
     }
 
     // No Java here: calls do nothing; a call or field giving a Java object gives another such do-nothing object, others their default.
+    // But the game's plug-in answers GetGCMRegID as on a phone: it sends the object named in its Init SetRegistrationId, with a push id of this device's own.
     public class AndroidJavaObject : IDisposable
     {
+        string receiver;
         public AndroidJavaObject(string className, params object[] args) { }
         public void Dispose() { }
-        public void Call(string methodName, params object[] args) { }
+        public void Call(string methodName, params object[] args)
+        {
+            if (methodName == "Init") receiver = args[0] as string;
+            else if (methodName == "GetGCMRegID" && receiver != null && GameObject.Find(receiver) is GameObject go)
+                go.SendMessage("SetRegistrationId", "gcm-" + SystemInfo.deviceUniqueIdentifier, SendMessageOptions.DontRequireReceiver);
+        }
         public ReturnType Call<ReturnType>(string methodName, params object[] args) => Nothing<ReturnType>();
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) => Nothing<ReturnType>();
         public FieldType Get<FieldType>(string fieldName) => Nothing<FieldType>();

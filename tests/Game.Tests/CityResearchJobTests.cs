@@ -96,8 +96,10 @@ public static class CityResearchJobs
         public void ALevelOnePlayerIsOfferedTheTutorialAndStartingShowsItsFirstStep()
         {
             using var game = new PlayerRun(beginners: true);
-            var o = game.Run(City.SignUpAndEnter("new@mail.test", "Nova").Then("show lb_UILevel", "show VMMsgPopup", "click Okbtn", "wait 3",
-                "show TutorialPopup"));
+            var o = game.Run(City.SignUpAndEnter("new@mail.test", "Nova").Then("show HelpPopup", "click HelpPopup/Button/CloseBtn", "show HelpPopup",
+                "show lb_UILevel", "show VMMsgPopup", "click Okbtn", "wait 3", "show TutorialPopup"));
+            Assert.Contains("Notice \"Welcome! Play the tutorial to get your first hero.\"", o[^8]);   // the seed's notice board, the last first
+            Assert.Contains("Notice \"Server maintenance", o[^6]);
             Assert.Contains("lb_UILevel \"1\"", o[^5]);
             Assert.Contains("lb_MsgText \"Do you want to play the tutorial?\"", o[^4]);
             Assert.Contains("UI_MSGBOX_STD_BTN_OK \"Start\"", o[^4]);

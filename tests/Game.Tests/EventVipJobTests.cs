@@ -53,11 +53,12 @@ public static class EventVipJobs
         public void ALaterDaysLogInBringsTheEventRewardAndTheDaysGift()
         {
             using var game = new PlayerRun(veterans: true);
-            var first = game.Run(City.SignUpAndEnter("later@mail.test", "Hadrian").Then("wait 1", "show VMMsgPopup"));
+            var first = game.Run(City.SignUpAndEnter("later@mail.test", "Hadrian").Then("wait 1", "show VMMsgPopup", "show CallshopIcon"));
             game.DayPasses();
             var o = game.Run(Start.NextStart.Then("click LastServerBtn1", "click Okbtn", "wait 2", "show VMMsgPopup", "click Okbtn",
                 "click SeasonPopup/CloseBtn", "wait 1", "show VMMsgPopup", "show lb_UICoin"));
-            Assert.Contains("no active object VMMsgPopup", first[^1]);
+            Assert.Contains("no active object VMMsgPopup", first[^2]);
+            Assert.Contains("CSbackground sprite (button)", first[^1]);   // MoreGameFlag: the publisher link
             Assert.Contains("lb_MsgTitle \"Event\"\n  lb_MsgText \"Coins: 1000\"", o[^6]);
             Assert.Contains("lb_MsgTitle \"Rewards\"\n  lb_MsgText \"Treasure Box x1\"", o[^2]);
             Assert.Contains("lb_UICoin \"501,000\"", o[^1]);

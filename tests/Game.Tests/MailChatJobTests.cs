@@ -70,5 +70,15 @@ public static class MailChatJobs
             Assert.DoesNotContain("[All] Ann: hello all", a[^2]);   // the country tab lists the country channel only
             Assert.Contains("lb_chat \"[Whisper] Bob: see you\"", a[^1]);
         }
+
+        // --game-master: that account's log-in says isgm 1, so its chat's channel picker offers the GM channel.
+        [Fact]
+        public void AGameMastersChannelPickerOffersTheGmChannel()
+        {
+            using var game = new PlayerRun(gameMaster: "gm@mail.test");
+            var o = game.Run(Start.SignUp("gm@mail.test").Then("click LogoutBtn").Then(Start.LogIn("gm@mail.test", Start.Password))
+                .Then(Start.NewCharacter("ServerBtn1", "Gemma")).Then("wait 2", "click SeasonPopup/CloseBtn").Then(OpenChat).Then("click ChatJumptBtn", "show JumpBtn"));
+            Assert.Contains("ChatTypeBtnGM (button)", o[^1]);
+        }
     }
 }

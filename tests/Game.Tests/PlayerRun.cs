@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 // Runs the Player (stubs/Player) as a child process, a fresh game each time, against one game server stand-in started here
 // in-process on free ports for the whole test (an account signed up in one run is there in the next, as the prefs file is):
@@ -14,7 +15,9 @@ sealed class PlayerRun : IDisposable
 
     // beginners: the server's new characters start as the game makes them (level 1, before the tutorial: Server.Beginners).
     // veterans: they start far on (seed.json's "Veteran": level 70, every feature open).
-    public PlayerRun(bool beginners = false, bool veterans = false) { server.Beginners = beginners; server.Veterans = veterans; server.Start(0, 0); }
+    // gameMaster: the account (e-mail) that logs in as a game master (Server.GameMaster).
+    public PlayerRun(bool beginners = false, bool veterans = false, string gameMaster = null)
+    { server.Beginners = beginners; server.Veterans = veterans; server.GameMaster = gameMaster; server.Start(0, 0); }
 
     public List<string> Run(string[] settings, params string[] commands) => Run(settings, commands, null);
 
@@ -79,6 +82,9 @@ sealed class PlayerRun : IDisposable
 
     // A day passes for the server's characters: their last log-in moves a day back (the next one is a later day's, LoginBonus).
     public void DayPasses() { lock (server.Gate) foreach (var st in ((GameServer.GameZone)server.Zones["RomeExtension"]).States) st.LastLoginDay--; }
+
+    // The push ids the server's characters last logged in with (Player.LOGIN pid).
+    public string PushIds() { lock (server.Gate) return string.Join(",", ((GameServer.GameZone)server.Zones["RomeExtension"]).States.Select(st => st.PushId)); }
 
     // The season turns (eseason 1-4) for the server's characters; the client takes it from the next PLAYER_INFO.
     public void SeasonIs(int season) { lock (server.Gate) foreach (var st in ((GameServer.GameZone)server.Zones["RomeExtension"]).States) st.ESeasonID = season; }

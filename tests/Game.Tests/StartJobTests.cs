@@ -117,6 +117,22 @@ public class LogInJobs
         Assert.DoesNotContain("VMLoading", o[5]);
         Assert.Contains("lb_MsgText \"Error Response:\\nnot signed in\"", o[9]);
     }
+
+    // --signed-in: the device's account logs in with Facebook, then (after logging out) with Google Play Games, whose player keeps
+    // the achievements button in the city; moving the city unlocks an achievement.
+    [Fact]
+    public void ASignedInAccountLogsInWithFacebookAndGoogleAndUnlocksAchievements()
+    {
+        using var game = new PlayerRun();
+        var o = game.Run(new[] { "--signed-in", "ann" }, new[] { Start.Boot, Start.CloseLanguages, "click FacebookLogin", "click Okbtn", "wait 2.5",
+            "show ServerListGrid", "click LogoutBtn", "click GoogleLogin", "click Okbtn", "wait 1" }.Then(Start.NewCharacter("ServerBtn1", "Gaius"))
+            .Then("wait 2", "click SeasonPopup/CloseBtn", "click AchivementBtn", "click FacebookPopup(Clone)/Button/CloseBtn", "click VBtnWorld",
+            "wait 1", "click ECITY_NAME_6", "wait 1", "click btn3", "wait 1", "click Okbtn", "wait 1"));
+        Assert.Contains("ServerBtn1 (button)", o[5]);
+        Assert.Contains("clicked VMController/VMMainUI/Achivement/AchivementBtn", o[^10]);
+        Assert.Contains("PlayGameServices: would show the achievements of ann", game.Log.ToString());
+        Assert.Contains("PlayGameServices: achievement unlocked", game.Log.ToString());
+    }
 }
 
 public class AccountJobs
@@ -173,6 +189,19 @@ public class ServerJobs
         Assert.Contains("PopServerBtn2 (button)", o[^1]);
     }
 
+    // The log-in reply's web notice (wn_a) opens over the server list until "don't show today" is ticked.
+    [Fact]
+    public void TheWebNoticeOpensOnLogInUntilNotTodayIsTicked()
+    {
+        using var game = new PlayerRun();
+        game.Run(Start.SignUp("ann@mail.test"));
+        var o = game.Run(Start.NextStart.Then("show WebViewPopup", "click TodayButton", "click WebViewPopup/Button/End/Close"));
+        var next = game.Run(Start.NextStart.Then("show WebViewPopup"));
+        Assert.Contains("TodayButton unchecked (button)", o[^3]);
+        Assert.Contains("WebViewObject: would show http://notice.gameservice.example/event.html", game.Log.ToString());
+        Assert.Contains("no active object WebViewPopup", next[^1]);
+    }
+
     [Fact]
     public void ANewServerAsksForAFreeNicknameAndAHeroThenLogsInToTheGameZone()
     {
@@ -201,6 +230,7 @@ public class ServerJobs
         Assert.Contains("lb_MsgText \"Enter Local 1?\"", o[4]);
         Assert.DoesNotContain("error:", string.Concat(o.GetRange(0, 5)));
         Assert.DoesNotContain(Start.GameZoneLost, o[^1]);
+        Assert.Equal("gcm-" + UnityEngine.SystemInfo.deviceUniqueIdentifier, game.PushIds());   // the device's push id, not "pid"
     }
 
     [Fact]

@@ -52,4 +52,19 @@ public class FacebookJobs
         Assert.Contains("lb_MsgText \"Error Response:\\nnot signed in\"", o[^5]);
         Assert.StartsWith("> show FacebookPopup(Clone)\nno active object", o[^1]);
     }
+
+    // --signed-in: connecting links the device's account (its reward: 100 gold), the invitation goes to the account's three friends,
+    // and the link is reset (once).
+    [Fact]
+    public void ASignedInAccountConnectsInvitesItsFriendsAndUnlinks()
+    {
+        using var game = new PlayerRun();
+        var o = game.Run(new[] { "--signed-in", "fay" }, City.SignUpAndEnter("fay@mail.test", "Fabia").Then("click VBtnFacebook", "click FacebookBtn",
+            "wait 3", "show FacebookPopup2(Clone)", "show lb_UIPoint", "click FaceFriendsBtn", "wait 1", "show UI_FACEBOOK_MESSAGE2",
+            "click ResetSync", "click Okbtn", "wait 1", "show FacebookPopup(Clone)"));
+        Assert.Contains("UI_FACEBOOK_MESSAGE2 \"Friends invited: 0 (today: 0)\"", o[^9]);
+        Assert.Contains("lb_UIPoint \"200\"", o[^8]);
+        Assert.Contains("UI_FACEBOOK_MESSAGE2 \"Friends invited: 3 (today: 3)\"", o[^5]);
+        Assert.Contains("Facebook_label10 \"Connect\"", o[^1]);
+    }
 }
