@@ -1,4 +1,4 @@
-// Stand-in for the Prime31 plug-ins (Google IAB billing, Play Game Services, P31 Utils): billing answers UNPAID (not supported, empty inventory, every purchase and consume fails, none can succeed) and Play Game Services answer "not signed in" unless the device has an account signed in (DeviceAccount: it is the player, its achievements and scores are logged); each answer arrives as the plug-in's event on the next frame, as a native plug-in's would.
+// Stand-in for the Prime31 plug-ins (Google IAB billing, Play Game Services, P31 Utils): billing answers UNPAID (not supported, empty inventory, every purchase and consume fails, none can succeed) and Play Game Services answer "not signed in" unless the device has an account signed in (DeviceAccount: it is the player; achievements unlocked or shown are logged); each answer arrives as the plug-in's event on the next frame, as a native plug-in's would.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -89,7 +89,7 @@ public static class PlayGameServices
 
 	public static void unlockAchievement(string achievementId, bool showsCompletionNotification) { Debug.Log("PlayGameServices: achievement unlocked " + achievementId); }
 
-	public static void submitScore(string leaderboardId, long score) { Debug.Log("PlayGameServices: score " + score + " on " + leaderboardId); }
+	public static void submitScore(string leaderboardId, long score) { }
 }
 
 public static class GPGManager
