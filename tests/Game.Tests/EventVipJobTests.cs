@@ -41,6 +41,7 @@ public static class EventVipJobs
             Assert.Contains("UI_VIP_NEED_2 \"Buy 100 more gold to reach VIP 1.\"", o[^4]);
             Assert.Contains("lb_UI_VIP_VIPMSG \"Your VIP level is 0.\"", o[^4]);
             Assert.Contains("VipInfo10\n        VIPInfoLabel \"VIP 10\"", o[^4]);
+            Assert.Contains("VIPInfoLabel \"VIP 3\"\n        lb_UI_VIP_LVL1_1 \"All the benefits of VIP 2\\nFinish caravans at once with gold", o[^4]);
             Assert.Contains("GetGoldTap(Clone)", o[^1]);
         }
     }

@@ -30,7 +30,9 @@ public static class GuildRankJobs
         {
             using var game = new PlayerRun();
             using var ann = new Second(game);
-            var h = game.Run(City.SignUpAndEnter("hadrian@mail.test", "Hadrian").Then(CreateLegio).Then("show JoinTap"));
+            var h = game.Run(City.SignUpAndEnter("hadrian@mail.test", "Hadrian").Then(OpenGuild).Then("click btn2", "type NameInput", "click GuildCreateBtn",
+                "show lb_MsgText", "click Okbtn", "click VMLargePopup/LargePopupButtons/CloseBtn").Then(CreateLegio).Then("show JoinTap"));
+            Assert.Contains("lb_MsgText \"Enter a guild name.\"", h[^12]);
             Assert.Contains("BtnGuildList0 checked (button)\n          GuildName \"Legio\"\n          GuildMark sprite em05", h[^1]);
             Assert.Contains("own_UI_GROUPJOIN_NUMBER \"Members: 1/20\"\n  own_UI_LeaderName \"Hadrian\"\n  own_GuildMassage \"For Rome\"", h[^1]);
             var a = ann.Run(City.SignUpAndEnter("ann@mail.test", "Ann").Then(OpenGuild).Then("type CorpsInputBtn legio", "click CorpsSearchBtn",

@@ -72,7 +72,7 @@ public static class HarborWarJobs
                 "show BattleUnit(Clone)", "click BattleSkipBtn", "wait 1", "show ResultPopUp", "click BattleOutBtn", "wait 2", "click VBtWorldBattle",
                 "wait 1", "show Image"));
             Assert.Matches("BlueText\\(Clone\\)\\s*lb_Name \"Hadrian\"[\\s\\S]*RedText\\(Clone\\)\\s*lb_Name \"Bandits\"", o[^9]);
-            Assert.Contains("lb_UI_SINGLEBATTLE_RESULT \"Port taken\"", o[^6]);
+            Assert.Contains("lb_UI_SINGLEBATTLE_RESULT \"Victory: the enemy is beaten\"", o[^6]);
             Assert.Contains("ResultWinImage sprite", o[^6]);
             Assert.Contains("BattlePlayerName2 \"Legio\"", o[^1]);
         }

@@ -26,13 +26,16 @@ public class StrengthenJobs
     {
         using var game = new PlayerRun();
         var o = game.Run(City.SignUpAndEnter("anvil@mail.test", "Hephaestus").Then(OpenFromWaitingPanel)
-            .Then("click ItemBtn1", "wait 1", "show StrengthenTap(Clone)", "click ItemUpgradeBtn", "wait 1", "show StrengthenTap(Clone)", "show lb_UICoin"));
+            .Then("click ItemBtn1", "wait 1", "show StrengthenTap(Clone)", "click ItemUpgradeBtn", "wait 1", "show VMAlarmPopup", "show StrengthenTap(Clone)",
+                "show lb_UICoin", "click ItemUpgradeBtn", "show lb_MsgText"));
         Assert.DoesNotContain("error:", string.Join("\n", o));
-        Assert.Contains("ITEM_LEVEL_LABLE \"Strength+1 -> +2\"", o[^5]);
-        Assert.Contains("UpGradeCoin \"Cost: 100 coins\"", o[^5]);
-        Assert.Contains("ITEM_LEVEL_LABLE \"Strength+2 -> +3\"", o[^2]);
-        Assert.Contains("UI_EQUIPSTRENGTH_MONEY \"Coins: 4900\"", o[^2]);
-        Assert.Contains("UpGradeCoin \"Cost: 200 coins\"", o[^2]);
-        Assert.Contains("\"4,900\"", o[^1]);
+        Assert.Contains("ITEM_LEVEL_LABLE \"Strength+1 -> +2\"", o[^8]);
+        Assert.Contains("UpGradeCoin \"Cost: 100 coins\"", o[^8]);
+        Assert.Contains("lb_AlarmMsg \"The strengthening succeeded!\"", o[^5]);
+        Assert.Contains("ITEM_LEVEL_LABLE \"Strength+2 -> +3\"", o[^4]);
+        Assert.Contains("UI_EQUIPSTRENGTH_MONEY \"Coins: 4900\"", o[^4]);
+        Assert.Contains("UpGradeCoin \"Cost: 200 coins\"", o[^4]);
+        Assert.Contains("\"4,900\"", o[^3]);
+        Assert.Contains("lb_MsgText \"Upgrade the Forge to strengthen this item further.\"", o[^1]);   // +3 is past the new character's forge
     }
 }

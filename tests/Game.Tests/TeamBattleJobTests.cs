@@ -32,6 +32,7 @@ public static class TeamBattleJobs
             Assert.Contains("UI_TEAM_CUR_TEAM_NUMBER \"Members 1/4\"", o[^12]);
             Assert.Contains("BattlePlayerName2 \"Gallic Warlord\"", o[^9]);
             Assert.Contains("lb_UI_SINGLEBATTLE_TYPE \"Your team defeated Gallic Warlord!\"", o[^6]);
+            Assert.Contains("lb_UI_SINGLEBATTLE_RESULT \"Victory: the enemy is beaten\"", o[^6]);
             Assert.Contains("lb_BattleGetItemName \"Awakening stone A x1\\nExploit 100\"", o[^6]);
             Assert.Contains("\"Attacks left today: 9\"", o[^1]);
         }

@@ -57,7 +57,7 @@ public static class TradeShopJobs
         }
 
         // With Bob away, Ann calls her caravan back (Trade.SCANCEL), sends another and finishes it at once for worldconfig
-        // ForcingTradePoint (10) gold (Trade.FORCETRADE): the profit is hers without Bob.
+        // ForcingTradePoint (10) gold (Trade.FORCETRADE): the profit is hers without Bob. A third is refused till the day's reset (ERROR_130001_GL).
         [Fact]
         public void ACaravanIsCalledBackThenAnotherIsFinishedWithGold()
         {
@@ -65,13 +65,15 @@ public static class TradeShopJobs
             game.Run(City.SignUpAndEnter("bob@mail.test", "Bob"));
             var a = game.RunOnAnotherDevice(City.SignUpAndEnter("ann@mail.test", "Ann").Then(SendToBob).Then(OpenTrade).Then(
                 "click ConquestFreeBtn", "wait 1", "show Tab3", "click LargePopupButtons/CloseBtn").Then(SendToBob).Then(OpenTrade).Then(
-                "click TaxCashUseBtn", "show lb_MsgText", "click Okbtn", "wait 1", "show VMAlarmPopup", "show Tab3", "show lb_UICoin", "show lb_UIPoint"));
-            Assert.Contains("Tab3_Disable_TraderMinText \"1\"", a[^24]);
-            Assert.Contains("\"Finish the trade now for gold? (You have 10000 gold.)\"", a[^7]);
-            Assert.Contains("lb_AlarmMsg \"coins: +500\"", a[^4]);
-            Assert.Contains("Tab3_Disable_TraderMinText \"0\"", a[^3]);
-            Assert.Contains("\"500,500\"", a[^2]);
-            Assert.Contains("\"9,990\"", a[^1]);
+                "click TaxCashUseBtn", "show lb_MsgText", "click Okbtn", "wait 1", "show VMAlarmPopup", "show Tab3", "show lb_UICoin", "show lb_UIPoint",
+                "click LargePopupButtons/CloseBtn", "click VBtnLocal", "wait 1", "click VBtnCastle1", "wait 1", "click btn2", "show lb_MsgText"));
+            Assert.Contains("Tab3_Disable_TraderMinText \"1\"", a[^31]);
+            Assert.Contains("\"Finish the trade now for gold? (You have 10000 gold.)\"", a[^14]);
+            Assert.Contains("lb_AlarmMsg \"coins: +500\"", a[^11]);
+            Assert.Contains("Tab3_Disable_TraderMinText \"0\"", a[^10]);
+            Assert.Contains("\"500,500\"", a[^9]);
+            Assert.Contains("\"9,990\"", a[^8]);
+            Assert.Matches("lb_MsgText \"No caravans left today\\. More in (\\d+h )?\\d+m\\.\"", a[^1]);   // the day's caravans are used up
         }
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
@@ -30,17 +31,20 @@ public static class WorkshopHarborJobs
             Assert.Contains("lb_Name \"Sailmaker\"", o[^1]);
         }
 
+        // The sixth visit of the day is refused with the time to the daily reset (ERROR_430303_GL).
         [Fact]
         public void VisitingTheCheckedArtisanGivesCoinsAndListsTheMeeting()
         {
             using var game = new PlayerRun(veterans: true);
             var o = game.Run(City.SignUpAndEnter("art@mail.test", "Fabia").Then(OpenVisits).Then("click SelectVisit2", "click VisitBtn",
-                "wait 1", "show VMAlarmPopup", "show Visit", "show Meet", "show lb_UICoin"));
-            Assert.Contains("lb_AlarmMsg \"The artisan gave you 1400 coins.\"", o[^4]);
-            Assert.Contains("\"Visits left today: 4\"", o[^3]);
-            Assert.Matches("SelectVisit2 checked \\(button\\)\\s*spArtisan sprite artisan_2\\s*lb_Name \"Ropemaker\"\\s*spVisited", o[^3]);
-            Assert.Matches("MeetArtistGO01 \\(button\\)\\s*spArtisan sprite artisan_2\\s*lb_Name \"Ropemaker\"", o[^2]);
-            Assert.Contains("lb_UICoin \"501,400\"", o[^1]);
+                "wait 1", "show VMAlarmPopup", "show Visit", "show Meet", "show lb_UICoin", "click VisitBtn", "wait 1", "click VisitBtn", "wait 1",
+                "click VisitBtn", "wait 1", "click VisitBtn", "wait 1", "click VisitBtn", "show lb_MsgText"));
+            Assert.Contains("lb_AlarmMsg \"The artisan gave you 1400 coins.\"", o[^14]);
+            Assert.Contains("\"Visits left today: 4\"", o[^13]);
+            Assert.Matches("SelectVisit2 checked \\(button\\)\\s*spArtisan sprite artisan_2\\s*lb_Name \"Ropemaker\"\\s*spVisited", o[^13]);
+            Assert.Matches("MeetArtistGO01 \\(button\\)\\s*spArtisan sprite artisan_2\\s*lb_Name \"Ropemaker\"", o[^12]);
+            Assert.Contains("lb_UICoin \"501,400\"", o[^11]);
+            Assert.Matches("lb_MsgText \"No visits left today\\. More in (\\d+h )?\\d+m\\.\"", o[^1]);   // the sixth visit of the day
         }
 
         [Fact]
@@ -132,16 +136,21 @@ public static class WorkshopHarborJobs
             Assert.StartsWith("> show ResultAnimation\nno active object", o[^1]);
         }
 
+        // After the day's ten builds, the eleventh is refused with the time to the daily reset (ERROR_440503_GL).
         [Fact]
         public void SpeedingUpEndsTheCooldownForGold()
         {
             using var game = new PlayerRun(veterans: true);
             var o = game.Run(City.SignUpAndEnter("yard@mail.test", "Nerva").Then(OpenShipyard).Then("click ShipBuildingBtn", "wait 1",
-                "click StartBtn", "wait 7", "click ShipBuildingBtn", "show VMMsgPopup", "click Okbtn", "wait 1", "show Basic", "show lb_UIPoint"));
-            Assert.Contains("lb_MsgText \"Build now for 6 gold? (Gold: 10000)\"", o[^5]);
-            Assert.Contains("UI_SHIPBUILDING_CD \"\"", o[^2]);
-            Assert.Contains("UI_SHIPBUILDING_SHIP_BTN_BUILD \"Build\"", o[^2]);
-            Assert.Contains("lb_UIPoint \"9,994\"", o[^1]);
+                "click StartBtn", "wait 7", "click ShipBuildingBtn", "show VMMsgPopup", "click Okbtn", "wait 1", "show Basic", "show lb_UIPoint")
+                .Then(Enumerable.Range(2, 9).SelectMany(_ => new[] { "click ShipBuildingBtn", "wait 1", "click StartBtn", "wait 1",
+                    "click ShipBuildingBtn", "click Okbtn", "wait 1" }).ToArray()).Then("click ShipBuildingBtn", "show lb_MsgText"));
+            int more = 9 * 7 + 2;   // builds 2-10, each sped up, and the eleventh
+            Assert.Contains("lb_MsgText \"Build now for 6 gold? (Gold: 10000)\"", o[^(5 + more)]);
+            Assert.Contains("UI_SHIPBUILDING_CD \"\"", o[^(2 + more)]);
+            Assert.Contains("UI_SHIPBUILDING_SHIP_BTN_BUILD \"Build\"", o[^(2 + more)]);
+            Assert.Contains("lb_UIPoint \"9,994\"", o[^(1 + more)]);
+            Assert.Matches("lb_MsgText \"No builds left today\\. More in (\\d+h )?\\d+m\\.\"", o[^1]);
         }
 
         // Two players at once: Nerva opens a team room (the server pushes it to Otho's room list), picks a make mode; Otho joins
@@ -191,7 +200,8 @@ public static class WorkshopHarborJobs
         }
 
         // A port is conquered by a guild whose member beat the harbor's guards (eharbor ReceiveEBattleArmyID: army 1, the Bandit Camp);
-        // the holding guild's members collect once a day (the popup's quote, gold the port's Point) and its master gives the port up.
+        // the holding guild's members collect once a day (the popup's quote, gold the port's Point; a second time, the time to the
+        // reset: ERROR_350502_GL) and its master gives the port up.
         [Fact]
         public void AGuildConquersAPortCollectsItsGoodsAndGivesItUp()
         {
@@ -203,11 +213,13 @@ public static class WorkshopHarborJobs
             using var game = new PlayerRun(veterans: true);
             var o = game.Run(City.SignUpAndEnter("port@mail.test", "Galba").Then(fight).Then(guild).Then("click VBtnWorld", "wait 1",
                 "click EHARBOR_NAME_1", "wait 1", "click btn6", "wait 1", "show WorldProtPopup", "click btn_VClose", "click EHARBOR_NAME_1", "wait 1",
-                "show UI_PORTWAR_LEFTTIMES", "click btn5", "wait 1", "show VMAlarmPopup", "show lb_UIPoint", "click btn7", "wait 1", "show VMSmallPopup"));
-            Assert.Contains("UI_MSGBOX_PORT_OWER \"Held by: Galba\"", o[^12]);
-            Assert.Contains("\"Collections today: 1/1\"", o[^8]);
-            Assert.Contains("lb_AlarmMsg \"The port sent 140 food, 210 coins, 70 exploit, 70 fame and 10 gold.\"", o[^5]);
-            Assert.Contains("lb_UIPoint \"10,010\"", o[^4]);
+                "show UI_PORTWAR_LEFTTIMES", "click btn5", "wait 1", "show VMAlarmPopup", "show lb_UIPoint", "click btn5", "show lb_MsgText", "click Okbtn",
+                "click btn7", "wait 1", "show VMSmallPopup"));
+            Assert.Contains("UI_MSGBOX_PORT_OWER \"Held by: Galba\"", o[^15]);
+            Assert.Contains("\"Collections today: 1/1\"", o[^11]);
+            Assert.Contains("lb_AlarmMsg \"The port sent 140 food, 210 coins, 70 exploit, 70 fame and 10 gold.\"", o[^8]);
+            Assert.Contains("lb_UIPoint \"10,010\"", o[^7]);
+            Assert.Matches("lb_MsgText \"The port's goods were collected today\\. Collect again in (\\d+h )?\\d+m\\.\"", o[^5]);   // a second collection
             Assert.StartsWith("> show VMSmallPopup\nno active object", o[^1]);
         }
     }

@@ -16,8 +16,10 @@ public static class WorldAreaJobs
         public void InvestingRaisesTheCitysProsperityAndStartsTheInvestmentWait()
         {
             using var game = new PlayerRun();
-            var o = game.Run(Enter("Ivo").Then(Syracuse).Then("click btn4", "wait 1", "show InvestPopup", "click OkBtn", "wait 1",
+            var o = game.Run(Enter("Ivo").Then(Syracuse).Then("click btn4", "wait 1", "click PROSPERITY3", "click OkBtn", "show lb_MsgText", "click Okbtn",
+                "click ECITY_NAME_6", "wait 1", "click btn4", "wait 1", "click PROSPERITY1", "show InvestPopup", "click OkBtn", "wait 1",
                 "show VMAlarmPopup", "click ECITY_NAME_6", "wait 1", "show VMSmallPopup"));
+            Assert.Contains("lb_MsgText \"Not enough coins to invest.\"", o[^14]);   // 15120 coins for the third step
             Assert.Contains("PROSPERITY1 checked (button)\n    lb_1point \"1512 coins\"", o[^7]);
             Assert.Contains("lb_AlarmMsg \"You invested in the city.\\nFame +10\"", o[^4]);
             Assert.Contains("UI_MSGBOX_CITYINFO_GUSY \"Prosperity: 121\"", o[^1]);
