@@ -17,14 +17,14 @@ namespace GameServer
             var st = zone.StateOf(s);
             switch (cmd)
             {
-                case "City.LIST": // {i C1 page: 0 the cities below 21, 1 the battle cities 21+} -> C1 [{C1 city, C2 prosperity, C3 country, C4 share rate, C5 page}], C2 {I1, I2 investments}
+                case "City.LIST": // {i C1 page: 0 every city, 1 the battle cities 21+} -> C1 [{C1 city, C2 prosperity, C3 country, C4 share rate, C5 the city's page (1: 21+)}], C2 {I1, I2 investments}
                     int page = p.GetInt("C1");
                     var list = new SFSArray();
-                    foreach (var row in zone.Rows("ecity").Where(r => (r.Int("idx") >= 21 ? 1 : 0) == page))
+                    foreach (var row in zone.Rows("ecity").Where(r => page == 0 || r.Int("idx") >= 21))
                     {
                         var c = new SFSObject();
                         c.PutInt("C1", row.Int("idx")); c.PutInt("C2", row.Int("Prosperity") + InvestmentGroup.Invested(zone, row.Int("idx"))); c.PutInt("C3", row.Int("ECountryTypeID"));
-                        c.PutInt("C4", 0); c.PutInt("C5", page);
+                        c.PutInt("C4", 0); c.PutInt("C5", row.Int("idx") >= 21 ? 1 : 0);
                         list.AddSFSObject(c);
                     }
                     var inv = new SFSObject();
