@@ -36,6 +36,21 @@ public static class WorldAreaJobs
             Assert.Contains("lb_MsgText \"You moved not long ago: wait for the migration time.\"", o[^7]);
             Assert.Contains("lb_HereAreaName \"Syracuse\"", o[^1]);
         }
+
+        // Living in Londinium (ecity 21: the world map opens on page 1), the migration wait of an hour is cleared for 60 gold (a gold
+        // a started minute) from another page-1 city's move button.
+        [Fact]
+        public void InAPageOneCityTheMigrationWaitIsClearedForGold()
+        {
+            using var game = new PlayerRun();
+            var o = game.Run(Enter("Lucan").Then("click VBtnWorld", "wait 1", "click ECITY_NAME_21", "wait 1", "click btn3", "click Okbtn", "wait 1",
+                "click VBtnLocal", "wait 1", "click VBtnWorld", "wait 1", "show VMWorld(Clone)", "click ECITY_NAME_22", "wait 1", "click btn3",
+                "show VMMsgPopup", "click Okbtn", "wait 1", "show lb_UIPoint"));
+            Assert.DoesNotContain("Athens", o[^8]);
+            Assert.Contains("lb_CityName \"Londinium\"", o[^8]);
+            Assert.Contains("lb_MsgText \"Clear the migration wait for 60 gold? (you have 100)\"", o[^4]);
+            Assert.Contains("lb_UIPoint \"40\"", o[^1]);
+        }
     }
 
     public class Area

@@ -32,6 +32,23 @@ public static class WorldJobs
             Assert.Contains("lb_HereAreaName \"Athens\"\n  lb_HereArea \"1\"", o[^2]);
             Assert.DoesNotContain("VBtnCastle", o[^1]);
         }
+
+        // A beginner (no country, in Rome) takes Deserters' Hold (ebattlearmy 49) with the tutorial's first hero; after the tutorial's
+        // two words on it, the world map offers the faction choice: country 3 moves the city to Corinth (ecity 5), and Rome is no longer drawn.
+        [Fact]
+        public void ABeginnerWhoTakesDesertersHoldChoosesACountryAndMovesToItsCity()
+        {
+            using var game = new PlayerRun(beginners: true);
+            var o = game.Run(Enter("Nerva").Then("click CancelBtn", "click VBtBattle", "wait 1", "click VBtnLocal", "wait 1").Then(WorldAreaJobs.Area.HeroInFormation).Then(
+                "click VBtBattle", "wait 1", "click NPCUnitType2(Clone)", "wait 1", "click Battle_ATTACK_BTN", "wait 1", "click BattleSkipBtn",
+                "click BattleOutBtn", "wait 3", "click tutoBoxCollider", "wait 3", "click tutoBoxCollider", "click VBtnWorld", "wait 1",
+                "show CountrySelectPopup(Clone)", "click Country3Btn", "click Okbtn", "wait 1", "click Okbtn", "show VMWorld(Clone)",
+                "click VBtnLocal", "wait 1", "click VBtnLocal", "wait 1", "show UITitle"));
+            Assert.Contains("Country3Btn (button)", o[^11]);
+            Assert.Contains("lb_CityName \"Corinth\"", o[^6]);
+            Assert.DoesNotContain("Rome", o[^6]);
+            Assert.Contains("lb_HereAreaName \"Corinth\"", o[^1]);
+        }
     }
 
     public class OwnCity
