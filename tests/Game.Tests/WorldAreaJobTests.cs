@@ -29,7 +29,7 @@ public static class WorldAreaJobs
         {
             using var game = new PlayerRun();
             var o = game.Run(Enter("Mia").Then(Syracuse).Then("click btn3", "wait 1", "show VMMsgPopup", "click Okbtn", "wait 1",
-                "click ECITY_NAME_3", "wait 1", "show WorldPopup/btn3", "click btn3", "wait 1", "show VMMsgPopup", "click Okbtn",
+                "click CITY_0003", "wait 1", "show WorldPopup/btn3", "click btn3", "wait 1", "show VMMsgPopup", "click Okbtn",
                 "click VBtnLocal", "wait 1", "click VBtnLocal", "wait 1", "show UITitle"));
             Assert.Contains("lb_MsgText \"Move your city here?\"", o[^15]);
             Assert.Contains("UI_MSGBOX_CITY_BTN_MOVE \"00:59:5", o[^10]);

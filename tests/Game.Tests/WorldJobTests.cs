@@ -14,7 +14,7 @@ public static class WorldJobs
         public void TheWorldMapListsTheCitiesAndATapOpensTheCityPopup()
         {
             using var game = new PlayerRun();
-            var o = game.Run(Enter("Wanda").Then("click VBtnWorld", "wait 1", "show VMWorld(Clone)", "click ECITY_NAME_3", "wait 1", "show VMSmallPopup"));
+            var o = game.Run(Enter("Wanda").Then("click VBtnWorld", "wait 1", "show VMWorld(Clone)", "click CITY_0003", "wait 1", "show VMSmallPopup"));
             Assert.Contains("lb_CityName \"Athens\"", o[^4]);
             Assert.Contains("lb_CityName \"Alexandria\"", o[^4]);
             Assert.DoesNotContain("Rome", o[^4]);
@@ -27,24 +27,28 @@ public static class WorldJobs
         public void EnteringACityShowsItsAreaWithThePlayersTheServerHasThere()
         {
             using var game = new PlayerRun();
-            var o = game.Run(Enter("Wanda").Then("click VBtnWorld", "wait 1", "click ECITY_NAME_3", "wait 1", "click btn1", "wait 1",
+            var o = game.Run(Enter("Wanda").Then("click VBtnWorld", "wait 1", "click CITY_0003", "wait 1", "click btn1", "wait 1",
                 "show UITitle", "show VMArea(Clone)"));
             Assert.Contains("lb_HereAreaName \"Athens\"\n  lb_HereArea \"1\"", o[^2]);
             Assert.DoesNotContain("VBtnCastle", o[^1]);
         }
 
-        // A beginner (no country, in Rome) takes Deserters' Hold (ebattlearmy 49) with the tutorial's first hero; after the tutorial's
-        // two words on it, the world map offers the faction choice: country 3 moves the city to Corinth (ecity 5), and Rome is no longer drawn.
+        // A beginner (no country, in Rome) takes Deserters' Hold (ebattlearmy 49) with the tutorial's first hero; the tutorial goes on
+        // (steps 1015-1016, 4000-4005: to the world map, over the three home cities) to the faction choice (VMWorld.OpenCountrySelect).
+        // Closed, the choice opens again with the world map; country 3 moves the city to Corinth (ecity 5), and Rome is no longer drawn.
         [Fact]
         public void ABeginnerWhoTakesDesertersHoldChoosesACountryAndMovesToItsCity()
         {
             using var game = new PlayerRun(beginners: true);
-            var o = game.Run(Enter("Nerva").Then("click CancelBtn", "click VBtBattle", "wait 1", "click VBtnLocal", "wait 1").Then(WorldAreaJobs.Area.HeroInFormation).Then(
-                "click VBtBattle", "wait 1", "click NPCUnitType2(Clone)", "wait 1", "click Battle_ATTACK_BTN", "wait 1", "click BattleSkipBtn",
-                "click BattleOutBtn", "wait 3", "click tutoBoxCollider", "wait 3", "click tutoBoxCollider", "click VBtnWorld", "wait 1",
-                "show CountrySelectPopup(Clone)", "click Country3Btn", "click Okbtn", "wait 1", "click Okbtn", "show VMWorld(Clone)",
-                "click VBtnLocal", "wait 1", "click VBtnLocal", "wait 1", "show UITitle"));
-            Assert.Contains("Country3Btn (button)", o[^11]);
+            string[] tap = { "wait 3", "click tutoBoxCollider" };
+            var o = game.Run(Enter("Nerva").Then("click CancelBtn", "click VBtBattle", "wait 1", "click VBtnLocal", "wait 1").Then(WorldAreaJobs.Area.HeroInFormation)
+                .Then("click VBtBattle", "wait 1", "click NPCUnitType2(Clone)", "wait 1", "click Battle_ATTACK_BTN", "wait 1", "click BattleSkipBtn",
+                "click BattleOutBtn").Then(tap).Then(tap).Then(tap).Then("wait 3", "click VBtnWorld").Then(tap).Then(tap).Then(tap).Then(tap)
+                .Then("show CountrySelectPopup(Clone)", "click CountrySelectPopup(Clone)/CloseBtn", "click VBtnLocal", "wait 1", "click VBtnWorld", "wait 1", "click Country3Btn",
+                "show VMMsgPopup", "click Okbtn", "wait 1", "click Okbtn", "show VMWorld(Clone)", "click VBtnLocal", "wait 1", "click VBtnLocal", "wait 1",
+                "show UITitle"));
+            Assert.Contains("Country3Btn (button)", o[^17]);
+            Assert.Contains("lb_MsgText \"Join country 3? You will move to its home city.\"", o[^10]);
             Assert.Contains("lb_CityName \"Corinth\"", o[^6]);
             Assert.DoesNotContain("Rome", o[^6]);
             Assert.Contains("lb_HereAreaName \"Corinth\"", o[^1]);
