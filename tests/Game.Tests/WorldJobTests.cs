@@ -48,7 +48,7 @@ public static class WorldJobs
                 "show VMMsgPopup", "click Okbtn", "wait 1", "click Okbtn", "show VMWorld(Clone)", "click VBtnLocal", "wait 1", "click VBtnLocal", "wait 1",
                 "show UITitle"));
             Assert.Contains("Country3Btn (button)", o[^17]);
-            Assert.Contains("lb_MsgText \"Join country 3? You will move to its home city.\"", o[^10]);
+            Assert.Contains("lb_MsgText \"Side with this faction and settle in its homeland?\"", o[^10]);
             Assert.Contains("lb_CityName \"Corinth\"", o[^6]);
             Assert.DoesNotContain("Rome", o[^6]);
             Assert.Contains("lb_HereAreaName \"Corinth\"", o[^1]);
