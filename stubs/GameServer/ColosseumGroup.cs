@@ -102,7 +102,7 @@ namespace GameServer
                     r.PutInt("C1", st.Point);
                     s.SendExt("COLOSSEUM_INIT", r);
                     break;
-                case "Colosseum.REQUITAL": // C1 the reward type (ecolosseumrequitaltype) -> C1 coins, C2 fame, C3 colosseum points (the totals)
+                case "Colosseum.REQUITAL": // C1 the reward type (ecolosseumrequitaltype) -> C1 coins, C2 fame, C3 colosseum points, C6 gold (the totals)
                     var type = zone.Row("ecolosseumrequitaltype", "idx", p.GetInt("C1"));
                     var rows = zone.Rows("ecolosseumrequital");
                     var req = rows.Find(x => x.Int("idx") == Ranking(st)) ?? rows[rows.Count - 1];
@@ -112,7 +112,7 @@ namespace GameServer
                     st.Fame += req.Int("Fame") * type.Int("FameValue");
                     a.StatPoint += (int)(req.Int("ColPoint") * type.Num("PointValue"));
                     a.ReceiveRequital = true;
-                    r.PutInt("C1", st.Coin); r.PutInt("C2", st.Fame); r.PutInt("C3", a.StatPoint);
+                    r.PutInt("C1", st.Coin); r.PutInt("C2", st.Fame); r.PutInt("C3", a.StatPoint); r.PutInt("C6", st.Point);
                     s.SendExt("COLOSSEUM_REQUITAL", r);
                     break;
                 case "Colosseum.BUYITEM": // C1 the store's entry (ecolosseumshopitem), for colosseum points or gold -> C1 points, C2 gold, C3 the item
@@ -124,13 +124,17 @@ namespace GameServer
                     r.PutInt("C1", a.StatPoint); r.PutInt("C2", st.Point); r.PutSFSObject("C3", Item(st, eitem, a.Items[eitem]));
                     s.SendExt("COLOSSEUM_BUY", r);
                     break;
-                case "Colosseum.REPLAY": // C1 the replay -> C1 {R1 seed, R2/R3 soldiers left, R4 result, R5..R8 the sides' names and ids}, C2/C3 the sides
+                case "Colosseum.REPLAY": // C1 the replay -> C1 {R1 seed, R2/R3 soldiers left, R4 result, R5..R8 the sides' names and ids}, C2/C3 the
+                    // sides: the asker's side first (the defender's replay is its own side's, the result turned)
                     var rp = replays.Find(x => x.Id == p.GetDouble("C1"));
                     if (rp == null) return;
+                    bool att = rp.DefenderId != st.OwnerPlayerID;
                     var head = new SFSObject();
-                    head.PutInt("R1", rp.Seed); head.PutInt("R2", rp.AttackerLeft); head.PutInt("R3", rp.DefenderLeft); head.PutInt("R4", rp.Result);
-                    head.PutUtfString("R5", rp.Attacker); head.PutDouble("R6", rp.AttackerId); head.PutUtfString("R7", rp.Defender); head.PutDouble("R8", rp.DefenderId);
-                    r.PutSFSObject("C1", head); r.PutSFSObject("C2", rp.AttackSide); r.PutSFSObject("C3", rp.DefenceSide);
+                    head.PutInt("R1", rp.Seed); head.PutInt("R2", att ? rp.AttackerLeft : rp.DefenderLeft); head.PutInt("R3", att ? rp.DefenderLeft : rp.AttackerLeft);
+                    head.PutInt("R4", att ? rp.Result : rp.Result >= 6 ? 1 : 6);
+                    head.PutUtfString("R5", att ? rp.Attacker : rp.Defender); head.PutDouble("R6", att ? rp.AttackerId : rp.DefenderId);
+                    head.PutUtfString("R7", att ? rp.Defender : rp.Attacker); head.PutDouble("R8", att ? rp.DefenderId : rp.AttackerId);
+                    r.PutSFSObject("C1", head); r.PutSFSObject("C2", att ? rp.AttackSide : rp.DefenceSide); r.PutSFSObject("C3", att ? rp.DefenceSide : rp.AttackSide);
                     s.SendExt("COLOSSEUM_REPLAY", r);
                     break;
                 case "Colosseum.HEROINFO": // -> C2 the colosseum items held [{I1 id, I2 ecolosseumitem, I3 count}]

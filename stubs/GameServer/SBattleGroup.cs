@@ -1,6 +1,8 @@
 // Stand-in for the game server (game zone): the SBattle.* requests (NetSendSingleBattle): the battle map's NPC armies, their
 // attempt count and attacking one (a normal attack or a storm paid with gold); and the tutorial's first hero (Hero.FIRSTHERO).
+// Each character's fights per army are counted per server day (UTC), in memory.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Sfs2X.Entities.Data;
 
@@ -11,6 +13,7 @@ namespace GameServer
         const int BattleWaitSeconds = 60;   // the battle cooldown a fight starts (EWaittingTimeTypeID 7)
 
         readonly GameZone zone;
+        readonly Dictionary<(double, int), (long Day, int Fights)> fights = new Dictionary<(double, int), (long, int)>();   // by player and army
         internal SBattleGroup(GameZone zone) { this.zone = zone; }
         public string Group => "SBattle";
 
@@ -23,8 +26,8 @@ namespace GameServer
             var r = new SFSObject();
             if (cmd == "SBattle.COUNT")
             {
-                // {i S1 army} -> B1 0, B2 the attacks left today: the army's MaxBattleCount
-                r.PutInt("B1", 0); r.PutInt("B2", army.Int("MaxBattleCount"));
+                // {i S1 army} -> B1 0, B2 the attacks left today: the army's MaxBattleCount less this player's fights with it today
+                r.PutInt("B1", 0); r.PutInt("B2", Math.Max(0, army.Int("MaxBattleCount") - FightsToday(st, armyId)));
                 s.SendExt("SINGLE_COUNT", r);
                 return;
             }
@@ -49,6 +52,7 @@ namespace GameServer
                 st.DayForceBattleCount++;
             }
             st.MilitaryCommand = Math.Max(0, st.MilitaryCommand - 1);
+            fights[(st.OwnerPlayerID, armyId)] = (PlayerState.Now() / 86_400_000, FightsToday(st, armyId) + 1);
 
             // -> S1 the battle (BattleReplies.Battle), S2 the battle cooldown (@WT), S3 {S1 army, S4 exploit, S5 military command, S6 buff,
             // S7 storms today, S8 gold; on a win the army's item: SI [@Item], SDI, SII/SIT/SIC the item shown}
@@ -56,7 +60,7 @@ namespace GameServer
             s3.PutInt("S1", armyId);
             if (f.Result >= 6)
             {
-                st.Exploit += army.Int("DefaultExploit");
+                st.Exploit += Exploit(st, army);
                 int city = army.Int("EBattleCityID"), n = zone.Rows("ebattlearmy").Where(a => a.Int("EBattleCityID") == city).ToList().FindIndex(a => a.Int("idx") == armyId);
                 int slot = city <= 60 ? city - 1 : city >= 100 && city <= 103 ? city - 40 : 64;
                 st.BattleClear[slot] = (double)((long)st.BattleClear[slot] | (1L << n));
@@ -83,6 +87,21 @@ namespace GameServer
             r.PutSFSObject("S3", s3);
             ReplayGroup.Add(zone, armyId, st, f);
             s.SendExt("SINGLE_RESULT", r);
+        }
+
+        int FightsToday(PlayerState st, int armyId) =>
+            fights.TryGetValue((st.OwnerPlayerID, armyId), out var f) && f.Day == PlayerState.Now() / 86_400_000 ? f.Fights : 0;
+
+        // A win's exploit, as the army's popup quotes it (BattlePopup.GetBattleExp): DefaultExploit scaled by the gap between the player's
+        // level and the army's NPCLevel, then raised by research 9 and the player's city's exploit feature (EFeatureTypeID 7).
+        int Exploit(PlayerState st, DataRow army)
+        {
+            int gap = st.Level - (zone.Row("ebattlenpc", "idx", army.Int("idx"))?.Int("NPCLevel") ?? 0);
+            float scale = gap <= -15 ? 2 : gap < -5 ? -0.1f * gap + 0.5f : gap <= 5 ? 1 : gap < 13 ? -0.1f * gap + 1.5f : 0.2f;
+            var city = zone.Row("ecity", "idx", st.ECityID);
+            int reinforce = Math.Max(0, st.Research[8]) + (city != null && city.Int("EFeatureTypeID") == 7 ? city.Int("FeatureValue") : 0);
+            float rate = (float)(zone.Row("eresearch", "idx", 9)?.Num("ExploitRate") ?? 0);
+            return (int)Math.Round(scale * army.Int("DefaultExploit") * (1 + reinforce * rate));
         }
 
         // The battle cooldown: a fight starts it anew (IsWait 1: no other fight until it ends or is skipped, WaittingTime.INIT).

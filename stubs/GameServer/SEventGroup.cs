@@ -3,9 +3,14 @@
 // a city where players of the country holding it are is an attack on them (BattleReplies' rule on the players' soldiers: each side
 // loses the smaller side's soldiers, the attacker wins on a tie; the beaten defenders go back to their capitals). The other players in
 // the event get SEVENT_UPDATE (the cities' countries and players) when someone joins, moves, fights or leaves.
+// The event's moments (summereventconfig, UTC hours): at StartTime it opens (SEVENT_OPEN to everyone) and every BounsWaitTime
+// seconds from then the bonus cities are chosen anew (SEVENT_BONUS to the players in it); at EndTime it ends (SEVENT_END to the
+// players in it, SEVENT_CLOSE to everyone) and its map starts over. The winter event opens at the battle map's army resets (eseason
+// EBattleArmyResetTime1-4, seconds after 05:00 UTC, the client's "opens in" countdown): WEVENT_OPEN {W1 the character's winter map, State[5]}.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Sfs2X.Entities.Data;
 
 namespace GameServer
@@ -23,8 +28,76 @@ namespace GameServer
         readonly GameZone zone;
         readonly Dictionary<double, User> users = new Dictionary<double, User>();
         int[] cities;   // the country holding each city (esummereventcity DefaultValue at first; 0: nobody)
-        internal SEventGroup(GameZone zone) { this.zone = zone; }
+        int[] bonus = new int[2];   // the bonus and high-bonus cities (the same one twice: the great bonus; 0: none)
+        readonly Timer timer;
+        long window, round, winterAt;   // the start of the event window the clock is in (0: none), its bonus round, the next winter opening
+        internal long Shift;            // ms the event clock runs ahead of the real one (PlayerRun.ClockIs moves it on)
+        const long Hour = 3_600_000, Day = 24 * Hour;
+
+        internal SEventGroup(GameZone zone)
+        {
+            this.zone = zone;
+            timer = new Timer(_ => { lock (zone.Server.Gate) Tick(); });
+            Tick();
+        }
         public string Group => "SEvent";
+
+        internal long Clock => PlayerState.Now() + Shift;
+
+        // Sends what the moments passed since the last tick call for, then waits for the next moment.
+        internal void Tick()
+        {
+            long now = Clock, day = now - now % Day, wait = Config.Int("BounsWaitTime") * 1000L;
+            long start = day + Config.Int("StartTime") * Hour, end = day + Config.Int("EndTime") * Hour;
+            long w = now >= start && now < end ? start : 0, rd = w == 0 ? 0 : (now - start) / wait;
+            if (w != window && window != 0) Close();
+            if (w != window && w != 0) Open();
+            if (w != 0 && (w != window || rd != round)) Bonus();
+            window = w; round = rd;
+
+            var season = zone.Rows("eseason")[0];
+            var resets = new[] { day, day + Day }.SelectMany(d => Enumerable.Range(1, 4).Select(i => d + 5 * Hour + season.Int("EBattleArmyResetTime" + i) * 1000L));
+            if (winterAt != 0 && now >= winterAt) WinterOpens();
+            winterAt = resets.Where(t => t > now).Min();
+            long next = Math.Min(winterAt, w != 0 ? Math.Min(end, start + (rd + 1) * wait) : now < start ? start : start + Day);
+            timer.Change(next - now, Timeout.Infinite);
+        }
+
+        void Open()
+        {
+            foreach (var st in zone.States) st.State[1] = 1;
+            foreach (var x in zone.Sessions) x.SendExt("SEVENT_OPEN", new SFSObject());
+        }
+
+        // New bonus cities, told to the players in the event -> SEVENT_BONUS {S1 the bonus and high-bonus cities}.
+        void Bonus()
+        {
+            int n = zone.Rows("esummereventcity").Count;
+            var rnd = new Random();
+            bonus = new[] { rnd.Next(1, n + 1), rnd.Next(1, n + 1) };
+            var o = new SFSObject();
+            o.PutIntArray("S1", bonus);
+            Push("SEVENT_BONUS", o);
+        }
+
+        void Close()
+        {
+            Push("SEVENT_END", new SFSObject());
+            users.Clear(); cities = null; bonus = new int[2];
+            foreach (var st in zone.States) st.State[1] = 0;
+            foreach (var x in zone.Sessions) x.SendExt("SEVENT_CLOSE", new SFSObject());
+        }
+
+        void WinterOpens()
+        {
+            foreach (var st in zone.States.Where(st => st.State.Length > 5)) st.State[4] = 1;
+            foreach (var x in zone.Sessions)
+            {
+                var o = new SFSObject();
+                o.PutInt("W1", zone.StateOf(x).State.Length > 5 ? zone.StateOf(x).State[5] : 0);
+                x.SendExt("WEVENT_OPEN", o);
+            }
+        }
 
         DataRow Config => zone.Rows("summereventconfig")[0];
 
@@ -41,7 +114,7 @@ namespace GameServer
             switch (cmd)
             {
                 case "SEvent.JOIN": // -> S1 the player in the event, S2 the cities' countries, S3 the players in each, S4 the bonus cities
-                    r.PutSFSObject("S1", ToSfs(u)); r.PutIntArray("S2", cities); r.PutIntArray("S3", Sizes()); r.PutIntArray("S4", new int[2]);   // no bonus or high-bonus city
+                    r.PutSFSObject("S1", ToSfs(u)); r.PutIntArray("S2", cities); r.PutIntArray("S3", Sizes()); r.PutIntArray("S4", bonus);
                     s.SendExt("SEVENT_JOIN", r);
                     Push("SEVENT_UPDATE", Update(), st);
                     break;

@@ -29,13 +29,15 @@ public class BattleJobs
     {
         using var game = new PlayerRun();
         var o = game.Run(Enter("Sulla").Then(FightBandits).Then("show BattlePlayerName2", "wait 8", "show ResultPopUp", "click BattleOutBtn", "wait 1",
-            "show VMBattleMap(Clone)", "show lb_UIArmy"));
-        Assert.Contains("BattlePlayerName2 \"Bandits\"", o[^7]);
-        Assert.Contains("lb_UI_SINGLEBATTLE_RESULT \"Victory\"", o[^5]);
-        Assert.Contains("Lb_MyUnitNumber \"100\"", o[^5]);
-        Assert.Contains("lb_BattleGetItemName \"Construction Speed-up x1\"", o[^5]);
-        Assert.Contains("Flag sprite\n    lb_Name \"Bandit Camp\"", o[^2]);
-        Assert.Contains("lb_UIArmy \"200\"", o[^1]);
+            "show VMBattleMap(Clone)", "show lb_UIArmy", "show lb_UIPublicly", "click NPCUnitType1(Clone)", "wait 1", "show lb_UI_MSGBOX_NPC_NUMLIMIT"));
+        Assert.Contains("BattlePlayerName2 \"Bandits\"", o[^11]);
+        Assert.Contains("lb_UI_SINGLEBATTLE_RESULT \"Victory\"", o[^9]);
+        Assert.Contains("Lb_MyUnitNumber \"100\"", o[^9]);
+        Assert.Contains("lb_BattleGetItemName \"Construction Speed-up x1\"", o[^9]);
+        Assert.Contains("Flag sprite\n    lb_Name \"Bandit Camp\"", o[^6]);
+        Assert.Contains("lb_UIArmy \"200\"", o[^5]);
+        Assert.Contains("lb_UIPublicly \"220\"", o[^4]);   // the seed's 200 exploit and the popup's "Merit: 20"
+        Assert.Contains("\"Attacks left today: 4\"", o[^1]);
     }
 
     [Fact]

@@ -20,29 +20,31 @@ public static class EventColosseumJobs
             var o = game.RunOnAnotherDevice(Enter("Bea").Then(HeroInFormation).Then(OpenColosseum).Then(ColosseumSlots.HeroInColosseumFormation).Then("click AWARDBTN", "show VMMsgPopup",
                 "click Okbtn", "show ArenaBattle(Clone)", "click Challenger1/UIPanel/ChallengeBtn", "wait 2", "show",
                 "click BattleSkipBtn", "wait 2", "show", "click BattleOutBtn", "wait 1", "click Challenger1/UIPanel/ChallengeBtn", "show VMMsgPopup",
-                "click Okbtn", "wait 1", "show LabelSystem", "click AWARDBTN", "click ArenabPopup/OkBtn", "wait 1", "show VMAlarmPopup",
-                "show lb_UICoin", "click VLargePopupBtn2", "wait 1", "click ARENATabbtn2", "click Sprite (arrow01)", "click Sprite (arrow01)",
+                "click Okbtn", "wait 1", "show LabelSystem", "click AWARDBTN", "click ArenabPopup/Type3", "click ArenabPopup/OkBtn", "wait 1", "show VMAlarmPopup",
+                "show lb_UICoin", "show lb_UIPoint", "click VLargePopupBtn2", "wait 1", "click ARENATabbtn2", "click Sprite (arrow01)", "click Sprite (arrow01)",
                 "click ApplyBtn", "show VMMsgPopup", "click Okbtn", "wait 1", "show StatUP1", "show UI_ARENA_HAVEPOINT", "click ARENATabbtn3",
                 "click NomalChangeBtn", "show VMMsgPopup", "click Okbtn", "wait 1", "show VMAlarmPopup"));
-            Assert.Contains("lb_MsgText \"You need more ranking points for a reward (you have 0).\"", o[^38]);
-            Assert.Contains("UI_TIGER_ARENA_TODAY_CAN_CHALLENGE \"Challenges left today: 5\"", o[^36]);
-            Assert.Contains("PlayName \"Aldo\"", o[^36]);
-            Assert.Contains("BattlePlayerName2 \"Aldo\"", o[^33]);
-            Assert.Contains("lb_MsgText \"Clear the waiting time for 10 gold?\"", o[^26]);
-            Assert.Contains("UI_TIGER_ARENA_TODAY_CAN_CHALLENGE \"Challenges left today: 4\"", o[^23]);
-            Assert.Contains("UI_TIGER_ARENA_MYRANKING_DESP7 \"Next challenge in 00:00:00\"", o[^23]);
-            Assert.Contains("UI_TIGER_ARENA_MYRANKING_DESP8 \"Ranking points: 10\"", o[^23]);
-            Assert.Contains("50 colosseum points\"", o[^19]);
-            Assert.Contains("lb_UICoin \"505,000\"", o[^18]);
-            Assert.Contains("lb_MsgText \"Spend 4 colosseum points? (you have 50)\"", o[^11]);
+            Assert.Contains("lb_MsgText \"You need more ranking points for a reward (you have 0).\"", o[^40]);
+            Assert.Contains("UI_TIGER_ARENA_TODAY_CAN_CHALLENGE \"Challenges left today: 5\"", o[^38]);
+            Assert.Contains("PlayName \"Aldo\"", o[^38]);
+            Assert.Contains("BattlePlayerName2 \"Aldo\"", o[^35]);
+            Assert.Contains("lb_MsgText \"Clear the waiting time for 10 gold?\"", o[^28]);
+            Assert.Contains("UI_TIGER_ARENA_TODAY_CAN_CHALLENGE \"Challenges left today: 4\"", o[^25]);
+            Assert.Contains("UI_TIGER_ARENA_MYRANKING_DESP7 \"Next challenge in 00:00:00\"", o[^25]);
+            Assert.Contains("UI_TIGER_ARENA_MYRANKING_DESP8 \"Ranking points: 10\"", o[^25]);
+            Assert.Contains("100 colosseum points\"", o[^20]);
+            Assert.Contains("lb_UICoin \"510,000\"", o[^19]);
+            Assert.Contains("lb_UIPoint \"9,980\"", o[^18]);   // 10 gold for the wait, 10 for the doubled reward
+            Assert.Contains("lb_MsgText \"Spend 4 colosseum points? (you have 100)\"", o[^11]);
             Assert.Contains("UI_HERO_ATK_ACCRUEPOINT \"2\"", o[^8]);
-            Assert.Contains("UI_ARENA_HAVEPOINT \"Your colosseum points: 46\"", o[^7]);
+            Assert.Contains("UI_ARENA_HAVEPOINT \"Your colosseum points: 96\"", o[^7]);
             Assert.Contains("lb_MsgText \"Return the points for 2 colosseum points?\"", o[^4]);
             Assert.Contains("lb_AlarmMsg \"+2 colosseum points\"", o[^1]);
             o = game.Run(Start.NextStart.Then("click ServerBtn1", "click Okbtn", "wait 3", "click SeasonPopup/CloseBtn").Then(OpenColosseum).Then(
-                "show BattleLog", "click BattleLog/List_UI_TIGER_ARENA_WORLD_TIPS(Clone)/ReplayBtn", "wait 2", "show"));
-            Assert.Matches("lb_Replay \"[0-9/ :]+: Bea challenged you and (won|lost)[.]\"", o[^4]);
-            Assert.Contains("BattlePlayerName1 \"Bea\"", o[^1]);
+                "show BattleLog", "click BattleLog/List_UI_TIGER_ARENA_WORLD_TIPS(Clone)/ReplayBtn", "wait 2", "show", "click BattleSkipBtn", "wait 2", "show ResultPopUp"));
+            Assert.Matches("lb_Replay \"[0-9/ :]+: Bea challenged you and (won|lost)[.]\"", o[^7]);
+            Assert.Contains("BattlePlayerName1 \"Aldo\"", o[^4]);
+            Assert.Contains("lb_UI_SINGLEBATTLE_RESULT \"Defeat\"", o[^1]);   // Aldo's side: Bea's win is his defeat
         }
 
         [Fact]
@@ -81,25 +83,35 @@ public static class EventColosseumJobs
         {
             using var game = new PlayerRun(veterans: true);
             var o = game.Run(Enter("Cato").Then("click VBtAreaBattle", "show VMMsgPopup", "click Okbtn", "click VBtArousalBattle", "wait 2",
-                "show VMBattleMap(Clone)"));
-            Assert.Matches("lb_MsgText \"The winter event (opens in [0-9hm ]+|opens soon)[.]\"", o[^5]);
-            Assert.Contains("lb_Name \"Bandit Camp\"", o[^1]);
+                "show VMBattleMap(Clone)", PlayerRun.Clock("05:00"), "wait 1", "click VBtAreaBattle", "wait 2", "show VMBattleMap(Clone)"));
+            Assert.Matches("lb_MsgText \"The winter event (opens in [0-9hm ]+|opens soon)[.]\"", o[^10]);
+            Assert.Contains("lb_Name \"Bandit Camp\"", o[^6]);
+            Assert.Contains("lb_Name \"Pirate Cove\"", o[^1]);   // the army reset opens the winter event on its map, Campania
         }
 
         [Fact]
         public void TheSummerEventIsJoinedAndACityScannedTakenAndPlunderedBeforeLeaving()
         {
             using var game = new PlayerRun(veterans: true);
-            var o = game.Run(Enter("Livia").Then("click VBtEventBattle", "wait 2", "click VBtnScan", "show VMMsgPopup", "click Okbtn",
+            var o = game.Run(new[] { PlayerRun.Clock("00:00") }.Then(Enter("Livia")).Then("click VBtEventBattle", "wait 2", "show EventBattle(Clone)",
+                PlayerRun.Clock("20:00"), "wait 1", "show EventBattle(Clone)", "click VBtnScan", "show VMMsgPopup", "click Okbtn",
                 "wait 1", "click BtnSummerEventCity_4", "wait 1", "show BtnSummerEventCity_4", "click VBtnPlunder", "wait 1",
-                "show VMAlarmPopup", "show lb_UICoin", "click VBtnCity", "wait 1", "show EventBattle(Clone)", "show UIFooter"));
-            Assert.Contains("lb_MsgText \"Scan the cities for 10 gold?\"", o[^14]);
-            Assert.Contains("Flag sprite areaplag01", o[^9]);   // taken for the player's country 1
-            Assert.Contains("Remain \"1\"", o[^9]);           // the player is there
-            Assert.Contains("lb_AlarmMsg \"Plundered 7000 coins, 700 food and 70 exploit.\"", o[^6]);
-            Assert.Contains("lb_UICoin \"507,000\"", o[^5]);
-            Assert.Contains("no active object EventBattle(Clone)", o[^2]);
-            Assert.Contains("VBtEventBattle", o[^1]);
+                "show VMAlarmPopup", "show lb_UICoin", "click VBtnCity", "wait 1", "show EventBattle(Clone)", "show UIFooter",
+                "click VBtEventBattle", "wait 2", PlayerRun.Clock("00:00"), "wait 1", "show EventBattle(Clone)", "show UIFooter",
+                PlayerRun.Clock("20:00"), "wait 1", "show UIFooter", "click VBtEventBattle", "wait 2", "show EventBattle(Clone)"));
+            Assert.DoesNotContain("PlunderImage", o[^31]);                           // the event not begun yet (the veteran seed's open)
+            Assert.Matches("PlunderImage_Animation_(x2|x4|Fever) sprite", o[^28]);   // 20:00, the event's start: its bonus cities
+            Assert.Contains("lb_MsgText \"Scan the cities for 10 gold?\"", o[^26]);
+            Assert.Contains("Flag sprite areaplag01", o[^21]);   // taken for the player's country 1
+            Assert.Contains("Remain \"1\"", o[^21]);           // the player is there
+            Assert.Contains("lb_AlarmMsg \"Plundered 7000 coins, 700 food and 70 exploit.\"", o[^18]);
+            Assert.Contains("lb_UICoin \"507,000\"", o[^17]);
+            Assert.Contains("no active object EventBattle(Clone)", o[^14]);
+            Assert.Contains("VBtEventBattle", o[^13]);
+            Assert.Contains("no active object EventBattle(Clone)", o[^8]);   // 00:00, the event's end: back to the city, its button gone
+            Assert.DoesNotContain("VBtEventBattle", o[^7]);
+            Assert.Contains("VBtEventBattle (button)\n        spEventBattleIcon sprite img_bottenniv_18", o[^4]);   // 20:00 again
+            Assert.Matches("PlunderImage_Animation_(x2|x4|Fever) sprite", o[^1]);
         }
     }
 

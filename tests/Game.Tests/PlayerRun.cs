@@ -28,10 +28,15 @@ sealed class PlayerRun : IDisposable
         using var p = Process.Start(start);
         p.ErrorDataReceived += (_, e) => { lock (Log) Log.AppendLine(e.Data); };
         p.BeginErrorReadLine();
-        var output = onLine == null ? p.StandardOutput.ReadToEndAsync() : System.Threading.Tasks.Task.Run(() =>
+        var output = System.Threading.Tasks.Task.Run(() =>
         {
             var all = new System.Text.StringBuilder();
-            for (string line; (line = p.StandardOutput.ReadLine()) != null;) { all.Append(line).Append('\n'); onLine(line); }
+            for (string line; (line = p.StandardOutput.ReadLine()) != null;)
+            {
+                all.Append(line).Append('\n');
+                onLine?.Invoke(line);
+                if (line.StartsWith("no active object clock-is-")) ClockIs(TimeSpan.Parse(line["no active object clock-is-".Length..]));
+            }
             return all.ToString();
         });
         foreach (var c in commands) p.StandardInput.WriteLine(c);
@@ -79,6 +84,23 @@ sealed class PlayerRun : IDisposable
 
     // A day passes for the server's characters: their last log-in moves a day back (the next one is a later day's, LoginBonus).
     public void DayPasses() { lock (server.Gate) foreach (var st in ((GameServer.GameZone)server.Zones["RomeExtension"]).States) st.LastLoginDay--; }
+
+    // A command: once the Player has done the ones before it, the server's event clock moves on to the next time of day hh:mm (UTC),
+    // for the events' timed moments (SEventGroup.Tick).
+    public static string Clock(string hhmm) => "show clock-is-" + hhmm;
+
+    void ClockIs(TimeSpan time)
+    {
+        lock (server.Gate)
+        {
+            var events = (GameServer.SEventGroup)((GameServer.GameZone)server.Zones["RomeExtension"]).GroupOf("SEvent");
+            var now = DateTimeOffset.FromUnixTimeMilliseconds(events.Clock);
+            var at = new DateTimeOffset(now.Date + time, TimeSpan.Zero);
+            if (at <= now) at = at.AddDays(1);
+            events.Shift += (long)(at - now).TotalMilliseconds;
+            events.Tick();
+        }
+    }
 
     // The season turns (eseason 1-4) for the server's characters; the client takes it from the next PLAYER_INFO.
     public void SeasonIs(int season) { lock (server.Gate) foreach (var st in ((GameServer.GameZone)server.Zones["RomeExtension"]).States) st.ESeasonID = season; }
