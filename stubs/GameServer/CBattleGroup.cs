@@ -56,9 +56,11 @@ namespace GameServer
                     return;
                 case "CBattle.JOINGAMEROOM":
                 {
-                    // {d Cb1 room} -> CBATTLE_JOINROOM {o C1 @Room, a C2 [@User], o C3 @HP, i C4 military command}; the others: CBATTLE_ENTERROOM @User
+                    // {d Cb1 room} -> CBATTLE_JOINROOM {o C1 @Room, a C2 [@User], o C3 @HP, i C4 military command}; the others: CBATTLE_ENTERROOM @User;
+                    // a room that is gone -> ERROR ERROR_250901
                     var to = rooms.Find(x => x.Id == p.GetDouble("Cb1"));
-                    if (to == null || mine != null) return;
+                    if (to == null) { r.PutUtfString("Message", "ERROR_250901"); s.SendExt("ERROR", r); return; }
+                    if (mine != null) return;
                     foreach (var m in to.Members) m.SendExt("CBATTLE_ENTERROOM", User(st));
                     to.Members.Add(s);
                     var users = new SFSArray();

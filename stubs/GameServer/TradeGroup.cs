@@ -36,9 +36,11 @@ namespace GameServer
                     if (sent != null) r.PutSFSObject("T3", Dealer(sent, sent.To));
                     s.SendExt("TRADE_INFO", r);
                     break;
-                case "Trade.SEND": // {d T1 the target's OwnerPlayerID} -> TRADE_SEND T1 the caravan (the target's side); target: TRADE_RECEIVE
+                case "Trade.SEND": // {d T1 the target's OwnerPlayerID} -> TRADE_SEND T1 the caravan (the target's side); target: TRADE_RECEIVE;
+                    // one already out -> ERROR ERROR_130002
                     var to = zone.States.FirstOrDefault(x => x.OwnerPlayerID == p.GetDouble("T1"));
-                    if (to == null || sent != null) return;
+                    if (to == null) return;
+                    if (sent != null) { r.PutUtfString("Message", "ERROR_130002"); s.SendExt("ERROR", r); return; }
                     var n = new Caravan { Id = nextId++, From = st, To = to, Profit = Profit() };
                     caravans.Add(n);
                     r.PutSFSObject("T1", Dealer(n, to));
@@ -52,8 +54,9 @@ namespace GameServer
                     s.SendExt("TRADE_SCANCEL", r);
                     Push(sent.To, "TRADE_RCANCEL", "T1", sent.Id);
                     break;
-                case "Trade.RACCEPT": // {d T1 id} -> TRADE_RACCEPT T1 id, T2 receipts left, T3 coins; sender: TRADE_SACCEPT T1 id, T2 sendings left, T3 coins
-                    if (got == null) return;
+                case "Trade.RACCEPT": // {d T1 id} -> TRADE_RACCEPT T1 id, T2 receipts left, T3 coins; sender: TRADE_SACCEPT T1 id, T2 sendings left, T3 coins;
+                    // not waiting (any more) -> ERROR ERROR_130003
+                    if (got == null) { r.PutUtfString("Message", "ERROR_130003"); s.SendExt("ERROR", r); return; }
                     caravans.Remove(got);
                     st.TradeReceiveCount--; st.Coin += got.Profit;
                     got.From.TradeSendCount--; got.From.Coin += got.Profit;

@@ -46,15 +46,17 @@ public static class TeamBattleJobs
             System.Threading.Thread.Sleep(3000);   // Aldo signs up first (player 1001), Bea second (1002)
             var bea = Task.Run(() => game.Run(Enter("Bea").Then("click VBtnChatting", "wait 12", "show UIChat", "click lb_chatMsg(Clone)", "wait 1",
                 "show TeamRoomTap(Clone)", "wait 3", "click TEAM_OUtBtn", "wait 1", "show VLargePopupBtn3", "click VBtnChatting", "wait 1",
-                "click lb_chatMsg(Clone)", "wait 8", "show VMMsgPopup")));
+                "click lb_chatMsg(Clone)", "wait 8", "show VMMsgPopup", "click Okbtn", "wait 2", "click VBtnChatting", "wait 1", "click lb_chatMsg(Clone)",
+                "wait 1", "show VMMsgPopup")));
             var a = aldo.Result;
             var b = bea.Result;
-            Assert.Contains("lb_chat \"[Notice] Aldo calls for a team against Gallic Warlord (1/4)\"", b[^13]);
-            Assert.Contains("PlayerName \"Bea\"", b[^10]);
-            Assert.Contains("TEAM_OUtBtn (button)", b[^10]);
-            Assert.DoesNotContain("TEAM_BattleStartBtn", b[^10]);
-            Assert.Contains("no active object", b[^6]);   // out of the room: its tab is gone
-            Assert.Contains("lb_MsgText \"Aldo sent you out of the room.\"", b[^1]);
+            Assert.Contains("lb_chat \"[Notice] Aldo calls for a team against Gallic Warlord (1/4)\"", b[^20]);
+            Assert.Contains("PlayerName \"Bea\"", b[^17]);
+            Assert.Contains("TEAM_OUtBtn (button)", b[^17]);
+            Assert.DoesNotContain("TEAM_BattleStartBtn", b[^17]);
+            Assert.Contains("no active object", b[^13]);   // out of the room: its tab is gone
+            Assert.Contains("lb_MsgText \"Aldo sent you out of the room.\"", b[^8]);
+            Assert.Contains("lb_MsgText \"This team room is gone.\"", b[^1]);   // its invitation again, once it is broken up
             Assert.Contains("PlayerName \"Bea\"", a[^9]);
             Assert.Contains("UI_TEAM_CUR_TEAM_NUMBER \"Members 2/4\"", a[^9]);
             Assert.Contains("UI_TEAM_CUR_TEAM_NUMBER \"Members 1/4\"", a[^4]);   // Bea kicked

@@ -23,15 +23,17 @@ public static class TradeShopJobs
         {
             using var game = new PlayerRun(veterans: true);
             game.Run(City.SignUpAndEnter("bob@mail.test", "Bob"));
-            var bob = Task.Run(() => game.Run(BobAgain("wait 22", "show CommerceTap(Clone)", "click CARAVANBtn", "wait 1", "click CommerceAgreeBtn",
-                "wait 1", "show VMAlarmPopup", "show CommerceTap(Clone)", "show lb_UICoin")));
+            var bob = Task.Run(() => game.Run(BobAgain("wait 22", "show CommerceTap(Clone)", "click CARAVANBtn", "wait 1", "click CARAVANBtn", "wait 1",
+                "show VMMsgPopup", "click Okbtn", "click CommerceAgreeBtn", "wait 1", "show VMAlarmPopup",
+                "show CommerceTap(Clone)", "show lb_UICoin")));
             var a = game.RunOnAnotherDevice(City.SignUpAndEnter("ann@mail.test", "Ann").Then(SendToBob).Then(OpenTrade).Then(
                 "show CommerceTap(Clone)", "wait 18", "show CommerceTap(Clone)", "show lb_UICoin"));
             var b = bob.Result;
             Assert.Contains("lb_AlarmMsg \"The caravan has set out.\"", a[^12]);
             Assert.Contains("Tab3_Active_NameText \"Bob\"\n      Tab3_Active_StipendText \"500\"", a[^4]);
-            Assert.Contains("Tab2_Active_NameText \"Ann\"\n      Tab2_Active_StipendText \"500\"", b[^8]);
-            Assert.Contains("Trader1 checked (button)\n      ConquestPlayerName \"Ann\"", b[^8]);
+            Assert.Contains("Tab2_Active_NameText \"Ann\"\n      Tab2_Active_StipendText \"500\"", b[^12]);
+            Assert.Contains("Trader1 checked (button)\n      ConquestPlayerName \"Ann\"", b[^12]);
+            Assert.Contains("lb_MsgText \"You already have a caravan out.\"", b[^7]);   // a second one sent back
             Assert.Contains("lb_AlarmMsg \"The trade is done: +500 coins.\"", b[^3]);
             Assert.Contains("Tab2_Disable_TraderMinText \"0\"", b[^2]);
             Assert.Contains("Tab3_Active_NameText \"Ann\"", b[^2]);   // Bob sent one back (CARAVANBtn: Trade.SEND)
