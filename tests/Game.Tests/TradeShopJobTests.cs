@@ -58,16 +58,21 @@ public static class TradeShopJobs
             Assert.Contains("\"500,000\"", a[^1]);
         }
 
-        // With Bob away, Ann calls her caravan back (Trade.SCANCEL), sends another and finishes it at once for worldconfig
-        // ForcingTradePoint (10) gold (Trade.FORCETRADE): the profit is hers without Bob.
+        // Cid's caravan and Ann's wait for Bob, whose tab shows Ann's (Trader2); Ann calls hers back (Trade.SCANCEL) and Bob, his tab still
+        // on it, accepts a caravan no longer waiting. Ann sends another and finishes it at once for worldconfig ForcingTradePoint (10) gold
+        // (Trade.FORCETRADE): the profit is hers without Bob's answer.
         [Fact]
         public void ACaravanIsCalledBackThenAnotherIsFinishedWithGold()
         {
             using var game = new PlayerRun(veterans: true);
             game.Run(City.SignUpAndEnter("bob@mail.test", "Bob"));
-            var a = game.RunOnAnotherDevice(City.SignUpAndEnter("ann@mail.test", "Ann").Then(SendToBob).Then(OpenTrade).Then(
-                "click ConquestFreeBtn", "wait 1", "show Tab3", "click LargePopupButtons/CloseBtn").Then(SendToBob).Then(OpenTrade).Then(
+            game.RunOnAnotherDevice(City.SignUpAndEnter("cid@mail.test", "Cid").Then(SendToBob));
+            var bob = Task.Run(() => game.Run(BobAgain("wait 20", "click Trader2", "wait 12", "click CommerceAgreeBtn", "wait 1", "show VMMsgPopup")));
+            var annSends = Array.ConvertAll(SendToBob, c => c.Replace("VBtnCastle2", "VBtnCastle3"));   // her own castle, the area's third
+            var a = game.RunOnAnotherDevice(City.SignUpAndEnter("ann@mail.test", "Ann").Then(annSends).Then(OpenTrade).Then("wait 18",
+                "click ConquestFreeBtn", "wait 1", "show Tab3", "click LargePopupButtons/CloseBtn").Then(annSends).Then(OpenTrade).Then(
                 "click TaxCashUseBtn", "show lb_MsgText", "click Okbtn", "wait 1", "show VMAlarmPopup", "show Tab3", "show lb_UICoin", "show lb_UIPoint"));
+            Assert.Contains("lb_MsgText \"That caravan is no longer waiting.\"", bob.Result[^1]);
             Assert.Contains("Tab3_Disable_TraderMinText \"1\"", a[^24]);
             Assert.Contains("\"Finish the trade now for gold? (You have 10000 gold.)\"", a[^7]);
             Assert.Contains("lb_AlarmMsg \"coins: +500\"", a[^4]);
