@@ -46,6 +46,7 @@ sealed class PlayerRun : IDisposable
                 all.Append(line).Append('\n');
                 if (line.StartsWith("> " + SignalShow)) Signal(line.Substring(2 + SignalShow.Length)).Set();
                 onLine?.Invoke(line);
+                if (line.StartsWith("no active object clock-is-")) ClockIs(TimeSpan.Parse(line["no active object clock-is-".Length..]));
             }
             return all.ToString();
         });
@@ -107,6 +108,23 @@ sealed class PlayerRun : IDisposable
 
     // The push ids the server's characters last logged in with (Player.LOGIN pid).
     public string PushIds() { lock (server.Gate) return string.Join(",", ((GameServer.GameZone)server.Zones["RomeExtension"]).States.Select(st => st.PushId)); }
+
+    // A command: once the Player has done the ones before it, the server's event clock moves on to the next time of day hh:mm (UTC),
+    // for the events' timed moments (SEventGroup.Tick).
+    public static string Clock(string hhmm) => "show clock-is-" + hhmm;
+
+    void ClockIs(TimeSpan time)
+    {
+        lock (server.Gate)
+        {
+            var events = (GameServer.SEventGroup)((GameServer.GameZone)server.Zones["RomeExtension"]).GroupOf("SEvent");
+            var now = DateTimeOffset.FromUnixTimeMilliseconds(events.Clock);
+            var at = new DateTimeOffset(now.Date + time, TimeSpan.Zero);
+            if (at <= now) at = at.AddDays(1);
+            events.Shift += (long)(at - now).TotalMilliseconds;
+            events.Tick();
+        }
+    }
 
     // The season turns (eseason 1-4) for the server's characters; the client takes it from the next PLAYER_INFO.
     public void SeasonIs(int season) { lock (server.Gate) foreach (var st in ((GameServer.GameZone)server.Zones["RomeExtension"]).States) st.ESeasonID = season; }

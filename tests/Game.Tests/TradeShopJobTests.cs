@@ -23,15 +23,17 @@ public static class TradeShopJobs
         {
             using var game = new PlayerRun(veterans: true);
             game.Run(City.SignUpAndEnter("bob@mail.test", "Bob"));
-            var bob = Task.Run(() => game.Run(BobAgain("wait 22", "show CommerceTap(Clone)", "click CARAVANBtn", "wait 1", "click CommerceAgreeBtn",
-                "wait 1", "show VMAlarmPopup", "show CommerceTap(Clone)", "show lb_UICoin")));
+            var bob = Task.Run(() => game.Run(BobAgain("wait 22", "show CommerceTap(Clone)", "click CARAVANBtn", "wait 1", "click CARAVANBtn", "wait 1",
+                "show VMMsgPopup", "click Okbtn", "click CommerceAgreeBtn", "wait 1", "show VMAlarmPopup",
+                "show CommerceTap(Clone)", "show lb_UICoin")));
             var a = game.RunOnAnotherDevice(City.SignUpAndEnter("ann@mail.test", "Ann").Then(SendToBob).Then(OpenTrade).Then(
                 "show CommerceTap(Clone)", "wait 18", "show CommerceTap(Clone)", "show lb_UICoin"));
             var b = bob.Result;
             Assert.Contains("lb_AlarmMsg \"The caravan has set out.\"", a[^12]);
             Assert.Contains("Tab3_Active_NameText \"Bob\"\n      Tab3_Active_StipendText \"500\"", a[^4]);
-            Assert.Contains("Tab2_Active_NameText \"Ann\"\n      Tab2_Active_StipendText \"500\"", b[^8]);
-            Assert.Contains("Trader1 checked (button)\n      ConquestPlayerName \"Ann\"", b[^8]);
+            Assert.Contains("Tab2_Active_NameText \"Ann\"\n      Tab2_Active_StipendText \"500\"", b[^12]);
+            Assert.Contains("Trader1 checked (button)\n      ConquestPlayerName \"Ann\"", b[^12]);
+            Assert.Contains("lb_MsgText \"You already have a caravan out.\"", b[^7]);   // a second one sent back
             Assert.Contains("lb_AlarmMsg \"The trade is done: +500 coins.\"", b[^3]);
             Assert.Contains("Tab2_Disable_TraderMinText \"0\"", b[^2]);
             Assert.Contains("Tab3_Active_NameText \"Ann\"", b[^2]);   // Bob sent one back (CARAVANBtn: Trade.SEND)
@@ -56,17 +58,23 @@ public static class TradeShopJobs
             Assert.Contains("\"500,000\"", a[^1]);
         }
 
-        // With Bob away, Ann calls her caravan back (Trade.SCANCEL), sends another and finishes it at once for worldconfig
-        // ForcingTradePoint (10) gold (Trade.FORCETRADE): the profit is hers without Bob. A third is refused till the day's reset (ERROR_130001_GL).
+        // Cid's caravan and Ann's wait for Bob, whose tab shows Ann's (Trader2); Ann calls hers back (Trade.SCANCEL) and Bob, his tab still
+        // on it, accepts a caravan no longer waiting. Ann sends another and finishes it at once for worldconfig ForcingTradePoint (10) gold
+        // (Trade.FORCETRADE): the profit is hers without Bob's answer. A third is refused till the day's reset (ERROR_130001_GL).
         [Fact]
         public void ACaravanIsCalledBackThenAnotherIsFinishedWithGold()
         {
             using var game = new PlayerRun(veterans: true);
             game.Run(City.SignUpAndEnter("bob@mail.test", "Bob"));
-            var a = game.RunOnAnotherDevice(City.SignUpAndEnter("ann@mail.test", "Ann").Then(SendToBob).Then(OpenTrade).Then(
-                "click ConquestFreeBtn", "wait 1", "show Tab3", "click LargePopupButtons/CloseBtn").Then(SendToBob).Then(OpenTrade).Then(
+            game.RunOnAnotherDevice(City.SignUpAndEnter("cid@mail.test", "Cid").Then(SendToBob));
+            var bob = Task.Run(() => game.Run(BobAgain("await ann-sent", "wait 2", "click Trader2", "signal bob-on-ann",
+                "await ann-called-back", "click CommerceAgreeBtn", "wait 1", "show VMMsgPopup")));
+            var annSends = Array.ConvertAll(SendToBob, c => c.Replace("VBtnCastle2", "VBtnCastle3"));   // her own castle, the area's third
+            var a = game.RunOnAnotherDevice(City.SignUpAndEnter("ann@mail.test", "Ann").Then(annSends).Then("signal ann-sent").Then(OpenTrade).Then(
+                "await bob-on-ann", "click ConquestFreeBtn", "wait 1", "signal ann-called-back", "show Tab3", "click LargePopupButtons/CloseBtn").Then(annSends).Then(OpenTrade).Then(
                 "click TaxCashUseBtn", "show lb_MsgText", "click Okbtn", "wait 1", "show VMAlarmPopup", "show Tab3", "show lb_UICoin", "show lb_UIPoint",
                 "click LargePopupButtons/CloseBtn", "click VBtnLocal", "wait 1", "click VBtnCastle1", "wait 1", "click btn2", "show lb_MsgText"));
+            Assert.Contains("lb_MsgText \"That caravan is no longer waiting.\"", bob.Result[^1]);
             Assert.Contains("Tab3_Disable_TraderMinText \"1\"", a[^31]);
             Assert.Contains("\"Finish the trade now for gold? (You have 10000 gold.)\"", a[^14]);
             Assert.Contains("lb_AlarmMsg \"coins: +500\"", a[^11]);
