@@ -14,7 +14,8 @@ namespace Player
     {
         const float FrameSeconds = 1f / 30f;
         const float SettleSeconds = 0.3f;
-        const string Commands = "commands: show [NAME|PATH], click NAME|PATH, type NAME|PATH TEXT, slide NAME|PATH VALUE, wait SECONDS, back, pause SECONDS, quit";
+        const int DragFrames = 5;
+        const string Commands = "commands: show [NAME|PATH], click NAME|PATH, drag NAME|PATH DX DY, pinch NAME|PATH FACTOR, type NAME|PATH TEXT, slide NAME|PATH VALUE, wait SECONDS, back, pause SECONDS, quit";
         const string Usage = "usage: Player [--server HOST:PORT] [--assets HOST:PORT] [--free-ports] [--beginners] [--veterans] [--prefs FILE] [--system-language English|Korean]\n"
             + "  Without --server/--assets the game server stand-in runs in-process on 127.0.0.1 (ports 9933 and 8080, or free ports\n"
             + "  with --free-ports; --beginners: its new characters start at level 1, before the tutorial; --veterans: at level 70 with every feature open). Commands are read from stdin, one a line; " + Commands + ".";
@@ -117,10 +118,56 @@ namespace Player
                     else if (!col.enabled) Console.WriteLine(Screen.PathOf(go) + " has its collider disabled (NGUI clicks enabled colliders only): not clicked");
                     else
                     {
+                        // A tap, as NGUI sends it: press, release, then click.
+                        go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+                        go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
                         go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                         Console.WriteLine("clicked " + Screen.PathOf(go));
                     }
                     Run(SettleSeconds);
+                    return;
+                case "drag":
+                    // A finger pressed on the object, moved by DX DY screen pixels over DragFrames frames, and lifted: NGUI sends
+                    // OnPress(true), an OnDrag(delta) a frame and OnPress(false), and no click after a drag.
+                    var parts = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    if (parts.Length != 3 || !float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float dx)
+                        || !float.TryParse(parts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float dy))
+                    { Console.WriteLine("drag needs an object and DX DY in screen pixels"); return; }
+                    var held = Screen.Find(parts[0]);
+                    var hit = held == null ? null : held.GetComponent<Collider>();
+                    if (held == null) Console.WriteLine("no active object " + parts[0]);
+                    else if (hit == null || !hit.enabled) Console.WriteLine(Screen.PathOf(held) + " has no enabled collider (NGUI drags colliders only): not dragged");
+                    else
+                    {
+                        held.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+                        for (int i = 0; i < DragFrames; i++)
+                        {
+                            Run(FrameSeconds);
+                            held.SendMessage("OnDrag", new Vector2(dx / DragFrames, dy / DragFrames), SendMessageOptions.DontRequireReceiver);
+                        }
+                        held.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+                        Run(SettleSeconds);
+                        Console.WriteLine("dragged " + Screen.PathOf(held) + " by " + parts[1] + " " + parts[2] + "; " + Screen.Placed(held));
+                    }
+                    return;
+                case "pinch":
+                    // Two fingers on the object, 200 pixels apart about the screen's centre, moved over DragFrames frames to FACTOR
+                    // times that apart and lifted: the engine's Input touches (no NGUI message).
+                    int sp4 = rest.LastIndexOf(' ');
+                    var pinched = sp4 < 0 ? null : Screen.Find(rest.Substring(0, sp4));
+                    if (sp4 < 0 || !float.TryParse(rest.Substring(sp4 + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out float factor) || factor <= 0)
+                    { Console.WriteLine("pinch needs an object and a factor above 0 (below 1 pinches in, above 1 spreads)"); return; }
+                    if (pinched == null) { Console.WriteLine("no active object " + rest.Substring(0, sp4)); return; }
+                    var centre = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
+                    for (int i = 0; i <= DragFrames; i++)
+                    {
+                        float half = 100f * (1f + (factor - 1f) * i / DragFrames);
+                        EngineHost.SetTouches(centre - new Vector2(half, 0f), centre + new Vector2(half, 0f));
+                        Run(FrameSeconds);
+                    }
+                    EngineHost.SetTouches();
+                    Run(SettleSeconds);
+                    Console.WriteLine("pinched " + Screen.PathOf(pinched) + " by " + rest.Substring(sp4 + 1) + "; " + Screen.Placed(pinched));
                     return;
                 case "type":
                     int sp2 = rest.IndexOf(' ');

@@ -54,13 +54,18 @@ namespace Player
         static string Quote(string s) => "\"" + Codes.Replace(s, "").Replace("\r", "").Replace("\n", "\\n") + "\"";
         static readonly Regex Codes = new Regex(@"\[([0-9a-fA-F]{6}|-)\]");
 
-        // The first active object (depth first, roots in order) whose name is that, or whose path ends with that path.
+        // The first active object (depth first, roots in order) whose name is that, or whose path ends with that path;
+        // "NAME#N" (or "PATH#N") the Nth of them, from 1.
         public static GameObject Find(string nameOrPath)
         {
+            int hash = nameOrPath.LastIndexOf('#'), nth = 1;
+            if (hash > 0 && int.TryParse(nameOrPath.Substring(hash + 1), NumberStyles.None, CultureInfo.InvariantCulture, out nth) && nth > 0)
+                nameOrPath = nameOrPath.Substring(0, hash);
+            else nth = 1;
             bool path = nameOrPath.Contains('/');
             foreach (var go in Active())
             {
-                if (!path ? go.name == nameOrPath : ("/" + PathOf(go)).EndsWith("/" + nameOrPath.Trim('/'))) return go;
+                if ((!path ? go.name == nameOrPath : ("/" + PathOf(go)).EndsWith("/" + nameOrPath.Trim('/'))) && --nth == 0) return go;
             }
             return null;
         }
@@ -76,6 +81,15 @@ namespace Player
                 foreach (Transform c in go.transform) if (c.gameObject.activeSelf) children.Add(c.gameObject);
                 for (int i = children.Count - 1; i >= 0; i--) stack.Push(children[i]);
             }
+        }
+
+        // Where the object is: its position in the world, and the scale it is drawn at (its parents' scale; 1 = as laid out).
+        public static string Placed(GameObject go)
+        {
+            float scale = 1f;
+            for (var t = go.transform; t != null; t = t.parent) scale *= t.localScale.x;
+            var p = go.transform.position;
+            return string.Format(CultureInfo.InvariantCulture, "it is now at ({0:0.###}, {1:0.###}), scale {2:0.###}", p.x, p.y, scale / go.transform.localScale.x);
         }
 
         public static string PathOf(GameObject go)

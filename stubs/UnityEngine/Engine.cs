@@ -18,6 +18,8 @@ namespace UnityEngine
         public static void LoadLevel(string name) => Scene.LoadLevelNow(name);
         public static void PressKey(KeyCode key) => Input.s_pending.Add(key);
         public static void PressMouseButton(int button) => Input.s_pendingButtons.Add(button);
+        // The fingers on the screen (screen positions), held until set again; none lifts them all.
+        public static void SetTouches(params Vector2[] positions) => Input.s_touches = Array.ConvertAll(positions, p => new Touch(p));
 
         public static void Frame(float deltaTime)
         {

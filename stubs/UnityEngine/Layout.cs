@@ -9,7 +9,7 @@ namespace UnityEngine
     // '-' = starts inactive; text goes to the first component with a public settable string 'text'; "\n" in text = newline.
     // "Component(field=value,...)" sets public fields of primitive, string or enum type (no spaces) before the object wakes; a field
     // holding an object (GameObject, Transform, a component) takes the path of an object under this one (Transform.Find; a leading
-    // ".." is the parent), bound once the whole layout is built, as a prefab's serialized reference.
+    // ".." is the parent), bound once the whole layout is built, as a prefab's serialized reference. "Transform(localScale=X;Y;Z)" sets its scale.
     internal static class Layout
     {
         internal static List<GameObject> Build(string source, string origin, bool intoScene)
@@ -52,7 +52,7 @@ namespace UnityEngine
                 {
                     int paren = spec.IndexOf('(');
                     string cname = paren < 0 ? spec : spec.Substring(0, paren);
-                    if (cname == "Transform") continue;
+                    if (cname == "Transform") { if (paren >= 0) SetScale(go.m_transform, spec.Substring(paren + 1).TrimEnd(')'), origin, n + 1); continue; }
                     var t = TypeResolver.FindComponent(cname);
                     if (t == null) { Console.Error.WriteLine("Warning: " + origin + ":" + (n + 1) + ": unknown component '" + cname + "' on " + name); continue; }
                     Component c;
@@ -89,6 +89,16 @@ namespace UnityEngine
                 catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException)
                 { Console.Error.WriteLine("Warning: " + origin + ":" + line + ": bad value for " + c.GetType().Name + "." + f.Name + ": " + v); }
             }
+        }
+
+        // "Transform(localScale=X;Y;Z)": an object's size where the code reads it (an NGUI 2 widget's size is its scale).
+        static void SetScale(Transform t, string assignment, string origin, int line)
+        {
+            var v = assignment.StartsWith("localScale=") ? assignment.Substring(11).Split(';') : null;
+            var f = new float[3];
+            if (v == null || v.Length != 3 || !Array.TrueForAll(new[] { 0, 1, 2 }, i => float.TryParse(v[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out f[i])))
+            { Console.Error.WriteLine("Warning: " + origin + ":" + line + ": Transform takes only localScale=X;Y;Z, not '" + assignment + "'"); return; }
+            t.localScale = new Vector3(f[0], f[1], f[2]);
         }
 
         static void Bind(Component c, FieldInfo f, string path, string origin, int line)

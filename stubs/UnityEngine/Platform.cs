@@ -50,6 +50,7 @@ namespace UnityEngine
     public struct Touch
     {
         Vector2 m_Position;
+        internal Touch(Vector2 position) { m_Position = position; }
         public Vector2 position => m_Position;
     }
 
@@ -69,8 +70,9 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => s_now.Contains(key);
         public static bool GetKeyUp(KeyCode key) => s_now.Contains(key);
         public static bool GetMouseButtonDown(int button) => s_nowButtons.Contains(button);
-        public static int touchCount => 0;
-        public static Touch GetTouch(int index) => new Touch();
+        internal static Touch[] s_touches = new Touch[0];   // the fingers on the screen, as the host last set them
+        public static int touchCount => s_touches.Length;
+        public static Touch GetTouch(int index) => s_touches[index];
     }
 
     public sealed class SystemInfo
