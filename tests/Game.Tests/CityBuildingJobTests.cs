@@ -13,10 +13,18 @@ public class CityBuildingJobs
     public void EnteringTheCityShowsItsBuildingsAndTheResourceBar()
     {
         using var game = new PlayerRun();
-        var o = game.Run(Enter("city@mail.test", "show VMCity(Clone)", "show UICommon"));
-        Assert.Contains("VBuild0 (button)\n    lb_Level \"5\"", o[^2]);
-        Assert.Contains("VBuild1-1 (button)\n    lb_Level \"3\"", o[^2]);
-        Assert.Contains("lb_UInickname \"Brutus\"\n  lb_UILevel \"5\"\n  lb_UIArmy \"300\" (button)\n  lb_UICoin \"5,000\" (button)\n  lb_UIFood \"3,000\" (button)\n  lb_UIPoint \"100\" (button)", o[^1]);
+        var o = game.Run(Enter("city@mail.test", "show VMCity(Clone)", "show UICommon", "click lb_UIArmy", "show VMAlarmPopup",
+            "drag VCityBG 100 50", "drag VBuild0 -1000 0", "pinch VCityBG 0.5", "drag VCityBG 100 0", "pinch VCityBG 2"));
+        Assert.Contains("VBuild0 (button)\n    lb_Level \"5\"", o[^9]);
+        Assert.Contains("VBuild1-1 (button)\n    lb_Level \"3\"", o[^9]);
+        Assert.Contains("lb_UInickname \"Brutus\"\n  lb_UILevel \"5\"\n  lb_UIArmy \"300\" (button)\n  lb_UICoin \"5,000\" (button)\n  lb_UIFood \"3,000\" (button)\n  lb_UIPoint \"100\" (button)", o[^8]);
+        Assert.Contains("lb_AlarmMsg \"Soldiers\"", o[^6]);
+        // Dragged within the background's edges (1440 x 960 on a 960 x 640 screen), zoomed out to fit, then in again.
+        Assert.Contains("it is now at (0.3, 0.15), scale 1", o[^5]);
+        Assert.Contains("it is now at (-0.5, 0.15), scale 1", o[^4]);
+        Assert.Contains("it is now at (0, 0), scale 0.667", o[^3]);
+        Assert.Contains("it is now at (0, 0), scale 0.667", o[^2]);
+        Assert.Contains("it is now at (0, 0), scale 1", o[^1]);
         Assert.DoesNotContain("error:", string.Concat(o));
     }
 

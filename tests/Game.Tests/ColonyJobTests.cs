@@ -38,11 +38,14 @@ public static class ColonyJobs
         {
             using var game = new PlayerRun(veterans: true);
             var o = game.Run(Enter("Cato").Then(MoveTo5).Then("show UIColonyLeftBottom", "click BtnColony_5", "wait 1", "click btn2",
-                "show lb_MsgText", "click Okbtn", "wait 1", "show btn2", "click btn1", "wait 1", "click GENERALBtn", "click GetSelectPopup/OkBtn",
+                "show lb_MsgText", "click Okbtn", "wait 1", "show btn2", "click btn1", "wait 1", "show GetSelectPopup", "click GENERALBtn", "click GetSelectPopup/OkBtn",
                 "wait 1", "show VMAlarmPopup"));
-            Assert.Contains("\"Next move in 00:09:59\"", o[^14]);
-            Assert.Contains("\"Scan this colony for 10 gold? (You have 10000 gold.)\"", o[^10]);
-            Assert.Contains("lb_btn2 \"00:04:59\"", o[^7]);
+            Assert.Contains("\"Next move in 00:09:59\"", o[^15]);
+            Assert.Contains("\"Scan this colony for 10 gold? (You have 10000 gold.)\"", o[^11]);
+            Assert.Contains("lb_btn2 \"00:04:59\"", o[^8]);
+            // eplundertype 2 (SPENDSECONDBtn) costs 20 gold, 3 (SPENDFIRSTBtn) 50.
+            Assert.Contains("SPENDFIRSTBtn unchecked (button)\n    UI_SETTLEMENT_TEAM_GET_GENERAL_SPENDSECOND \"Plunder most (50 gold)\"", o[^5]);
+            Assert.Contains("SPENDSECONDBtn unchecked (button)\n    UI_SETTLEMENT_TEAM_GET_GENERAL_SPENDFIRST \"Plunder more (20 gold)\"", o[^5]);
             Assert.Contains("\"Plunder done!\\nCoins +2000\\nConstruction Speed-up x1\\nExploit +200\\n\"", o[^1]);
         }
 

@@ -51,10 +51,12 @@ public static class EquipmentGemJobs
         public void StatsAreReRolledForGoldAndKept()
         {
             using var game = new PlayerRun(veterans: true);
-            var o = game.Run(Enter("Crescens", Open).Then("click GowupChangeBtn", "show lb_MsgText", "click Okbtn", "click NurtureLvBtn2",
-                "click GowupChangeBtn", "wait 1", "show Tap3", "click GowupREPLACEBtn", "wait 1", "show Tap3"));
+            var o = game.Run(Enter("Crescens", Open).Then("click GowupChangeBtn", "show lb_MsgText", "click Okbtn", "click NurtureLvBtn3/VIP_Lock",
+                "show NurtureLvBtn3", "click NurtureLvBtn2", "click GowupChangeBtn", "wait 1", "show Tap3", "click GowupREPLACEBtn", "wait 1", "show Tap3"));
             Assert.DoesNotContain("error:", string.Join("\n", o));
-            Assert.Contains("\"Not enough exploit.\"", o[^9]);
+            Assert.Contains("\"Not enough exploit.\"", o[^11]);
+            // The VIP 3 re-roll is locked at VIP 0: its lock takes the tap.
+            Assert.Contains("NurtureLvBtn3 unchecked (button)\n  lb_btnName \"Gold+\"\n  lb_Cost \"50 gold\"\n  VIP_Lock sprite (button)", o[^8]);
             Assert.Contains("lb_ATKvalue \"50+50(max)\"", o[^4]);
             Assert.Contains("lb_ATKvalueChange \"50+58(max)\"", o[^4]);
             Assert.Contains("GowupREPLACEBtn (button)", o[^4]);

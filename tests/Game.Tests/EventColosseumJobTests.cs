@@ -23,20 +23,24 @@ public static class EventColosseumJobs
                 "click Okbtn", "wait 1", "show LabelSystem", "click AWARDBTN", "click ArenabPopup/OkBtn", "wait 1", "show VMAlarmPopup",
                 "show lb_UICoin", "click VLargePopupBtn2", "wait 1", "click ARENATabbtn2", "click Sprite (arrow01)", "click Sprite (arrow01)",
                 "click ApplyBtn", "show VMMsgPopup", "click Okbtn", "wait 1", "show StatUP1", "show UI_ARENA_HAVEPOINT", "click ARENATabbtn3",
+                "click GoldChangeBtn", "click Type3", "show CheckBtn", "click ArenaPopup/CloseBtn",
                 "click NomalChangeBtn", "show VMMsgPopup", "click Okbtn", "wait 1", "show VMAlarmPopup"));
-            Assert.Contains("lb_MsgText \"You need more ranking points for a reward (you have 0).\"", o[^38]);
-            Assert.Contains("UI_TIGER_ARENA_TODAY_CAN_CHALLENGE \"Challenges left today: 5\"", o[^36]);
-            Assert.Contains("PlayName \"Aldo\"", o[^36]);
-            Assert.Contains("BattlePlayerName2 \"Aldo\"", o[^33]);
-            Assert.Contains("lb_MsgText \"Clear the waiting time for 10 gold?\"", o[^26]);
-            Assert.Contains("UI_TIGER_ARENA_TODAY_CAN_CHALLENGE \"Challenges left today: 4\"", o[^23]);
-            Assert.Contains("UI_TIGER_ARENA_MYRANKING_DESP7 \"Next challenge in 00:00:00\"", o[^23]);
-            Assert.Contains("UI_TIGER_ARENA_MYRANKING_DESP8 \"Ranking points: 10\"", o[^23]);
-            Assert.Contains("50 colosseum points\"", o[^19]);
-            Assert.Contains("lb_UICoin \"505,000\"", o[^18]);
-            Assert.Contains("lb_MsgText \"Spend 4 colosseum points? (you have 50)\"", o[^11]);
-            Assert.Contains("UI_HERO_ATK_ACCRUEPOINT \"2\"", o[^8]);
-            Assert.Contains("UI_ARENA_HAVEPOINT \"Your colosseum points: 46\"", o[^7]);
+            Assert.Contains("lb_MsgText \"You need more ranking points for a reward (you have 0).\"", o[^42]);
+            Assert.Contains("UI_TIGER_ARENA_TODAY_CAN_CHALLENGE \"Challenges left today: 5\"", o[^40]);
+            Assert.Contains("PlayName \"Aldo\"", o[^40]);
+            Assert.Contains("BattlePlayerName2 \"Aldo\"", o[^37]);
+            Assert.Contains("lb_MsgText \"Clear the waiting time for 10 gold?\"", o[^30]);
+            Assert.Contains("UI_TIGER_ARENA_TODAY_CAN_CHALLENGE \"Challenges left today: 4\"", o[^27]);
+            Assert.Contains("UI_TIGER_ARENA_MYRANKING_DESP7 \"Next challenge in 00:00:00\"", o[^27]);
+            Assert.Contains("UI_TIGER_ARENA_MYRANKING_DESP8 \"Ranking points: 10\"", o[^27]);
+            Assert.Contains("50 colosseum points\"", o[^23]);
+            Assert.Contains("lb_UICoin \"505,000\"", o[^22]);
+            Assert.Contains("lb_MsgText \"Spend 4 colosseum points? (you have 50)\"", o[^15]);
+            Assert.Contains("UI_HERO_ATK_ACCRUEPOINT \"2\"", o[^12]);
+            Assert.Contains("UI_ARENA_HAVEPOINT \"Your colosseum points: 46\"", o[^11]);
+            Assert.Contains("Type1 unchecked (button)", o[^7]);
+            Assert.Contains("Type2 unchecked (button)", o[^7]);
+            Assert.Contains("Type3 checked (button)", o[^7]);
             Assert.Contains("lb_MsgText \"Return the points for 2 colosseum points?\"", o[^4]);
             Assert.Contains("lb_AlarmMsg \"+2 colosseum points\"", o[^1]);
             o = game.Run(Start.NextStart.Then("click ServerBtn1", "click Okbtn", "wait 3", "click SeasonPopup/CloseBtn").Then(OpenColosseum).Then(

@@ -45,13 +45,16 @@ public static class MarketItemJobs
         {
             using var game = new PlayerRun();
             var o = game.Run(City.SignUpAndEnter("storage@mail.test", "Horatia").Then(OpenStorage).Then("show StorageTap(Clone)",
-                "click StorageItemMaxNumBtn", "click StorageItemSellBtn", "wait 1", "show VMAlarmPopup", "show lb_UICoin",
-                "click StorageTabbtn2", "show StorageTap(Clone)"));
-            Assert.Contains("Item1 (button)\n          spStItem sprite item_1005", o[^8]);
-            Assert.Contains("lb_warehouseGrid \"Bag: 4/50\"", o[^8]);
-            Assert.Contains("lb_itemName \"Construction Speed-up\"\n  lb_itemCount \"X 5\"", o[^8]);
-            Assert.Contains("lb_UI_STORAGE_LABEL5 \"Sells for 10 coins\"", o[^8]);
-            Assert.Contains("lb_AlarmMsg \"Coins +50\"", o[^4]);
+                "type StorageItemNumberBtn 9", "click StorageItemSellBtn", "show lb_MsgText", "click Okbtn", "type StorageItemNumberBtn 2",
+                "click StorageItemSellBtn", "wait 1", "show VMAlarmPopup", "click StorageItemMaxNumBtn", "click StorageItemSellBtn", "wait 1",
+                "show VMAlarmPopup", "show lb_UICoin", "click StorageTabbtn2", "show StorageTap(Clone)"));
+            Assert.Contains("Item1 (button)\n          spStItem sprite item_1005", o[^16]);
+            Assert.Contains("lb_warehouseGrid \"Bag: 4/50\"", o[^16]);
+            Assert.Contains("lb_itemName \"Construction Speed-up\"\n  lb_itemCount \"X 5\"", o[^16]);
+            Assert.Contains("lb_UI_STORAGE_LABEL5 \"Sells for 10 coins\"", o[^16]);
+            Assert.Contains("lb_MsgText \"You do not have that many.\"", o[^13]);
+            Assert.Contains("lb_AlarmMsg \"Coins +20\"", o[^8]);
+            Assert.Contains("lb_AlarmMsg \"Coins +30\"", o[^4]);
             Assert.Contains("lb_UICoin \"5,050\"", o[^3]);
             Assert.Contains("lb_itemName \"Bronze Sword\"", o[^1]);
             Assert.Contains("lb_MainSkill \"Normal Attack +10\"\n    lb_SubSkill \"Skill Attack +5\"", o[^1]);

@@ -151,11 +151,14 @@ public static class WorldAreaJobs
         {
             using var game = new PlayerRun(veterans: true);
             var o = game.Run(Enter("Fabia").Then(OpenFarms).Then("show VMResourceProductMap(Clone)", "click NextAreaBtn", "wait 1", "show UITitle",
-                "click VBtnFarm2", "wait 1", "show VMSmallPopup"));
-            Assert.Contains("VBtnFarm16 (button)\n    Background sprite farm01", o[^7]);
-            Assert.Contains("lb_HereArea \"2\"\n  lb_minArea \"1\"\n  lb_MaxArea \"2\"", o[^4]);
-            Assert.Contains("lb_UI_MSGBOX_RES_TITLE \"Farm\"\n    lb_UI_MSGBOX_RES_Level \"Level 1\"", o[^1]);
-            Assert.Contains("lb_UI_MSGBOX_RES_OCCUPY \"Held by: Bandits\"\n    btn1 (button)\n      lb_Resbtn1Name \"Occupy\"", o[^1]);
+                "click VBtnFarm2", "wait 1", "show VMSmallPopup", "click btn_VClose", "click AreaMoveBtn1", "wait 1", "click MineBtn(Clone)#2",
+                "wait 1", "show MainImage"));
+            Assert.Contains("VBtnFarm16 (button)\n    Background sprite farm01", o[^13]);
+            Assert.Contains("lb_HereArea \"2\"\n  lb_minArea \"1\"\n  lb_MaxArea \"2\"", o[^10]);
+            Assert.Contains("lb_UI_MSGBOX_RES_TITLE \"Farm\"\n    lb_UI_MSGBOX_RES_Level \"Level 1\"", o[^7]);
+            Assert.Contains("lb_UI_MSGBOX_RES_OCCUPY \"Held by: Bandits\"\n    btn1 (button)\n      lb_Resbtn1Name \"Occupy\"", o[^7]);
+            // The mine map's sites share one name: the second is mine02 (eresourceproduct 2).
+            Assert.Contains("MainImage sprite mine02", o[^1]);
         }
 
         [Fact]
