@@ -151,8 +151,8 @@ namespace Player
                     }
                     return;
                 case "pinch":
-                    // Two fingers on the object, 200 pixels apart about the screen's centre, moved over DragFrames frames to FACTOR
-                    // times that apart and lifted: the engine's Input touches (no NGUI message).
+                    // Two fingers 200 pixels apart about the screen's centre, moved over DragFrames frames to FACTOR times that apart
+                    // and lifted: the engine's Input touches (no NGUI message). The object is the one whose place is told after.
                     int sp4 = rest.LastIndexOf(' ');
                     var pinched = sp4 < 0 ? null : Screen.Find(rest.Substring(0, sp4));
                     if (sp4 < 0 || !float.TryParse(rest.Substring(sp4 + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out float factor) || factor <= 0)

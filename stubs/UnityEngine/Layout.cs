@@ -9,7 +9,8 @@ namespace UnityEngine
     // '-' = starts inactive; text goes to the first component with a public settable string 'text'; "\n" in text = newline.
     // "Component(field=value,...)" sets public fields of primitive, string or enum type (no spaces) before the object wakes; a field
     // holding an object (GameObject, Transform, a component) takes the path of an object under this one (Transform.Find; a leading
-    // ".." is the parent), bound once the whole layout is built, as a prefab's serialized reference. "Transform(localScale=X;Y;Z)" sets its scale.
+    // ".." is the parent), bound once the whole layout is built, as a prefab's serialized reference.
+    // "Transform(localScale=X;Y;Z)" sets the object's scale.
     internal static class Layout
     {
         internal static List<GameObject> Build(string source, string origin, bool intoScene)
