@@ -23,21 +23,25 @@ public static class EventColosseumJobs
                 "click Okbtn", "wait 1", "show LabelSystem", "click AWARDBTN", "click ArenabPopup/Type3", "click ArenabPopup/OkBtn", "wait 1", "show VMAlarmPopup",
                 "show lb_UICoin", "show lb_UIPoint", "click VLargePopupBtn2", "wait 1", "click ARENATabbtn2", "click Sprite (arrow01)", "click Sprite (arrow01)",
                 "click ApplyBtn", "show VMMsgPopup", "click Okbtn", "wait 1", "show StatUP1", "show UI_ARENA_HAVEPOINT", "click ARENATabbtn3",
+                "click GoldChangeBtn", "click Type3", "show CheckBtn", "click ArenaPopup/CloseBtn",
                 "click NomalChangeBtn", "show VMMsgPopup", "click Okbtn", "wait 1", "show VMAlarmPopup"));
-            Assert.Contains("lb_MsgText \"You need more ranking points for a reward (you have 0).\"", o[^40]);
-            Assert.Contains("UI_TIGER_ARENA_TODAY_CAN_CHALLENGE \"Challenges left today: 5\"", o[^38]);
-            Assert.Contains("PlayName \"Aldo\"", o[^38]);
-            Assert.Contains("BattlePlayerName2 \"Aldo\"", o[^35]);
-            Assert.Contains("lb_MsgText \"Clear the waiting time for 10 gold?\"", o[^28]);
-            Assert.Contains("UI_TIGER_ARENA_TODAY_CAN_CHALLENGE \"Challenges left today: 4\"", o[^25]);
-            Assert.Contains("UI_TIGER_ARENA_MYRANKING_DESP7 \"Next challenge in 00:00:00\"", o[^25]);
-            Assert.Contains("UI_TIGER_ARENA_MYRANKING_DESP8 \"Ranking points: 10\"", o[^25]);
-            Assert.Contains("100 colosseum points\"", o[^20]);
-            Assert.Contains("lb_UICoin \"510,000\"", o[^19]);
-            Assert.Contains("lb_UIPoint \"9,980\"", o[^18]);   // 10 gold for the wait, 10 for the doubled reward
-            Assert.Contains("lb_MsgText \"Spend 4 colosseum points? (you have 100)\"", o[^11]);
-            Assert.Contains("UI_HERO_ATK_ACCRUEPOINT \"2\"", o[^8]);
-            Assert.Contains("UI_ARENA_HAVEPOINT \"Your colosseum points: 96\"", o[^7]);
+            Assert.Contains("lb_MsgText \"You need more ranking points for a reward (you have 0).\"", o[^44]);
+            Assert.Contains("UI_TIGER_ARENA_TODAY_CAN_CHALLENGE \"Challenges left today: 5\"", o[^42]);
+            Assert.Contains("PlayName \"Aldo\"", o[^42]);
+            Assert.Contains("BattlePlayerName2 \"Aldo\"", o[^39]);
+            Assert.Contains("lb_MsgText \"Clear the waiting time for 10 gold?\"", o[^32]);
+            Assert.Contains("UI_TIGER_ARENA_TODAY_CAN_CHALLENGE \"Challenges left today: 4\"", o[^29]);
+            Assert.Contains("UI_TIGER_ARENA_MYRANKING_DESP7 \"Next challenge in 00:00:00\"", o[^29]);
+            Assert.Contains("UI_TIGER_ARENA_MYRANKING_DESP8 \"Ranking points: 10\"", o[^29]);
+            Assert.Contains("100 colosseum points\"", o[^24]);
+            Assert.Contains("lb_UICoin \"510,000\"", o[^23]);
+            Assert.Contains("lb_UIPoint \"9,980\"", o[^22]);   // 10 gold for the wait, 10 for the doubled reward
+            Assert.Contains("lb_MsgText \"Spend 4 colosseum points? (you have 100)\"", o[^15]);
+            Assert.Contains("UI_HERO_ATK_ACCRUEPOINT \"2\"", o[^12]);
+            Assert.Contains("UI_ARENA_HAVEPOINT \"Your colosseum points: 96\"", o[^11]);
+            Assert.Contains("Type1 unchecked (button)", o[^7]);
+            Assert.Contains("Type2 unchecked (button)", o[^7]);
+            Assert.Contains("Type3 checked (button)", o[^7]);
             Assert.Contains("lb_MsgText \"Return the points for 2 colosseum points?\"", o[^4]);
             Assert.Contains("lb_AlarmMsg \"+2 colosseum points\"", o[^1]);
             o = game.Run(Start.NextStart.Then("click ServerBtn1", "click Okbtn", "wait 3", "click SeasonPopup/CloseBtn").Then(OpenColosseum).Then(
