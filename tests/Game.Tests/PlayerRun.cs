@@ -16,8 +16,13 @@ sealed class PlayerRun : IDisposable
     // beginners: the server's new characters start as the game makes them (level 1, before the tutorial: Server.Beginners).
     // veterans: they start far on (seed.json's "Veteran": level 70, every feature open).
     // gameMaster: the account (e-mail) that logs in as a game master (Server.GameMaster).
+    // The server's event clock starts at 12:00 UTC, hours away from the events' moments, so that the time of day a test runs at
+    // opens or closes no event in it (a test moves that clock on with Clock).
     public PlayerRun(bool beginners = false, bool veterans = false, string gameMaster = null)
-    { server.Beginners = beginners; server.Veterans = veterans; server.GameMaster = gameMaster; server.Start(0, 0); }
+    {
+        server.Beginners = beginners; server.Veterans = veterans; server.GameMaster = gameMaster; server.Start(0, 0);
+        ClockIs(TimeSpan.FromHours(12));
+    }
 
     public List<string> Run(string[] settings, params string[] commands) => Run(settings, commands, null);
 
