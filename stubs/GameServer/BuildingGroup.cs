@@ -15,9 +15,10 @@ namespace GameServer
         {
             if (cmd == "Building.BUY" || cmd == "Building.FREE") { Conscription(s, cmd, p); return; }
             if (cmd != "Building.UPGRADE") return;
-            // {i B1 building, d B2 the build-queue slot the time goes to (0: a new slot)}: the level goes up by one, its coins are
+            // {i B1 building, d B2 the build-queue slot the client names (0: a new slot)}: the level goes up by one, its coins are
             // spent and its minutes (ebuildingdevelopcoin / ebuildingdeveloptime at the current level, at least 1, as VBuildingPopup
-            // shows them) are added to the slot.
+            // shows them) go to a free build slot in turn (its time run out, or a new one while the player has fewer than
+            // MaxDevelopBuildingCount), else to the named one; the slot is busy (IsWait 1) until its time ends.
             var st = zone.StateOf(s);
             int id = p.GetInt("B1");
             if (id < 1 || id > st.Buildings.Length) return;
@@ -29,7 +30,10 @@ namespace GameServer
 
             st.Buildings[id - 1] = level + 1;
             st.Coin -= coin;
-            var w = AddTime(st, BuildType, p.GetDouble("B2"), (long)(minutes * (1 + rate * st.DayBuildingUpgradeCount) * 60_000), now);
+            var slots = st.WaittingTimes.FindAll(x => x.EWaittingTimeTypeID == BuildType);
+            double slot = slots.Find(x => x.EndsAt <= now)?.OwnerWaittingTimeID ?? (slots.Count < st.MaxDevelopBuildingCount ? 0 : p.GetDouble("B2"));
+            var w = AddTime(st, BuildType, slot, (long)(minutes * (1 + rate * st.DayBuildingUpgradeCount) * 60_000), now);
+            w.IsWait = 1;
             st.DayBuildingUpgradeCount++;
 
             var r = new SFSObject();

@@ -37,7 +37,7 @@ namespace GameServer
                     int id = p.GetInt("H1");
                     Port(r, id);
                     int total = holders.Values.Count(g => g > 0 && g == st.OwnerGuildID);
-                    r.PutInt("H4", total); r.PutInt("H5", total - collected.GetValueOrDefault(st.OwnerPlayerID));
+                    r.PutInt("H4", total); r.PutInt("H5", Math.Max(0, total - collected.GetValueOrDefault(st.OwnerPlayerID)));
                     s.SendExt("HARBOR_INFO", r);
                     break;
                 }

@@ -25,14 +25,24 @@ namespace GameServer
             switch (cmd)
             {
                 case "Hero.RESETSTAT": // {d H1, i H2 eheroresetstat idx}: the stats re-rolled to each + the row's MaxIncreaseValue, for
-                    // the player's level x ExploitPN exploit (idx 0) or NeedPoint gold -> HERO_RESETSTAT {H1, H2 exploit, H3 gold}
+                    // a free re-roll while the player has one, else the player's level x ExploitPN exploit (idx 0) or NeedPoint gold; a row
+                    // above the player's VIP level or a cost not held is refused (ERROR) -> HERO_RESETSTAT {H1, H2 exploit, H3 gold, H4 free}
                     var row = zone.Row("eheroresetstat", "idx", p.GetInt("H2"));
                     if (row == null) return;
-                    if (row.Int("idx") == 0) st.Exploit -= st.Level * row.Int("ExploitPN");
-                    else st.Point -= row.Int("NeedPoint");
+                    int exploit = row.Int("idx") == 0 ? st.Level * row.Int("ExploitPN") : 0, gold = row.Int("idx") == 0 ? 0 : row.Int("NeedPoint");
+                    string refused = row.Int("EVIPID") > st.EVIPID ? "ERROR_230004" : st.FreeResetHeroStat > 0 ? null
+                        : exploit > st.Exploit ? "ERROR_210001" : gold > st.Point ? "ERROR_150102" : null;
+                    if (refused != null)
+                    {
+                        r.PutUtfString("Message", refused);
+                        s.SendExt("ERROR", r);
+                        return;
+                    }
+                    if (st.FreeResetHeroStat > 0) st.FreeResetHeroStat--;
+                    else { st.Exploit -= exploit; st.Point -= gold; }
                     int up = row.Int("MaxIncreaseValue");
                     h.NewLeaderShip = h.LeaderShip + up; h.NewBrave = h.Brave + up; h.NewIntellect = h.Intellect + up;
-                    r.PutSFSObject("H1", h.ToSfs()); r.PutInt("H2", st.Exploit); r.PutInt("H3", st.Point);
+                    r.PutSFSObject("H1", h.ToSfs()); r.PutInt("H2", st.Exploit); r.PutInt("H3", st.Point); r.PutInt("H4", st.FreeResetHeroStat);
                     s.SendExt("HERO_RESETSTAT", r);
                     return;
                 case "Hero.CHANGESTAT": // {d H1}: the re-rolled stats kept -> HERO_CHANGESTAT {H1}

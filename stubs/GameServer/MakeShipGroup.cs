@@ -55,9 +55,11 @@ namespace GameServer
                 case "MakeShip.LIST":      // {W1 page} -> W1 the page's rooms, W2 all rooms
                 {
                     var list = new SFSArray();
-                    foreach (var room in rooms.Skip(p.GetInt("W1") * PageSize).Take(PageSize)) list.AddSFSObject(ToSfs(room));
+                    var page = rooms.Skip(p.GetInt("W1") * PageSize).Take(PageSize).ToList();
+                    foreach (var room in page) list.AddSFSObject(ToSfs(room));
                     r.PutSFSArray("W1", list); r.PutInt("W2", rooms.Count);
                     s.SendExt("MAKESHIP_LIST", r);
+                    foreach (var room in page) Count(room, s);   // the listed rooms come without their member counts
                     break;
                 }
                 case "MakeShip.MAKE":      // {W1 ship, W2 level limit, W3 0: the guild's only, W4 mode} -> W1 the new room; NEWROOM to the others
@@ -65,9 +67,10 @@ namespace GameServer
                     var room = new Room
                     {
                         Id = st.OwnerPlayerID, NickName = st.NickName, Ship = p.GetInt("W1"), LimitLevel = p.GetInt("W2"),
-                        GuildId = p.GetInt("W3") == 0 ? st.OwnerGuildID : -1   // rates 0: the room adds none to the ship's
+                        GuildId = p.GetInt("W3") == 0 ? st.OwnerGuildID : -1
                     };
                     room.Members.Add(s); room.Modes[s] = p.GetInt("W4");
+                    Rates(room);
                     rooms.Add(room);
                     r.PutSFSObject("W1", ToSfs(room));
                     s.SendExt("MAKESHIP_MAKE", r);
@@ -87,7 +90,8 @@ namespace GameServer
                     if (room == null) return;
                     var others = room.Members.ToList();
                     room.Members.Add(s); room.Modes[s] = 0;
-                    r.PutDouble("W1", room.Id); r.PutSFSArray("W2", Workers(room)); r.PutInt("W3", room.NormalRate); r.PutInt("W4", room.HighRate);
+                    Rates(room);   // ScJoinRoom takes W3 as the great success rate, W4 as the success rate (ScEnterWorker the other way)
+                    r.PutDouble("W1", room.Id); r.PutSFSArray("W2", Workers(room)); r.PutInt("W3", room.HighRate); r.PutInt("W4", room.NormalRate);
                     s.SendExt("MAKESHIP_JOIN", r);
                     var enter = new SFSObject();
                     enter.PutDouble("W1", room.Id); enter.PutSFSObject("W2", Worker(room, s)); enter.PutInt("W3", room.NormalRate); enter.PutInt("W4", room.HighRate);
@@ -128,14 +132,22 @@ namespace GameServer
             }
         }
 
-        // A member's build: the ship's BaseProductCost paid, one ship sold for its BaseSellCost, its ReceiveExp gained, a build less
-        // today, shipconfig's MakeWaitTime to wait -> MAKESHIP_START.
+        // A member's build: the ship's BaseProductCost paid, one ship sold for its BaseSellCost, its ReceiveExp gained by each hired
+        // shipwright below level 10 (a level up each eshipworkerexp Exp of its level), a build less today, shipconfig's MakeWaitTime
+        // to wait -> MAKESHIP_START.
         void Build(Session m, Room room, long now)
         {
             var st = zone.StateOf(m);
             var w = st.Workshop;
             var ship = zone.Row("eship", "idx", room.Ship);
             int sell = ship?.Int("BaseSellCost") ?? 0;
+            for (int i = 0; i < w.Levels.Length; i++)
+            {
+                if (w.Levels[i] == 0 || w.Levels[i] >= 10) continue;
+                w.Exps[i] += ship?.Int("ReceiveExp") ?? 0;
+                for (int need; w.Levels[i] < 10 && w.Exps[i] >= (need = zone.Row("eshipworkerexp", "idx", w.Levels[i])?.Int("Exp") ?? int.MaxValue); w.Levels[i]++)
+                    w.Exps[i] -= need;
+            }
             int wait = zone.Row("shipconfig", "idx", 1)?.Int("MakeWaitTime") ?? 0;
             st.Coin += sell - (ship?.Int("BaseProductCost") ?? 0);
             w.MakeCount--; w.LastShip = room.Ship; w.WaitEndsAt = now + wait * 1000L;
@@ -151,6 +163,7 @@ namespace GameServer
         void Remove(Room room, Session who, string own, string rest, double playerId)
         {
             room.Members.Remove(who); room.Modes.Remove(who);
+            Rates(room);
             Push(new[] { who }, own, "W1", room.Id);
             var r = new SFSObject();
             r.PutDouble("W1", playerId); r.PutInt("W2", room.NormalRate); r.PutInt("W3", room.HighRate);
@@ -158,11 +171,27 @@ namespace GameServer
             Count(room);
         }
 
-        void Count(Room room)
+        void Count(Room room, Session to = null)
         {
             var r = new SFSObject();
             r.PutDouble("W1", room.Id); r.PutInt("W2", room.Members.Count);
-            foreach (var x in zone.Sessions) x.SendExt("MAKESHIP_MEMBERCOUNT", r);
+            foreach (var x in to != null ? new List<Session> { to } : zone.Sessions) x.SendExt("MAKESHIP_MEMBERCOUNT", r);
+        }
+
+        // The room's chances (VFormShipRoom): each member's shipwright skills add their eshipworkerskilltype Value (1, 3: success;
+        // 2, 4: great success, as DaoUdWorkShop counts them); alone the client adds the ship's own rates, with others the room
+        // sends the sums with them.
+        void Rates(Room room)
+        {
+            var ship = zone.Row("eship", "idx", room.Ship);
+            bool team = room.Members.Count > 1;
+            room.NormalRate = team ? ship?.Int("DefaultSuccessRate") ?? 0 : 0;
+            room.HighRate = team ? ship?.Int("HighSuccessRate") ?? 0 : 0;
+            foreach (int k in room.Members.SelectMany(m => zone.StateOf(m).Workshop.Skills).Where(k => k >= 1 && k <= 4))
+            {
+                int v = zone.Row("eshipworkerskilltype", "idx", k)?.Int("Value") ?? 0;
+                if (k % 2 == 1) room.NormalRate += v; else room.HighRate += v;
+            }
         }
 
         static void Push(IEnumerable<Session> to, string cmd, string key, object value)

@@ -44,6 +44,9 @@ namespace GameServer
                     s.SendExt("INVENTORY_SLOT", slot);
                     break;
                 case "Player.SUSPENSION": AreaTruce.Handle(zone, s, p); break;   // the truce (AreaGroup.cs)
+                case "Player.REVIEW": // the store's review page was opened (VMCity.google_review, City Hall 21): no reward in the data -> PLAYER_GOOGLEREVIEW
+                    s.SendExt("PLAYER_GOOGLEREVIEW", new SFSObject());
+                    break;
                 case "Player.SERVERTIME": // -> P1 the server time (Java ms)
                     var r = new SFSObject();
                     r.PutDouble("P1", PlayerState.Now());

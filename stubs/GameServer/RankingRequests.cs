@@ -17,13 +17,13 @@ namespace GameServer
         static List<PlayerState> Ranking(GameZone zone, int by, int country) => zone.States.Where(x => country == 0 || x.ECountryTypeID == country)
             .OrderByDescending(x => by == 1 ? x.Level : x.Fame).ThenBy(x => x.OwnerPlayerID).ToList();
 
-        static SFSArray Rows(IEnumerable<PlayerState> rows, List<PlayerState> ranking)   // @Ranking: R1..R8
+        static SFSArray Rows(IEnumerable<PlayerState> rows, List<PlayerState> ranking)   // @Ranking: R1..R8 (R4 the guild's name)
         {
             var a = new SFSArray();
             foreach (var x in rows)
             {
                 var o = new SFSObject();
-                o.PutDouble("R1", x.OwnerPlayerID); o.PutInt("R2", x.ECountryTypeID); o.PutUtfString("R3", x.NickName); o.PutUtfString("R4", "");
+                o.PutDouble("R1", x.OwnerPlayerID); o.PutInt("R2", x.ECountryTypeID); o.PutUtfString("R3", x.NickName); o.PutUtfString("R4", x.GuildInfo?.Invoke()?.GetUtfString("G2") ?? "");
                 o.PutInt("R5", x.Level); o.PutInt("R6", x.Fame); o.PutInt("R7", 0); o.PutInt("R8", ranking.IndexOf(x) + 1);
                 a.AddSFSObject(o);
             }

@@ -19,8 +19,8 @@ namespace GameServer
         public void Handle(Session s, string cmd, ISFSObject p)
         {
             if (cmd != "WaittingTime.INIT") return;
-            // {d W1 waiting time}: it ends now. Cost: (int)(rate * whole minutes left) + 1, paid with the type's boost items first,
-            // then gold. -> W1 the id, W2 the gold total, W3 the boost item's id (-1: none used), W4 the items left.
+            // {d W1 waiting time}: it ends now. Cost: (int)(rate * whole minutes left) + 1 (the levy: at least 1 without the + 1, as
+            // the tax tab VTexTab quotes it), paid with the type's boost items first, then gold. -> W1 the id, W2 the gold total, W3 the boost item's id (-1: none used), W4 the items left.
             var st = zone.StateOf(s);
             double id = p.GetDouble("W1");
             var w = st.WaittingTimes.Find(x => x.OwnerWaittingTimeID == id);
@@ -28,7 +28,7 @@ namespace GameServer
             long now = PlayerState.Now();
             int type = w.EWaittingTimeTypeID, seconds = (int)Math.Max(0, (w.EndsAt - now + 999) / 1000);
             double rate = type > 0 && type < Rate.Length ? zone.Row("worldconfig", "idx", 1)?.Num(Rate[type]) ?? 0 : 0;
-            int cost = (int)(rate * (seconds / 60)) + 1;
+            int cost = type == 1 ? Math.Max(1, (int)(rate * (seconds / 60))) : (int)(rate * (seconds / 60)) + 1;
 
             var item = type < BoostItem.Length ? st.Items.Find(i => i.EItemTypeID == 1 && i.EItemID == BoostItem[type] && i.Count > 0) : null;
             int used = item == null ? 0 : Math.Min(item.Count, cost);

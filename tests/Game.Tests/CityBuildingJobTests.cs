@@ -31,17 +31,21 @@ public class CityBuildingJobs
         Assert.Contains("lb_btn4 \"Upgrade\"", o[^1]);
     }
 
+    // Each upgrade takes a free build slot in turn (the seed's build keeps the first); with both slots busy the game offers to
+    // finish the first build instead.
     [Fact]
     public void UpgradingSpendsTheCoinsRaisesTheLevelAndAddsTheTimeToTheBuildQueue()
     {
         using var game = new PlayerRun();
         var o = game.Run(Enter("city@mail.test", "click VBuild0", "click btn4", "wait 1", "show VMSmallPopup", "show VBuild0", "show UICommon",
-            "show lb_timergroup"));
-        Assert.Contains("no active object VMSmallPopup", o[^4]);
-        Assert.Contains("lb_Level \"6\"", o[^3]);
-        Assert.Contains("lb_UILevel \"6\"", o[^2]);
-        Assert.Contains("lb_UICoin \"4,500\"", o[^2]);
-        Assert.Contains("lb_UIWaitingTimeMsg1 \"Building\"\n  lb_UIWaitingTime1 \"14:5", o[^1]);
+            "show lb_timergroup", "click VBuild1-1", "click btn4", "wait 1", "click VBuild0", "click btn4", "show VMMsgPopup"));
+        Assert.Contains("no active object VMSmallPopup", o[^10]);
+        Assert.Contains("lb_Level \"6\"", o[^9]);
+        Assert.Contains("lb_UILevel \"6\"", o[^8]);
+        Assert.Contains("lb_UICoin \"4,500\"", o[^8]);
+        Assert.Contains("lb_UIWaitingTimeMsg1 \"Building\"\n  lb_UIWaitingTime1 \"09:5", o[^7]);
+        Assert.Contains("lb_UIWaitingTimeMsg2 \"Building\"\n  lb_UIWaitingTime2 \"04:5", o[^7]);
+        Assert.Contains("lb_MsgText \"Finish the construction now with 5 Construction Speed-up and ", o[^1]);
     }
 
     [Fact]
@@ -73,11 +77,13 @@ public class CityBuildingJobs
     {
         using var game = new PlayerRun();
         var o = game.Run(Enter("city@mail.test", "click VbtnUIWaiting", "wait 1", "click VBtnUIBuild", "show VMMsgPopup", "click Okbtn", "wait 1",
-            "show WSGrid", "show lb_UIPoint", "click VBtnUIBuild", "show VMMsgPopup"));
-        Assert.Contains("lb_MsgText \"Add a build slot for 100 gold? (Gold: 100)\"", o[^7]);
-        Assert.Contains("VWaitBuildBtn8 (button)\n    lb_Msg \"Can build\"", o[^4]);
-        Assert.Contains("lb_UIPoint \"0\"", o[^3]);
-        Assert.Contains("lb_MsgText \"No more slots can be added.\"", o[^1]);
+            "show WSGrid", "show lb_UIPoint", "click VBtnUIBuild", "show VMMsgPopup", "click Okbtn", "click VBuild0", "click btn4", "wait 1",
+            "click VBuild1-1", "click btn4", "wait 1", "show WSGrid"));
+        Assert.Contains("lb_MsgText \"Add a build slot for 100 gold? (Gold: 100)\"", o[^15]);
+        Assert.Contains("VWaitBuildBtn8 (button)\n    lb_Msg \"Can build\"", o[^12]);
+        Assert.Contains("lb_UIPoint \"0\"", o[^11]);
+        Assert.Contains("lb_MsgText \"No more slots can be added.\"", o[^9]);
+        Assert.Contains("VWaitBuildBtn8 (button)\n    lb_Msg \"Building\"", o[^1]);   // the second upgrade takes the bought slot
     }
 
     [Fact]

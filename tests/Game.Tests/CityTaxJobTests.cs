@@ -73,7 +73,7 @@ public static class CityTaxJobs
             Assert.Contains("lb_MsgText \"29gold to finish now? (Gold: 102)\"", o[^5]);
             Assert.Contains("TaxReceiveBtn (button)", o[^2]);
             Assert.DoesNotContain("TaxReceiveFastBtn", o[^2]);
-            Assert.Contains("lb_UIPoint \"72\"", o[^1]);   // the server charges a whole minute more than the tab quotes (WaittingTimeGroup)
+            Assert.Contains("lb_UIPoint \"73\"", o[^1]);
         }
     }
 

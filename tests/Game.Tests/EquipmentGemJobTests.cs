@@ -46,20 +46,27 @@ public static class EquipmentGemJobs
         static readonly string[] Open = { "click VBuild2-1", "click btn1", "wait 1", "click VLargePopupBtn3", "wait 1" };
 
         // The exploit re-roll (level 70 x 10 = 700 exploit) is refused with the seed's 200; the 20 gold one rolls each stat +8
-        // (eheroresetstat 1: Hero.RESETSTAT), and the rolled stats are kept (Hero.CHANGESTAT).
+        // (eheroresetstat 1: Hero.RESETSTAT), the first time for the free re-roll, and the rolled stats are kept (Hero.CHANGESTAT).
+        // The next one costs its gold; the VIP 1 one is refused at VIP 0.
         [Fact]
         public void StatsAreReRolledForGoldAndKept()
         {
             using var game = new PlayerRun(veterans: true);
             var o = game.Run(Enter("Crescens", Open).Then("click GowupChangeBtn", "show lb_MsgText", "click Okbtn", "click NurtureLvBtn2",
-                "click GowupChangeBtn", "wait 1", "show Tap3", "click GowupREPLACEBtn", "wait 1", "show Tap3"));
+                "click GowupChangeBtn", "wait 1", "show Tap3", "show lb_UIPoint", "click GowupREPLACEBtn", "wait 1", "show Tap3", "click GowupChangeBtn",
+                "wait 1", "show lb_UIPoint", "click NurtureLvBtn3", "click GowupChangeBtn", "wait 1", "show VMMsgPopup", "show lb_UIPoint"));
             Assert.DoesNotContain("error:", string.Join("\n", o));
-            Assert.Contains("\"Not enough exploit.\"", o[^9]);
-            Assert.Contains("lb_ATKvalue \"50+50(max)\"", o[^4]);
-            Assert.Contains("lb_ATKvalueChange \"50+58(max)\"", o[^4]);
-            Assert.Contains("GowupREPLACEBtn (button)", o[^4]);
-            Assert.Contains("lb_ATKvalue \"50+58(max)\"", o[^1]);
-            Assert.Contains("lb_ATKvalueChange \"50+ ?\"", o[^1]);
+            Assert.Contains("\"Not enough exploit.\"", o[^18]);
+            Assert.Contains("UI_GROWUP_HERO_ATTRIBUTE_SEE \"Free re-rolls: 0\"", o[^13]);
+            Assert.Contains("lb_ATKvalue \"50+50(max)\"", o[^13]);
+            Assert.Contains("lb_ATKvalueChange \"50+58(max)\"", o[^13]);
+            Assert.Contains("GowupREPLACEBtn (button)", o[^13]);
+            Assert.Contains("lb_UIPoint \"10,000\"", o[^12]);
+            Assert.Contains("lb_ATKvalue \"50+58(max)\"", o[^9]);
+            Assert.Contains("lb_ATKvalueChange \"50+ ?\"", o[^9]);
+            Assert.Contains("lb_UIPoint \"9,980\"", o[^6]);
+            Assert.Contains("lb_MsgText \"Your VIP level is too low for this.\"", o[^2]);
+            Assert.Contains("lb_UIPoint \"9,980\"", o[^1]);
         }
 
         // Flavius (level 55) is reborn after the confirmation (Hero.REBIRTH): level 1, the next rebirth from level 52.

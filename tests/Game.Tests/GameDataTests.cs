@@ -17,7 +17,7 @@ public class GameDataTests
         Assert.Equal("VBuild0", gd.GetIdxToBuildingData(1).ObjName);
         Assert.Equal(100, gd.GetBuildingUpgradeCoin(1, 1));
         Assert.Equal(50, gd.GetHeroData(1).LeaderShip);
-        Assert.Equal(20, gd.GetCity(1).LevelLimit);
+        Assert.Equal(70, gd.GetCity(1).LevelLimit);
         EngineHost.Reset();
     }
 

@@ -9,7 +9,7 @@ using Xunit;
 public static class GuildRankJobs
 {
     static readonly string[] OpenGuild = { "click VBtnCorps", "wait 1" };
-    static readonly string[] CreateLegio = OpenGuild.Then("click btn2", "type NameInput Legio", "type MessageInput For Rome", "click EmblemBtn5",
+    internal static readonly string[] CreateLegio = OpenGuild.Then("click btn2", "type NameInput Legio", "type MessageInput For Rome", "click EmblemBtn5",
         "click GuildCreateBtn", "wait 2");
     static readonly string[] Again = Start.NextStart.Then("click LastServerBtn1", "click Okbtn", "wait 2", "click SeasonPopup/CloseBtn");
 
@@ -137,12 +137,13 @@ public static class RankingJobs
 
     public class Rankings
     {
-        // Veterans (level 70) of one country: Ann sorts by level within Brutus, finds Hadrian by name, opens his profile and mails him.
+        // Veterans (level 70) of one country: Ann sorts by level within Brutus, finds Hadrian (of the guild Legio) by name, opens his
+        // profile and mails him.
         [Fact]
         public void ThePlayerRankingIsSortedSearchedAndAPlayerShownAndMailed()
         {
             using var game = new PlayerRun(veterans: true);
-            game.Run(City.SignUpAndEnter("hadrian@mail.test", "Hadrian"));
+            game.Run(City.SignUpAndEnter("hadrian@mail.test", "Hadrian").Then(GuildRankJobs.CreateLegio));
             string prefs = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N") + ".prefs");
             try
             {
@@ -150,7 +151,7 @@ public static class RankingJobs
                     "click RankSortBtn", "click JumpRnk2", "wait 1", "click LevelSortBtn", "click JumpLev2", "wait 1", "show Tap1",
                     "type UserNameSortBtn hadrian", "click SearchBtn", "wait 1", "show Slot", "click Slot/RankingBtn1001", "wait 1", "show Tap2",
                     "click MailBtn", "type Input2 Hello", "type Input3 Trade grain?", "click MailSendBtn", "wait 1", "show VMMsgPopup"));
-                Assert.Contains("UserName \"Hadrian\"\n    Fame \"Fame : 50\"", a[^21]);
+                Assert.Contains("UserName \"Hadrian\"\n    Fame \"Fame : 50\"\n    Guild \"Guild:Legio\"", a[^21]);
                 Assert.Contains("UserName \"Ann\"\n    Fame \"Fame : 50\"\n    Guild \"\"\n    Rank \"Your rank: 2\"", a[^21]);
                 Assert.Contains("RankSortBtn (button)\n      Label \"Brutus\"", a[^14]);
                 Assert.Contains("LevelSortBtn (button)\n      Label \"By level\"", a[^14]);

@@ -136,26 +136,33 @@ public static class HeroJobs
             Assert.Contains("lb_UIPoint \"99\"", o[^1]);
         }
 
+        // With the gold spent, a mode that costs gold is refused.
         [Fact]
         public void BuyingATrainingSlotForGold()
         {
             using var game = new PlayerRun();
             var o = game.Run(Enter("Tiro").Then(OpenTraining).Then("click TrainingAddBtn", "show VMMsgPopup", "click Okbtn", "wait 1",
-                "show lb_hiroTrainCnt", "show lb_UIPoint"));
-            Assert.Contains("lb_MsgText \"Add a training slot for 100 gold? (Gold: 100)\"", o[^5]);
-            Assert.Contains("lb_hiroTrainCnt \"0 / 3\"", o[^2]);
+                "show lb_hiroTrainCnt", "show lb_UIPoint").Then(StartTwoHours).Then("click TrainingModeRadioBtn1", "click Okbtn", "wait 1",
+                "show VMMsgPopup", "show lb_hero_tran_type", "show lb_UIPoint"));
+            Assert.Contains("lb_MsgText \"Add a training slot for 100 gold? (Gold: 100)\"", o[^14]);
+            Assert.Contains("lb_hiroTrainCnt \"0 / 3\"", o[^11]);
+            Assert.Contains("lb_UIPoint \"0\"", o[^10]);
+            Assert.Contains("lb_MsgText \"Not enough gold. Buy gold?\"", o[^3]);
+            Assert.Contains("lb_hero_tran_type \"Mode: normal\"", o[^2]);
             Assert.Contains("lb_UIPoint \"0\"", o[^1]);
         }
 
-        // A minute's training: when the time left reaches 0 the game asks for the hero's state (Hero.CHECK), which ends it.
+        // A minute's training: when the time left reaches 0 the game asks for the hero's state (Hero.CHECK), which ends it. The minute
+        // gave (60 + 60 + 60) x 1 / 60 experience (etrainingexp level 1 of buildings 4, 24, 25).
         [Fact]
         public void WhenTheTimeIsUpTheStateCheckEndsTheTraining()
         {
             using var game = new PlayerRun();
             var o = game.Run(Enter("Tiro").Then(OpenTraining).Then("click TrainingStartButton", "wait 1", "show HeroSelectBtn1", "wait 62",
-                "show TrainingTap(Clone)/Tap1"));
-            Assert.Contains("lb_TrainingType \"Training\"", o[^3]);
-            Assert.Contains("lb_hiroTrainCnt \"0 / 2\"\n  HeroSelectBtn1 (button)\n    lb_HeroName \"Marcus\"\n    lb_TrainingType \"\"", o[^1]);
+                "show TrainingTap(Clone)/Tap1", "show lb_TrainingHeroNeedPer"));
+            Assert.Contains("lb_TrainingType \"Training\"", o[^4]);
+            Assert.Contains("lb_hiroTrainCnt \"0 / 2\"\n  HeroSelectBtn1 (button)\n    lb_HeroName \"Marcus\"\n    lb_TrainingType \"\"", o[^2]);
+            Assert.Contains("lb_TrainingHeroNeedPer \"3\"", o[^1]);
         }
     }
 }

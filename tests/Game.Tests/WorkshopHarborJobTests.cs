@@ -30,17 +30,21 @@ public static class WorkshopHarborJobs
             Assert.Contains("lb_Name \"Sailmaker\"", o[^1]);
         }
 
+        // Meeting Carpenter too completes the easy mission (eartisanevent 1: level 70 x 100 coins), which pays on top of the visit.
         [Fact]
         public void VisitingTheCheckedArtisanGivesCoinsAndListsTheMeeting()
         {
             using var game = new PlayerRun(veterans: true);
             var o = game.Run(City.SignUpAndEnter("art@mail.test", "Fabia").Then(OpenVisits).Then("click SelectVisit2", "click VisitBtn",
-                "wait 1", "show VMAlarmPopup", "show Visit", "show Meet", "show lb_UICoin"));
-            Assert.Contains("lb_AlarmMsg \"The artisan gave you 1400 coins.\"", o[^4]);
-            Assert.Contains("\"Visits left today: 4\"", o[^3]);
-            Assert.Matches("SelectVisit2 checked \\(button\\)\\s*spArtisan sprite artisan_2\\s*lb_Name \"Ropemaker\"\\s*spVisited", o[^3]);
-            Assert.Matches("MeetArtistGO01 \\(button\\)\\s*spArtisan sprite artisan_2\\s*lb_Name \"Ropemaker\"", o[^2]);
-            Assert.Contains("lb_UICoin \"501,400\"", o[^1]);
+                "wait 1", "show VMAlarmPopup", "show Visit", "show Meet", "show lb_UICoin", "click SelectVisit1", "click VisitBtn", "wait 1",
+                "show VMAlarmPopup", "show lb_UICoin"));
+            Assert.Contains("lb_AlarmMsg \"The artisan gave you 1400 coins.\"", o[^9]);
+            Assert.Contains("\"Visits left today: 4\"", o[^8]);
+            Assert.Matches("SelectVisit2 checked \\(button\\)\\s*spArtisan sprite artisan_2\\s*lb_Name \"Ropemaker\"\\s*spVisited", o[^8]);
+            Assert.Matches("MeetArtistGO01 \\(button\\)\\s*spArtisan sprite artisan_2\\s*lb_Name \"Ropemaker\"", o[^7]);
+            Assert.Contains("lb_UICoin \"501,400\"", o[^6]);
+            Assert.Contains("lb_AlarmMsg \"Mission complete: 7000 coins.\"", o[^2]);
+            Assert.Contains("lb_UICoin \"509,800\"", o[^1]);
         }
 
         [Fact]
@@ -119,17 +123,19 @@ public static class WorkshopHarborJobs
             using var game = new PlayerRun(veterans: true);
             var o = game.Run(City.SignUpAndEnter("yard@mail.test", "Nerva").Then(OpenShipyard).Then("click BtnShipList3",
                 "show UI_SHIPBUILDING_SHIP_DETAIL_1", "click ShipBuildingBtn", "wait 1", "show Team", "click StartBtn", "wait 4",
-                "show ResultAnimation", "show lb_UICoin", "show Basic", "wait 2.5", "show ResultAnimation"));
-            Assert.Contains("\"Level 3 ship: costs 300 coins, sells for 450. Success 62%, great success 12%.\"", o[^11]);
-            Assert.Contains("UI_SHIPBUILDING_START_MEMBER_NAME1 \"Nerva\"", o[^8]);
-            Assert.Contains("StartBtn (button)", o[^8]);
-            Assert.Contains("UI_SHIPBUILDING_CARTOON_AWARD_NUM \"1 ship(s) built\"", o[^5]);
-            Assert.Contains("UI_SHIPBUILDING_CARTOON_MONEY \"450 coins\"", o[^5]);
-            Assert.Contains("lb_UICoin \"500,150\"", o[^4]);
-            Assert.Contains("UI_SHIPBUILDING_INFO2 \"Builds left today: 9/10\"", o[^3]);
-            Assert.Matches("UI_SHIPBUILDING_CD \"Next build in 00:09:5\\d\"", o[^3]);
-            Assert.Contains("UI_SHIPBUILDING_SHIP_BTN_BUILD \"Speed up\"", o[^3]);
-            Assert.StartsWith("> show ResultAnimation\nno active object", o[^1]);
+                "show ResultAnimation", "show lb_UICoin", "show Basic", "wait 2.5", "show ResultAnimation", "show Worker02", "show UI_SHIPBUILDING_INFO"));
+            Assert.Contains("\"Level 3 ship: costs 300 coins, sells for 450. Success 62%, great success 12%.\"", o[^13]);
+            Assert.Contains("UI_SHIPBUILDING_START_MEMBER_NAME1 \"Nerva\"", o[^10]);
+            Assert.Contains("StartBtn (button)", o[^10]);
+            Assert.Contains("UI_SHIPBUILDING_CARTOON_AWARD_NUM \"1 ship(s) built\"", o[^7]);
+            Assert.Contains("UI_SHIPBUILDING_CARTOON_MONEY \"450 coins\"", o[^7]);
+            Assert.Contains("lb_UICoin \"500,150\"", o[^6]);
+            Assert.Contains("UI_SHIPBUILDING_INFO2 \"Builds left today: 9/10\"", o[^5]);
+            Assert.Matches("UI_SHIPBUILDING_CD \"Next build in 00:09:5\\d\"", o[^5]);
+            Assert.Contains("UI_SHIPBUILDING_SHIP_BTN_BUILD \"Speed up\"", o[^5]);
+            Assert.StartsWith("> show ResultAnimation\nno active object", o[^3]);
+            Assert.Contains("lb_Level \"Lv.3\"", o[^2]);   // the ship's 30 experience: the level-2 shipwright past eshipworkerexp's 20
+            Assert.Contains("\"Shipyard level 13: ", o[^1]);
         }
 
         [Fact]
@@ -155,20 +161,23 @@ public static class WorkshopHarborJobs
                 "show Player", "wait 7", "click Player2", "wait 1", "show Player", "click DismissBtn", "wait 1", "show Basic")));
             var otho = Task.Run(() => game.RunOnAnotherDevice(City.SignUpAndEnter("ship@mail.test", "Otho").Then(OpenShipyard).Then(
                 "click ShipTeamBtn", "wait 9", "show RoomList", "click BtnShipRoomList0", "wait 1", "show Team", "wait 7", "click QuitBtn",
-                "wait 1", "show Basic", "wait 4", "click ShipTeamBtn", "wait 1", "click BtnShipRoomList0", "wait 9", "show VMMsgPopup")));
+                "wait 1", "show Basic", "wait 4", "click ShipTeamBtn", "wait 1", "show RoomList", "click BtnShipRoomList0", "wait 9", "show VMMsgPopup")));
             var n = nerva.Result;
             var o = otho.Result;
             Assert.Contains("UI_SHIPBUILDING_TEAM_LATEST \"Ship: Merchant ship\"", n[^15]);
             Assert.Contains("ExpUpbtn1 checked", n[^10]);
             Assert.Contains("UI_SHIPBUILDING_START_MEMBER_NAME2 \"Otho\"", n[^10]);
+            Assert.Contains("\"Success 64%, great success 14%\"", n[^10]);   // the ship's 60/10 and each member's skills' +2/+2
             Assert.DoesNotContain("Otho", n[^8]);
             Assert.DoesNotContain("Otho", n[^4]);
             Assert.Contains("ShipBuildingBtn (button)", n[^1]);
-            Assert.Matches("lb_NickName \"Nerva\"\\s*lb_ShipName \"Merchant ship\"\\s*lb_MemberCount \"1/3\"", o[^14]);
-            Assert.Contains("UI_SHIPBUILDING_START_MEMBER_NAME1 \"Nerva\"", o[^11]);
-            Assert.Contains("QuitBtn (button)", o[^11]);
-            Assert.DoesNotContain("StartBtn", o[^11]);
-            Assert.Contains("ShipBuildingBtn (button)", o[^7]);
+            Assert.Matches("lb_NickName \"Nerva\"\\s*lb_ShipName \"Merchant ship\"\\s*lb_MemberCount \"1/3\"", o[^15]);
+            Assert.Contains("UI_SHIPBUILDING_START_MEMBER_NAME1 \"Nerva\"", o[^12]);
+            Assert.Contains("\"Success 64%, great success 14%\"", o[^12]);
+            Assert.Contains("QuitBtn (button)", o[^12]);
+            Assert.DoesNotContain("StartBtn", o[^12]);
+            Assert.Contains("ShipBuildingBtn (button)", o[^8]);
+            Assert.Contains("lb_MemberCount \"1/3\"", o[^4]);   // the listed room's count, sent after the list
             Assert.Contains("lb_MsgText \"Nerva sent you out of the room.\"", o[^1]);
         }
     }
@@ -203,12 +212,14 @@ public static class WorkshopHarborJobs
             using var game = new PlayerRun(veterans: true);
             var o = game.Run(City.SignUpAndEnter("port@mail.test", "Galba").Then(fight).Then(guild).Then("click VBtnWorld", "wait 1",
                 "click EHARBOR_NAME_1", "wait 1", "click btn6", "wait 1", "show WorldProtPopup", "click btn_VClose", "click EHARBOR_NAME_1", "wait 1",
-                "show UI_PORTWAR_LEFTTIMES", "click btn5", "wait 1", "show VMAlarmPopup", "show lb_UIPoint", "click btn7", "wait 1", "show VMSmallPopup"));
-            Assert.Contains("UI_MSGBOX_PORT_OWER \"Held by: Galba\"", o[^12]);
-            Assert.Contains("\"Collections today: 1/1\"", o[^8]);
-            Assert.Contains("lb_AlarmMsg \"The port sent 140 food, 210 coins, 70 exploit, 70 fame and 10 gold.\"", o[^5]);
-            Assert.Contains("lb_UIPoint \"10,010\"", o[^4]);
-            Assert.StartsWith("> show VMSmallPopup\nno active object", o[^1]);
+                "show UI_PORTWAR_LEFTTIMES", "click btn5", "wait 1", "show VMAlarmPopup", "show lb_UIPoint", "click btn7", "wait 1", "show VMSmallPopup",
+                "click EHARBOR_NAME_1", "wait 1", "show UI_PORTWAR_LEFTTIMES"));
+            Assert.Contains("UI_MSGBOX_PORT_OWER \"Held by: Galba\"", o[^15]);
+            Assert.Contains("\"Collections today: 1/1\"", o[^11]);
+            Assert.Contains("lb_AlarmMsg \"The port sent 140 food, 210 coins, 70 exploit, 70 fame and 10 gold.\"", o[^8]);
+            Assert.Contains("lb_UIPoint \"10,010\"", o[^7]);
+            Assert.StartsWith("> show VMSmallPopup\nno active object", o[^4]);
+            Assert.Contains("\"Collections today: 0/0\"", o[^1]);
         }
     }
 }

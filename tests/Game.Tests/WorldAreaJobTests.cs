@@ -146,16 +146,22 @@ public static class WorldAreaJobs
     {
         static readonly string[] OpenFarms = { "click VBtnLocal", "wait 1", "click AreaMoveBtn2", "wait 1" };
 
+        // Then the mine map (the title's AreaMoveBtn1, level 21+): its first mine is won from its guard and held (the player title
+        // allows one mine).
         [Fact]
         public void TheFarmMapPagesAndShowsASitesInfo()
         {
             using var game = new PlayerRun(veterans: true);
-            var o = game.Run(Enter("Fabia").Then(OpenFarms).Then("show VMResourceProductMap(Clone)", "click NextAreaBtn", "wait 1", "show UITitle",
-                "click VBtnFarm2", "wait 1", "show VMSmallPopup"));
-            Assert.Contains("VBtnFarm16 (button)\n    Background sprite farm01", o[^7]);
-            Assert.Contains("lb_HereArea \"2\"\n  lb_minArea \"1\"\n  lb_MaxArea \"2\"", o[^4]);
-            Assert.Contains("lb_UI_MSGBOX_RES_TITLE \"Farm\"\n    lb_UI_MSGBOX_RES_Level \"Level 1\"", o[^1]);
-            Assert.Contains("lb_UI_MSGBOX_RES_OCCUPY \"Held by: Bandits\"\n    btn1 (button)\n      lb_Resbtn1Name \"Occupy\"", o[^1]);
+            var o = game.Run(Enter("Fabia").Then(Area.HeroInFormation).Then(OpenFarms).Then("show VMResourceProductMap(Clone)", "click NextAreaBtn",
+                "wait 1", "show UITitle", "click VBtnFarm2", "wait 1", "show VMSmallPopup", "click btn_VClose", "click AreaMoveBtn1", "wait 1",
+                "click MineBtn(Clone)", "wait 1", "click btn1", "wait 3", "click BattleSkipBtn", "wait 2", "click BattleOutBtn", "wait 2",
+                "click MineBtn(Clone)", "wait 1", "show VMSmallPopup"));
+            Assert.Contains("VBtnFarm16 (button)\n    Background sprite farm01", o[^21]);
+            Assert.Contains("lb_HereArea \"2\"\n  lb_minArea \"1\"\n  lb_MaxArea \"2\"", o[^18]);
+            Assert.Contains("lb_UI_MSGBOX_RES_TITLE \"Farm\"\n    lb_UI_MSGBOX_RES_Level \"Level 1\"", o[^15]);
+            Assert.Contains("lb_UI_MSGBOX_RES_OCCUPY \"Held by: Bandits\"\n    btn1 (button)\n      lb_Resbtn1Name \"Occupy\"", o[^15]);
+            Assert.Contains("lb_UI_MSGBOX_RES_TITLE \"Mine\"", o[^1]);
+            Assert.Contains("lb_UI_MSGBOX_RES_OCCUPY \"Held by: Fabia\"\n    btn1 (button)\n      lb_Resbtn1Name \"Give up\"", o[^1]);
         }
 
         [Fact]
