@@ -44,7 +44,8 @@ public class BootJobs
     {
         using var game = new PlayerRun();
         var o = game.Run(new[] { "--system-language", "Korean" }, Start.Boot, "show TermsPopup(Clone)", "click TermsConfirmBtn",
-            "click CheckTerms1", "click TermsConfirmBtn", "click CheckTerms2", "click TermsConfirmBtn", "show");
+            "click CheckTerms1", "click TermsConfirmBtn", "click CheckTerms2", "click TermsConfirmBtn", "show",
+            Start.EmailLogIn, "click Connection", "show VMMsgPopup");
         Assert.Contains("CheckTerms1 unchecked", o[1]);
         Assert.Contains("TermsConfirmBtn (button off)", o[1]);
         Assert.Contains("게임 이용약관", o[1]);
@@ -52,6 +53,7 @@ public class BootJobs
         Assert.Contains("has its collider disabled", o[4]);
         Assert.Contains("clicked Panel/TermsPopup(Clone)/Button/TermsConfirmBtn", o[6]);
         Assert.DoesNotContain("TermsPopup", o[7]);
+        Assert.Contains("lb_MsgText \"Enter your e-mail address.\"", o[10]);
     }
 
     [Fact]
@@ -59,9 +61,11 @@ public class BootJobs
     {
         using var game = new PlayerRun();
         var o = game.Run(Start.Boot, "click LanguageBtn/Language", "click Language09", "show SelectLanguagePopup(Clone)",
-            Start.CloseLanguages, Start.EmailLogIn, "click Connection", "show VMMsgPopup");
+            Start.CloseLanguages, Start.EmailLogIn, "click Connection", "show VMMsgPopup",
+            "click Okbtn", "click Language/text", "click LanguageBtn/Language", "click Language05", Start.CloseLanguages, "click Connection", "show VMMsgPopup");
         Assert.Contains("Language sprite language_select_09", o[3]);
         Assert.Contains("lb_MsgText \"이메일 주소를 입력해 주세요.\"", o[7]);
+        Assert.Contains("lb_MsgText \"Enter your e-mail address.\"", o[^1]);
     }
 
     [Fact]
