@@ -1,19 +1,35 @@
+using System.Linq;
 using Xunit;
 
 // The tutorial's jobs (notes/jobs.md 2.U) and the event and system jobs of 2.S/2.V, from the start in the Player.
 public class TutorialJobs
 {
     // A level-1 player who turned the tutorial down and then raised the city hall to level 2 finds, on the next start, the
-    // tutorial's blinking hints on the battle and coin buttons (VMController.Start: the tutorial stage moves to 100000).
+    // tutorial's blinking hints on the battle and coin buttons (VMController.Start: the tutorial stage moves to 100000). Raising the
+    // City Hall on opens its steps (NetReciveBuilding): at level 3 the province and its areas, at 10 two texts, at 11 the research.
     [Fact]
     public void TheNextStartAtLevelTwoBlinksOnTheBattleAndCoinButtons()
     {
         using var game = new PlayerRun(beginners: true);
         game.Run(City.SignUpAndEnter("blink@mail.test", "Blink").Then("click CancelBtn", "click VBuild0", "click btn4", "wait 1"));
-        var o = game.Run(Start.NextStart.Then("click LastServerBtn1", "click Okbtn", "wait 2", "show lb_UILevel", "show VBtBattle", "show VCoin"));
-        Assert.Contains("lb_UILevel \"2\"", o[^3]);
-        Assert.Contains("tutoani04(Clone)\n    2 sprite\n    4 sprite\n", o[^2]);   // parts 1, 3, 5, 6 and the pointer hidden
-        Assert.Contains("tutoani04(Clone)\n    1 sprite", o[^1]);
+        string[] upgrade = { "click VBuild0", "click btn4", "wait 0.5", "pause 600", "wait 2" }, rise = [.. upgrade[..4], "wait 0.5"], tap = { "click tutoBoxCollider", "wait 2" };
+        var o = game.Run(Start.NextStart.Then("click LastServerBtn1", "click Okbtn", "wait 2", "show lb_UILevel", "show VBtBattle", "show VCoin")
+            .Then(upgrade).Then("show TutorialLabel").Then(tap).Then(tap).Then("click VBtnLocal", "wait 2").Then(tap).Then(tap)
+            .Then("click BackAreaBtn", "wait 2").Then(tap).Then("click Sprite (areatitledeco)", "click ConfirmBtn", "wait 2").Then(tap)
+            .Then("click VBtnLocal", "wait 1").Then(Enumerable.Repeat(rise, 7).SelectMany(c => c).ToArray()).Then("wait 1", "show TutorialPopup")
+            .Then(tap).Then(tap).Then("click VBuild0", "click btn1", "wait 1", "click TaxReceiveBtn", "wait 1", "click LargePopupButtons/CloseBtn")
+            .Then(upgrade).Then("show TutorialLabel").Then(tap).Then("click VBuild6", "wait 2").Then(tap).Then("click btn2", "wait 2").Then(tap)
+            .Then(tap).Then("click lb_skillType3", "wait 2").Then(tap).Then("click lb_skillType2", "click lb_skillType2", "wait 2").Then(tap)
+            .Then("click LargePopupButtons/CloseBtn", "show"));
+        Assert.Contains("lb_UILevel \"2\"", o[6]);
+        Assert.Contains("tutoani04(Clone)\n    2 sprite\n    4 sprite\n", o[7]);   // parts 1, 3, 5, 6 and the pointer hidden
+        Assert.Contains("tutoani04(Clone)\n    1 sprite", o[8]);
+        Assert.Contains("TutorialLabel \"Your city hall is level 3: the provinces open to you.\"", o[14]);
+        Assert.Contains("TutoTitle \"Upgrade tips\"\n    TutorialLabel \"Your city hall is level 10.\"", o[72]);
+        Assert.Contains("TutorialLabel \"City hall level 11: the laboratory's research awaits.\"", o[88]);
+        Assert.DoesNotContain("TutorialPopup", o[^1]);
+        Assert.DoesNotContain("tutoBoxCollider", o[^1]);
+        Assert.DoesNotContain("error:", string.Concat(o));
     }
 
     // The tutorial started from its offer: its text types itself out (a tap or the back key shows it all at once), then each text
