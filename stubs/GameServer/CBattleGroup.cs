@@ -59,7 +59,7 @@ namespace GameServer
                     // {d Cb1 room} -> CBATTLE_JOINROOM {o C1 @Room, a C2 [@User], o C3 @HP, i C4 military command}; the others: CBATTLE_ENTERROOM @User;
                     // a room that is gone -> ERROR ERROR_250901
                     var to = rooms.Find(x => x.Id == p.GetDouble("Cb1"));
-                    if (to == null) { r.PutUtfString("Message", "ERROR_250901"); s.SendExt("ERROR", r); return; }
+                    if (to == null) { s.SendError("ERROR_250901"); return; }
                     if (mine != null) return;
                     foreach (var m in to.Members) m.SendExt("CBATTLE_ENTERROOM", User(st));
                     to.Members.Add(s);

@@ -25,9 +25,7 @@ namespace GameServer
             var to = zone.Sessions.Where(hears).ToList();
             if (type == 4 && system != 0 && to.Count < 2)
             {
-                var e = new SFSObject();
-                e.PutUtfString("Message", "ERROR_CHAT_NOUSER");
-                s.SendExt("ERROR", e);
+                s.SendError("ERROR_CHAT_NOUSER");
                 return;
             }
             var r = new SFSObject();

@@ -38,8 +38,7 @@ namespace GameServer
             // Event.REQUITAL {i E1 type} -> E1 coins after, E2 coins won, E3 type, E4 items added, E5-E7 their types, ids, counts
             if (st.EventReceived[type] || rank == 0 || st.EventPoints[type] < ev.Int(type == 0 ? "RequitalPN" : "RequitalNeedPN"))
             {
-                r.PutUtfString("Message", "ERROR_EVENT_REQUITAL");
-                s.SendExt("ERROR", r);
+                s.SendError("ERROR_EVENT_REQUITAL");
                 return;
             }
             int coins = zone.Row("eeventrequitalpn", "idx", rank)?.Int("Value") ?? 0;

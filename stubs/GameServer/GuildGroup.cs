@@ -115,7 +115,7 @@ namespace GameServer
                 case "Guild.SEARCH": // G1 name -> G1 the guild
                 {
                     var found = guilds.FirstOrDefault(x => string.Equals(x.Name, p.GetUtfString("G1"), StringComparison.OrdinalIgnoreCase));
-                    if (found == null) { Error(s, "ERROR_50101"); return; }
+                    if (found == null) { s.SendError("ERROR_50101"); return; }
                     o.PutSFSObject("G1", GuildSfs(found));
                     s.SendExt("GUILD_SEARCH", o);
                     return;
@@ -271,13 +271,6 @@ namespace GameServer
                     s.SendExt("GUILD_DELETEOPINION", o);
                     return;
             }
-        }
-
-        static void Error(Session s, string message)
-        {
-            var e = new SFSObject();
-            e.PutUtfString("Message", message);
-            s.SendExt("ERROR", e);
         }
     }
 }

@@ -67,12 +67,7 @@ namespace GameServer
                 case "Hero.TYPE": // {d H1, i H2 etrainingtype}: the mode, for its NeedPoint gold (refused without it) -> H1, H2 gold
                     var m = zone.Row("etrainingtype", "idx", p.GetInt("H2"));
                     if (m == null || h.TrainingEndsAt == 0) return;
-                    if (m.Int("NeedPoint") > st.Point)
-                    {
-                        r.PutUtfString("Message", "ERROR_110002");
-                        s.SendExt("ERROR", r);
-                        return;
-                    }
+                    if (m.Int("NeedPoint") > st.Point) { s.SendError("ERROR_110002"); return; }
                     st.Point -= m.Int("NeedPoint");
                     h.ETrainingTypeID = m.Int("idx");
                     r.PutSFSObject("H1", h.ToSfs()); r.PutInt("H2", st.Point);

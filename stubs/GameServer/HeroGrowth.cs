@@ -32,12 +32,7 @@ namespace GameServer
                     int exploit = row.Int("idx") == 0 ? st.Level * row.Int("ExploitPN") : 0, gold = row.Int("idx") == 0 ? 0 : row.Int("NeedPoint");
                     string refused = row.Int("EVIPID") > st.EVIPID ? "ERROR_230004" : st.FreeResetHeroStat > 0 ? null
                         : exploit > st.Exploit ? "ERROR_210001" : gold > st.Point ? "ERROR_150102" : null;
-                    if (refused != null)
-                    {
-                        r.PutUtfString("Message", refused);
-                        s.SendExt("ERROR", r);
-                        return;
-                    }
+                    if (refused != null) { s.SendError(refused); return; }
                     if (st.FreeResetHeroStat > 0) st.FreeResetHeroStat--;
                     else { st.Exploit -= exploit; st.Point -= gold; }
                     int up = row.Int("MaxIncreaseValue");

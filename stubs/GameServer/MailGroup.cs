@@ -110,7 +110,7 @@ namespace GameServer
                     double guild = zone.StateOf(s).OwnerGuildID;
                     if (p.GetBool("M4")) to.AddRange(zone.States.Where(x => x.OwnerGuildID == guild).Select(x => zone.Server.Accounts.ByNick(x.NickName)).Where(c => c != null));
                     else if (zone.Server.Accounts.ByNick(p.GetUtfString("M1")) is Character c) to.Add(c);
-                    if (to.Count == 0) { r.PutUtfString("Message", "ERROR_MAIL_NOUSER"); s.SendExt("ERROR", r); break; }
+                    if (to.Count == 0) { s.SendError("ERROR_MAIL_NOUSER"); break; }
                     double now = PlayerState.Now();
                     Mail New(int owner, string receiver) => new Mail { Id = nextId++, Owner = owner, Sender = me, Time = now, Title = p.GetUtfString("M2"),
                         Contents = p.GetUtfString("M3"), ReceiverNick = receiver, SenderNick = s.Character.NickName };

@@ -156,6 +156,14 @@ namespace GameServer
             Send(m);
         }
 
+        // A request refused: ERROR {Message: the text key the client shows}.
+        internal void SendError(string message)
+        {
+            var e = new SFSObject();
+            e.PutUtfString("Message", message);
+            SendExt("ERROR", e);
+        }
+
         static SFSObject Msg(string e) { var m = new SFSObject(); m.PutUtfString("e", e); return m; }
 
         void Send(ISFSObject m)

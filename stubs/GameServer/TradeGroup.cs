@@ -40,7 +40,7 @@ namespace GameServer
                     // one already out -> ERROR ERROR_130002
                     var to = zone.States.FirstOrDefault(x => x.OwnerPlayerID == p.GetDouble("T1"));
                     if (to == null) return;
-                    if (sent != null) { r.PutUtfString("Message", "ERROR_130002"); s.SendExt("ERROR", r); return; }
+                    if (sent != null) { s.SendError("ERROR_130002"); return; }
                     var n = new Caravan { Id = nextId++, From = st, To = to, Profit = Profit() };
                     caravans.Add(n);
                     r.PutSFSObject("T1", Dealer(n, to));
@@ -56,7 +56,7 @@ namespace GameServer
                     break;
                 case "Trade.RACCEPT": // {d T1 id} -> TRADE_RACCEPT T1 id, T2 receipts left, T3 coins; sender: TRADE_SACCEPT T1 id, T2 sendings left, T3 coins;
                     // not waiting (any more) -> ERROR ERROR_130003
-                    if (got == null) { r.PutUtfString("Message", "ERROR_130003"); s.SendExt("ERROR", r); return; }
+                    if (got == null) { s.SendError("ERROR_130003"); return; }
                     caravans.Remove(got);
                     st.TradeReceiveCount--; st.Coin += got.Profit;
                     got.From.TradeSendCount--; got.From.Coin += got.Profit;

@@ -87,9 +87,9 @@ namespace Player
         public static string Placed(GameObject go)
         {
             float scale = 1f;
-            for (var t = go.transform; t != null; t = t.parent) scale *= t.localScale.x;
+            for (var t = go.transform.parent; t != null; t = t.parent) scale *= t.localScale.x;
             var p = go.transform.position;
-            return string.Format(CultureInfo.InvariantCulture, "it is now at ({0:0.###}, {1:0.###}), scale {2:0.###}", p.x, p.y, scale / go.transform.localScale.x);
+            return string.Format(CultureInfo.InvariantCulture, "it is now at ({0:0.###}, {1:0.###}), scale {2:0.###}", p.x, p.y, scale);
         }
 
         public static string PathOf(GameObject go)
