@@ -38,15 +38,15 @@ public static class ColonyJobs
         {
             using var game = new PlayerRun(veterans: true);
             var o = game.Run(Enter("Cato").Then(MoveTo5).Then("show UIColonyLeftBottom", "click BtnColony_5", "wait 1", "click btn2",
-                "show lb_MsgText", "click Okbtn", "wait 1", "show btn2", "click btn1", "wait 1", "show GetSelectPopup", "click GENERALBtn", "click GetSelectPopup/OkBtn",
-                "wait 1", "show VMAlarmPopup"));
-            Assert.Contains("\"Next move in 00:09:59\"", o[^15]);
-            Assert.Contains("\"Scan this colony for 10 gold? (You have 10000 gold.)\"", o[^11]);
-            Assert.Contains("lb_btn2 \"00:04:59\"", o[^8]);
-            // eplundertype 2 (SPENDSECONDBtn) costs 20 gold, 3 (SPENDFIRSTBtn) 50.
-            Assert.Contains("SPENDFIRSTBtn unchecked (button)\n    UI_SETTLEMENT_TEAM_GET_GENERAL_SPENDSECOND \"Plunder most (50 gold)\"", o[^5]);
-            Assert.Contains("SPENDSECONDBtn unchecked (button)\n    UI_SETTLEMENT_TEAM_GET_GENERAL_SPENDFIRST \"Plunder more (20 gold)\"", o[^5]);
-            Assert.Contains("\"Plunder done!\\nCoins +2000\\nConstruction Speed-up x1\\nExploit +200\\n\"", o[^1]);
+                "show lb_MsgText", "click Okbtn", "wait 1", "show btn2", "click btn1", "wait 1", "click SPENDSECONDBtn", "click SPENDFIRSTBtn",
+                "show GetSelectPopup", "click GetSelectPopup/OkBtn", "wait 1", "show VMAlarmPopup"));
+            Assert.Contains("\"Next move in 00:09:59\"", o[^16]);
+            Assert.Contains("\"Scan this colony for 10 gold? (You have 10000 gold.)\"", o[^12]);
+            Assert.Contains("lb_btn2 \"00:04:59\"", o[^9]);
+            // eplundertype 2 (SPENDSECONDBtn) costs 20 gold, 3 (SPENDFIRSTBtn) 50: one radio group, the last ticked is taken.
+            Assert.Contains("SPENDFIRSTBtn checked (button)\n    UI_SETTLEMENT_TEAM_GET_GENERAL_SPENDSECOND \"Plunder most (50 gold)\"", o[^4]);
+            Assert.Contains("SPENDSECONDBtn unchecked (button)\n    UI_SETTLEMENT_TEAM_GET_GENERAL_SPENDFIRST \"Plunder more (20 gold)\"", o[^4]);
+            Assert.Contains("\"Plunder done!\\nCoins +4000\\nConstruction Speed-up x1\\nExploit +400\\nConstruction Speed-up x1\"", o[^1]);   // 200%, 1 item 1005
         }
 
         // The move wait takes a cart each 100 s left (600 s: 6 carts); with 5 the cart shop (large popup 44) opens, one is bought, the
@@ -95,7 +95,7 @@ public static class ColonyJobs
                 "show VMAlarmPopup", "click VMLargePopup/LargePopupButtons/CloseBtn", "click VBtnColonyShop", "wait 1", "click StorageItemDownBtn",
                 "show lb_MsgText", "click Okbtn", "wait 1", "show ColonyStoreTap(Clone)", "show UIColonyLeft"));
             Assert.Contains("UserName \"Cato\"\n  UserLevel \"70\"\n  UserPoint \"0\"\n  UserRank \"1\"", o[^14]);
-            Assert.Contains("\"Your rank: 1\"", o[^13]);
+            Assert.Contains("UI_SETTLEMENT_TEAM_RANKING_MYRANKING3 \"Rank 1\"", o[^13]);
             Assert.Contains("\"Medals +100, Small explosives +3, Construction Speed-up + 1\"", o[^10]);
             Assert.Contains("\"Trade 50 medals for this?\"", o[^5]);
             Assert.Contains("lb_UI_SETTLEMENT_BUY_TOKEN1_TODAY \"Today: 4/5\"", o[^2]);
