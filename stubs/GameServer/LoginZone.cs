@@ -20,7 +20,7 @@ namespace GameServer
             "Maintenance every Thursday from 04:00 to 06:00 (server time).",
         };
 
-        internal const string WebNotice = "http://notice.gameservice.example/event.html";   // `wn_a`: the web notice VChannelSelect opens after log-in
+        internal const string WebNotice = "http://notice.gameservice.example/event.html";   // `wn_a`: the web notice VChannelSelect opens after log-in and sign-up
 
         readonly Server server;
         internal LoginZone(Server server) { this.server = server; }
@@ -49,6 +49,7 @@ namespace GameServer
                         d.PutSFSArray("channelinfo", Channels());
                         d.PutInt("MergeDestinationChannel", MergeDestinationChannel);
                         d.PutUtfStringArray("noti", Notices);
+                        d.PutUtfString("wn_a", WebNotice);
                     }
                     break;
                 case -1:

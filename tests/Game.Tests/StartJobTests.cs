@@ -56,16 +56,22 @@ public class BootJobs
         Assert.Contains("lb_MsgText \"Enter your e-mail address.\"", o[10]);
     }
 
+    // Korean again, then a sign-up (from the Join button) into the city: its rows without a translation are in English.
     [Fact]
     public void ChoosingALanguageShowsTheNextMessagesInIt()
     {
         using var game = new PlayerRun();
-        var o = game.Run(Start.Boot, "click LanguageBtn/Language", "click Language09", "show SelectLanguagePopup(Clone)",
+        var o = game.Run(new[] { Start.Boot, "click LanguageBtn/Language", "click Language09", "show SelectLanguagePopup(Clone)",
             Start.CloseLanguages, Start.EmailLogIn, "click Connection", "show VMMsgPopup",
-            "click Okbtn", "click Language/text", "click LanguageBtn/Language", "click Language05", Start.CloseLanguages, "click Connection", "show VMMsgPopup");
+            "click Okbtn", "click Language/text", "click LanguageBtn/Language", "click Language05", Start.CloseLanguages, "click Connection", "show VMMsgPopup",
+            "click Okbtn", "click Language/text", "click LanguageBtn/Language", "click Language09", Start.CloseLanguages }
+            .Then(Start.SignUp("kim@mail.test")[3..]).Then(Start.NewCharacter("ServerBtn1", "Kim"))
+            .Then("wait 2", "show SeasonPopup", "click SeasonPopup/CloseBtn", "show FacebookPopup(Clone)"));
         Assert.Contains("Language sprite language_select_09", o[3]);
         Assert.Contains("lb_MsgText \"이메일 주소를 입력해 주세요.\"", o[7]);
-        Assert.Contains("lb_MsgText \"Enter your e-mail address.\"", o[^1]);
+        Assert.Contains("lb_MsgText \"Enter your e-mail address.\"", o[14]);
+        Assert.Contains("UI_SEASON_Title \"Season\"", o[^3]);
+        Assert.Contains("Facebook_label1 \"Connect with Facebook\"", o[^1]);
     }
 
     [Fact]
@@ -193,12 +199,13 @@ public class ServerJobs
         Assert.Contains("PopServerBtn2 (button)", o[^1]);
     }
 
-    // The log-in reply's web notice (wn_a) opens over the server list until "don't show today" is ticked.
+    // The sign-up and log-in replies' web notice (wn_a) opens over the server list until "don't show today" is ticked.
     [Fact]
-    public void TheWebNoticeOpensOnLogInUntilNotTodayIsTicked()
+    public void TheWebNoticeOpensOnSignUpAndLogInUntilNotTodayIsTicked()
     {
         using var game = new PlayerRun();
-        game.Run(Start.SignUp("ann@mail.test"));
+        var up = game.Run(Start.SignUp("ann@mail.test").Then("show WebViewPopup"));
+        Assert.Contains("TodayButton unchecked (button)", up[^1]);
         var o = game.Run(Start.NextStart.Then("show WebViewPopup", "click TodayButton", "click WebViewPopup/Button/End/Close"));
         var next = game.Run(Start.NextStart.Then("show WebViewPopup"));
         Assert.Contains("TodayButton unchecked (button)", o[^3]);
