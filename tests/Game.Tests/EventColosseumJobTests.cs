@@ -93,6 +93,21 @@ public static class EventColosseumJobs
             Assert.Contains("lb_Name \"Pirate Cove\"", o[^1]);   // the army reset opens the winter event on its map, Campania
         }
 
+        // A level 5 character: the winter and autumn battles need level 40; the summer event, open from 20:00 and so at the next
+        // log-in (its button was not there when the footer took its buttons), needs level 30.
+        [Fact]
+        public void BelowTheirLevelsTheEventBattlesStayShut()
+        {
+            using var game = new PlayerRun();
+            var o = game.Run(Enter("Cato").Then("click VBtAreaBattle", "show lb_MsgText", "click Okbtn", "click VBtArousalBattle", "show lb_MsgText",
+                "click Okbtn", PlayerRun.Clock("20:00"), "wait 1"));
+            var next = game.Run(Start.NextStart.Then("click LastServerBtn1", "click Okbtn", "wait 2", "click SeasonPopup/CloseBtn",
+                "click VBtEventBattle", "show lb_MsgText"));
+            Assert.Contains("\"This battle opens at level 40.\"", o[^7]);
+            Assert.Contains("\"This battle opens at level 40.\"", o[^4]);
+            Assert.Contains("\"The event battle opens at level 30.\"", next[^1]);
+        }
+
         [Fact]
         public void TheSummerEventIsJoinedAndACityScannedTakenAndPlunderedBeforeLeaving()
         {

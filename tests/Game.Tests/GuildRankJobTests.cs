@@ -154,7 +154,7 @@ public static class RankingJobs
                     "type UserNameSortBtn hadrian", "click SearchBtn", "wait 1", "show Slot", "click Slot/RankingBtn1001", "wait 1", "show Tap2",
                     "click MailBtn", "type Input2 Hello", "type Input3 Trade grain?", "click MailSendBtn", "wait 1", "show VMMsgPopup"));
                 Assert.Contains("UserName \"Hadrian\"\n    Fame \"Fame : 50\"\n    Guild \"Guild:Legio\"", a[^21]);
-                Assert.Contains("UserName \"Ann\"\n    Fame \"Fame : 50\"\n    Guild \"\"\n    Rank \"Your rank: 2\"", a[^21]);
+                Assert.Contains("UserName \"Ann\"\n    Fame \"Fame : 50\"\n    Guild \"\"\n    Rank \"Rank 2\"", a[^21]);
                 Assert.Contains("RankSortBtn (button)\n      Label \"Brutus\"", a[^14]);
                 Assert.Contains("LevelSortBtn (button)\n      Label \"By level\"", a[^14]);
                 Assert.Contains("UI_SETTLEMENT_TEAM_RANKING_MYRANKING \"My rank: 2\"", a[^14]);
