@@ -1,5 +1,6 @@
 // Stand-in for the game server (game zone): the SBattle.* requests (NetSendSingleBattle): the battle map's NPC armies, their
-// attempt count and attacking one (a normal attack or a storm paid with gold); and the tutorial's first hero (Hero.FIRSTHERO).
+// attempt count and attacking one (a normal attack or a storm paid with gold, a win bringing the army's hero at its chance); and the
+// tutorial's first hero (Hero.FIRSTHERO).
 // Each character's fights per army are counted per server day (UTC), in memory.
 using System;
 using System.Collections.Generic;
@@ -55,7 +56,8 @@ namespace GameServer
             fights[(st.OwnerPlayerID, armyId)] = (PlayerState.Now() / 86_400_000, FightsToday(st, armyId) + 1);
 
             // -> S1 the battle (BattleReplies.Battle), S2 the battle cooldown (@WT), S3 {S1 army, S4 exploit, S5 military command, S6 buff,
-            // S7 storms today, S8 gold; on a win the army's item: SI [@Item], SDI, SII/SIT/SIC the item shown}
+            // S7 storms today, S8 gold; on a win the army's item: SI [@Item], SDI, SII/SIT/SIC the item shown; and its hero (EHeroID, at
+            // the chance DropHeroRate, 0..1), unless the character has it: S3 the hero, ADD_BAR its ehero id}
             var s3 = new SFSObject();
             s3.PutInt("S1", armyId);
             if (f.Result >= 6)
@@ -78,6 +80,12 @@ namespace GameServer
                     si.AddSFSObject(it.ToSfs());
                     s3.PutSFSArray("SI", si); s3.PutDoubleArray("SDI", new double[0]);
                     s3.PutIntArray("SII", new[] { item }); s3.PutIntArray("SIT", new[] { type }); s3.PutIntArray("SIC", new[] { 1 });
+                }
+                int hero = army.Int("EHeroID");
+                if (hero > 0 && st.Heroes.All(h => h.EHeroID != hero) && new Random().NextDouble() < army.Num("DropHeroRate"))
+                {
+                    s3.PutSFSObject("S3", Join(zone, st, hero, st.OwnerPlayerID * 1000 + 100 + hero).ToSfs());
+                    s3.PutInt("ADD_BAR", hero);
                 }
             }
             s3.PutInt("S4", st.Exploit); s3.PutInt("S5", st.MilitaryCommand); s3.PutInt("S6", st.GameBuff);
@@ -122,15 +130,21 @@ namespace GameServer
             var r = new SFSObject();
             if (st.TutorialIndex == 0)
             {
-                var e = zone.Row("ehero", "idx", 1);
-                var h = new PlayerState.Hero { OwnerHeroID = st.OwnerPlayerID * 1000 + 100, EHeroID = 1, Level = 1, SoldierCount = e?.Int("SoldierCount") ?? 0,
-                    LeaderShip = e?.Int("LeaderShip") ?? 0, Brave = e?.Int("Brave") ?? 0, Intellect = e?.Int("Intellect") ?? 0, ESoldierTitleID = e?.Int("ESoldierTitleID") ?? 1 };
-                st.Heroes.Add(h);
                 st.TutorialIndex = 1;
-                r.PutSFSObject("H1", h.ToSfs());
+                r.PutSFSObject("H1", Join(zone, st, 1, st.OwnerPlayerID * 1000 + 100).ToSfs());
             }
             r.PutInt("H2", st.TutorialIndex);
             s.SendExt("HERO_FIRSTHERO", r);
+        }
+
+        // A hero (ehero idx) joins the character at level 1, with its ehero row's soldiers, stats and soldier title.
+        static PlayerState.Hero Join(GameZone zone, PlayerState st, int ehero, double ownerHeroId)
+        {
+            var e = zone.Row("ehero", "idx", ehero);
+            var h = new PlayerState.Hero { OwnerHeroID = ownerHeroId, EHeroID = ehero, Level = 1, SoldierCount = e?.Int("SoldierCount") ?? 0,
+                LeaderShip = e?.Int("LeaderShip") ?? 0, Brave = e?.Int("Brave") ?? 0, Intellect = e?.Int("Intellect") ?? 0, ESoldierTitleID = e?.Int("ESoldierTitleID") ?? 1 };
+            st.Heroes.Add(h);
+            return h;
         }
     }
 }

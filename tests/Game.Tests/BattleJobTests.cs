@@ -3,7 +3,7 @@ using Xunit;
 // The battle map's jobs (notes/jobs.md L, U, G): a new character (seed: heroes Marcus, Lucius, Gaius, 300 soldiers, 100 gold; the
 // formation Wedge empty) puts Lucius (100 soldiers) in its formation, opens the battle map (footer VBtBattle, screen 3: Latium's
 // Bandit Camp, 100 bandits, and Rebel Fort) and fights (screen 4, the playback). A fight's side with at least as many soldiers wins;
-// each side loses as many as the smaller one had.
+// each side loses as many as the smaller one had. The camp's hero, Flavius, joins with the first win.
 public class BattleJobs
 {
     static string[] Enter(string who) => City.SignUpAndEnter(who + "@mail.test", who);
@@ -29,15 +29,21 @@ public class BattleJobs
     {
         using var game = new PlayerRun();
         var o = game.Run(Enter("Sulla").Then(FightBandits).Then("show BattlePlayerName2", "wait 8", "show ResultPopUp", "click BattleOutBtn", "wait 1",
-            "show VMBattleMap(Clone)", "show lb_UIArmy", "show lb_UIPublicly", "click NPCUnitType1(Clone)", "wait 1", "show lb_UI_MSGBOX_NPC_NUMLIMIT"));
-        Assert.Contains("BattlePlayerName2 \"Bandits\"", o[^11]);
-        Assert.Contains("lb_UI_SINGLEBATTLE_RESULT \"Victory\"", o[^9]);
-        Assert.Contains("Lb_MyUnitNumber \"100\"", o[^9]);
-        Assert.Contains("lb_BattleGetItemName \"Construction Speed-up x1\"", o[^9]);
-        Assert.Contains("Flag sprite\n    lb_Name \"Bandit Camp\"", o[^6]);
-        Assert.Contains("lb_UIArmy \"200\"", o[^5]);
-        Assert.Contains("lb_UIPublicly \"220\"", o[^4]);   // the seed's 200 exploit and the popup's "Merit: 20"
-        Assert.Contains("\"Attacks left today: 4\"", o[^1]);
+            "show TutorialPopup", "click tutoBoxCollider", "show tutoBoxCollider",
+            "show VMBattleMap(Clone)", "show lb_UIArmy", "show lb_UIPublicly", "click NPCUnitType1(Clone)", "wait 1", "show lb_UI_MSGBOX_NPC_NUMLIMIT",
+            "back", "click VBtnLocal", "wait 1", "click VBuild2-1", "click btn2", "wait 1", "show GetHeroTap(Clone)/Tap1"));
+        Assert.Contains("BattlePlayerName2 \"Bandits\"", o[^21]);
+        Assert.Contains("lb_UI_SINGLEBATTLE_RESULT \"Victory\"", o[^19]);
+        Assert.Contains("Lb_MyUnitNumber \"100\"", o[^19]);
+        Assert.Contains("lb_BattleGetItemName \"Construction Speed-up x1\"", o[^19]);
+        Assert.Contains("TutorialLabel \"Flavius has joined your army!\"", o[^16]);   // the camp's hero (ebattlearmy EHeroID 7, DropHeroRate 1)
+        Assert.StartsWith("> show tutoBoxCollider\nno active object", o[^14]);
+        Assert.Contains("Flag sprite\n    lb_Name \"Bandit Camp\"", o[^13]);
+        Assert.Contains("lb_UIArmy \"200\"", o[^12]);
+        Assert.Contains("lb_UIPublicly \"220\"", o[^11]);   // the seed's 200 exploit and the popup's "Merit: 20"
+        Assert.Contains("\"Attacks left today: 4\"", o[^8]);
+        Assert.Contains("lb_getheroCnt \"Heroes: 4 / 5\"", o[^1]);
+        Assert.Contains("T1HeroSelectBtn1 checked (button)\n      lb_HeroName \"Flavius\"", o[^1]);
     }
 
     [Fact]
