@@ -1,6 +1,6 @@
 // Stand-in for the game server (game zone): the Harbor.* requests of the world map's ports (NetSendHarbor: VMWorld's port -> the port
 // popup of VWorldPopup: collect, conquer, give up). The ports' holders are kept for the server's life; a member of the holding guild
-// collects once a day for each port the guild holds.
+// collects once a (UTC) day for each port the guild holds.
 // The harbor war (VUIFooter VBtWorldBattle -> the lobby, screen 18, VGuildBattleWaitting -> the playback, screen 19, VGuildBattleStart):
 // the war is over the first port; the first Harbor.JOIN opens it for the port's BattleWaittingTime seconds. The holding guild defends
 // (nobody holds it: the port's guards, eharbornpc), a player of another guild attacks. When the time is up the stand-in fights it
@@ -19,7 +19,7 @@ namespace GameServer
         readonly GameZone zone;
         readonly Dictionary<int, double> holders = new Dictionary<int, double>();        // eharbor idx -> the holding guild
         readonly Dictionary<int, string> names = new Dictionary<int, string>();          // eharbor idx -> who conquered it
-        readonly Dictionary<double, int> collected = new Dictionary<double, int>();     // character -> collections today
+        readonly Dictionary<double, (long Day, int Count)> collected = new Dictionary<double, (long, int)>();   // character -> its collections that day
         sealed class Fighter { public PlayerState St; public int Att, Def; }
         sealed class War { public int Port; public long StartsAt; public List<Fighter> Fighters = new List<Fighter>(); public Timer Timer; }
         War war;
@@ -37,7 +37,7 @@ namespace GameServer
                     int id = p.GetInt("H1");
                     Port(r, id);
                     int total = holders.Values.Count(g => g > 0 && g == st.OwnerGuildID);
-                    r.PutInt("H4", total); r.PutInt("H5", Math.Max(0, total - collected.GetValueOrDefault(st.OwnerPlayerID)));
+                    r.PutInt("H4", total); r.PutInt("H5", Math.Max(0, total - Collected(st)));
                     s.SendExt("HARBOR_INFO", r);
                     break;
                 }
@@ -49,9 +49,9 @@ namespace GameServer
                     int food = (int)(pn * port.Int("FoodPN")), coin = (int)(pn * port.Int("CoinPN")), exploit = (int)(pn * port.Int("ExploitPN"));
                     int fame = (int)(pn * port.Int("FamePN")), gold = port.Int("Point");
                     st.Food += food; st.Coin += coin; st.Exploit += exploit; st.Fame += fame; st.Point += gold;
-                    collected[st.OwnerPlayerID] = collected.GetValueOrDefault(st.OwnerPlayerID) + 1;
+                    collected[st.OwnerPlayerID] = (Today(), Collected(st) + 1);
                     r.PutInt("H1", food); r.PutInt("H2", coin); r.PutInt("H3", exploit); r.PutInt("H4", fame); r.PutInt("H5", gold);
-                    r.PutInt("H6", holders.Values.Count(g => g == st.OwnerGuildID) - collected[st.OwnerPlayerID]);
+                    r.PutInt("H6", holders.Values.Count(g => g == st.OwnerGuildID) - Collected(st));
                     s.SendExt("HARBOR_TRANSPORT", r);
                     break;
                 }
@@ -121,6 +121,10 @@ namespace GameServer
 
         double Holder() => holders.GetValueOrDefault(war.Port);
         int Left() => war == null ? 0 : (int)Math.Max(0, (war.StartsAt - PlayerState.Now() + 999) / 1000);
+
+        // The server's day (UTC) on the events' clock (SEventGroup.Clock), and a character's collections of today.
+        long Today() => ((SEventGroup)zone.GroupOf("SEvent")).Clock / 86_400_000;
+        int Collected(PlayerState st) => collected.TryGetValue(st.OwnerPlayerID, out var c) && c.Day == Today() ? c.Count : 0;
 
         // A side: H1 guild (0 or less: the port's guards, H2 the eharbornpc), H3 name, H4 mark, H5 mark level, H6 level, H7 country,
         // H8 the fighters of that guild.

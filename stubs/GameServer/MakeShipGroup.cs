@@ -166,7 +166,9 @@ namespace GameServer
             Rates(room);
             Push(new[] { who }, own, "W1", room.Id);
             var r = new SFSObject();
-            r.PutDouble("W1", playerId); r.PutInt("W2", room.NormalRate); r.PutInt("W3", room.HighRate);
+            var ship = room.Members.Count == 1 ? zone.Row("eship", "idx", room.Ship) : null;   // the one left: the room prints these as sent
+            r.PutDouble("W1", playerId); r.PutInt("W2", room.NormalRate + (ship?.Int("DefaultSuccessRate") ?? 0));
+            r.PutInt("W3", room.HighRate + (ship?.Int("HighSuccessRate") ?? 0));
             foreach (var m in room.Members) m.SendExt(rest, r);
             Count(room);
         }
@@ -179,8 +181,8 @@ namespace GameServer
         }
 
         // The room's chances (VFormShipRoom): each member's shipwright skills add their eshipworkerskilltype Value (1, 3: success;
-        // 2, 4: great success, as DaoUdWorkShop counts them); alone the client adds the ship's own rates, with others the room
-        // sends the sums with them.
+        // 2, 4: great success, as DaoUdWorkShop counts them); alone the client adds the ship's own rates when the room opens, with
+        // others (and to the one left by EXIT/KICK: Remove) the room sends the sums with them.
         void Rates(Room room)
         {
             var ship = zone.Row("eship", "idx", room.Ship);

@@ -66,8 +66,9 @@ namespace GameServer
                     a.PutDouble("T1", got.Id); a.PutInt("T2", got.From.TradeSendCount); a.PutInt("T3", got.From.Coin);
                     SessionOf(got.From)?.SendExt("TRADE_SACCEPT", a);
                     break;
-                case "Trade.RREFUSE": // {d T1 id} -> TRADE_RREFUSE T1 id; sender: TRADE_SREFUSE T1 id
-                    if (got == null) return;
+                case "Trade.RREFUSE": // {d T1 id} -> TRADE_RREFUSE T1 id; sender: TRADE_SREFUSE T1 id;
+                    // not waiting (any more) -> ERROR ERROR_130003
+                    if (got == null) { s.SendError("ERROR_130003"); return; }
                     caravans.Remove(got);
                     r.PutDouble("T1", got.Id);
                     s.SendExt("TRADE_RREFUSE", r);

@@ -60,7 +60,8 @@ public static class TradeShopJobs
 
         // Cid's caravan and Ann's wait for Bob, whose tab shows Ann's (Trader2); Ann calls hers back (Trade.SCANCEL) and Bob, his tab still
         // on it, accepts a caravan no longer waiting. Ann sends another and finishes it at once for worldconfig ForcingTradePoint (10) gold
-        // (Trade.FORCETRADE): the profit is hers without Bob's answer. A third is refused till the day's reset (ERROR_130001_GL).
+        // (Trade.FORCETRADE): the profit is hers without Bob's answer, who refuses it too late and then sends his own to Cid. A third of
+        // Ann's is refused till the day's reset (ERROR_130001_GL).
         [Fact]
         public void ACaravanIsCalledBackThenAnotherIsFinishedWithGold()
         {
@@ -68,13 +69,19 @@ public static class TradeShopJobs
             game.Run(City.SignUpAndEnter("bob@mail.test", "Bob"));
             game.RunOnAnotherDevice(City.SignUpAndEnter("cid@mail.test", "Cid").Then(SendToBob));
             var bob = Task.Run(() => game.Run(BobAgain("await ann-sent", "wait 2", "click Trader2", "signal bob-on-ann",
-                "await ann-called-back", "click CommerceAgreeBtn", "wait 1", "show VMMsgPopup")));
+                "await ann-called-back", "click CommerceAgreeBtn", "wait 1", "show VMMsgPopup", "click Okbtn", "await ann-sent-again", "wait 2",
+                "click Trader2", "signal bob-on-ann-again", "await ann-finished", "click CommercCancelBtn", "wait 1", "show VMMsgPopup", "click Okbtn",
+                "click LargePopupButtons/CloseBtn", "click VBtnLocal", "wait 1", "click VBtnCastle2", "wait 1", "click btn2", "wait 1", "show VMAlarmPopup")));
             var annSends = Array.ConvertAll(SendToBob, c => c.Replace("VBtnCastle2", "VBtnCastle3"));   // her own castle, the area's third
             var a = game.RunOnAnotherDevice(City.SignUpAndEnter("ann@mail.test", "Ann").Then(annSends).Then("signal ann-sent").Then(OpenTrade).Then(
                 "await bob-on-ann", "click ConquestFreeBtn", "wait 1", "signal ann-called-back", "show Tab3", "click LargePopupButtons/CloseBtn").Then(annSends).Then(OpenTrade).Then(
-                "click TaxCashUseBtn", "show lb_MsgText", "click Okbtn", "wait 1", "show VMAlarmPopup", "show Tab3", "show lb_UICoin", "show lb_UIPoint",
+                "signal ann-sent-again", "await bob-on-ann-again", "click TaxCashUseBtn", "show lb_MsgText", "click Okbtn", "wait 1", "signal ann-finished",
+                "show VMAlarmPopup", "show Tab3", "show lb_UICoin", "show lb_UIPoint",
                 "click LargePopupButtons/CloseBtn", "click VBtnLocal", "wait 1", "click VBtnCastle1", "wait 1", "click btn2", "show lb_MsgText"));
-            Assert.Contains("lb_MsgText \"That caravan is no longer waiting.\"", bob.Result[^1]);
+            var b = bob.Result;
+            Assert.Contains("lb_MsgText \"That caravan is no longer waiting.\"", b[^16]);
+            Assert.Contains("lb_MsgText \"That caravan is no longer waiting.\"", b[^10]);   // refused (Trade.RREFUSE) once finished with gold
+            Assert.Contains("lb_AlarmMsg \"The caravan has set out.\"", b[^1]);   // and Bob's own caravan to Cid goes
             Assert.Contains("Tab3_Disable_TraderMinText \"1\"", a[^31]);
             Assert.Contains("\"Finish the trade now for gold? (You have 10000 gold.)\"", a[^14]);
             Assert.Contains("lb_AlarmMsg \"coins: +500\"", a[^11]);

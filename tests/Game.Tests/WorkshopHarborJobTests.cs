@@ -167,18 +167,21 @@ public static class WorkshopHarborJobs
             using var game = new PlayerRun(veterans: true);
             var nerva = Task.Run(() => game.Run(City.SignUpAndEnter("yard@mail.test", "Nerva").Then(OpenShipyard).Then("wait 4",
                 "click ShipTeamBtn", "show TeamCreate", "click CreateBtn", "wait 1", "click ExpUpbtn1", "wait 9", "show Team", "wait 5",
-                "show Player", "wait 7", "click Player2", "wait 1", "show Player", "click DismissBtn", "wait 1", "show Basic")));
+                "show Player", "show UI_SHIPBUILDING_TEAM_ITEM_PER", "wait 7", "click Player2", "wait 1", "show Player", "show UI_SHIPBUILDING_TEAM_ITEM_PER",
+                "click DismissBtn", "wait 1", "show Basic")));
             var otho = Task.Run(() => game.RunOnAnotherDevice(City.SignUpAndEnter("ship@mail.test", "Otho").Then(OpenShipyard).Then(
                 "click ShipTeamBtn", "wait 9", "show RoomList", "click BtnShipRoomList0", "wait 1", "show Team", "wait 7", "click QuitBtn",
                 "wait 1", "show Basic", "wait 4", "click ShipTeamBtn", "wait 1", "show RoomList", "click BtnShipRoomList0", "wait 9", "show VMMsgPopup")));
             var n = nerva.Result;
             var o = otho.Result;
-            Assert.Contains("UI_SHIPBUILDING_TEAM_LATEST \"Ship: Merchant ship\"", n[^15]);
-            Assert.Contains("ExpUpbtn1 checked", n[^10]);
-            Assert.Contains("UI_SHIPBUILDING_START_MEMBER_NAME2 \"Otho\"", n[^10]);
-            Assert.Contains("\"Success 64%, great success 14%\"", n[^10]);   // the ship's 60/10 and each member's skills' +2/+2
-            Assert.DoesNotContain("Otho", n[^8]);
-            Assert.DoesNotContain("Otho", n[^4]);
+            Assert.Contains("UI_SHIPBUILDING_TEAM_LATEST \"Ship: Merchant ship\"", n[^17]);
+            Assert.Contains("ExpUpbtn1 checked", n[^12]);
+            Assert.Contains("UI_SHIPBUILDING_START_MEMBER_NAME2 \"Otho\"", n[^12]);
+            Assert.Contains("\"Success 64%, great success 14%\"", n[^12]);   // the ship's 60/10 and each member's skills' +2/+2
+            Assert.DoesNotContain("Otho", n[^10]);
+            Assert.Contains("\"Success 62%, great success 12%\"", n[^9]);   // alone again (MAKESHIP_EXIT): the ship's and Nerva's
+            Assert.DoesNotContain("Otho", n[^5]);
+            Assert.Contains("\"Success 62%, great success 12%\"", n[^4]);   // and after the kick (MAKESHIP_KICK)
             Assert.Contains("ShipBuildingBtn (button)", n[^1]);
             Assert.Matches("lb_NickName \"Nerva\"\\s*lb_ShipName \"Merchant ship\"\\s*lb_MemberCount \"1/3\"", o[^15]);
             Assert.Contains("UI_SHIPBUILDING_START_MEMBER_NAME1 \"Nerva\"", o[^12]);
@@ -210,7 +213,7 @@ public static class WorkshopHarborJobs
 
         // A port is conquered by a guild whose member beat the harbor's guards (eharbor ReceiveEBattleArmyID: army 1, the Bandit Camp);
         // the holding guild's members collect once a day (the popup's quote, gold the port's Point; a second time, the time to the
-        // reset: ERROR_350502_GL) and its master gives the port up.
+        // reset: ERROR_350502_GL; again after midnight UTC) and its master gives the port up.
         [Fact]
         public void AGuildConquersAPortCollectsItsGoodsAndGivesItUp()
         {
@@ -223,13 +226,16 @@ public static class WorkshopHarborJobs
             var o = game.Run(City.SignUpAndEnter("port@mail.test", "Galba").Then(fight).Then(guild).Then("click VBtnWorld", "wait 1",
                 "click EHARBOR_NAME_1", "wait 1", "click btn6", "wait 1", "show WorldProtPopup", "click btn_VClose", "click EHARBOR_NAME_1", "wait 1",
                 "show UI_PORTWAR_LEFTTIMES", "click btn5", "wait 1", "show VMAlarmPopup", "show lb_UIPoint", "click btn5", "show lb_MsgText", "click Okbtn",
+                PlayerRun.Clock("00:01"), "click btn_VClose", "click EHARBOR_NAME_1", "wait 1", "show UI_PORTWAR_LEFTTIMES", "click btn5", "wait 1", "show VMAlarmPopup",
                 "click btn7", "wait 1", "show VMSmallPopup",
                 "click EHARBOR_NAME_1", "wait 1", "show UI_PORTWAR_LEFTTIMES"));
-            Assert.Contains("UI_MSGBOX_PORT_OWER \"Held by: Galba\"", o[^18]);
-            Assert.Contains("\"Collections today: 1/1\"", o[^14]);
-            Assert.Contains("lb_AlarmMsg \"The port sent 140 food, 210 coins, 70 exploit, 70 fame and 10 gold.\"", o[^11]);
-            Assert.Contains("lb_UIPoint \"10,010\"", o[^10]);
-            Assert.Matches("lb_MsgText \"The port's goods were collected today\\. Collect again in (\\d+h )?\\d+m\\.\"", o[^8]);   // a second collection
+            Assert.Contains("UI_MSGBOX_PORT_OWER \"Held by: Galba\"", o[^26]);
+            Assert.Contains("\"Collections today: 1/1\"", o[^22]);
+            Assert.Contains("lb_AlarmMsg \"The port sent 140 food, 210 coins, 70 exploit, 70 fame and 10 gold.\"", o[^19]);
+            Assert.Contains("lb_UIPoint \"10,010\"", o[^18]);
+            Assert.Matches("lb_MsgText \"The port's goods were collected today\\. Collect again in (\\d+h )?\\d+m\\.\"", o[^16]);   // a second collection
+            Assert.Contains("\"Collections today: 1/1\"", o[^10]);   // the next day (UTC, on the server's clock)
+            Assert.Contains("lb_AlarmMsg \"The port sent 140 food, 210 coins, 70 exploit, 70 fame and 10 gold.\"", o[^7]);
             Assert.StartsWith("> show VMSmallPopup\nno active object", o[^4]);
             Assert.Contains("\"Collections today: 0/0\"", o[^1]);
         }
