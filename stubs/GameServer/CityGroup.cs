@@ -40,9 +40,11 @@ namespace GameServer
                     var homes = zone.Rows("ecity").Where(x => x.Int("idx") >= 3 && x.Int("idx") <= 5 && (p.GetInt("C1") == 99 || x.Int("ECountryTypeID") == p.GetInt("C1"))).ToList();
                     if (homes.Count > 0) Migrate(s, st, homes[new Random().Next(homes.Count)].Int("idx"));
                     break;
-                case "City.INIT": // the migration cooldown cleared for worldconfig MigrationTimePoint gold a started minute -> C1 gold, C2 (d) cooldown
-                    st.Point -= (int)Math.Ceiling((zone.Row("worldconfig", "idx", 1)?.Num("MigrationTimePoint") ?? 0) * st.MigrationTime / 60.0);
-                    st.MigrationTime = 0;
+                case "City.INIT": // the cooldown left cleared for worldconfig MigrationTimePoint gold a started minute, as VWorldPopup quotes it;
+                    // refused (ERROR) when the gold is short -> C1 gold, C2 (d) cooldown
+                    int cost = (int)Math.Ceiling((float)(zone.Row("worldconfig", "idx", 1)?.Num("MigrationTimePoint") ?? 0) * (st.MigrationTime / 60f));
+                    if (cost > st.Point) { s.SendError("ERROR_20001"); return; }
+                    st.Point -= cost; st.MigrationEndsAt = 0;
                     var init = new SFSObject();
                     init.PutInt("C1", st.Point); init.PutDouble("C2", st.MigrationTime);
                     s.SendExt("CITY_INITMIGRATION", init);
@@ -56,7 +58,7 @@ namespace GameServer
         {
             var row = zone.Row("ecity", "idx", city);
             if (row == null) return;
-            st.ECityID = city; st.ECountryTypeID = row.Int("ECountryTypeID"); st.MigrationTime = row.Int("MigrationTime");
+            st.ECityID = city; st.ECountryTypeID = row.Int("ECountryTypeID"); st.MigrationEndsAt = PlayerState.Now() + row.Int("MigrationTime") * 1000L;
             AreaGroup.Place(zone, st);
             var r = new SFSObject();
             r.PutInt("C1", city); r.PutInt("C2", st.PageIndex); r.PutInt("C3", st.EObjectPositionID); r.PutInt("C4", st.MigrationTime);

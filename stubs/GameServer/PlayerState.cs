@@ -18,7 +18,9 @@ namespace GameServer
         public int Coin, MaxCoin, Food, MaxFood, SoldierCount, MaxSoldierCount, Point, Exploit, Fame, OldFame, MilitaryCommand;
         public int EPlayerTitleID, EVIPID, VIPPoint, ECountryTypeID, ECityID, PageIndex, EObjectPositionID, CityLoyalty;
         public int MaxDevelopBuildingCount, MaxHeroTrainingCount, MaxRecruitHeroCount, ESeasonID, EBattleCityID, DayForceBattleCount;
-        public int ProtectTime, MigrationTime, TutorialIndex, TutorialChar;   // times in seconds
+        public int ProtectTime, TutorialIndex, TutorialChar;                 // times in seconds
+        public long MigrationEndsAt;                                         // server clock (ms): the migration wait's end (CityGroup)
+        public int MigrationTime => (int)Math.Max(0, (MigrationEndsAt - Now() + 999) / 1000);   // the migration wait left (s)
         public double OwnerGuildID = -1;
         public Func<ISFSObject> GuildMember;                                 // OwnerGuildMember while in a guild (GuildGroup)
         public Func<ISFSObject> GuildInfo;                                   // the guild itself (G1..G33) while in one (GuildGroup)

@@ -20,7 +20,7 @@ namespace GameServer
         {
             if (cmd != "WaittingTime.INIT") return;
             // {d W1 waiting time}: it ends now. Cost: (int)(rate * whole minutes left) + 1 (the levy: at least 1 without the + 1, as
-            // the tax tab VTexTab quotes it), paid with the type's boost items first, then gold. -> W1 the id, W2 the gold total, W3 the boost item's id (-1: none used), W4 the items left.
+            // the tax tab VTexTab quotes it), paid with the type's boost items first, then gold; refused (ERROR) when the gold is short. -> W1 the id, W2 the gold total, W3 the boost item's id (-1: none used), W4 the items left.
             var st = zone.StateOf(s);
             double id = p.GetDouble("W1");
             var w = st.WaittingTimes.Find(x => x.OwnerWaittingTimeID == id);
@@ -32,6 +32,7 @@ namespace GameServer
 
             var item = type < BoostItem.Length ? st.Items.Find(i => i.EItemTypeID == 1 && i.EItemID == BoostItem[type] && i.Count > 0) : null;
             int used = item == null ? 0 : Math.Min(item.Count, cost);
+            if (cost - used > st.Point) { s.SendError("ERROR_20001"); return; }
             if (item != null) { item.Count -= used; if (item.Count == 0) st.Items.Remove(item); }
             st.Point -= cost - used;
             w.EndsAt = now;

@@ -61,19 +61,22 @@ public static class CityTaxJobs
             Assert.Contains("lb_UICoin \"7,200\"", o[^1]);
         }
 
-        // The levy wait a collection starts reaches the client with the next entry (PLAYER_INFO), so the player comes back later.
+        // The levy wait a collection starts reaches the client with the next entry (PLAYER_INFO), so the player comes back later. The
+        // tax tab quotes its skip; with the gold spent on a bag slot, the waiting panel's skip (quoted 1 gold more) is refused.
         [Fact]
-        public void TheNextDayTheCollectionsWaitIsSkippedForGold()
+        public void TheNextDayTheCollectionsWaitIsNotSkippedWithTooLittleGold()
         {
             using var game = new PlayerRun();
             game.Run(City.SignUpAndEnter("tax@mail.test", "Tessa").Then(OpenTax).Then("click TaxReceiveBtn", "wait 1"));
             var o = game.Run(Start.NextStart.Then("click LastServerBtn1", "click Okbtn", "wait 2", "click SeasonPopup/CloseBtn").Then(OpenTax)
-                .Then("show TaxReceiveFastBtn", "click TaxReceiveFastBtn", "show VMMsgPopup", "click Okbtn", "wait 1", "show TaxTap(Clone)", "show lb_UIPoint"));
-            Assert.Contains("lb_RemainTime \"29:", o[^7]);
-            Assert.Contains("lb_MsgText \"29gold to finish now? (Gold: 102)\"", o[^5]);
-            Assert.Contains("TaxReceiveBtn (button)", o[^2]);
-            Assert.DoesNotContain("TaxReceiveFastBtn", o[^2]);
-            Assert.Contains("lb_UIPoint \"73\"", o[^1]);
+                .Then("show TaxReceiveFastBtn", "click TaxReceiveFastBtn", "show VMMsgPopup", "click CancelBtn", "click VMLargePopup/LargePopupButtons/CloseBtn",
+                    "click VBuild4", "click btn1", "wait 1", "click StoragePlusBtn", "click Okbtn", "wait 1", "click VMLargePopup/LargePopupButtons/CloseBtn",
+                    "click VbtnUIWaiting", "wait 1", "click VWaitBuildBtn1", "show VMMsgPopup", "click Okbtn", "wait 1", "show VMMsgPopup", "show lb_UIPoint"));
+            Assert.Contains("lb_RemainTime \"29:", o[^20]);
+            Assert.Contains("lb_MsgText \"29gold to finish now? (Gold: 102)\"", o[^18]);
+            Assert.Contains("lb_MsgText \"30gold to finish now? (Gold: 2)\"", o[^5]);
+            Assert.Contains("lb_MsgText \"Not enough gold. Buy gold?\"", o[^2]);
+            Assert.Contains("lb_UIPoint \"2\"", o[^1]);
         }
     }
 

@@ -39,19 +39,24 @@ public static class WorldAreaJobs
             Assert.Contains("lb_HereAreaName \"Syracuse\"", o[^1]);
         }
 
-        // Living in Londinium (ecity 21: the world map opens on page 1), the migration wait of an hour is cleared for 60 gold (a gold
-        // a started minute) from another page-1 city's move button.
+        // Living in Londinium (ecity 21: the world map opens on page 1), the migration wait of an hour, over a minute later, is cleared
+        // for 59 gold (a gold a started minute left) from another page-1 city's move button; after a move there, 41 gold do not clear
+        // the new wait (60).
         [Fact]
         public void InAPageOneCityTheMigrationWaitIsClearedForGold()
         {
             using var game = new PlayerRun();
             var o = game.Run(Enter("Lucan").Then("click VBtnWorld", "wait 1", "click ECITY_NAME_21", "wait 1", "click btn3", "click Okbtn", "wait 1",
-                "click VBtnLocal", "wait 1", "click VBtnWorld", "wait 1", "show VMWorld(Clone)", "click ECITY_NAME_22", "wait 1", "click btn3",
-                "show VMMsgPopup", "click Okbtn", "wait 1", "show lb_UIPoint"));
-            Assert.DoesNotContain("Athens", o[^8]);
-            Assert.Contains("lb_CityName \"Londinium\"", o[^8]);
-            Assert.Contains("lb_MsgText \"Clear the migration wait for 60 gold? (you have 100)\"", o[^4]);
-            Assert.Contains("lb_UIPoint \"40\"", o[^1]);
+                "click VBtnLocal", "wait 1", "click VBtnWorld", "wait 75", "show VMWorld(Clone)", "click ECITY_NAME_22", "wait 1", "click btn3",
+                "show VMMsgPopup", "click Okbtn", "wait 1", "show lb_UIPoint", "click ECITY_NAME_22", "wait 1", "click btn3", "click Okbtn", "wait 1",
+                "click ECITY_NAME_21", "wait 1", "click btn3", "show VMMsgPopup", "click Okbtn", "wait 1", "show VMMsgPopup", "show lb_UIPoint"));
+            Assert.DoesNotContain("Athens", o[^21]);
+            Assert.Contains("lb_CityName \"Londinium\"", o[^21]);
+            Assert.Contains("lb_MsgText \"Clear the migration wait for 59 gold? (you have 100)\"", o[^17]);
+            Assert.Contains("lb_UIPoint \"41\"", o[^14]);
+            Assert.Contains("lb_MsgText \"Clear the migration wait for 60 gold? (you have 41)\"", o[^5]);
+            Assert.Contains("lb_MsgText \"Not enough gold. Buy gold?\"", o[^2]);
+            Assert.Contains("lb_UIPoint \"41\"", o[^1]);
         }
     }
 
