@@ -69,6 +69,7 @@ namespace GameServer
             {
                 states[s.Character.Idx] = st = PlayerState.FromSeed(s.Character.Idx, s.Character.NickName, PlayerState.Now(), Server.Beginners, Server.Veterans);
                 AreaGroup.Place(this, st);   // its castle on a free place of its city
+                ((SEventGroup)groups["SEvent"]).Flags(st);   // the events open or not as the event clock is
             }
             s.State = st;
             return st;

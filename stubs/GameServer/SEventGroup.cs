@@ -5,8 +5,10 @@
 // the event get SEVENT_UPDATE (the cities' countries and players) when someone joins, moves, fights or leaves.
 // The event's moments (summereventconfig, UTC hours): at StartTime it opens (SEVENT_OPEN to everyone) and every BounsWaitTime
 // seconds from then the bonus cities are chosen anew (SEVENT_BONUS to the players in it); at EndTime it ends (SEVENT_END to the
-// players in it, SEVENT_CLOSE to everyone) and its map starts over. The winter event opens at the battle map's army resets (eseason
-// EBattleArmyResetTime1-4, seconds after 05:00 UTC, the client's "opens in" countdown): WEVENT_OPEN {W1 the character's winter map, State[5]}.
+// players in it, SEVENT_CLOSE to everyone) and its map starts over; outside its hours the SEvent.* requests are refused. The winter
+// event opens at the day's first army reset (eseason EBattleArmyResetTime1, seconds after 05:00 UTC, the client's "opens in" countdown):
+// WEVENT_OPEN {W1 the character's winter map, State[5]}; it closes at 21:00 UTC (WEVENT_CLOSE), where the client takes the next
+// season's data and says it "opens soon" (SeasonTimer.ResetSeasonTime, VUIFooter). A new character's flags are the clock's (Flags).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,7 +32,8 @@ namespace GameServer
         int[] cities;   // the country holding each city (esummereventcity DefaultValue at first; 0: nobody)
         int[] bonus = new int[2];   // the bonus and high-bonus cities (the same one twice: the great bonus; 0: none)
         readonly Timer timer;
-        long window, round, winterAt;   // the start of the event window the clock is in (0: none), its bonus round, the next winter opening
+        long window, round;   // the start of the event window the clock is in (0: none), its bonus round
+        bool winter;          // the winter event open
         internal long Shift;            // ms the event clock runs ahead of the real one (PlayerRun.ClockIs moves it on)
         const long Hour = 3_600_000, Day = 24 * Hour;
 
@@ -55,11 +58,10 @@ namespace GameServer
             if (w != 0 && (w != window || rd != round)) Bonus();
             window = w; round = rd;
 
-            var season = zone.Rows("eseason")[0];
-            var resets = new[] { day, day + Day }.SelectMany(d => Enumerable.Range(1, 4).Select(i => d + 5 * Hour + season.Int("EBattleArmyResetTime" + i) * 1000L));
-            if (winterAt != 0 && now >= winterAt) WinterOpens();
-            winterAt = resets.Where(t => t > now).Min();
-            long next = Math.Min(winterAt, w != 0 ? Math.Min(end, start + (rd + 1) * wait) : now < start ? start : start + Day);
+            long wOpen = day + 5 * Hour + zone.Rows("eseason")[0].Int("EBattleArmyResetTime1") * 1000L, wEnd = day + 21 * Hour;
+            bool wi = now >= wOpen && now < wEnd;
+            if (wi != winter) { winter = wi; if (wi) WinterOpens(); else WinterCloses(); }
+            long next = Math.Min(now < wOpen ? wOpen : now < wEnd ? wEnd : wOpen + Day, w != 0 ? Math.Min(end, start + (rd + 1) * wait) : now < start ? start : start + Day);
             timer.Change(next - now, Timeout.Infinite);
         }
 
@@ -99,11 +101,25 @@ namespace GameServer
             }
         }
 
+        void WinterCloses()
+        {
+            foreach (var st in zone.States.Where(st => st.State.Length > 5)) st.State[4] = 0;
+            foreach (var x in zone.Sessions) x.SendExt("WEVENT_CLOSE", new SFSObject());
+        }
+
+        // A new character's flags: the summer and winter events open or not as the clock is.
+        internal void Flags(PlayerState st)
+        {
+            st.State[1] = window != 0 ? 1 : 0;
+            if (st.State.Length > 5) st.State[4] = winter ? 1 : 0;
+        }
+
         DataRow Config => zone.Rows("summereventconfig")[0];
 
         public void Handle(Session s, string cmd, ISFSObject p)
         {
             var st = zone.StateOf(s);
+            if (window == 0) { s.SendError("EventBattleMessag19"); return; }   // outside the event's hours: "not open now"
             cities ??= zone.Rows("esummereventcity").Select(c => c.Int("DefaultValue")).ToArray();
             var r = new SFSObject();
             if (!users.TryGetValue(st.OwnerPlayerID, out var u))

@@ -82,36 +82,46 @@ public static class EventColosseumJobs
 
     public class EventBattles
     {
+        // Cato logs in at 12:00, while the winter event is open (05:00, the first army reset, to 21:00): he has it, and not the summer
+        // event (20:00 to 24:00).
         [Fact]
         public void TheWinterBattleCountsDownAndTheAutumnBattleOpensItsMap()
         {
             using var game = new PlayerRun(veterans: true);
-            var o = game.Run(Enter("Cato").Then("click VBtAreaBattle", "show VMMsgPopup", "click Okbtn", "click VBtArousalBattle", "wait 2",
+            var o = game.Run(Enter("Cato").Then("show UIFooter", "click VBtAreaBattle", "wait 2", "show VMBattleMap(Clone)", PlayerRun.Clock("21:00"), "wait 1",
+                "show VMBattleMap(Clone)", "show VBtAreaBattle", "click VBtAreaBattle", "show VMMsgPopup", "click Okbtn", "click VBtArousalBattle", "wait 2",
                 "show VMBattleMap(Clone)", PlayerRun.Clock("05:00"), "wait 1", "click VBtAreaBattle", "wait 2", "show VMBattleMap(Clone)"));
+            Assert.Contains("spAreaBattleIcon sprite img_bottenniv_14", o[^19]);
+            Assert.DoesNotContain("img_bottenniv_18", o[^19]);
+            Assert.Contains("lb_Name \"Pirate Cove\"", o[^16]);   // the winter event's map, Campania
+            Assert.Contains("no active object VMBattleMap(Clone)", o[^13]);   // 21:00: it closes, back to the city
+            Assert.Contains("spAreaBattleIcon sprite img_bottenniv_16", o[^12]);
             Assert.Matches("lb_MsgText \"The winter event (opens in [0-9hm ]+|opens soon)[.]\"", o[^10]);
             Assert.Contains("lb_Name \"Bandit Camp\"", o[^6]);
-            Assert.Contains("lb_Name \"Pirate Cove\"", o[^1]);   // the army reset opens the winter event on its map, Campania
+            Assert.Contains("lb_Name \"Pirate Cove\"", o[^1]);   // the army reset opens the winter event again
         }
 
         [Fact]
         public void TheSummerEventIsJoinedAndACityScannedTakenAndPlunderedBeforeLeaving()
         {
             using var game = new PlayerRun(veterans: true);
-            var o = game.Run(new[] { PlayerRun.Clock("00:00") }.Then(Enter("Livia")).Then("click VBtEventBattle", "wait 2", "show EventBattle(Clone)",
-                PlayerRun.Clock("20:00"), "wait 1", "show EventBattle(Clone)", "click VBtnScan", "show VMMsgPopup", "click Okbtn",
+            var o = game.Run(new[] { PlayerRun.Clock("20:00") }.Then(Enter("Livia")).Then("click VBtEventBattle", "wait 2", "show EventBattle(Clone)",
+                "click VBtnScan", "show VMMsgPopup", "click Okbtn",
                 "wait 1", "click BtnSummerEventCity_4", "wait 1", "show BtnSummerEventCity_4", "click VBtnPlunder", "wait 1",
                 "show VMAlarmPopup", "show lb_UICoin", "click VBtnCity", "wait 1", "show EventBattle(Clone)", "show UIFooter",
-                "click VBtEventBattle", "wait 2", PlayerRun.Clock("00:00"), "wait 1", "show EventBattle(Clone)", "show UIFooter",
+                "click VBtEventBattle", "wait 2", "click VBtnScan", PlayerRun.Clock("00:00"), "signal closed", "await closed", "click Okbtn",
+                "wait 1", "show VMMsgPopup", "show lb_UIPoint", "show EventBattle(Clone)", "show UIFooter",
                 PlayerRun.Clock("20:00"), "wait 1", "show UIFooter", "click VBtEventBattle", "wait 2", "show EventBattle(Clone)"));
-            Assert.DoesNotContain("PlunderImage", o[^31]);                           // the event not begun yet (the veteran seed's open)
-            Assert.Matches("PlunderImage_Animation_(x2|x4|Fever) sprite", o[^28]);   // 20:00, the event's start: its bonus cities
-            Assert.Contains("lb_MsgText \"Scan the cities for 10 gold?\"", o[^26]);
-            Assert.Contains("Flag sprite areaplag01", o[^21]);   // taken for the player's country 1
-            Assert.Contains("Remain \"1\"", o[^21]);           // the player is there
-            Assert.Contains("lb_AlarmMsg \"Plundered 7000 coins, 700 food and 70 exploit.\"", o[^18]);
-            Assert.Contains("lb_UICoin \"507,000\"", o[^17]);
-            Assert.Contains("no active object EventBattle(Clone)", o[^14]);
-            Assert.Contains("VBtEventBattle", o[^13]);
+            Assert.Matches("PlunderImage_Animation_(x2|x4|Fever) sprite", o[^32]);   // 20:00, the event's start: its bonus cities
+            Assert.Contains("lb_MsgText \"Scan the cities for 10 gold?\"", o[^30]);
+            Assert.Contains("Flag sprite areaplag01", o[^25]);   // taken for the player's country 1
+            Assert.Contains("Remain \"1\"", o[^25]);           // the player is there
+            Assert.Contains("lb_AlarmMsg \"Plundered 7000 coins, 700 food and 70 exploit.\"", o[^22]);
+            Assert.Contains("lb_UICoin \"507,000\"", o[^21]);
+            Assert.Contains("no active object EventBattle(Clone)", o[^18]);
+            Assert.Contains("VBtEventBattle", o[^17]);
+            Assert.Contains("lb_MsgText \"The event battle is not open now.\"", o[^10]);   // a scan as it ends: refused
+            Assert.Contains("lb_UIPoint \"9,990\"", o[^9]);
             Assert.Contains("no active object EventBattle(Clone)", o[^8]);   // 00:00, the event's end: back to the city, its button gone
             Assert.DoesNotContain("VBtEventBattle", o[^7]);
             Assert.Contains("VBtEventBattle (button)\n        spEventBattleIcon sprite img_bottenniv_18", o[^4]);   // 20:00 again

@@ -6,10 +6,12 @@ using Xunit;
 
 // The summer city-capture event's actions (notes/jobs.md 2.L "Summer event actions", screen 16) for veteran characters (level 70, the
 // event open, 10,000 gold, 200 exploit). Joining, scanning, moving, plundering and leaving: EventColosseumJobTests.EventBattles.
+// The event is open from 20:00 UTC (summereventconfig): each test's first Player moves the server's clock there (Open).
 public class SummerEventJobs
 {
     static string[] Enter(string who) => City.SignUpAndEnter(who + "@mail.test", who);
     static string[] Join(string who) => Enter(who).Then("click VBtEventBattle", "wait 2");
+    static string[] Open(string[] commands) => new[] { PlayerRun.Clock("20:00") }.Then(commands);
 
     // A buff for gold (+5% attack and defence, the client's step) and two for exploit (70 each: exploitPN x level); a third is
     // refused by the client, 60 exploit being left.
@@ -17,7 +19,7 @@ public class SummerEventJobs
     public void BuffsAreRaisedForGoldAndExploitUntilTheExploitRunsOut()
     {
         using var game = new PlayerRun(veterans: true);
-        var o = game.Run(Join("Livia").Then("click VBtnGoldBuff", "click Okbtn", "wait 1", "click VBtnExBuff", "click Okbtn", "wait 1",
+        var o = game.Run(Open(Join("Livia")).Then("click VBtnGoldBuff", "click Okbtn", "wait 1", "click VBtnExBuff", "click Okbtn", "wait 1",
             "click VBtnExBuff", "show VMMsgPopup", "click Okbtn", "wait 1", "show EventBattleUILeft", "show lb_UIPoint", "click VBtnExBuff",
             "show VMMsgPopup"));
         Assert.Contains("lb_MsgText \"Raise your buffs for 70 exploit? (you have 130)\"", o[^7]);
@@ -32,7 +34,7 @@ public class SummerEventJobs
     public void ReinforcementsAreBoughtAndFillTheArmy()
     {
         using var game = new PlayerRun(veterans: true);
-        var o = game.Run(Join("Marcus").Then("click VBtnSkill1", "click Okbtn", "wait 1", "show VBtnSkill1", "click VBtnSkill1", "click Okbtn",
+        var o = game.Run(Open(Join("Marcus")).Then("click VBtnSkill1", "click Okbtn", "wait 1", "show VBtnSkill1", "click VBtnSkill1", "click Okbtn",
             "wait 1", "show VMAlarmPopup", "show EventBattleUILeft", "show VBtnSkill1"));
         Assert.Contains("sprSkill1 sprite EventBattleSkill1", o[^7]);
         Assert.Contains("lb_AlarmMsg \"Reinforcements filled your army.\"", o[^3]);
@@ -45,7 +47,7 @@ public class SummerEventJobs
     public void ARaidOnACityWithNobodyInItFails()
     {
         using var game = new PlayerRun(veterans: true);
-        var o = game.Run(Join("Titus").Then("click VBtnSkill3", "click Okbtn", "wait 1", "click VBtnSkill3", "click BtnSummerEventCity_4",
+        var o = game.Run(Open(Join("Titus")).Then("click VBtnSkill3", "click Okbtn", "wait 1", "click VBtnSkill3", "click BtnSummerEventCity_4",
             "wait 1", "show VMAlarmPopup", "show VBtnSkill3"));
         Assert.Contains("lb_AlarmMsg \"The skill failed.\"", o[^2]);
         Assert.Contains("sprSkill3 sprite EventBattleDSkill3", o[^1]);
@@ -57,7 +59,7 @@ public class SummerEventJobs
     public void AForcedMarchTakesThePlayerToACityOfHerCountry()
     {
         using var game = new PlayerRun(veterans: true);
-        game.RunOnAnotherDevice(Join("Cato").Then("click BtnSummerEventCity_4", "wait 1"));
+        game.RunOnAnotherDevice(Open(Join("Cato")).Then("click BtnSummerEventCity_4", "wait 1"));
         var o = game.Run(Join("Livia").Then("click VBtnScan", "click Okbtn", "wait 1", "click VBtnSkill2", "click Okbtn", "wait 1",
             "click VBtnSkill2", "click BtnSummerEventCity_4", "wait 1", "show BtnSummerEventCity_4", "show MoveTime", "show VBtnSkill2"));
         Assert.Contains("Remain \"2\"", o[^3]);
@@ -72,7 +74,7 @@ public class SummerEventJobs
     {
         using var game = new PlayerRun(veterans: true);
         var watch = Enumerable.Range(0, 35).SelectMany(_ => new[] { "wait 1", "show lb_AlarmMsg", "show PlunderTime" }).ToArray();
-        var aldo = Task.Run(() => game.RunOnAnotherDevice(Join("Aldo").Then("click BtnSummerEventCity_4").Then(watch)));
+        var aldo = Task.Run(() => game.RunOnAnotherDevice(Open(Join("Aldo")).Then("click BtnSummerEventCity_4").Then(watch)));
         Task.Delay(3000).Wait();
         var b = game.Run(Enter("Bea").Then("click VBtnWorld", "wait 1", "click ECITY_NAME_7", "wait 1", "click btn3", "click Okbtn", "wait 1",
             "click VBtEventBattle", "wait 2", "click VBtnSkill4", "click Okbtn", "wait 1", "click VBtnSkill4", "click BtnSummerEventCity_4",
@@ -91,7 +93,7 @@ public class SummerEventJobs
     {
         using var game = new PlayerRun(veterans: true);
         var watch = Enumerable.Range(0, 35).SelectMany(_ => new[] { "wait 1", "show lb_AlarmMsg", "show BtnSummerEventCity_2" }).ToArray();
-        var aldo = Task.Run(() => game.RunOnAnotherDevice(Join("Aldo").Then("click VBtnScan", "click Okbtn", "wait 1", "click BtnSummerEventCity_4")
+        var aldo = Task.Run(() => game.RunOnAnotherDevice(Open(Join("Aldo")).Then("click VBtnScan", "click Okbtn", "wait 1", "click BtnSummerEventCity_4")
             .Then(watch).Then("show BtnSummerEventCity_1", "show BtnSummerEventCity_4")));
         Task.Delay(3000).Wait();
         var b = game.Run(Enter("Bea").Then("click VBtnWorld", "wait 1", "click ECITY_NAME_7", "wait 1", "click btn3", "click Okbtn", "wait 1",
