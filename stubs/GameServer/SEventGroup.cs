@@ -119,7 +119,7 @@ namespace GameServer
         public void Handle(Session s, string cmd, ISFSObject p)
         {
             var st = zone.StateOf(s);
-            if (window == 0) { s.SendError("EventBattleMessag19"); return; }   // outside the event's hours: "not open now"
+            if (window == 0) { s.SendError("EventBattleMessag15"); return; }   // outside the event's hours: "The event battle is over."
             cities ??= zone.Rows("esummereventcity").Select(c => c.Int("DefaultValue")).ToArray();
             var r = new SFSObject();
             if (!users.TryGetValue(st.OwnerPlayerID, out var u))

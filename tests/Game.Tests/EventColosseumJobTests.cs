@@ -135,7 +135,7 @@ public static class EventColosseumJobs
             Assert.Contains("lb_UICoin \"507,000\"", o[^21]);
             Assert.Contains("no active object EventBattle(Clone)", o[^18]);
             Assert.Contains("VBtEventBattle", o[^17]);
-            Assert.Contains("lb_MsgText \"The event battle is not open now.\"", o[^10]);   // a scan as it ends: refused
+            Assert.Contains("lb_MsgText \"The event battle is over.\"", o[^10]);   // a scan as it ends: refused
             Assert.Contains("lb_UIPoint \"9,990\"", o[^9]);
             Assert.Contains("no active object EventBattle(Clone)", o[^8]);   // 00:00, the event's end: back to the city, its button gone
             Assert.DoesNotContain("VBtEventBattle", o[^7]);
