@@ -80,23 +80,51 @@ public class BattleJobs
         Assert.Contains("SoliderPopup\n  lb_barracksSoldier", o[^1]);
     }
 
+    // Marcus (slot 4) takes the bandits' blow; Lucius then clears the Brigands' Hideout (ebattlearmy 6), the story army after the Bandit
+    // Camp, whose first clear opens the story step 1000 (VSingleBattle).
     [Fact]
     public void ClearingTheLandsArmyOpensTheNextLand()
     {
         using var game = new PlayerRun();
-        var o = game.Run(Enter("Pompey").Then(FightBandits).Then(SkipAndLeave).Then("click VBtBattle", "wait 1", "show MapMovePopup(Clone)",
+        var o = game.Run(Enter("Pompey").Then(PlaceLucius[..^1]).Then("click HeroSelectBtn1", "click FormationHeroBtn4", "wait 1", "back")
+            .Then(OpenBanditCamp).Then("click Battle_ATTACK_BTN", "wait 1").Then(SkipAndLeave).Then("click NPCUnitType2(Clone)#2", "wait 1",
+            "show lb_MAP_NPC_ID_0001_NAME", "click Battle_ATTACK_BTN", "click Okbtn", "wait 1", "click Battle_ATTACK_BTN", "wait 1").Then(SkipAndLeave)
+            .Then("wait 1", "show TutorialLabel", "click tutoBoxCollider", "show TutorialPopup", "click VBtBattle", "wait 1", "show MapMovePopup(Clone)",
             "click MapMoveBtn2", "wait 1", "show VMBattleMap(Clone)"));
+        Assert.Contains("\"Brigands' Hideout\"", o[^19]);
+        Assert.Contains("TutorialLabel \"Army defeated. Keep going to meet stronger enemies.\"", o[^9]);
+        Assert.StartsWith("> show TutorialPopup\nno active object", o[^7]);
         Assert.Contains("lb_CurrentMapName \"Latium\"", o[^4]);
         Assert.Contains("MapMoveBtn2 unchecked (button)\n      HeroImage sprite map_2\n      MAP_NAME \"Campania\"", o[^4]);
         Assert.Contains("lb_Name \"Pirate Cove\"", o[^1]);
     }
 
+    // The beginner's seed has cleared the story armies 6, 10 and 11: with Marcus it clears Mutineers' Tower (ebattlearmy 20), whose first
+    // clear opens the story steps 1501-1510: texts, the world map button, a text there, Carthage (CITY_0002, drawn for a player with no
+    // country), its Migrate button and the migration's OK; the player moves there and stays without a country.
     [Fact]
     public void ABeginnersFirstBattleMapGivesTheTutorialsFirstHero()
     {
         using var game = new PlayerRun(beginners: true);
+        string[] tap = { "click tutoBoxCollider", "wait 2" };
         var o = game.Run(Enter("Nova").Then("click CancelBtn", "click VBtBattle", "wait 1", "click VBtnLocal", "wait 1", "click VBuild6", "click btn1",
-            "wait 1", "show FormationTab(Clone)/Tap1"));
-        Assert.Contains("HeroSelectBtn1 (button)\n    lb_HeroName \"Marcus\"", o[^1]);
+            "wait 1", "show FormationTab(Clone)/Tap1", "click HeroSelectBtn1", "click FormationHeroBtn5", "wait 1", "back", "click VBtBattle", "wait 1",
+            "click NPCUnitType2(Clone)#2", "wait 1", "show lb_MAP_NPC_ID_0001_NAME", "click Battle_ATTACK_BTN", "wait 1").Then(SkipAndLeave)
+            .Then("wait 1", "show TutorialLabel").Then(tap).Then(tap).Then(tap).Then(tap).Then(tap).Then("show VBtnWorld", "click VBtnWorld", "wait 2",
+            "show TutorialLabel").Then(tap).Then("show TutorialLabel", "show CITY_0002", "click CITY_0002", "wait 1", "show btn3", "click btn3", "wait 1",
+            "show VMMsgPopup", "click Okbtn", "wait 1", "show"));
+        Assert.Contains("HeroSelectBtn1 (button)\n    lb_HeroName \"Marcus\"", o[^44]);
+        Assert.Contains("\"Mutineers' Tower\"", o[^35]);
+        Assert.Contains("TutorialLabel \"Army defeated. Keep going to meet stronger enemies.\"", o[^28]);
+        Assert.Contains("VBtnWorld (button)\n  tutoani04(Clone)", o[^17]);
+        Assert.Contains("TutorialLabel \"This is the world map, with every city of the empire.\"", o[^14]);
+        Assert.Contains("TutorialLabel \"Carthage is open to you: tap it.\"", o[^11]);
+        Assert.Contains("lb_CityName \"Carthage\"\n  tutoani04(Clone)", o[^10]);
+        Assert.Contains("UI_MSGBOX_CITY_BTN_MOVE \"Migrate\"\n  tutoani04(Clone)", o[^7]);
+        Assert.Contains("Okbtn (button)\n      UI_MSGBOX_STD_BTN_OK \"OK\"\n      tutoani04(Clone)", o[^4]);
+        Assert.DoesNotContain("TutorialPopup", o[^1]);
+        Assert.DoesNotContain("tutoBoxCollider", o[^1]);
+        Assert.Contains("CITY_0002 (button)", o[^1]);
+        Assert.DoesNotContain("error:", string.Concat(o));
     }
 }
