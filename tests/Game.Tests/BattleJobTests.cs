@@ -105,21 +105,24 @@ public class BattleJobs
         Assert.Contains("lb_Name \"Pirate Cove\"", o[^1]);
     }
 
-    // The beginner's seed has cleared the story armies 6, 10 and 11: with Marcus it clears Mutineers' Tower (ebattlearmy 20), whose first
-    // clear opens the story steps 1501-1510: texts, the world map button, a text there, Carthage (CITY_0002, drawn for a player with no
-    // country), its Migrate button and the migration's OK; the player moves there and stays without a country.
+    // The tutorial's first hero, Marcus, put in the formation; once the story armies 6, 10 and 11 are cleared (Latium's places 3-5), he
+    // clears Mutineers' Tower (ebattlearmy 20) on the next start, whose first clear opens the story steps 1501-1510: texts, the world map
+    // button, a text there, Carthage (CITY_0002, drawn for a player with no country), its Migrate button and the migration's OK; the
+    // player moves there and stays without a country.
     [Fact]
     public void ABeginnersFirstBattleMapGivesTheTutorialsFirstHero()
     {
         using var game = new PlayerRun(beginners: true);
         string[] tap = { "click tutoBoxCollider", "wait 2" };
-        var o = game.Run(Enter("Nova").Then("click CancelBtn", "click VBtBattle", "wait 1", "click VBtnLocal", "wait 1", "click VBuild6", "click btn1",
-            "wait 1", "show FormationTab(Clone)/Tap1", "click HeroSelectBtn1", "click FormationHeroBtn5", "wait 1", "back", "click VBtBattle", "wait 1",
+        var first = game.Run(Enter("Nova").Then("click CancelBtn", "click VBtBattle", "wait 1", "click VBtnLocal", "wait 1", "click VBuild6", "click btn1",
+            "wait 1", "show FormationTab(Clone)/Tap1", "click HeroSelectBtn1", "click FormationHeroBtn5", "wait 1", "back", "wait 1"));
+        Assert.Contains("HeroSelectBtn1 (button)\n    lb_HeroName \"Marcus\"", first[^6]);
+        game.ArmiesCleared(1, 0b111000);
+        var o = game.Run(Start.NextStart.Then("click LastServerBtn1", "click Okbtn", "wait 2", "click CancelBtn", "click VBtBattle", "wait 1",
             "click NPCUnitType2(Clone)#2", "wait 1", "show lb_MAP_NPC_ID_0001_NAME", "click Battle_ATTACK_BTN", "wait 1").Then(SkipAndLeave)
             .Then("wait 1", "show TutorialLabel").Then(tap).Then(tap).Then(tap).Then(tap).Then(tap).Then("show VBtnWorld", "click VBtnWorld", "wait 2",
             "show TutorialLabel").Then(tap).Then("show TutorialLabel", "show CITY_0002", "click CITY_0002", "wait 1", "show btn3", "click btn3", "wait 1",
             "show VMMsgPopup", "click Okbtn", "wait 1", "show"));
-        Assert.Contains("HeroSelectBtn1 (button)\n    lb_HeroName \"Marcus\"", o[^44]);
         Assert.Contains("\"Mutineers' Tower\"", o[^35]);
         Assert.Contains("TutorialLabel \"Army defeated. Keep going to meet stronger enemies.\"", o[^28]);
         Assert.Contains("VBtnWorld (button)\n  tutoani04(Clone)", o[^17]);
