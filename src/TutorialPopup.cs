@@ -2041,6 +2041,12 @@ public class TutorialPopup : MonoBehaviour {
 						GameObject.Find("VMWorld(Clone)").GetComponent<VMWorld>().OpenCountrySelect();
 					}
 					
+					// Step 9's city button leaves the colony for the world map; step 11 on are in the city.
+					if(_idx == 10)
+					{
+						GameDataManager.GetInstance().ScreenChange = (int)Enums.ScType.City;
+					}
+					
 					_idx++;
 				}
 
