@@ -40,10 +40,10 @@ public static class EquipmentGemJobs
         }
     }
 
-    // The training grounds (VBuild2-1), training (btn1), then the growth tab (VLargePopupBtn3, large popup 15, NurtureTap).
+    // The training grounds (VBuild2-1), training (btn1), then the growth tab (VLargePopupBtn4, large popup 15, NurtureTap).
     public class Growth
     {
-        static readonly string[] Open = { "click VBuild2-1", "click btn1", "wait 1", "click VLargePopupBtn3", "wait 1" };
+        static readonly string[] Open = { "click VBuild2-1", "click btn1", "wait 1", "click VLargePopupBtn4", "wait 1" };
 
         // The exploit re-roll (level 70 x 10 = 700 exploit) is refused with the seed's 200; the 20 gold one rolls each stat +8
         // (eheroresetstat 1: Hero.RESETSTAT), the first time for the free re-roll, and the rolled stats are kept (Hero.CHANGESTAT).
@@ -85,11 +85,11 @@ public static class EquipmentGemJobs
         }
     }
 
-    // The forge (VBuild7), equipment (btn2), then the gem tab (VLargePopupBtn3, large popup 56, GemTab; the veteran has 4 rubies
+    // The forge (VBuild7), equipment (btn2), then the gem tab (VLargePopupBtn5, large popup 56, GemTab; the veteran has 4 rubies
     // and 2 sapphires of level 1, 2 diamonds, and an iron sword with a ruby in socket 1, socket 2 empty, socket 3 closed).
     public class Gems
     {
-        static readonly string[] Open = { "click VBuild7", "click btn2", "wait 1", "click VLargePopupBtn3", "wait 1" };
+        static readonly string[] Open = { "click VBuild7", "click btn2", "wait 1", "click VLargePopupBtn5", "wait 1" };
 
         // A second ruby is refused (one gem of a kind a part, ERROR_490505); a sapphire is set in socket 2 for 100 coins
         // (Jewelry.EQUIP), socket 3 opened with a diamond (Jewelry.OPEN), the ruby taken out for 10 gold (Jewelry.DISMOUNT).
@@ -128,7 +128,7 @@ public static class EquipmentGemJobs
         }
     }
 
-    // The training grounds (VBuild2-1), training (btn1), then awakening (VLargePopupBtn4, large popup 58, ArousalTap): Flavius
+    // The training grounds (VBuild2-1), training (btn1), then awakening (VLargePopupBtn3, large popup 58, ArousalTap): Flavius
     // (ehero 7, awakened as ehero 8 for 3 of each awakening item; the veteran holds 5 of each) is the one hero listed.
     public class Awakening
     {
@@ -138,7 +138,7 @@ public static class EquipmentGemJobs
         public void AHeroIsFedItsItemsAndAwakened()
         {
             using var game = new PlayerRun(veterans: true);
-            var o = game.Run(Enter("Vigilia", "click VBuild2-1", "click btn1", "wait 1", "click VLargePopupBtn4", "wait 1").Then(
+            var o = game.Run(Enter("Vigilia", "click VBuild2-1", "click btn1", "wait 1", "click VLargePopupBtn3", "wait 1").Then(
                 "show ArousalHeroInfor", "click InsigniaBtn", "wait 1", "click InsigniaBtn", "wait 1", "click WineBtn", "wait 1",
                 "click BreadBtn", "wait 1", "show Tap2/Arousal", "click ArousalActiveBtn", "show lb_MsgText", "click Okbtn", "wait 1",
                 "show ArousalTap(Clone)"));

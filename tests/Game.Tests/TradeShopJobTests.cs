@@ -121,10 +121,10 @@ public static class TradeShopJobs
         }
     }
 
-    // The strengthen tab (VBuild7, btn1: large popup 8, VStrengthenTab) of a veteran, whose forge wait runs full (IsWait 1).
+    // The strengthen tab (VBuild7, btn1 the store, then VLargePopupBtn3: large popup 8, VStrengthenTab) of a veteran, whose forge wait runs full (IsWait 1).
     public class Strengthen
     {
-        static readonly string[] OpenForge = { "click VBuild7", "click btn1", "wait 1", "click ItemBtn4" };
+        static readonly string[] OpenForge = { "click VBuild7", "click btn1", "wait 1", "click VLargePopupBtn3", "wait 1", "click ItemBtn4" };
 
         // The Bronze Sword +3 goes one level down (Item.DOWNGRADE) for 50 coins, then down to +1 after the confirmation.
         [Fact]
@@ -176,7 +176,7 @@ public static class TradeShopJobs
         public void TheBonusAbilitiesOfAHelmetAreDrawnThenDrawnAnewForGold()
         {
             using var game = new PlayerRun(veterans: true);
-            var o = game.Run(City.SignUpAndEnter("draw@mail.test", "Sortitor").Then("click VBuild7", "click btn1", "wait 1", "click ItemBtn6",
+            var o = game.Run(City.SignUpAndEnter("draw@mail.test", "Sortitor").Then("click VBuild7", "click btn1", "wait 1", "click VLargePopupBtn3", "wait 1", "click ItemBtn6",
                 "click ItemAbilityBtn", "show ItemAbilityTap", "click ItemAbilityChangeBtn", "show lb_MsgText", "click Okbtn", "wait 1",
                 "show ItemAbilityTap", "click ItemAbilityChangeBtn", "show lb_MsgText", "click Okbtn", "wait 1", "show lb_UIPoint"));
             Assert.Contains("ITEM_NAME \"Gilded Helmet\"\n  lb_Itemaddability1 \"Open slot\"", o[^11]);
