@@ -96,7 +96,7 @@ namespace GameServer
         }
 
         // The box's rewards as the table lists them (every reward with a rate above 0): the first coin and food amounts, exploit,
-        // fame and the items of slots 1-5. I1 the key item (none), I3/I4 the box and its count left, the totals after, I19 the items.
+        // fame and the items of slots 1-5. I1 the key item (none), I3/I4 the box and its count left, I5/I7 the food and coins it gave, the totals after, I19 the items.
         void Open(Session s, PlayerState st, double boxId)
         {
             var box = st.Items.Find(i => i.OwnerItemID == boxId);
@@ -112,7 +112,7 @@ namespace GameServer
             if (--box.Count <= 0) st.Items.Remove(box);
             var r = new SFSObject();
             r.PutDouble("I1", 0); r.PutInt("I2", 0); r.PutDouble("I3", boxId); r.PutInt("I4", box.Count);
-            r.PutInt("I5", food); r.PutInt("I6", st.Food); r.PutInt("I7", 0); r.PutInt("I8", st.Coin); r.PutInt("I9", st.Exploit);
+            r.PutInt("I5", food); r.PutInt("I6", st.Food); r.PutInt("I7", coin); r.PutInt("I8", st.Coin); r.PutInt("I9", st.Exploit);
             r.PutInt("I10", st.Fame); r.PutInt("I11", st.MilitaryCommand);
             foreach (var k in new[] { "I12", "I13", "I14", "I15", "I16", "I17", "I18", "I22", "I23", "I24" }) r.PutInt(k, 0);
             r.PutSFSArray("I19", items); r.PutInt("I20", InStorage(st)); r.PutDouble("I21", 0); r.PutInt("I25", st.Point); r.PutInt("I28", st.ExpBook);

@@ -52,7 +52,7 @@ public class TutorialJobs
             "wait 3", "show VBtnCity", "click VBtnCity", "wait 3", "click tutoBoxCollider", "wait 1");
         var walk = new[] { "show TutorialLabel", "T", "T", "show VBtnQuestion", "VBtnQuestion", "T", "T", "CloseBtn", "VBuild0", "T", "btn4",
             "T", "VbtnUIWaiting", "T", "VbtnUIWaiting", "T", "VBtnQuestion", "T", "UI_TASK_BTN", "CloseBtn", "Okbtn", "VBtnBuildup",
-            "VLargePopupBtn1", "StorageTabbtn3", "T", "StorageItemUseBtn", "T", "StorageItemUseBtn", "T", "CongratulationPopup/CloseBtn",
+            "VLargePopupBtn1", "StorageTabbtn3", "T", "StorageItemUseBtn", "show lb_AlarmMsg", "T", "StorageItemUseBtn", "T", "CongratulationPopup/CloseBtn",
             "CloseBtn", "VBuild7", "show TutorialLabel", "T", "btn1", "T", "StorageItemDownBtn", "T", "VLargePopupBtn1", "T",
             "VLargePopupBtn4", "T", "show EquipItemGrid", "EquipmentItemBtn1", "T", "EquipBtn", "T", "CloseBtn", "VBuild2-1", "T", "btn1",
             "T", "TrainingStartButton", "T", "T", "TrainingExpADDBtn1", "Okbtn", "T", "T", "VLargePopupBtn4", "T", "T", "GowupChangeBtn",
@@ -67,8 +67,9 @@ public class TutorialJobs
         Assert.Contains("VBtnCity (button)\n  tutoani04(Clone)", o[colony.Length - 5]);
         Assert.Contains("TutorialLabel \"A great city needs a strong city hall.", o[colony.Length]);
         Assert.Contains("VBtnQuestion (button)\n  lb_qcnt \"3\"\n  tutoani04(Clone)", o[colony.Length + 5]);
-        Assert.Contains("TutorialLabel \"The forge sells arms for your heroes. Open its store.\"", o[colony.Length + 62]);
-        Assert.Contains("EquipmentItemBtn1 checked (button)\n    Background sprite\n    SpEquip sprite equip_sword\n    lb_itemName \"Bronze Sword +1\"\n    lb_EquipmentHeroName \"\"\n    tutoani04(Clone)", o[colony.Length + 81]);
+        Assert.Contains("lb_AlarmMsg \"Coins : +500", o[colony.Length + 50]);   // the welcome box
+        Assert.Contains("TutorialLabel \"The forge sells arms for your heroes. Open its store.\"", o[colony.Length + 63]);
+        Assert.Contains("EquipmentItemBtn1 checked (button)\n    Background sprite\n    SpEquip sprite equip_sword\n    lb_itemName \"Bronze Sword +1\"\n    lb_EquipmentHeroName \"\"\n    tutoani04(Clone)", o[colony.Length + 82]);
         Assert.Contains("TutorialLabel \"The new stats are your hero's now.", o[^10]);
         Assert.Contains("VBtBattle (button)\n  spBattleIcon sprite img_bottenniv_03\n  UI_SCENE_2 \"Battle\"\n  tutoani04(Clone)", o[^5]);
         Assert.StartsWith("> show TutorialPopup\nno active object", o[^2]);
@@ -100,7 +101,7 @@ public class FacebookJobs
         var o = game.Run(new[] { "--signed-in", "fay" }, City.SignUpAndEnter("fay@mail.test", "Fabia").Then("click VBtnFacebook", "click FacebookBtn",
             "wait 3", "show FacebookPopup2(Clone)", "show lb_UIPoint", "click FaceFriendsBtn", "wait 1", "show UI_FACEBOOK_MESSAGE2",
             "click ResetSync", "click Okbtn", "wait 1", "show FacebookPopup(Clone)"));
-        Assert.Contains("UI_FACEBOOK_MESSAGE2 \"Friends invited: 0 (today: 0)\"", o[^10]);
+        Assert.Contains("UI_FACEBOOK_MESSAGE2 \"Friends invited: 0 (today: 0)\"", o[^9]);
         Assert.Contains("lb_UIPoint \"200\"", o[^8]);
         Assert.Contains("UI_FACEBOOK_MESSAGE2 \"Friends invited: 3 (today: 3)\"", o[^5]);
         Assert.Contains("Facebook_label10 \"Connect\"", o[^1]);
