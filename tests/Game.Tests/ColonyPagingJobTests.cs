@@ -15,8 +15,8 @@ public static class ColonyPagingJobs
         {
             using var game = new PlayerRun(veterans: true);
             string[] names = { "Aulus", "Balbus", "Caius", "Decimus", "Faustus", "Gnaeus", "Lucius", "Marcus", "Numerius", "Publius", "Quintus" };
-            foreach (var five in names.Take(10).Chunk(5))   // five phones at a time
-                System.Threading.Tasks.Task.WaitAll(five.Select(n => System.Threading.Tasks.Task.Run(() =>
+            foreach (var two in names.Take(10).Chunk(2))   // two phones at a time
+                System.Threading.Tasks.Task.WaitAll(two.Select(n => System.Threading.Tasks.Task.Run(() =>
                     game.RunOnAnotherDevice(City.SignUpAndEnter(n + "@mail.test", n).Then("click VBtnColony", "wait 3")))).ToArray());
             var o = game.RunOnAnotherDevice(City.SignUpAndEnter("quintus@mail.test", "Quintus").Then("click VBtnColony", "wait 2", "click BtnColony_1",
                 "wait 1", "click btn4", "wait 1", "show ColonyList(Clone)", "click NextBtn", "wait 1", "show ColonyList(Clone)", "click BackBtn",
