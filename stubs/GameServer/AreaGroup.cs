@@ -54,11 +54,10 @@ namespace GameServer
         void Fight(Session s, PlayerState st, bool occupy, PlayerState foe)
         {
             if (foe == null) return;
-            int attacking = BattleReplies.FormationSoldiers(st), defending = BattleReplies.FormationSoldiers(foe);
+            int defending = BattleReplies.FormationSoldiers(foe);
             var f = BattleReplies.Fight(zone, st, defending);
             int loss = defending - f.DefenderLeft;   // the owner's losses, from its formation's heroes slot by slot and its soldiers
             foe.SoldierCount = Math.Max(0, foe.SoldierCount - loss);
-            st.SoldierCount = Math.Max(0, st.SoldierCount - (attacking - f.AttackerLeft));
             foreach (var h in BattleReplies.FormationHeroes(foe).Where(h => h != null)) { int d = Math.Min(h.SoldierCount, loss); h.SoldierCount -= d; loss -= d; }
             st.MilitaryCommand = Math.Max(0, st.MilitaryCommand - 1);
             if (occupy && f.Result >= 6) OccupationGroup.SetLord(zone, foe, st);

@@ -4,7 +4,8 @@
 // How to use it from another group (the client simulates the fight itself from the sides and the seed; the server only names the
 // outcome):
 //   var f = BattleReplies.Fight(zone, st, defenderSoldiers);          // the player's selected formation against that many soldiers:
-//                                                                     // applies the losses to the player's heroes (st changes)
+//                                                                     // gives the heroes the soldiers none holds (Reinforce), then
+//                                                                     // takes the losses from them and the player's soldiers (st changes)
 //   var b = BattleReplies.Battle(zone, st, f, enemySide);             // {o B1 the player's side (taken before the losses), o B2 the enemy
 //                                                                     // side (left out when null: an NPC army), i B3 result, i B4 attacker's
 //                                                                     // soldiers left, i B5 defender's, i B6 seed, o B7 @HP + i HP3}
@@ -15,6 +16,8 @@
 //                                       {s S1 nickname, d[] S2 {id, att buff, def buff}, i[] S3 {level, title, research 11, 15..22,
 //                                       ebattleformation}, o S4..S8 the heroes with soldiers {i[] H1 (15), d[] H2 (7)}}
 //   BattleReplies.Hp(st)                @HP {i HP1 the player's soldiers, a HP2 [{d H1 hero id, i H2 its soldiers}]}
+//   BattleReplies.Reinforce(zone, st)   the player's soldiers that no hero holds go to the heroes, each up to its limit (the selected
+//                                       formation's first): the heroes whose counts changed (HP2 of a recruitment: Hp(st, those))
 //   BattleReplies.NpcSoldiers(zone, id) the soldiers of an NPC army (ebattlearmy idx -> ebattlenpc -> ehero), as BattleNpcData counts
 //   BattleReplies.FormationSoldiers(st) the soldiers of the heroes in the player's selected formation
 //   f.Result: 6 a win (5 stars, the client's 6..10), 1 a loss (1..5); f.AttackerLeft, f.DefenderLeft, f.Seed.
@@ -59,14 +62,16 @@ namespace GameServer
             return sum;
         }
 
-        // Each side loses as many soldiers as the smaller side has; the attacker wins when it has at least as many. The player's losses are taken from the
-        // formation's heroes slot by slot.
+        // Each side loses as many soldiers as the smaller side has; the attacker wins when it has at least as many. The heroes are first given
+        // the player's soldiers that none holds (Reinforce); the player's losses are taken from its soldiers and the formation's heroes slot by slot.
         internal static Outcome Fight(GameZone zone, PlayerState st, int defenderSoldiers)
         {
+            Reinforce(zone, st);
             var o = new Outcome { Side = Side(zone, st), Seed = new Random().Next(1, 100000) };
             int att = FormationSoldiers(st), loss = Math.Min(att, defenderSoldiers);
             o.Result = att >= defenderSoldiers ? 6 : 1;
             o.AttackerLeft = att - loss; o.DefenderLeft = defenderSoldiers - loss;
+            st.SoldierCount = Math.Max(0, st.SoldierCount - loss);
             foreach (var h in FormationHeroes(st).Where(h => h != null))
             {
                 int d = Math.Min(h.SoldierCount, loss);
@@ -87,19 +92,43 @@ namespace GameServer
             return b;
         }
 
-        internal static SFSObject Hp(PlayerState st)
+        // heroes: those HP2 names (all the player's when null).
+        internal static SFSObject Hp(PlayerState st, IEnumerable<PlayerState.Hero> heroes = null)
         {
             var hp = new SFSObject();
             hp.PutInt("HP1", st.SoldierCount);
-            var heroes = new SFSArray();
-            foreach (var h in st.Heroes)
+            var counts = new SFSArray();
+            foreach (var h in heroes ?? st.Heroes)
             {
                 var o = new SFSObject();
                 o.PutDouble("H1", h.OwnerHeroID); o.PutInt("H2", h.SoldierCount);
-                heroes.AddSFSObject(o);
+                counts.AddSFSObject(o);
             }
-            hp.PutSFSArray("HP2", heroes);
+            hp.PutSFSArray("HP2", counts);
             return hp;
+        }
+
+        // A hero's soldier limit (VoUdHero.GetMaxSoldierCount less the bonuses): ehero SoldierCount and SoldierAddCount a level past the first.
+        internal static int MaxSoldiers(GameZone zone, PlayerState.Hero h)
+        {
+            var e = zone.Row("ehero", "idx", h.EHeroID);
+            return e == null ? h.SoldierCount : e.Int("SoldierCount") + e.Int("SoldierAddCount") * Math.Max(0, h.Level - 1);
+        }
+
+        // The player's soldiers (st.SoldierCount counts the heroes' too) that no hero holds go to the heroes, the selected formation's
+        // first, each up to its limit. Returns the heroes whose counts changed.
+        internal static List<PlayerState.Hero> Reinforce(GameZone zone, PlayerState st)
+        {
+            int free = st.SoldierCount - Soldiers(st.Heroes);
+            var changed = new List<PlayerState.Hero>();
+            foreach (var h in FormationHeroes(st).Where(h => h != null).Concat(st.Heroes).Distinct())
+            {
+                int give = Math.Min(free, MaxSoldiers(zone, h) - h.SoldierCount);
+                if (give <= 0) continue;
+                h.SoldierCount += give; free -= give;
+                changed.Add(h);
+            }
+            return changed;
         }
 
         internal static SFSObject Side(GameZone zone, PlayerState st)
@@ -120,8 +149,7 @@ namespace GameServer
             {
                 var h = heroes[k];
                 if (h == null || h.SoldierCount <= 0) continue;
-                var e = zone.Row("ehero", "idx", h.EHeroID);
-                int max = e == null ? h.SoldierCount : e.Int("SoldierCount") + e.Int("SoldierAddCount") * Math.Max(0, h.Level - 1);
+                int max = MaxSoldiers(zone, h);
                 var o = new SFSObject();
                 o.PutIntArray("H1", new[] { k + 1, h.EHeroID, h.Level, h.ESoldierTitleID, h.SoldierCount, h.NormalAttack, h.NormalDefence,
                     h.SkillAttack, h.SkillDefence, h.MagicAttack, h.MagicDefence, Math.Max(max, h.SoldierCount), h.LeaderShip, h.Brave, h.Intellect });

@@ -40,12 +40,7 @@ namespace GameServer
             }
         }
 
-        // @HP (SMReceiveManager.UpdateHpInfo): HP1 the player's soldiers, HP2 the heroes' counts that changed (none here).
-        static SFSObject Soldiers(PlayerState st)
-        {
-            var hp = new SFSObject();
-            hp.PutInt("HP1", st.SoldierCount); hp.PutSFSArray("HP2", new SFSArray());
-            return hp;
-        }
+        // @HP (SMReceiveManager.UpdateHpInfo): HP1 the player's soldiers, HP2 the heroes that the new soldiers joined (BattleReplies.Reinforce).
+        SFSObject Soldiers(PlayerState st) => BattleReplies.Hp(st, BattleReplies.Reinforce(zone, st));
     }
 }

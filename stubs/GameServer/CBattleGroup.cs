@@ -109,6 +109,7 @@ namespace GameServer
             var army = zone.Row("ebossarmy", "idx", room.Boss);
             int enemy = Enumerable.Range(1, 50).Sum(i => army == null ? 0 : BattleReplies.NpcSoldiers(zone, army.Int("EBattleArmyID" + i)));
             var states = room.Members.Select(zone.StateOf).ToList();
+            states.ForEach(x => BattleReplies.Reinforce(zone, x));   // each team's count takes the soldiers that Fight gives its heroes
             int team = states.Sum(BattleReplies.FormationSoldiers);
             bool win = team >= enemy;
             var sides = new SFSArray();

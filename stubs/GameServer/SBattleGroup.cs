@@ -35,18 +35,17 @@ namespace GameServer
             if (cmd != "SBattle.START") return;
 
             // {i S1 army, b S2 storm}: the selected formation fights the army (BattleReplies.Fight). No hero in the formation, or no
-            // soldiers -> ZERO_SOLDIER {isnohero 1 / 0}.
+            // soldiers with its heroes once given the player's that none holds (BattleReplies.Reinforce) -> ZERO_SOLDIER {isnohero 1 / 0}.
             var heroes = BattleReplies.FormationHeroes(st).Where(h => h != null).ToList();
-            if (heroes.Count == 0 || st.SoldierCount <= 0 || BattleReplies.FormationSoldiers(st) <= 0)
+            BattleReplies.Reinforce(zone, st);
+            if (heroes.Count == 0 || BattleReplies.FormationSoldiers(st) <= 0)
             {
                 r.PutInt("isnohero", heroes.Count == 0 ? 1 : 0);
                 s.SendExt("ZERO_SOLDIER", r);
                 return;
             }
             bool storm = p.GetBool("S2");
-            int before = BattleReplies.FormationSoldiers(st);
             var f = BattleReplies.Fight(zone, st, BattleReplies.NpcSoldiers(zone, armyId));
-            st.SoldierCount = Math.Max(0, st.SoldierCount - (before - f.AttackerLeft));
             if (storm)
             {
                 st.Point -= zone.Row("espendtable", "idx", st.DayForceBattleCount + 1)?.Int("ForceAttackPoint") ?? 0;

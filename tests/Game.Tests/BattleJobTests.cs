@@ -72,18 +72,23 @@ public class BattleJobs
         Assert.Contains("lb_UIPoint \"95\"", o[^1]);
     }
 
-    // Lucius has no soldier left after the fight: the battle wait is skipped for gold, then the next attack gets ZERO_SOLDIER.
+    // Lucius has no soldier left after the fight, and every soldier is with a hero: the battle wait is skipped for gold, then the next
+    // attack gets ZERO_SOLDIER. Its OK opens the barracks; the soldiers recruited go to Lucius, and the next attack plays its battle.
     [Fact]
     public void TheBattleWaitIsSkippedForGoldAndAnAttackWithoutSoldiersOpensTheSoldierPopup()
     {
         using var game = new PlayerRun();
         var o = game.Run(Enter("Marius").Then(FightBandits).Then(SkipAndLeave).Then(OpenBanditCamp[2..]).Then("click Battle_ATTACK_BTN",
             "show VMMsgPopup", "click Okbtn", "wait 1", "show lb_UIPoint", "click Battle_ATTACK_BTN", "wait 1", "show VMMsgPopup", "click Okbtn",
-            "show SoliderPopup"));
-        Assert.Contains("lb_MsgText \"Skip the battle wait for 1 gold? (Gold: 100)\"", o[^9]);
-        Assert.Contains("lb_UIPoint \"99\"", o[^6]);
-        Assert.Contains("lb_MsgText \"You have no soldiers. Recruit some now?\"", o[^3]);
-        Assert.Contains("SoliderPopup\n  lb_barracksSoldier", o[^1]);
+            "show SoliderPopup", "slide Slider 1", "click btn1", "wait 1", "show lb_UIArmy").Then(OpenBanditCamp[2..])
+            .Then("click Battle_ATTACK_BTN", "wait 1", "click BattleSkipBtn", "show ResultPopUp"));
+        Assert.Contains("lb_MsgText \"Skip the battle wait for 1 gold? (Gold: 100)\"", o[^19]);
+        Assert.Contains("lb_UIPoint \"99\"", o[^16]);
+        Assert.Contains("lb_MsgText \"You have no soldiers. Recruit some now?\"", o[^13]);
+        Assert.Contains("SoliderPopup\n  lb_barracksSoldier", o[^11]);
+        Assert.Contains("lb_UIArmy \"1,000\"", o[^7]);
+        Assert.Contains("lb_UI_SINGLEBATTLE_RESULT \"Victory\"", o[^1]);
+        Assert.Contains("Lb_MyUnitNumber \"100\"", o[^1]);
     }
 
     // Marcus (slot 4) takes the bandits' blow; Lucius then clears the Brigands' Hideout (ebattlearmy 6), the story army after the Bandit
@@ -105,26 +110,36 @@ public class BattleJobs
         Assert.Contains("lb_Name \"Pirate Cove\"", o[^1]);
     }
 
-    // The tutorial's first hero, Marcus, put in the formation; once the story armies 6, 10 and 11 are cleared (Latium's places 3-5), he
-    // clears Mutineers' Tower (ebattlearmy 20) on the next start, whose first clear opens the story steps 1501-1510: texts, the world map
-    // button, a text there, Carthage (CITY_0002, drawn for a player with no country), its Migrate button and the migration's OK; the
-    // player moves there and stays without a country.
+    // The tutorial's first hero, Marcus, put in the formation, fights the battle map's armies in turn: the Bandit Camp (Flavius
+    // joins), then, once recruiting has given him soldiers again, the story armies 6, 10 and 11 (Latium's places 3-5, steps 1000, 1002,
+    // 1004) and Mutineers' Tower (ebattlearmy 20), whose first clear opens the story steps 1501-1510: texts, the world map button, a text
+    // there, Carthage (CITY_0002, drawn for a player with no country), its Migrate button and the migration's OK; the player moves there
+    // and stays without a country.
     [Fact]
     public void ABeginnersFirstBattleMapGivesTheTutorialsFirstHero()
     {
         using var game = new PlayerRun(beginners: true);
         string[] tap = { "click tutoBoxCollider", "wait 2" };
-        var first = game.Run(Enter("Nova").Then("click CancelBtn", "click VBtBattle", "wait 1", "click VBtnLocal", "wait 1", "click VBuild6", "click btn1",
-            "wait 1", "show FormationTab(Clone)/Tap1", "click HeroSelectBtn1", "click FormationHeroBtn5", "wait 1", "back", "wait 1"));
-        Assert.Contains("HeroSelectBtn1 (button)\n    lb_HeroName \"Marcus\"", first[^6]);
-        game.ArmiesCleared(1, 0b111000);
-        var o = game.Run(Start.NextStart.Then("click LastServerBtn1", "click Okbtn", "wait 2", "click CancelBtn", "click VBtBattle", "wait 1",
-            "click NPCUnitType2(Clone)#2", "wait 1", "show lb_MAP_NPC_ID_0001_NAME", "click Battle_ATTACK_BTN", "wait 1").Then(SkipAndLeave)
-            .Then("wait 1", "show TutorialLabel").Then(tap).Then(tap).Then(tap).Then(tap).Then(tap).Then("show VBtnWorld", "click VBtnWorld", "wait 2",
+        string[] fightNext = { "click NPCUnitType2(Clone)#2", "wait 1", "show lb_MAP_NPC_ID_0001_NAME", "click Battle_ATTACK_BTN", "click Okbtn", "wait 1",
+            "click Battle_ATTACK_BTN", "wait 1", "click BattleSkipBtn", "click BattleOutBtn", "wait 2", "show TutorialLabel" };
+        var o = game.Run(Enter("Nova").Then("click CancelBtn", "click VBtBattle", "wait 1", "click VBtnLocal", "wait 1", "click VBuild6", "click btn1",
+            "wait 1", "show FormationTab(Clone)/Tap1", "click HeroSelectBtn1", "click FormationHeroBtn5", "wait 1", "back", "wait 1")
+            .Then(OpenBanditCamp).Then("click Battle_ATTACK_BTN", "wait 1").Then(SkipAndLeave).Then("wait 1", "click tutoBoxCollider", "click NPCUnitType2(Clone)#2", "wait 1",
+            "click Battle_ATTACK_BTN", "click Okbtn", "wait 1", "click Battle_ATTACK_BTN", "wait 1", "show lb_MsgText", "click Okbtn",
+            "slide Slider 1", "click btn1", "wait 1", "click NPCUnitType2(Clone)#2", "wait 1", "click Battle_ATTACK_BTN", "wait 1", "click BattleSkipBtn", "click BattleOutBtn", "wait 2",
+            "show TutorialLabel").Then(tap).Then(fightNext).Then(tap).Then(fightNext).Then(tap).Then(fightNext)
+            .Then(tap).Then(tap).Then(tap).Then(tap).Then(tap).Then("show VBtnWorld", "click VBtnWorld", "wait 2",
             "show TutorialLabel").Then(tap).Then("show TutorialLabel", "show CITY_0002", "click CITY_0002", "wait 1", "show btn3", "click btn3", "wait 1",
             "show VMMsgPopup", "click Okbtn", "wait 1", "show"));
-        Assert.Contains("\"Mutineers' Tower\"", o[^35]);
-        Assert.Contains("TutorialLabel \"Army defeated. Keep going to meet stronger enemies.\"", o[^28]);
+        Assert.Contains("HeroSelectBtn1 (button)\n    lb_HeroName \"Marcus\"", o[27]);
+        Assert.Contains("lb_MsgText \"You have no soldiers. Recruit some now?\"", o[51]);
+        Assert.Contains("TutorialLabel \"Army defeated. Keep going to meet stronger enemies.\"", o[63]);   // army 6: step 1000
+        Assert.Contains("\"Smugglers' Den\"", o[68]);
+        Assert.Contains("TutorialLabel \"Army defeated. Keep going to meet stronger enemies.\"", o[77]);   // army 10: step 1002
+        Assert.Contains("\"Rustlers' Camp\"", o[82]);
+        Assert.Contains("TutorialLabel \"Army defeated. Keep going to meet stronger enemies.\"", o[91]);   // army 11: step 1004
+        Assert.Contains("\"Mutineers' Tower\"", o[96]);
+        Assert.Contains("TutorialLabel \"Army defeated. Keep going to meet stronger enemies.\"", o[105]);
         Assert.Contains("VBtnWorld (button)\n  tutoani04(Clone)", o[^17]);
         Assert.Contains("TutorialLabel \"This is the world map, with every city of the empire.\"", o[^14]);
         Assert.Contains("TutorialLabel \"Carthage is open to you: tap it.\"", o[^11]);

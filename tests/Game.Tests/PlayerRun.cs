@@ -131,10 +131,6 @@ sealed class PlayerRun : IDisposable
         }
     }
 
-    // The server's characters have cleared the armies of battle map `map` whose places among its rows in ebattlearmy are the bits of
-    // `armies` (the client takes them from the next PLAYER_INFO).
-    public void ArmiesCleared(int map, long armies) { lock (server.Gate) foreach (var st in ((GameServer.GameZone)server.Zones["RomeExtension"]).States) st.BattleClear[map - 1] = armies; }
-
     // The season turns (eseason 1-4) for the server's characters; the client takes it from the next PLAYER_INFO.
     public void SeasonIs(int season) { lock (server.Gate) foreach (var st in ((GameServer.GameZone)server.Zones["RomeExtension"]).States) st.ESeasonID = season; }
 }

@@ -20,8 +20,8 @@ static class Start
     public static string[] NewCharacter(string serverButton, string nickname) =>
         new[] { "click " + serverButton, "click Okbtn", "wait 1", "type NickName " + nickname, "click btnCreate", "wait 1" };
 
-    // A later start, with the e-mail saved by the last log-in: the server list.
-    public static readonly string[] NextStart = { Boot, "click StartBtn", "wait 1" };
+    // A later start, with the e-mail saved by the last log-in: the server list (the log-in given the time a loaded two-core machine takes).
+    public static readonly string[] NextStart = { Boot, "click StartBtn", "wait 3" };
 
     public static string[] Then(this string[] first, params string[] more) => [.. first, .. more];
 }
