@@ -122,6 +122,7 @@ public class ArenaBattle : MonoBehaviour {
 
                 // _timeLabel is only assigned in infoEvent. Until the arena info event fires, this
                 // line and OnColosseumInitTime have no label to write to.
+                if (_timeLabel != null)
                 _timeLabel.text = Util.CommonUtil.GetInstance().ConvTagMsg(_strUI_TIGER_ARENA_MYRANKING_DESP7, 
 				                                                 Util.CommonUtil.GetInstance().SecondToString(UserDataManager.GetInstance().Colosseum._playerColosseum.RemainBattleTime));
             }
@@ -129,6 +130,7 @@ public class ArenaBattle : MonoBehaviour {
 			// same tick that the countdown reaches it.
 			if (UserDataManager.GetInstance().Colosseum._playerColosseum.RemainBattleTime <= 0)
 			{
+				if (_timeLabel != null)
 				_timeLabel.text = Util.CommonUtil.GetInstance().ConvTagMsg(_strUI_TIGER_ARENA_MYRANKING_DESP7, 
 				                                                           Util.CommonUtil.GetInstance().SecondToString(UserDataManager.GetInstance().Colosseum._playerColosseum.RemainBattleTime));
 			}
