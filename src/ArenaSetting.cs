@@ -157,8 +157,7 @@ public class ArenaSetting : MonoBehaviour {
         {
             UIEventListener.Get(_heroGO[i]).onClick += OnClickList;
         }
-        // Called even with no active heroes, where _heroList[0] in tabStart throws; a caller must
-        // ensure at least one active hero.
+        // Called even with no active heroes; tabStart then opens the tabs without a current hero.
         tabStart();
     }
 
@@ -167,7 +166,7 @@ public class ArenaSetting : MonoBehaviour {
     /// </summary>
     void tabStart()
     {
-        _curHero = _heroList[0].EHeroID;
+        _curHero = _heroList.Length > 0 ? _heroList[0].EHeroID : 0;
         _curTab = 2;
         TabChange(_curTab);
     }
@@ -332,16 +331,16 @@ public class ArenaSetting : MonoBehaviour {
         _heroList = null;
         _itemList = null;
 
-        // Assumes heroInfo has run; if the screen is destroyed before the server answers, _itemGO
-        // and _heroGO are still null here.
-        for (int i = 0; i < _itemGO.Length; i++)
+        // If the screen is destroyed before the server answers, _itemGO and _heroGO are still null
+        // here, so the loops skip them.
+        for (int i = 0; _itemGO != null && i < _itemGO.Length; i++)
         {
             UIEventListener.Get(_itemGO[i]).onClick -= OnClickList;
             Destroy(_itemGO[i]);
         }
         _itemGO = null;
 
-        for (int i = 0; i < _heroGO.Length; i++)
+        for (int i = 0; _heroGO != null && i < _heroGO.Length; i++)
         {
             UIEventListener.Get(_heroGO[i]).onClick -= OnClickList;
             Destroy(_heroGO[i]);
