@@ -547,6 +547,7 @@ public class ArenaSettingStat : MonoBehaviour
         if (go.name == "ApplyBtn")
         {
             int statCount = 0;
+            bool hasNegative = false;
             for (int i = 0; i < _statUp.Length; i++)
             {
                 int tempCount = addStat(_statUp[i].GetComponentInChildren<UIInput>().text);
@@ -554,13 +555,16 @@ public class ArenaSettingStat : MonoBehaviour
                 // Snapshot of the parsed inputs. UpdateStat sends these values, not whatever the
                 // inputs hold when OK is pressed.
                 _addStat[i] = tempCount;
+                if (tempCount < 0)
+                {
+                    hasNegative = true;
+                }
             }
             int havePoint = UserDataManager.GetInstance().Colosseum._playerColosseum.StatPoint;
             string title = GameDataManager.GetInstance().GetLang("UI_ARENA_MASSAGETITLE1");
             string Massage;
-            // Also catches totals pulled to zero or below by negative entries, since addStat
-            // passes negative numbers through.
-            if (statCount <= 0)
+            // Also rejects any negative entry, since addStat passes negative numbers through.
+            if (statCount <= 0 || hasNegative)
             {
                 Massage = GameDataManager.GetInstance().GetLang("UI_ARENA_NONSTAT");
                 PopupEventDispatcher.GetInstance().OpenMsgPopupAction((int)VMMsgPopup.MsgPopupType.OK, Massage, title, null);
