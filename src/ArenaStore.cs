@@ -181,8 +181,10 @@ public class ArenaStore : MonoBehaviour {
             _SelectedItem = null;
         }
         // Always shows the first shop entry, independent of which button got the select animation
-        // above; this indexes _arenaShop[0] even when the list is empty.
-        SetTab2(_arenaShop[0]);
+        // above; nothing is shown when the list is empty.
+        if (_arenaShop.Count > 0) {
+            SetTab2(_arenaShop[0]);
+        }
     }
     private void SetTab2(Model.GameData.vo.VoGdColosseumShopItem ai) {
         _aitemp = ai;
@@ -237,7 +239,7 @@ public class ArenaStore : MonoBehaviour {
     }
 
     void OnClickEvent(GameObject go) {
-        if (go.name == "StorageItemDownBtn") {
+        if (go.name == "StorageItemDownBtn" && _aitemp != null) {
             EffectSoundManager.GetInstance().PlayEffectSound(EffectSoundManager.EFFECT_SOUND.BTN_2);
             if (_ispoint) {
                 // Arena points at least equal to the price open a confirm popup whose confirm
