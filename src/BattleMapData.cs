@@ -85,9 +85,12 @@ public class BattleMapData  {
         }
         int cCityIndex = GameDataManager.GetInstance().GetBattleBoss(NpcIndex).EBattleCityID;
 
-        // The clear-record table is keyed by city id; a city with no entry gives null here and the
-        // loop below throws.
+        // The clear-record table is keyed by city id; a city with no entry gives null.
         _udArmyInfo = (List<VoUdBattleInfo>)_udAllArmyList[cCityIndex];
+        if (_udArmyInfo == null)
+        {
+            return null;
+        }
 
         foreach (VoUdBattleInfo info in _udArmyInfo)
         {
@@ -106,6 +109,10 @@ public class BattleMapData  {
     public VoUdBattleInfo GetNpcClearData(int eBattleArmyId)
     {
         _udArmyInfo = (List<VoUdBattleInfo>)_udAllArmyList[_eBattleCityId];
+        if (_udArmyInfo == null)
+        {
+            return null;
+        }
 
         foreach (VoUdBattleInfo info in _udArmyInfo)
         {
@@ -131,7 +138,7 @@ public class BattleMapData  {
         List<VoUdBattleInfo> _udArmyInfo = (List<VoUdBattleInfo>)_udAllArmyList[eBattleCityId];
         int cIndex = 0;
 
-        if (_udArmyInfo.Count > 0)
+        if (_udArmyInfo != null && _udArmyInfo.Count > 0)
         {
             for (int i = _udArmyInfo.Count - 1; i >= 0; i--)
             {
