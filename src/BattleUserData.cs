@@ -141,6 +141,12 @@ public class BattleUserData
         this.Research21 = obj.Research21;
         this.Research22 = obj.Research22;
         this.WinCount = obj.WinCount;
+        this.AttBuff = obj.AttBuff;
+        this.DefBuff = obj.DefBuff;
+        this.CounterAttack = obj.CounterAttack;
+        this.Resist = obj.Resist;
+        this.Critical = obj.Critical;
+        this.Evasion = obj.Evasion;
 
         foreach( BattleHeroData BattleHeroData  in obj.HeroDataList )
         {
