@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using Model.GameData.vo;
 using Model.GameData.Vo;
 using UnityEngine;
@@ -57,16 +58,16 @@ public class DaoGdSoldier {
 			voGdSoldier.ESoldierTypeID = int.Parse(reader.GetString("ESoldierTypeID"));
 			voGdSoldier.ESkillID = int.Parse(reader.GetString("ESkillID"));
 			voGdSoldier.IsSpirits = int.Parse(reader.GetString("IsSpirits"));
-			voGdSoldier.NormalAttacIncreaseRate = float.Parse(reader.GetString("NormalAttacIncreaseRate"));
-			voGdSoldier.NormalDefenceDecreaseRate = float.Parse(reader.GetString("NormalDefenceDecreaseRate"));
-			voGdSoldier.SkillAttacIncreaseRate = float.Parse(reader.GetString("SkillAttacIncreaseRate"));
-			voGdSoldier.SkillDefenceDecreaseRate = float.Parse(reader.GetString("SkillDefenceDecreaseRate"));
-			voGdSoldier.MagicAttacIncreaseRate = float.Parse(reader.GetString("MagicAttacIncreaseRate"));
-			voGdSoldier.MagicDefenceDecreaseRate = float.Parse(reader.GetString("MagicDefenceDecreaseRate"));
-			voGdSoldier.CounterAttack = float.Parse(reader.GetString("CounterAttack"));
-			voGdSoldier.Resist = float.Parse(reader.GetString("Resist"));
-			voGdSoldier.Critical = float.Parse(reader.GetString("Critical"));
-			voGdSoldier.Evasion = float.Parse(reader.GetString("Evasion"));
+			voGdSoldier.NormalAttacIncreaseRate = float.Parse(reader.GetString("NormalAttacIncreaseRate"), CultureInfo.InvariantCulture);
+			voGdSoldier.NormalDefenceDecreaseRate = float.Parse(reader.GetString("NormalDefenceDecreaseRate"), CultureInfo.InvariantCulture);
+			voGdSoldier.SkillAttacIncreaseRate = float.Parse(reader.GetString("SkillAttacIncreaseRate"), CultureInfo.InvariantCulture);
+			voGdSoldier.SkillDefenceDecreaseRate = float.Parse(reader.GetString("SkillDefenceDecreaseRate"), CultureInfo.InvariantCulture);
+			voGdSoldier.MagicAttacIncreaseRate = float.Parse(reader.GetString("MagicAttacIncreaseRate"), CultureInfo.InvariantCulture);
+			voGdSoldier.MagicDefenceDecreaseRate = float.Parse(reader.GetString("MagicDefenceDecreaseRate"), CultureInfo.InvariantCulture);
+			voGdSoldier.CounterAttack = float.Parse(reader.GetString("CounterAttack"), CultureInfo.InvariantCulture);
+			voGdSoldier.Resist = float.Parse(reader.GetString("Resist"), CultureInfo.InvariantCulture);
+			voGdSoldier.Critical = float.Parse(reader.GetString("Critical"), CultureInfo.InvariantCulture);
+			voGdSoldier.Evasion = float.Parse(reader.GetString("Evasion"), CultureInfo.InvariantCulture);
 
 			_list.Add(voGdSoldier);
 		}
@@ -118,7 +119,7 @@ public class DaoGdSoldier {
 
 			voGdSoldierConsume.idx = int.Parse(reader.GetString("idx"));
 			voGdSoldierConsume.Level = int.Parse(reader.GetString("Level"));
-			voGdSoldierConsume.ComsumeFood = float.Parse(reader.GetString("ComsumeFood"));
+			voGdSoldierConsume.ComsumeFood = float.Parse(reader.GetString("ComsumeFood"), CultureInfo.InvariantCulture);
 
 			_consumelist.Add(voGdSoldierConsume);
 		}
