@@ -270,6 +270,8 @@ public class EquipmentItemTab : MonoBehaviour
             Util.CommonUtil.GetInstance().GetLabel(_lbsUse, "ITEM_ADDEFFECT2_0007").text = Util.CommonUtil.GetInstance().ConvTagMsg(strStatName2, string.Empty);
             Util.CommonUtil.GetInstance().GetSprite(_spsJ, "spPopItemImage").gameObject.SetActive(false);
             Util.CommonUtil.GetInstance().GetSprite(_spsN, "spPopItemImage").gameObject.SetActive(false);
+            for (int i = 0; i < 4; i++)
+                Util.CommonUtil.GetInstance().GetLabel(_lbs, "Use_JewelryType" + (i + 1)).text = GameDataManager.GetInstance().GetLang("UI_EQUIPMENT_JEWELY_1");
             Util.CommonUtil.GetInstance().GetLabel(_lbsUse, "SetItemAbility1").text = GameDataManager.GetInstance().GetLang("Use_SetItemAbility4");
             Util.CommonUtil.GetInstance().GetLabel(_lbsUse, "SetItemAbility2").text = GameDataManager.GetInstance().GetLang("Use_SetItemAbility5");
             Util.CommonUtil.GetInstance().GetLabel(_lbsUse, "SetItemAbility3").text = GameDataManager.GetInstance().GetLang("Use_SetItemAbility6");
@@ -624,10 +626,12 @@ public class EquipmentItemTab : MonoBehaviour
             }
             else
             {
-                // If the clicked item is not already worn by this hero, it adds one piece to the
-                // preview. For example, 2 worn plus this one gives 3, which lights the 3-piece
-                // tier.
-                if (voGdPartsItem.ESetItemID == voGdPartsItem_tmp.ESetItemID && !UserDataManager.GetInstance().IsWearingItem(_selectHeroBtn.UserHeroData.OwnerHeroID, _selectItemBtn.UserItemData.EItemID))
+                // If the clicked item is not already worn by this hero and does not replace a worn
+                // piece of the same set, it adds one piece to the preview. For example, 2 worn plus
+                // this one gives 3, which lights the 3-piece tier.
+                VoUdItem slotItem = UserDataManager.GetInstance().Item.GetOwnerUseItem(_selectHeroBtn.UserHeroData.OwnerHeroID, _selectItemBtn.GameItemData.EPartsTypeID);
+                bool slotSameSet = slotItem != null && GameDataManager.GetInstance().GetPartItemData(slotItem.GetEItemID()).ESetItemID == voGdPartsItem.ESetItemID;
+                if (voGdPartsItem.ESetItemID == voGdPartsItem_tmp.ESetItemID && !UserDataManager.GetInstance().IsWearingItem(_selectHeroBtn.UserHeroData.OwnerHeroID, _selectItemBtn.UserItemData.EItemID) && !slotSameSet)
                     wearCount++;
                 string setItemName = string.Empty;
                 setItemName = GameDataManager.GetInstance().GetESetItemData(voGdPartsItem.ESetItemID).Name;
