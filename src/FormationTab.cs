@@ -294,6 +294,8 @@ public class FormationTab : MonoBehaviour
 
     private void SetTab2HeroInfo()
     {
+        if (_selectHeroData == null)
+            return;
 
         VoGdHero herosData = GameDataManager.GetInstance().GetHeroData((_selectHeroData.EHeroID));
 
