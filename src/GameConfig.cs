@@ -277,7 +277,9 @@ public class GameConfig
     /// <param name="idx"></param>
     public void SaveLastWebViewTime(int idx)
     {
-        PlayerPrefs.SetString(name + idx, DateTime.Now.ToString());
+        DateTime now = DateTime.Now;
+        _arrLastWebTime[idx] = now;
+        PlayerPrefs.SetString(name + idx, now.ToString());
         PlayerPrefs.Save();
     }
     /// <summary>
