@@ -57,9 +57,10 @@ public class HeroExpTimerController : MonoBehaviour
 			}
 
 			// 함선 파견 남은 시간
-			float dispatchRemainTime = UserDataManager.GetInstance().Player.GetDispatchRemainTime() - 1f;
+			float dispatchRemainTime = UserDataManager.GetInstance().Player.GetDispatchRemainTime();
 			if( dispatchRemainTime > 0 ) 
 			{
+				dispatchRemainTime--;
 				UserDataManager.GetInstance().Player.UpdateDispatchRemainTime(dispatchRemainTime);
 			}
 			
