@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Model.GameData.Dao
@@ -61,23 +62,23 @@ namespace Model.GameData.Dao
 				// There are eight item/rate column pairs, and all of them must be present and
 				// filled in every row.
 				data.EItemID1 = int.Parse(csvReader.GetString("EItemID1"));
-				// float.Parse uses the current culture, so a locale whose decimal separator is a
-				// comma would misread a rate such as "0.5".
-				data.ItemRate1 = float.Parse(csvReader.GetString("ItemRate1"));
+				// float.Parse uses the invariant culture, so a rate such as "0.5" reads the same
+				// in every locale.
+				data.ItemRate1 = float.Parse(csvReader.GetString("ItemRate1"), CultureInfo.InvariantCulture);
 				data.EItemID2 = int.Parse(csvReader.GetString("EItemID2"));
-				data.ItemRate2 = float.Parse(csvReader.GetString("ItemRate2"));
+				data.ItemRate2 = float.Parse(csvReader.GetString("ItemRate2"), CultureInfo.InvariantCulture);
 				data.EItemID3 = int.Parse(csvReader.GetString("EItemID3"));
-				data.ItemRate3 = float.Parse(csvReader.GetString("ItemRate3"));
+				data.ItemRate3 = float.Parse(csvReader.GetString("ItemRate3"), CultureInfo.InvariantCulture);
 				data.EItemID4 = int.Parse(csvReader.GetString("EItemID4"));
-				data.ItemRate4 = float.Parse(csvReader.GetString("ItemRate4"));
+				data.ItemRate4 = float.Parse(csvReader.GetString("ItemRate4"), CultureInfo.InvariantCulture);
 				data.EItemID5 = int.Parse(csvReader.GetString("EItemID5"));
-				data.ItemRate5 = float.Parse(csvReader.GetString("ItemRate5"));
+				data.ItemRate5 = float.Parse(csvReader.GetString("ItemRate5"), CultureInfo.InvariantCulture);
 				data.EItemID6 = int.Parse(csvReader.GetString("EItemID6"));
-				data.ItemRate6 = float.Parse(csvReader.GetString("ItemRate6"));
+				data.ItemRate6 = float.Parse(csvReader.GetString("ItemRate6"), CultureInfo.InvariantCulture);
 				data.EItemID7 = int.Parse(csvReader.GetString("EItemID7"));
-				data.ItemRate7 = float.Parse(csvReader.GetString("ItemRate7"));
+				data.ItemRate7 = float.Parse(csvReader.GetString("ItemRate7"), CultureInfo.InvariantCulture);
 				data.EItemID8 = int.Parse(csvReader.GetString("EItemID8"));
-				data.ItemRate8 = float.Parse(csvReader.GetString("ItemRate8"));
+				data.ItemRate8 = float.Parse(csvReader.GetString("ItemRate8"), CultureInfo.InvariantCulture);
 				data.ImageName = csvReader.GetString("ImageName");
 				_list.Add(data);
 			}
