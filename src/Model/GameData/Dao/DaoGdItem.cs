@@ -466,9 +466,9 @@ namespace Model.GameData.Dao
 				treasureBoxItem.EItemID5 = reader.GetInt("EItemID5");
 				treasureBoxItem.ItemCount5 = reader.GetInt("ItemCount5");
 				treasureBoxItem.ItemRate5 = reader.GetFloat("ItemRate5");
-				treasureBoxItem.EItemTypeID5 = reader.GetInt("EItemTypeID5");
-				treasureBoxItem.EItemID5 = reader.GetInt("EItemID5");
-				treasureBoxItem.ItemCount5 = reader.GetInt("ItemCount5");
+				treasureBoxItem.EItemTypeID6 = reader.GetInt("EItemTypeID6");
+				treasureBoxItem.EItemID6 = reader.GetInt("EItemID6");
+				treasureBoxItem.ItemCount6 = reader.GetInt("ItemCount6");
 				treasureBoxItem.ItemRate6 = reader.GetFloat("ItemRate6");
 				treasureBoxItem.IsReceiveRandomRequital = reader.GetInt("IsReceiveRandomRequital");
 				treasureBoxItem.JwelryRate = reader.GetFloat("JwelryRate");
