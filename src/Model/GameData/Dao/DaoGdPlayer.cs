@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using Model.GameData.vo;
 using UnityEngine;
@@ -55,8 +56,8 @@ namespace Model.GameData.Dao {
 			while (reader.Read()) {
 				var model = new VoGdPlayerTitle();
 				// These int.Parse and float.Parse calls throw on empty or malformed cells, which
-				// aborts the whole constructor. float.Parse follows the current culture, so a
-				// decimal-comma locale reads "0.5" differently.
+				// aborts the whole constructor. float.Parse uses the invariant culture, so "0.5"
+				// reads the same in every locale.
 				model.idx = int.Parse(reader.GetString("idx"));
 				model.Name = reader.GetString("Name");
 				model.Fame = int.Parse(reader.GetString("Fame"));
@@ -69,12 +70,12 @@ namespace Model.GameData.Dao {
 				model.EHeroID2 = int.Parse(reader.GetString("EHeroID2"));
 				model.EHeroID3 = int.Parse(reader.GetString("EHeroID3"));
 				model.DailyDownFame = int.Parse(reader.GetString("DailyDownFame"));
-                model.NormalDamageDecreaseRate = float.Parse(reader.GetString("NormalDamageDecreaseRate"));
-                model.SkillDamageDecreaseRate = float.Parse(reader.GetString("SkillDamageDecreaseRate"));
-                model.MagicDamageDecreaseRate = float.Parse(reader.GetString("MagicDamageDecreaseRate"));
-                model.NormalDamageIncreaseRate = float.Parse(reader.GetString("NormalDamageIncreaseRate"));
-                model.SkillDamageIncreaseRate = float.Parse(reader.GetString("SkillDamageIncreaseRate"));
-                model.MagicDamageIncreaseRate = float.Parse(reader.GetString("MagicDamageIncreaseRate"));
+                model.NormalDamageDecreaseRate = float.Parse(reader.GetString("NormalDamageDecreaseRate"), CultureInfo.InvariantCulture);
+                model.SkillDamageDecreaseRate = float.Parse(reader.GetString("SkillDamageDecreaseRate"), CultureInfo.InvariantCulture);
+                model.MagicDamageDecreaseRate = float.Parse(reader.GetString("MagicDamageDecreaseRate"), CultureInfo.InvariantCulture);
+                model.NormalDamageIncreaseRate = float.Parse(reader.GetString("NormalDamageIncreaseRate"), CultureInfo.InvariantCulture);
+                model.SkillDamageIncreaseRate = float.Parse(reader.GetString("SkillDamageIncreaseRate"), CultureInfo.InvariantCulture);
+                model.MagicDamageIncreaseRate = float.Parse(reader.GetString("MagicDamageIncreaseRate"), CultureInfo.InvariantCulture);
 				_list.Add(model);
 			}
 		}
