@@ -1,5 +1,6 @@
 using Model.GameData.vo;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 //player grade
@@ -65,14 +66,14 @@ namespace Model.GameData.Dao
                 model.EHeroID2 = int.Parse(reader.GetString("EHeroID2"));
                 model.EHeroID3 = int.Parse(reader.GetString("EHeroID3"));
                 model.DailyDownFame = int.Parse(reader.GetString("DailyDownFame"));
-                // float.Parse follows the current culture, so a "." decimal separator can fail or
-                // misread under a locale that uses commas.
-                model.NormalDamageDecreaseRate = float.Parse(reader.GetString("NormalDamageDecreaseRate"));
-                model.SkillDamageDecreaseRate = float.Parse(reader.GetString("SkillDamageDecreaseRate"));
-                model.MagicDamageDecreaseRate = float.Parse(reader.GetString("MagicDamageDecreaseRate"));
-                model.NormalDamageIncreaseRate = float.Parse(reader.GetString("NormalDamageIncreaseRate"));
-                model.SkillDamageIncreaseRate = float.Parse(reader.GetString("SkillDamageIncreaseRate"));
-                model.MagicDamageIncreaseRate = float.Parse(reader.GetString("MagicDamageIncreaseRate"));
+                // Rates are parsed with the invariant culture, so a "." decimal separator reads
+                // the same under any locale.
+                model.NormalDamageDecreaseRate = float.Parse(reader.GetString("NormalDamageDecreaseRate"), CultureInfo.InvariantCulture);
+                model.SkillDamageDecreaseRate = float.Parse(reader.GetString("SkillDamageDecreaseRate"), CultureInfo.InvariantCulture);
+                model.MagicDamageDecreaseRate = float.Parse(reader.GetString("MagicDamageDecreaseRate"), CultureInfo.InvariantCulture);
+                model.NormalDamageIncreaseRate = float.Parse(reader.GetString("NormalDamageIncreaseRate"), CultureInfo.InvariantCulture);
+                model.SkillDamageIncreaseRate = float.Parse(reader.GetString("SkillDamageIncreaseRate"), CultureInfo.InvariantCulture);
+                model.MagicDamageIncreaseRate = float.Parse(reader.GetString("MagicDamageIncreaseRate"), CultureInfo.InvariantCulture);
                 _list.Add(model);
             }
         }
