@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using Model.GameData.vo;
 using UnityEngine;
 
@@ -219,22 +220,22 @@ namespace Model.GameData.Dao {
 				voGdResearch.SkillDefence = int.Parse(reader.GetString("SkillDefence"));
 				voGdResearch.MagicAttack = int.Parse(reader.GetString("MagicAttack"));
 				voGdResearch.MagicDefence = int.Parse(reader.GetString("MagicDefence"));
-				// float.Parse uses the current culture, so a decimal point may be read differently
-				// on a locale that uses a comma separator.
-				voGdResearch.DefaultResist = float.Parse(reader.GetString("DefaultResist"));
-				voGdResearch.DefaultCritical = float.Parse(reader.GetString("DefaultCritical"));
-				voGdResearch.DefaultEavsion = float.Parse(reader.GetString("DefaultEavsion"));
-				voGdResearch.DefaultCounterAttack = float.Parse(reader.GetString("DefaultCounterAttack"));
-				voGdResearch.NormalAttackRate = float.Parse(reader.GetString("NormalAttackRate"));
-				voGdResearch.SkillAttackRate = float.Parse(reader.GetString("SkillAttackRate"));
-				voGdResearch.MagicAttackRate = float.Parse(reader.GetString("MagicAttackRate"));
-				voGdResearch.DefenceRate = float.Parse(reader.GetString("DefenceRate"));
-				voGdResearch.ExploitRate = float.Parse(reader.GetString("ExploitRate"));
-				voGdResearch.RecoveryRate = float.Parse(reader.GetString("RecoveryRate"));
-				voGdResearch.DefaultFoodConsume = float.Parse(reader.GetString("DefaultFoodConsume"));
-				voGdResearch.BuildingBreakRate = float.Parse(reader.GetString("BuildingBreakRate"));
-				voGdResearch.BuildingDestroyRate = float.Parse(reader.GetString("BuildingDestroyRate"));
-				voGdResearch.DamageDecreaseRate = float.Parse(reader.GetString("DamageDecreaseRate"));
+				// float.Parse uses the invariant culture, so a decimal point is read the same way
+				// on every locale.
+				voGdResearch.DefaultResist = float.Parse(reader.GetString("DefaultResist"), CultureInfo.InvariantCulture);
+				voGdResearch.DefaultCritical = float.Parse(reader.GetString("DefaultCritical"), CultureInfo.InvariantCulture);
+				voGdResearch.DefaultEavsion = float.Parse(reader.GetString("DefaultEavsion"), CultureInfo.InvariantCulture);
+				voGdResearch.DefaultCounterAttack = float.Parse(reader.GetString("DefaultCounterAttack"), CultureInfo.InvariantCulture);
+				voGdResearch.NormalAttackRate = float.Parse(reader.GetString("NormalAttackRate"), CultureInfo.InvariantCulture);
+				voGdResearch.SkillAttackRate = float.Parse(reader.GetString("SkillAttackRate"), CultureInfo.InvariantCulture);
+				voGdResearch.MagicAttackRate = float.Parse(reader.GetString("MagicAttackRate"), CultureInfo.InvariantCulture);
+				voGdResearch.DefenceRate = float.Parse(reader.GetString("DefenceRate"), CultureInfo.InvariantCulture);
+				voGdResearch.ExploitRate = float.Parse(reader.GetString("ExploitRate"), CultureInfo.InvariantCulture);
+				voGdResearch.RecoveryRate = float.Parse(reader.GetString("RecoveryRate"), CultureInfo.InvariantCulture);
+				voGdResearch.DefaultFoodConsume = float.Parse(reader.GetString("DefaultFoodConsume"), CultureInfo.InvariantCulture);
+				voGdResearch.BuildingBreakRate = float.Parse(reader.GetString("BuildingBreakRate"), CultureInfo.InvariantCulture);
+				voGdResearch.BuildingDestroyRate = float.Parse(reader.GetString("BuildingDestroyRate"), CultureInfo.InvariantCulture);
+				voGdResearch.DamageDecreaseRate = float.Parse(reader.GetString("DamageDecreaseRate"), CultureInfo.InvariantCulture);
 				voGdResearch.ImageName = reader.GetString("ImageName");
 				voGdResearch.EResearchTypeID = int.Parse(reader.GetString("EResearchTypeID"));
 				voGdResearch.ResearchDesc = reader.GetString("ResearchDesc");
