@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using Model.GameData.vo;
 using UnityEngine;
 
@@ -48,8 +49,8 @@ namespace Model.GameData.Dao {
 				VoGdResourceProduct voGdResource = new VoGdResourceProduct();
 
 				voGdResource.idx = int.Parse(reader.GetString("idx"));
-				voGdResource.FarmProductPN = float.Parse(reader.GetString("FarmProductPN"));
-				voGdResource.MineProductPN = float.Parse(reader.GetString("MineProductPN"));
+				voGdResource.FarmProductPN = float.Parse(reader.GetString("FarmProductPN"), CultureInfo.InvariantCulture);
+				voGdResource.MineProductPN = float.Parse(reader.GetString("MineProductPN"), CultureInfo.InvariantCulture);
 				voGdResource.MineImageIndex = int.Parse(reader.GetString("MineImageIndex"));
 				voGdResource.FarmImagIndex = int.Parse(reader.GetString("FarmImagIndex"));
 
