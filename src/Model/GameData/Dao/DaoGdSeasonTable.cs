@@ -48,7 +48,7 @@ namespace Model.GameData.Dao {
 				voGdSeason.Name = reader.GetString("Name");
 				voGdSeason.TaxCount = int.Parse(reader.GetString("TaxCount"));
 				voGdSeason.IsPK = int.Parse(reader.GetString("IsPK"));
-				voGdSeason.FoodProductRate = float.Parse(reader.GetString("FoodProductRate"));
+				voGdSeason.FoodProductRate = float.Parse(reader.GetString("FoodProductRate"), System.Globalization.CultureInfo.InvariantCulture);
 				voGdSeason.IsEventBattle = int.Parse(reader.GetString("IsEventBattle"));
 				voGdSeason.EBattleArmyResetTime1 = int.Parse(reader.GetString("EBattleArmyResetTime1"));
 				voGdSeason.EBattleArmyResetTime2 = int.Parse(reader.GetString("EBattleArmyResetTime2"));
