@@ -59,8 +59,8 @@ namespace Model.GameData.Dao
             if (textAsset == null)
                 return;
 
-            // int.Parse and float.Parse use the current culture and throw on an empty or malformed
-            // cell, so one bad cell aborts the whole load and the constructor.
+            // int.Parse uses the current culture and float.Parse the invariant culture; both throw on
+            // an empty or malformed cell, so one bad cell aborts the whole load and the constructor.
             CSVReader reader = new CSVReader(textAsset.text);
 
             reader.ReadHeader();
@@ -71,7 +71,7 @@ namespace Model.GameData.Dao
                 data.idx = int.Parse(reader.GetString("idx"));
                 data.Level = int.Parse(reader.GetString("Level"));
                 data.CityTypeID = int.Parse(reader.GetString("CityTypeID"));
-                data.BounsRate = float.Parse(reader.GetString("BounsRate"));
+                data.BounsRate = float.Parse(reader.GetString("BounsRate"), System.Globalization.CultureInfo.InvariantCulture);
                 data.MoveCityID1 = int.Parse(reader.GetString("MoveCityID1"));
                 data.MoveCityID2 = int.Parse(reader.GetString("MoveCityID2"));
                 data.MoveCityID3 = int.Parse(reader.GetString("MoveCityID3"));
