@@ -186,7 +186,7 @@ namespace Model.GameData.Dao
                             fI[i].SetValue(obj, reader.Value);
                             break;
                         case "System.Single":
-                            fI[i].SetValue(obj, float.Parse(reader.Value));
+                            fI[i].SetValue(obj, float.Parse(reader.Value, System.Globalization.CultureInfo.InvariantCulture));
                             break;
                         case "System.Int64":
                             fI[i].SetValue(obj, Convert.ToInt64(reader.Value));
