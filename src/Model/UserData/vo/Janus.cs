@@ -81,16 +81,16 @@ public class UserDataManager
     }
 
     /// <summary>
-    /// The result is always an empty list. type is not used, and the loop runs over the new empty
-    /// list rather than ChatMsgList.
+    /// Returns a new list of the messages in ChatMsgList whose ChatType equals type.
     /// </summary>
     public System.Collections.Generic.List<VoUdChatMsg> GetChatMsg(int type)
     {
         List<VoUdChatMsg> list = new List<VoUdChatMsg>();
 
-        foreach (VoUdChatMsg val in list)
+        foreach (VoUdChatMsg val in ChatMsgList)
         {
-            list.Add(val);
+            if (val.ChatType == type)
+                list.Add(val);
         }
 
         return list;
@@ -625,6 +625,16 @@ public class UserDataManager
                         {
                             ahpoint += (int)setitem.AddValue5;
                         }
+
+                        if (setitem.EItemAddAbilityTypeID3 == 18)
+                        {
+                            ahpoint += (int)setitem.AddValue3;
+                        }
+
+                        if (setitem.EItemAddAbilityTypeID2 == 18)
+                        {
+                            ahpoint += (int)setitem.AddValue2;
+                        }
                         break;
                     case 3:
                     case 4:
@@ -641,6 +651,11 @@ public class UserDataManager
                         if (setitem.EItemAddAbilityTypeID3 == 18)
                         {
                             ahpoint += (int)setitem.AddValue3;
+                        }
+
+                        if (setitem.EItemAddAbilityTypeID2 == 18)
+                        {
+                            ahpoint += (int)setitem.AddValue2;
                         }
                         break;
                     case 2:
