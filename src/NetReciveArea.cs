@@ -106,8 +106,8 @@ public class NetReciveArea : NetReciveBase
 	}
 
 	/// <summary>
-	/// Updates the stored occupation for owner A1 in place instead of creating one.
-	/// GetUserOccupation must find an entry, because the liege list is cleared right away. Only
+	/// Updates the stored occupation for owner A1 in place, or builds a new one when
+	/// GetUserOccupation finds no entry. The liege list is cleared right away. Only
 	/// lieges are cleared, so an earlier lord entry stays and AddLordPlayer decides whether one is
 	/// replaced.
 	/// </summary>
@@ -115,6 +115,11 @@ public class NetReciveArea : NetReciveBase
 	{
 		double ownerPlayerID = isfsobj.GetDouble("A1");
 		VoUdOccupation userOccupation = UserDataManager.GetInstance().Occupation.GetUserOccupation(ownerPlayerID);
+		if (userOccupation == null)
+		{
+			userOccupation = new VoUdOccupation();
+			userOccupation.OwnerPlayerID = ownerPlayerID;
+		}
 		userOccupation._listLiegePlayer.Clear();
 		string lordNickName = isfsobj.GetUtfString("A2");
 		if (lordNickName.Length > 0)
@@ -137,7 +142,8 @@ public class NetReciveArea : NetReciveBase
 
 	/// <summary>
 	/// ConvertSimpleOccupation has already changed the stored entry. The lookup below returns that
-	/// same owner's entry, and it is then passed to SetOccupationInfo with itself.
+	/// same owner's entry, or null when none was stored, and it is then passed to SetOccupationInfo
+	/// with itself.
 	/// </summary>
 	public void ScAreaPlayerInfo(ISFSObject dt)
 	{
