@@ -96,9 +96,9 @@ public class NetReciveColony : NetReciveBase
 
     public VoUdColonyItem ConvertColonyItem(Sfs2X.Entities.Data.ISFSObject isfsobj)
     {        
-		// value2 and value3 both read C1.
+		// value2 reads C1 and value3 reads C2.
 		int value2 		= isfsobj.GetInt("C1");
-		int value3		= isfsobj.GetInt("C1");
+		int value3		= isfsobj.GetInt("C2");
 		return new VoUdColonyItem(value2, value3);        
     }
 
