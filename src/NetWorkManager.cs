@@ -416,7 +416,9 @@ public class NetWorkManager : MonoBehaviour {
 
     public void RequestBreakUp()
     {
-        // The guest room is never broken up; this also requires that a room has been joined.
+        // The guest room is never broken up; nothing is sent when no room has been joined.
+        if (smartFox.LastJoinedRoom == null) return;
+
         if (smartFox.LastJoinedRoom.Name.Equals("GuestRoom"))
             return;
 
