@@ -200,6 +200,7 @@ public class NurtureTap : MonoBehaviour
             }
             else
             {
+                _costPoint = _selectHeroResetStat.NeedPoint;
                 if (_costPoint > UserDataManager.GetInstance().Player.GetPoint())
                 {
                     string tmpMsg = GameDataManager.GetInstance().GetLang("ERROR_150102");
