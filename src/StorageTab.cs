@@ -154,9 +154,8 @@ public class StorageTab : MonoBehaviour {
 			#region 임시 아이템 리스트 자동갱신
 			
 			if(_itemType == 4){
-				// Walks the list backwards because each hit rebuilds both tabs; every rebuild
-				// replaces _itemList, so the loop keeps running over the freshly loaded list while
-				// expired entries remain in the source data.
+				// Walks the list backwards; a hit rebuilds both tabs, which replaces _itemList and
+				// drops expired entries, so the loop stops after the first hit.
 				for(int i = (_itemList.Count - 1); i >= 0; i--){
 					VoUdItem tempData = _itemList[i];
 				
@@ -168,6 +167,7 @@ public class StorageTab : MonoBehaviour {
 						}
 						SetTab1();
 						SetTab2();
+						break;
 					}
 				}
 			}
@@ -254,7 +254,7 @@ public class StorageTab : MonoBehaviour {
 				// Iterates from the end so removing zero-count entries does not shift the indexes
 				// still to be visited.
 				for(int i = (_itemList.Count - 1); i >= 0; i--){
-					if(_itemList[i].GetCount() == 0){
+					if(_itemList[i].GetCount() == 0 || (_itemType == 4 && _itemList[i].RemainTime <= 0)){
 						_itemList.Remove(_itemList[i]);
 					}
 				}
