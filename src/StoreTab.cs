@@ -119,6 +119,8 @@ public class StoreTab : MonoBehaviour
     /// </summary>
     public void OnScCashItemListEvent()
     {
+        if (_tabState == STATE_COIN_PARTS)
+            return;
         SetTab1(); 
         SetTab2();
     }
