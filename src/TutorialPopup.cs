@@ -82,12 +82,12 @@ public class TutorialPopup : MonoBehaviour {
 		}
 		
 		// 악마들의 장난 처리를 위해 사용함.
-		if(_idx == 16 || _idx == 28 || _idx == 38
-		|| _idx == 415 || _idx == 513 || _idx == 819)
+		if(idx == 16 || idx == 28 || idx == 38
+		|| idx == 415 || idx == 513 || idx == 819)
 		{
 			zPositionGo = GameObject.Find("VLargePopupBtn1/Label");
 		}
-		else if(_idx == 705 || _idx == 707)
+		else if(idx == 705 || idx == 707)
 		{
 			zPositionGo = GameObject.Find("UITitle/lb_HereAreaName");
 		}
