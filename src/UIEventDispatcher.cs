@@ -76,24 +76,36 @@ public class UIEventDispatcher
 
 	public void OpenCommunityEventAction()
 	{
-		// The community, waiting-popup and screen-change actions below are not null-checked and
-		// throw if their event has no subscriber.
-		OpenCommunityEvent();
+		// The screen-change action below is not null-checked and
+		// throws if its event has no subscriber.
+		if (OpenCommunityEvent != null)
+		{
+			OpenCommunityEvent();
+		}
 	}
 
 	public void CloseCommunityEventAction()
 	{
-		CloseCommunityEvent();
+		if (CloseCommunityEvent != null)
+		{
+			CloseCommunityEvent();
+		}
 	}
 
 	public void CloseWaitingPopAction()
 	{
-		CloseWaitingPopEvent();
+		if (CloseWaitingPopEvent != null)
+		{
+			CloseWaitingPopEvent();
+		}
 	}
 
 	public void OpenWaitingPopAction()
 	{
-		OpenWaitingPopEvent();
+		if (OpenWaitingPopEvent != null)
+		{
+			OpenWaitingPopEvent();
+		}
 	}
 
 	/// <summary>
