@@ -29,7 +29,10 @@ public class UpdateObject : MonoBehaviour
 		currentTime += time;
 
 		if( currentTime < totalTime || totalTime == -1 )
-			onTick((float)time);
+		{
+			if( onTick != null )
+				onTick((float)time);
+		}
 		else
 		{
 			if( onFinishedUpdate != null )
