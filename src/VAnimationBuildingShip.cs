@@ -293,7 +293,7 @@ public class VAnimationBuildingShip : MonoBehaviour {
         HorseGO.GetComponent<tk2dAnimatedSprite>().animationCompleteDelegate += OnCompleteAnimation;
 
         BagGO.SetActive(true);
-        PlunderGO.GetComponent<tk2dAnimatedSprite>().Play("bag");
+        BagGO.GetComponent<tk2dAnimatedSprite>().Play("bag");
 
         if (_data.isocean == -1)
         {
@@ -357,6 +357,15 @@ public class VAnimationBuildingShip : MonoBehaviour {
 
     public void CompleteAnimation()
     {
+        CancelInvoke();
+        for (int i = 0; i < 9; i++ )
+        {
+            tk2dAnimatedSprite sprite = _arrGO[i].GetComponent<tk2dAnimatedSprite>() as tk2dAnimatedSprite;
+            if (sprite != null)
+            {
+                sprite.animationCompleteDelegate -= OnCompleteAnimation;
+            }
+        }
         UIEventListener.Get(gameObject).onClick -= OnClickBackGroud;
         gameObject.SetActive(false);
     }

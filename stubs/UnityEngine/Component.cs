@@ -61,5 +61,6 @@ namespace UnityEngine
         public void StopAllCoroutines() => Coroutines.StopAll(this);
 
         public void Invoke(string methodName, float time) => Coroutines.Invoke(this, methodName, time);
+        public void CancelInvoke() => Coroutines.CancelInvoke(this);
     }
 }
