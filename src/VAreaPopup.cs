@@ -260,6 +260,7 @@ public class VAreaPopup : MonoBehaviour
 					{
 						PopupEventDispatcher.GetInstance().OpenMsgPopupAction(1, GameDataManager.GetInstance().GetLang("ERROR_20001"), string.Empty, CloseSuspensionPopup);
 					}
+					else
 					SMSendManager.GetInstance().RequestPlayerSuspension(1);
 				}
 				else if(_check3.isChecked == true)
@@ -269,6 +270,7 @@ public class VAreaPopup : MonoBehaviour
 					{
 						PopupEventDispatcher.GetInstance().OpenMsgPopupAction(1, GameDataManager.GetInstance().GetLang("ERROR_20001"), string.Empty, CloseSuspensionPopup);
 					}
+					else
 					SMSendManager.GetInstance().RequestPlayerSuspension(2);
 				}
 				else if(_check4.isChecked == true)
@@ -278,6 +280,7 @@ public class VAreaPopup : MonoBehaviour
 					{
 						PopupEventDispatcher.GetInstance().OpenMsgPopupAction(1, GameDataManager.GetInstance().GetLang("ERROR_20001"), string.Empty, CloseSuspensionPopup);
 					}
+					else
 					SMSendManager.GetInstance().RequestPlayerSuspension(3);
 				}
 
