@@ -120,6 +120,15 @@ public class VAssociationTap : MonoBehaviour {
 		if ( mission2 > 0 ) PopupEventDispatcher.GetInstance().OpenAlarmPopEventAction( CommonUtil.GetInstance().ConvTagMsg(GameDataManager.GetInstance().GetLang("UI_GUILD_AWARD_EVT") , string.Empty , mission2.ToString()) ,false);
 		if ( mission3 > 0 ) PopupEventDispatcher.GetInstance().OpenAlarmPopEventAction( CommonUtil.GetInstance().ConvTagMsg(GameDataManager.GetInstance().GetLang("UI_GUILD_AWARD_EVT") , string.Empty , mission3.ToString()) ,false);
         setListTab();
+        if ( _currentData != null ) {
+            for (int i = 0 ; i < 12 ; i ++) {
+                VBtnVisitArtisan btn = this._arrHero[i].GetComponent<VBtnVisitArtisan>();
+                if ( btn.GetData() != null && btn.GetData().idx == _currentData.idx ) {
+                    _currentData	= btn.GetData();
+                    _bVisit			= btn.GetVisit();
+                }
+            }
+        }
         setDetailTab();
     }
 	
