@@ -1902,7 +1902,7 @@ public class VBattleNpc :MonoBehaviour {
 		IncFightingSpirit = 0;
 		// For these skills the morale loss is shown as a second scrolling message once the first
 		// has finished. DecFightingSpirit is cleared after it has been shown.
-		if( SkillAttackName == "SkillEffect_9" || SkillAttackName == "SkillEffect_18" || SkillAttackName == "SkillEffect_15" ) {
+		if( DecFightingSpirit != 0 && ( SkillAttackName == "SkillEffect_9" || SkillAttackName == "SkillEffect_18" || SkillAttackName == "SkillEffect_15" ) ) {
 			_lbSp.text	= _strBATTLE_TEXT_EFF_MESSAAGE +  DecFightingSpirit.ToString();
 			ScrollEffect( _lbSp );    
 			DecFightingSpirit	= 0;
