@@ -337,6 +337,7 @@ public class VChatTab : MonoBehaviour
 				_chatInputType = 4;
 				_goChatUserName.SetActive(true);
 				_lbNameInputLabel.text = sendNick;
+				_lbChatTypeLabel.text = sendNick;
 
 				isNickClick = true;
 			}
@@ -489,6 +490,8 @@ public class VChatTab : MonoBehaviour
 			SetChatLabels();
 
 			_goChatUserName.SetActive(true);
+			if (_chatInputType != 4)
+				_lbChatTypeLabel.text = string.Empty;
 			_chatInputType = 4;
 		}
 		//시스템채팅 버튼
@@ -549,6 +552,8 @@ public class VChatTab : MonoBehaviour
 		//점프버튼 채팅타입4
 		else if (go.name == "ChatTypeBtn4")
 		{
+			if (_chatInputType != 4)
+				_lbChatTypeLabel.text = string.Empty;
 			_chatInputType = 4;
 			_isJumpVisible = !_isJumpVisible;
 			if (_goJumpBtnGrop)
