@@ -435,6 +435,7 @@ public class VColonyPopup : MonoBehaviour
 		_getRemainTime = 0;
 		_getCount = 0;
 		bGet = true;
+		_isWaitting = false;
 
 		int time = _uData.ScanEndTime[_data.EColonyCityID - 1];
 
