@@ -122,9 +122,8 @@ public class VDispatchTab : MonoBehaviour
 		{
 			Util.CommonUtil.GetInstance().GetCheckbox(_cbs, "AppointHORSEBtn1").isChecked = true;
 			_selectDealer = Util.CommonUtil.GetInstance().GetCheckbox(_cbs, "AppointHORSEBtn1").GetComponent<VBtnDispatchDealer>();
-			// This branch selects horse button 1 but sets the level 4 horse title, so the title
-			// and the checked dealer disagree here.
-			_lb_UI_APPOINT_TITLE_HORSE_0001.text		= _strUI_APPOINT_TITLE_HORSE_0004;
+			// This branch selects horse button 1 and sets the matching level 1 horse title.
+			_lb_UI_APPOINT_TITLE_HORSE_0001.text		= _strUI_APPOINT_TITLE_HORSE_0001;
 			return;
 		}
 		if(_selectDealer.GetDispatchDealer().EDealerTypeID == (int)Enums.DealerType.HorseDealer)
