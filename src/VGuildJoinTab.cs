@@ -25,6 +25,7 @@ public class VGuildJoinTab : MonoBehaviour
 	private OwnerTabButtonType _buttonType;
 	private VoUdGuild _currentData;
 	private string _msg = string.Empty;
+	private string _noticeMsg = null;
 	private float _tmpX = -158f;
 	
 	#region UI object
@@ -420,8 +421,7 @@ public class VGuildJoinTab : MonoBehaviour
 	#endregion
 	public void OnGuildSearch(VoUdGuild guild){
 		
-		// ResetList sets _btnList to null, and SetSearchList creates a new list when it adds the
-		// found guild.
+		// ResetList empties _btnList, and SetSearchList adds the found guild to it.
 		ResetList();
 		SetSearchList(guild);
 	}
@@ -434,7 +434,7 @@ public class VGuildJoinTab : MonoBehaviour
 			DestroyImmediate(_btnList[i].gameObject);
 			_btnList[i]				= null;
 		}
-		_btnList =null;
+		_btnList.Clear();
 	}
 	
 	public void SetSearchList(VoUdGuild guild){
@@ -499,11 +499,12 @@ public class VGuildJoinTab : MonoBehaviour
 		SMSendManager.GetInstance().RequestGuildNoticeChange(msg);
 		// The new notice is stored only locally; OnRefresh writes it to the label when the server
 		// sends the member list refresh.
-		_msg = msg;
+		_noticeMsg = msg;
 	}
 
 	public 	void OnRefresh() {
-		_txtOwnGuildMesg.text = _msg;
+		if(_noticeMsg != null)
+			_txtOwnGuildMesg.text = _noticeMsg;
 	}
 	
 	public void OnClickList(GameObject go){
@@ -574,6 +575,7 @@ public class VGuildJoinTab : MonoBehaviour
 		
 		UserDataManager.GetInstance().Guild.GetGuildList().Clear();
 		
+		_currentData = null;
 		_currentPageIndex = 0;
 		// ui 정보 요청
 		SMSendManager.GetInstance().RequestGuildList(_currentPageIndex);
