@@ -257,6 +257,8 @@ public class VGuildNoticeTab : MonoBehaviour {
 			// who wrote this opinion.
 			if(GameDataManager.GetInstance().GetGuildTitle(UserDataManager.GetInstance().Guild.GetPlayerGuildMember().EGuildTitleID).ManageOpinion == 1 || UserDataManager.GetInstance().Guild.GetPlayerGuildMember().OwnerGuildMemberID == _od.OwnerGuildMemberID) {
 				DeleteAuthorized(true);
+			} else {
+				DeleteAuthorized(false);
 			}
 
 		} else if (go.name == "BackPageBtn") {
