@@ -168,7 +168,8 @@ public class VListShipRoom : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reuses existing buttons by index and only creates buttons for rooms past the current count.
+	/// Reuses existing buttons by index and only creates buttons for rooms past the current count;
+	/// a shorter list is rebuilt.
 	/// </summary>
 	private void addShipObject()
 	{
@@ -188,6 +189,11 @@ public class VListShipRoom : MonoBehaviour
 		}
 		else
 		{
+			if (this._dataList.Count < count)
+			{
+				this.removeShipObject();
+				count = 0;
+			}
 			for (int i = 0; i < this._arrObj.Count; i++)
 			{
 				bool flag2 = this._arrObj[i].GetComponent<VBtnShipRoomList>() != null;
