@@ -142,10 +142,11 @@ public class VMBattleMap : DragablePanel {
 	}
 
 	/// <summary>
-	/// Runs after Awake placed BattleMainMap; Find returns null if Awake returned early for a
-	/// closed event.
+	/// Runs after Awake placed BattleMainMap; returns at once when Awake returned early for a
+	/// closed event and no map was loaded.
 	/// </summary>
 	void Start() {
+		if (this._map == null) return;
 		float mapH = this.transform.Find("BattleMainMap").localScale.y;
 		float mapW = this.transform.Find("BattleMainMap").localScale.x;
 		float uiH = 640;
@@ -473,7 +474,9 @@ public class VMBattleMap : DragablePanel {
 		
 		this._map = null;
 		
-		this._battleMapData.OnDestroy();
+		if (this._battleMapData != null) {
+			this._battleMapData.OnDestroy();
+		}
 		this._battleMapData = null;
 	}
 
