@@ -162,8 +162,8 @@ public class VMColony : MonoBehaviour
 
 		for (int i = 0; i < size; i++)
 		{
-			// A button is created only when a player colony exists, so _colonys may be shorter
-			// than _dataList.
+			// Every button is tracked, but it gets data and a click handler only when a player
+			// colony exists.
 			GameObject btnObj = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/Colony/ColonyObject"));
 			btnObj.name = "BtnColony_" + _dataList[i].EColonyCityID;
 			btnObj.transform.parent = this.transform;
@@ -174,16 +174,23 @@ public class VMColony : MonoBehaviour
 				btnObj.GetComponent<VBtnColonyCity>().SetData(_dataList[i], UserDataManager.GetInstance().Colony.GetPlayerColony());
 
 				UIEventListener.Get(btnObj).onClick += OnClickColony;
-				_colonys.Add(btnObj);
 			}
+			_colonys.Add(btnObj);
 		}
 	}
 
 	private void updateColony()
 	{
-		// Assumes _dataList matches the existing buttons in count and order; it indexes _colonys
-		// by position.
+		// Indexes _colonys by position; the buttons are redrawn when the counts differ or there is
+		// no player colony.
 		int size = _dataList.Count;
+
+		if (_colonys.Count != size || UserDataManager.GetInstance().Colony.GetPlayerColony() == null)
+		{
+			removeObject();
+			setConoly();
+			return;
+		}
 
 		for (int i = 0; i < size; i++)
 		{
