@@ -42,8 +42,8 @@ public class VMLoading : MonoBehaviour
         _isClose = false;
         gameObject.SetActive(true);
 
-        // Each call starts its own timer, so calling again before closing runs extra polling
-        // chains.
+        // Each call restarts the timer, replacing any polling chain still running.
+        StopAllCoroutines();
         StartCoroutine( loadingDialog(0f) );
     }
 
