@@ -147,6 +147,9 @@ public class VMSolderPopup : MonoBehaviour {
 
 	
 			int lv = UserDataManager.GetInstance().Building.GetBuildingLevel(13);
+			if(lv < 1){
+				lv = 1;	
+			}
 			// Despite the name, this is the number of soldiers a free recruit grants. The check
 			// below uses it against the cap.
 			int buildingLv = GameDataManager.GetInstance().GetSaveLimitData(lv).FreeSoliderCount;
