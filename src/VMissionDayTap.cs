@@ -257,7 +257,7 @@ public class VMissionDayTap : MonoBehaviour
 		
 		int posIdx2 = activeBtn2 - 6 < 0 ? 0 : activeBtn2 - 5;
 		
-		questPanel.transform.position = new Vector3( questPanel.transform.position.x, 0 + ( posIdx2 * 80 ), questPanel.transform.position.z);
+		questPanel.transform.localPosition = new Vector3( questPanel.transform.localPosition.x, 0 + ( posIdx2 * 80 ), questPanel.transform.localPosition.z);
 		UIPanel panel2 = questPanel.GetComponent<UIPanel>();
 		panel2.clipRange = new Vector4( panel2.clipRange.x, -41.7f - ( posIdx2 * 80 ) , panel2.clipRange.z, panel2.clipRange.w);
 		
