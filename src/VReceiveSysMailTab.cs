@@ -180,6 +180,7 @@ public class VReceiveSysMailTab : MonoBehaviour
 		// A delete starts again from page 1 with no buttons, so stale entries are not kept.
 		removeItems();
 		_currentPage = 1;
+		_currentData = null;
 		sendReqReciveList();
 	}
 	
@@ -217,7 +218,7 @@ public class VReceiveSysMailTab : MonoBehaviour
 			if( go.name == "UI_MAIL_BTN_NEW" ) {
 				EffectSoundManager.GetInstance().PlayEffectSound(EffectSoundManager.EFFECT_SOUND.BTN_1);
 				_sendForm.Show();
-			} else if( go.name == "UI_MAIL_BTN_REPLY" ) {
+			} else if( go.name == "UI_MAIL_BTN_REPLY" && _currentData != null ) {
 				EffectSoundManager.GetInstance().PlayEffectSound(EffectSoundManager.EFFECT_SOUND.BTN_1);
 				// For battle replay mail, the second button asks the server to replay the battle
 				// linked to this mail.
@@ -225,6 +226,7 @@ public class VReceiveSysMailTab : MonoBehaviour
 			}
 			break;
 			
+		case ReciveMailType.GUILD_MAIL :
 		case ReciveMailType.SYSTEM_MAIL :
 			if( go.name == "UI_MAIL_BTN_NEW" ) {
 				EffectSoundManager.GetInstance().PlayEffectSound(EffectSoundManager.EFFECT_SOUND.BTN_1);
