@@ -273,9 +273,8 @@ public class VRecruimentTab : MonoBehaviour
 
             if (this._activeHerosData.Count > i)
             {
-                // The first active hero is always made the selection, with its checkbox drawn as
-                // checked.
-                if (i == 0)
+                // When the first active hero is the selection, its checkbox is drawn as checked.
+                if (i == 0 && this._selectHeroData == this._activeHerosData[i])
                 {
                     this._selectHeroData = this._activeHerosData[i];
 
