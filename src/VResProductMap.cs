@@ -120,8 +120,8 @@ public class VResProductMap : DragablePanel
 		_curPageNum = UserDataManager.GetInstance().currResourcePage;
 		_farmList = UserDataManager.GetInstance().ResourceProduct.GetFarmList(_curPageNum);
 		AddObj();
-		// This runs on every list response, so DragPanel collects one more onDrag and onPress
-		// handler per page load. OnDestroy removes only one of each.
+		// This runs on every list response, and AddEvent drops the earlier onDrag and onPress
+		// handlers first, so DragPanel holds one of each for OnDestroy to remove.
 		AddEvent();
 	}
 	
@@ -261,6 +261,8 @@ public class VResProductMap : DragablePanel
 	
 	private void AddEvent()
 	{
+		UIEventListener.Get(DragPanel).onDrag -= OnDragEvent;
+		UIEventListener.Get(DragPanel).onPress -= OnDragPanelPressEvent;
 		UIEventListener.Get(DragPanel).onDrag += OnDragEvent;
 		UIEventListener.Get(DragPanel).onPress += OnDragPanelPressEvent;
 	}
