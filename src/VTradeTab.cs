@@ -105,9 +105,9 @@ public class VTradeTab : MonoBehaviour {
 	void CheckBuyFood()
 	{
 		// Remaining daily limit is the maximum for the building level minus what has already been
-		// traded today. Zero or less disables normal buying.
+		// traded today. Less than the minimum lot of 100 disables normal buying.
 		int vCanBuy =	GameDataManager.GetInstance ().GetMaxTradeValue(UserDataManager.GetInstance ().Building.GetBuildingLevel(11)) - UserDataManager.GetInstance ().Player.GetTradeValue();
-		if (vCanBuy <= 0) {	IsBuy = false;return; }
+		if (vCanBuy < 100) {	IsBuy = false;return; }
 
 
 		// A normal buy needs at least enough coins and free storage for the minimum lot of 100
@@ -127,12 +127,12 @@ public class VTradeTab : MonoBehaviour {
 	void CheckSellFood()
 	{
 		int vCanSell = GameDataManager.GetInstance ().GetMaxTradeValue(UserDataManager.GetInstance ().Building.GetBuildingLevel(11)) - UserDataManager.GetInstance ().Player.GetTradeValue();
-		if (vCanSell <= 0) {	IsSell = false;return; }
+		if (vCanSell < 100) {	IsSell = false;return; }
 
 		if (UserDataManager.GetInstance ().Player.GetFood () < 100) {IsSell = false; return;}
 
 		int vMaxHaveCoupon = UserDataManager.GetInstance ().Player.GetMaxCoin () - UserDataManager.GetInstance ().Player.GetCoin ();
-		if (vMaxHaveCoupon < 100) {IsSell = false;return;}
+		if ((int)(vMaxHaveCoupon / UserDataManager.GetInstance ().Player.GetCurrentPrices ()) < 100) {IsSell = false;return;}
 		
 		SellFoodValue = 100;
 
@@ -330,6 +330,7 @@ public class VTradeTab : MonoBehaviour {
 
 		int vMinValue = 100;
 
+		vCanBuy = System.Math.Min (vCanBuy, UserDataManager.GetInstance ().Player.GetMaxFood () - UserDataManager.GetInstance ().Player.GetFood ());
 		// Slider value 0..1 maps linearly onto 100..vCanBuy food. With vCanBuy 1000 and val 0.5,
 		// vSlValue is 450, so the trade is 550 food costing (int)(1.5 * 450) + 150 = 825 coins.
 		float vSlValue = (vCanBuy - vMinValue) * val;																						
@@ -346,7 +347,9 @@ public class VTradeTab : MonoBehaviour {
 		if (!IsSell) {	return;	}
 
 		int vCanSell = GameDataManager.GetInstance ().GetMaxTradeValue(UserDataManager.GetInstance ().Building.GetBuildingLevel(11)) - UserDataManager.GetInstance ().Player.GetTradeValue();
-		// The sell cap is the smaller of the remaining daily limit and the food held.
+		// The sell cap is the smallest of the remaining daily limit, the food held and the food
+		// the free coin space can pay for.
+		vCanSell = System.Math.Min (vCanSell, (int)((UserDataManager.GetInstance ().Player.GetMaxCoin () - UserDataManager.GetInstance ().Player.GetCoin ()) / UserDataManager.GetInstance ().Player.GetCurrentPrices ()));
 		if (UserDataManager.GetInstance ().Player.GetFood () < vCanSell) {vCanSell = UserDataManager.GetInstance ().Player.GetFood ();}	//판매 가능한 수가 식량보유량보다 클 때 
 
 		int vMinValue = 100;																								//최소 판매 식량
