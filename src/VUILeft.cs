@@ -93,6 +93,7 @@ public class VUILeft : MonoBehaviour
 
     bool IsFBAppInstalled()
     {
+        if (Application.platform != RuntimePlatform.Android) return false;
         string uriString = "com.facebook.katana";
         AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
