@@ -168,9 +168,9 @@ public class VUIResourceTitle : MonoBehaviour
         if (GameDataManager.GetInstance().ScreenChange == 8) mapCount = _cityData.MineCount;
         if (GameDataManager.GetInstance().ScreenChange == 7) mapCount = _cityData.FarmCount;
 
-        // The division is done in integers before the float is assigned. For example, 40 areas
-        // give 2 pages and 15 areas give 0.
-        float val = mapCount / 16;
+        // The page count is rounded up so a partial last page counts. For example, 40 areas
+        // give 3 pages and 15 areas give 1.
+        float val = Mathf.Ceil(mapCount / 16f);
         _maxPageNum = (int)val;
 
         _minPageNum = 1;
