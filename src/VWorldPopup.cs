@@ -606,8 +606,8 @@ public class VWorldPopup : MonoBehaviour
 		{
 			checkTime = false;
 			checkTime2 = false;
-			// update stays non-null after stopping, so setButton will not add or restart it; a
-			// later countdown then shows its start value but is not ticked.
+			// StopUpdate destroys the component, which then compares equal to null, so setButton
+			// adds a fresh one for a later countdown.
 			update.StopUpdate();
 		}
 	}
@@ -685,10 +685,14 @@ public class VWorldPopup : MonoBehaviour
 				// The loss rate is stored as a fraction, e.g. 0.15 shows as 15%.
 				_txtPoint3.text = Util.CommonUtil.GetInstance().ConvTagMsg(_templeteStr05, (_data.BattleLossRate * 100) + "%");
 				
-				// Without a feature key the bonus label keeps its previous text.
+				// Without a feature key the bonus label is cleared.
 				if (_data.FeatureKey != string.Empty)
 				{
 					_txtCityBonus.text = GameDataManager.GetInstance().GetLang(_data.FeatureKey);
+				}
+				else
+				{
+					_txtCityBonus.text = string.Empty;
 				}
 				
 				break;
