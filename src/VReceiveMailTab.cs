@@ -184,6 +184,7 @@ public class VReceiveMailTab : MonoBehaviour
 		// match the server.
 		removeItems();
 		_currentPage = 1;
+		_currentData = null;
 		sendReqReciveList();
 	}
 	
@@ -221,7 +222,7 @@ public class VReceiveMailTab : MonoBehaviour
 			if( go.name == "UI_MAIL_BTN_NEW" ) {
 				EffectSoundManager.GetInstance().PlayEffectSound(EffectSoundManager.EFFECT_SOUND.BTN_1);
 				_sendForm.Show();
-			} else if( go.name == "UI_MAIL_BTN_REPLY" ) {
+			} else if( go.name == "UI_MAIL_BTN_REPLY" && _currentData != null ) {
 				EffectSoundManager.GetInstance().PlayEffectSound(EffectSoundManager.EFFECT_SOUND.BTN_1);
 				// This button is labelled as battle replay for this type, so it sends a replay
 				// request instead of opening the send form.
