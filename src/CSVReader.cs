@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 
 /// <summary>
 /// Reads comma-split rows from a string; a field must not contain a comma, because quoting is not
@@ -108,9 +109,8 @@ public class CSVReader
         {
             return 0f;
         }
-        // float.Parse uses the current culture, so on a comma-decimal locale "1.5" will not parse
-        // as intended.
-        return float.Parse(s);
+        // float.Parse uses the invariant culture, so "1.5" parses the same on a comma-decimal locale.
+        return float.Parse(s, CultureInfo.InvariantCulture);
     }
 
     private bool UsedNotReadHeader()
@@ -166,6 +166,6 @@ public class CSVReader
         {
             return 0.0f;
         }
-        return float.Parse(_value);
+        return float.Parse(_value, CultureInfo.InvariantCulture);
     }
 }
