@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Model.GameData.vo;
 
 /// <summary>
@@ -58,9 +59,9 @@ public class DaoGdTrainingTime
             data.TrainingTime = int.Parse(reader.GetString("TrainingTime"));
             data.EVIPID = int.Parse(reader.GetString("EVIPID"));
             data.NeedPoint = int.Parse(reader.GetString("NeedPoint"));
-            // NeedCoinPN is parsed as a float, using the current culture for the decimal
+            // NeedCoinPN is parsed as a float, using the invariant culture for the decimal
             // separator.
-            data.NeedCoinPN = float.Parse(reader.GetString("NeedCoinPN"));
+            data.NeedCoinPN = float.Parse(reader.GetString("NeedCoinPN"), CultureInfo.InvariantCulture);
             _list.Add(data);
         }
     }
