@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Model.GameData.vo;
 
 /// <summary>
@@ -62,7 +63,7 @@ public class DaoGdTrainingType
             data.idx = int.Parse(reader.GetString("idx"));
             data.Name = reader.GetString("Name");
             data.NeedPoint = int.Parse(reader.GetString("NeedPoint"));
-            data.IncreaseRate = float.Parse(reader.GetString("IncreaseRate"));
+            data.IncreaseRate = float.Parse(reader.GetString("IncreaseRate"), CultureInfo.InvariantCulture);
             data.EVIPID = int.Parse(reader.GetString("EVIPID"));
 
             _list.Add(data);
