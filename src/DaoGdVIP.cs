@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Model.GameData.vo;
 /// <summary>
 /// VIP level benefit rows, looked up by level.
@@ -72,15 +73,15 @@ public class DaoGdVIP
             data.BuildingProgressCount = int.Parse(reader.GetString("BuildingProgressCount"));
             data.TrainingProgressCount = int.Parse(reader.GetString("TrainingProgressCount"));
             data.ETrainingTimeID = int.Parse(reader.GetString("ETrainingTimeID"));
-            data.QuestRequitalPN = float.Parse(reader.GetString("QuestRequitalPN"));
-            data.ColonyPlunderPN = float.Parse(reader.GetString("ColonyPlunderPN"));
-            data.SummerEventPN = float.Parse(reader.GetString("SummerEventPN"));
-            data.HarborRequitalPN = float.Parse(reader.GetString("HarborRequitalPN"));
+            data.QuestRequitalPN = float.Parse(reader.GetString("QuestRequitalPN"), CultureInfo.InvariantCulture);
+            data.ColonyPlunderPN = float.Parse(reader.GetString("ColonyPlunderPN"), CultureInfo.InvariantCulture);
+            data.SummerEventPN = float.Parse(reader.GetString("SummerEventPN"), CultureInfo.InvariantCulture);
+            data.HarborRequitalPN = float.Parse(reader.GetString("HarborRequitalPN"), CultureInfo.InvariantCulture);
             data.MaxForcedTaxCount = int.Parse(reader.GetString("MaxForcedTaxCount"));
             data.MaxBuyMilitaryCommand = int.Parse(reader.GetString("MaxBuyMilitaryCommand"));
             data.bbbbb = int.Parse(reader.GetString("bbbbb"));
 
-            data.AddItemDropRate = float.Parse(reader.GetString("AddItemDropRate"));
+            data.AddItemDropRate = float.Parse(reader.GetString("AddItemDropRate"), CultureInfo.InvariantCulture);
 
             data.ETrainingTypeID = int.Parse(reader.GetString("ETrainingTypeID"));
             data.EHeroResetStatID = int.Parse(reader.GetString("EHeroResetStatID"));
