@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Model.GameData.vo;
 namespace Model.GameData.Dao
 {
@@ -60,20 +61,20 @@ namespace Model.GameData.Dao
                 _taxTable.ResetCycle = int.Parse(reader.GetString("ResetCycle"));
                 _taxTable.DefaultWaittingTime = int.Parse(reader.GetString("DefaultWaittingTime"));
                 _taxTable.AddedTiredTime = int.Parse(reader.GetString("AddedTiredTime"));
-                // The rate columns are parsed as float; float.Parse uses the current culture, so a
-                // locale with a decimal comma would misread "0.5" or reject it.
-                _taxTable.Prosperity = float.Parse(reader.GetString("Prosperity"));
+                // The rate columns are parsed as float; float.Parse uses the invariant culture, so a
+                // locale with a decimal comma reads "0.5" the same.
+                _taxTable.Prosperity = float.Parse(reader.GetString("Prosperity"), CultureInfo.InvariantCulture);
                 _taxTable.PersonCount = int.Parse(reader.GetString("PersonCount"));
-                _taxTable.LevelProductValue = float.Parse(reader.GetString("LevelProductValue"));
-                _taxTable.TempleLevelEffect = float.Parse(reader.GetString("TempleLevelEffect"));
-                _taxTable.CityLoyalty = float.Parse(reader.GetString("CityLoyalty"));
-                _taxTable.CityLoyaltyBonus = float.Parse(reader.GetString("CityLoyaltyBonus"));
-                _taxTable.ReceiveGoldRate = float.Parse(reader.GetString("ReceiveGoldRate"));
-                _taxTable.TheaterReceivePointRate = float.Parse(reader.GetString("TheaterReceivePointRate"));
-                _taxTable.CityLevelReceivePointRate = float.Parse(reader.GetString("CityLevelReceivePointRate"));
+                _taxTable.LevelProductValue = float.Parse(reader.GetString("LevelProductValue"), CultureInfo.InvariantCulture);
+                _taxTable.TempleLevelEffect = float.Parse(reader.GetString("TempleLevelEffect"), CultureInfo.InvariantCulture);
+                _taxTable.CityLoyalty = float.Parse(reader.GetString("CityLoyalty"), CultureInfo.InvariantCulture);
+                _taxTable.CityLoyaltyBonus = float.Parse(reader.GetString("CityLoyaltyBonus"), CultureInfo.InvariantCulture);
+                _taxTable.ReceiveGoldRate = float.Parse(reader.GetString("ReceiveGoldRate"), CultureInfo.InvariantCulture);
+                _taxTable.TheaterReceivePointRate = float.Parse(reader.GetString("TheaterReceivePointRate"), CultureInfo.InvariantCulture);
+                _taxTable.CityLevelReceivePointRate = float.Parse(reader.GetString("CityLevelReceivePointRate"), CultureInfo.InvariantCulture);
                 _taxTable.TaxReceivePoint = int.Parse(reader.GetString("TaxReceivePoint"));
                 _taxTable.CityLoyaltyDecrease = int.Parse(reader.GetString("CityLoyaltyDecrease"));
-                _taxTable.TaxEventRate = float.Parse(reader.GetString("TaxEventRate"));
+                _taxTable.TaxEventRate = float.Parse(reader.GetString("TaxEventRate"), CultureInfo.InvariantCulture);
 
             }
         }
@@ -108,7 +109,7 @@ namespace Model.GameData.Dao
                 data.Tax_Select2 = reader.GetString("Tax_Select2");
 
                 data.idx = int.Parse(reader.GetString("idx"));
-                data.EventRate = float.Parse(reader.GetString("EventRate"));
+                data.EventRate = float.Parse(reader.GetString("EventRate"), CultureInfo.InvariantCulture);
                 data.ETaxEventRequitalTypeA1 = int.Parse(reader.GetString("ETaxEventRequitalTypeA1"));
                 data.ValueA1 = int.Parse(reader.GetString("ValueA1"));
                 data.ETaxEventRequitalTypeA2 = int.Parse(reader.GetString("ETaxEventRequitalTypeA2"));
