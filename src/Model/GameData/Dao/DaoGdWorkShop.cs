@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using Model.GameData.vo;
 using UnityEngine;
 
@@ -124,10 +125,10 @@ namespace Model.GameData.Dao
                 voGdArtisan.ImageName = csvReader.GetString("ImageName");
                 voGdArtisan.IconName = csvReader.GetString("IconName");
                 voGdArtisan.WorkerEffortID = int.Parse(csvReader.GetString("WorkerEffortID"));
-                // float.Parse uses the current culture, so a decimal point in the CSV may not
-                // parse on a system whose culture uses a comma separator.
-                voGdArtisan.EventRate = float.Parse(csvReader.GetString("EventRate"));
-                voGdArtisan.ValuePN = float.Parse(csvReader.GetString("ValuePN"));
+                // float.Parse uses the invariant culture, so a decimal point in the CSV parses on a
+                // system whose culture uses a comma separator.
+                voGdArtisan.EventRate = float.Parse(csvReader.GetString("EventRate"), CultureInfo.InvariantCulture);
+                voGdArtisan.ValuePN = float.Parse(csvReader.GetString("ValuePN"), CultureInfo.InvariantCulture);
                 voGdArtisan.NeedPoint = int.Parse(csvReader.GetString("NeedPoint"));
                 _artisanList.Add(voGdArtisan);
             }
@@ -246,7 +247,7 @@ namespace Model.GameData.Dao
                 voGdShipMakeMode.idx = int.Parse(csvReader.GetString("idx"));
                 voGdShipMakeMode.Name = csvReader.GetString("Name");
                 voGdShipMakeMode.NeedPoint = int.Parse(csvReader.GetString("NeedPoint"));
-                voGdShipMakeMode.AddExpPN = float.Parse(csvReader.GetString("AddExpPN"));
+                voGdShipMakeMode.AddExpPN = float.Parse(csvReader.GetString("AddExpPN"), CultureInfo.InvariantCulture);
                 _shipMakeModeList.Add(voGdShipMakeMode);
             }
         }
@@ -296,7 +297,7 @@ namespace Model.GameData.Dao
                 voGdShipWorkerSkillType.idx = int.Parse(csvReader.GetString("idx"));
                 voGdShipWorkerSkillType.Name = csvReader.GetString("Name");
                 voGdShipWorkerSkillType.SkillEffectID = int.Parse(csvReader.GetString("SkillEffectID"));
-                voGdShipWorkerSkillType.ReceiveRate = float.Parse(csvReader.GetString("ReceiveRate"));
+                voGdShipWorkerSkillType.ReceiveRate = float.Parse(csvReader.GetString("ReceiveRate"), CultureInfo.InvariantCulture);
                 voGdShipWorkerSkillType.Value = int.Parse(csvReader.GetString("Value"));
                 _shipWorkerSkillTypeList.Add(voGdShipWorkerSkillType);
             }
@@ -322,7 +323,7 @@ namespace Model.GameData.Dao
                 _artisanConfig.DailyCount = int.Parse(csvReader.GetString("DailyCount"));
                 _artisanConfig.ResetArtisanNeedPoint = int.Parse(csvReader.GetString("ResetArtisanNeedPoint"));
                 _artisanConfig.CoinPN = int.Parse(csvReader.GetString("CoinPN"));
-                _artisanConfig.PlunderRate = float.Parse(csvReader.GetString("PlunderRate"));
+                _artisanConfig.PlunderRate = float.Parse(csvReader.GetString("PlunderRate"), CultureInfo.InvariantCulture);
                 _artisanConfig.BuildingLevel = int.Parse(csvReader.GetString("BuildingLevel"));
             }
 
