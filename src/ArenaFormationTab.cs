@@ -309,6 +309,8 @@ public class ArenaFormationTab : UnityEngine.MonoBehaviour
     #region Tab2
     private void SetTab2HeroInfo()
     {
+        if (_selectHeroData == null)
+            return;
         VoGdHero gameData =  GameDataManager.GetInstance().GetHeroData(_selectHeroData.EHeroID);
         
         CommonUtil.GetInstance().GetLabel(_lbs, "lb_FormationSelectHeroArmyLevel").text = GameDataManager.GetInstance().GetLang(GameDataManager.GetInstance().GetSolderTitleData(_selectHeroData.ESoldierTitleID).Name);
