@@ -260,9 +260,9 @@ public class VUIEventBattle : MonoBehaviour
 		{
 			return;
 		}
-		// The army cap is looked up from the level of building type 13 and shown as "current /
-		// max".
-		int maxSoldierCount = GameDataManager.GetInstance().GetSaveLimitData(UserDataManager.GetInstance().Building.GetBuildingLevel(13)).MaxSoldierCount;
+		// The army cap is looked up from the level of building type 13, at least 1, and shown as
+		// "current / max".
+		int maxSoldierCount = GameDataManager.GetInstance().GetSaveLimitData(System.Math.Max(1, UserDataManager.GetInstance().Building.GetBuildingLevel(13))).MaxSoldierCount;
 		int soldierCount = UserDataManager.GetInstance().Player.GetSoldierCount();
 		this._txtAttackBuff.text = CommonUtil.GetInstance().ConvTagMsg(this._strAttackBuff, new object[]
 		{
