@@ -29,6 +29,22 @@ public class CSVReaderTests
     }
 
     [Fact]
+    public void DecimalsReadAlikeOnADecimalCommaLocale()
+    {
+        var before = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            var reader = new CSVReader("idx,Rate\n1,1.5\n");
+            reader.ReadHeader();
+            Assert.True(reader.Read());
+            Assert.Equal(1.5f, reader.GetFloat("Rate"));
+            Assert.Equal(1.5f, reader.GetFloat(1));
+        }
+        finally { System.Globalization.CultureInfo.CurrentCulture = before; }
+    }
+
+    [Fact]
     public void NullDataIsRefused()
     {
         Assert.Throws<System.ArgumentNullException>(() => new CSVReader(null));

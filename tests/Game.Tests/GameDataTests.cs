@@ -8,7 +8,11 @@ public class GameDataTests
     [Fact]
     public void ConstructorReadsTheShippedData()
     {
+        // A phone set to a decimal-comma language reads the tables' decimals the same.
+        var before = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
         Download.StartLevel();
+        System.Globalization.CultureInfo.CurrentCulture = before;
 
         GameDataManager gd = GameDataManager.GetInstance();
 
@@ -18,6 +22,7 @@ public class GameDataTests
         Assert.Equal(100, gd.GetBuildingUpgradeCoin(1, 1));
         Assert.Equal(50, gd.GetHeroData(1).LeaderShip);
         Assert.Equal(70, gd.GetCity(1).LevelLimit);
+        Assert.Equal(1.5f, gd.GetAllTrainingTimeData()[1].NeedCoinPN);
         EngineHost.Reset();
     }
 

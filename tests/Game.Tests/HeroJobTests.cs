@@ -51,12 +51,17 @@ public static class HeroJobs
         public void BuyingAHeroSlotRaisesTheCapForGold()
         {
             using var game = new PlayerRun();
-            var o = game.Run(Enter("Hilda").Then(OpenHiring).Then("click AddHeroBtn", "show VMMsgPopup", "click Okbtn", "wait 1",
-                "show lb_getheroCnt", "show lb_UI_AddHeroBtn", "show lb_UIPoint"));
-            Assert.Contains("lb_MsgText \"Add a recruit slot for 20 gold? (Gold: 100)\"", o[^6]);
-            Assert.Contains("lb_getheroCnt \"Heroes: 3 / 6\"", o[^3]);
-            Assert.Contains("lb_UI_AddHeroBtn \"Extra slots 1 / 2\"", o[^2]);
-            Assert.Contains("lb_UIPoint \"80\"", o[^1]);
+            var o = game.Run(Enter("Hilda").Then(OpenHiring).Then("click T1HeroSelectBtn3", "click AddHeroBtn", "show VMMsgPopup", "click Okbtn",
+                "wait 1", "show lb_getheroCnt", "show lb_UI_AddHeroBtn", "show lb_UIPoint", "click OutHeroBtn", "show VMMsgPopup", "click Okbtn",
+                "wait 1", "show GetHeroTap(Clone)/Tap1"));
+            Assert.Contains("lb_MsgText \"Add a recruit slot for 20 gold? (Gold: 100)\"", o[^11]);
+            Assert.Contains("lb_getheroCnt \"Heroes: 3 / 6\"", o[^8]);
+            Assert.Contains("lb_UI_AddHeroBtn \"Extra slots 1 / 2\"", o[^7]);
+            Assert.Contains("lb_UIPoint \"80\"", o[^6]);
+            // The hero picked before the slot was bought stays the one that is dismissed.
+            Assert.Contains("lb_MsgText \"Dismiss Gaius?\"", o[^4]);
+            Assert.DoesNotContain("Gaius", o[^1]);
+            Assert.Contains("Marcus", o[^1]);
         }
     }
 

@@ -67,11 +67,15 @@ public static class WorkshopHarborJobs
         {
             using var game = new PlayerRun(veterans: true);
             var o = game.Run(City.SignUpAndEnter("art@mail.test", "Fabia").Then(OpenVisits).Then("click VLargePopupBtn2", "wait 1",
-                "show AssociationTap(Clone)", "click HeroGo05", "click MasterBuy", "wait 1", "show VMAlarmPopup", "show HeroGo05", "show lb_UIPoint"));
-            Assert.Matches("HeroGo12 \\(button\\)\\s*spArtisan sprite artisan_12\\s*lb_Name \"Master builder\"\\s*spLock", o[^7]);
-            Assert.Contains("UI_ASSOCIATION_COST \"Employ for 50 gold\"", o[^7]);
-            Assert.Contains("lb_AlarmMsg \"Employed\"", o[^3]);
-            Assert.DoesNotContain("spLock", o[^2]);
+                "show AssociationTap(Clone)", "click HeroGo05", "click MasterBuy", "wait 1", "show VMAlarmPopup", "show HeroGo05", "show lb_UIPoint",
+                "click MasterBuy", "wait 1", "show VMAlarmPopup", "show lb_UIPoint"));
+            Assert.Matches("HeroGo12 \\(button\\)\\s*spArtisan sprite artisan_12\\s*lb_Name \"Master builder\"\\s*spLock", o[^11]);
+            Assert.Contains("UI_ASSOCIATION_COST \"Employ for 50 gold\"", o[^11]);
+            Assert.Contains("lb_AlarmMsg \"Employed\"", o[^7]);
+            Assert.DoesNotContain("spLock", o[^6]);
+            Assert.Contains("lb_UIPoint \"9,950\"", o[^5]);
+            // The employed artisan's button only tells so: no second hire, no second charge.
+            Assert.Contains("lb_AlarmMsg \"This artisan is employed already.\"", o[^2]);
             Assert.Contains("lb_UIPoint \"9,950\"", o[^1]);
         }
     }
