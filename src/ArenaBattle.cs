@@ -63,12 +63,12 @@ public class ArenaBattle : MonoBehaviour {
     {
         if (UserDataManager.GetInstance().Colosseum._playerColosseum.ReceiveRequital )
         {
-            (_awardBtn.GetComponent<UIImageButton>() as UIImageButton).enabled = false;
+            _awardBtn.GetComponent<UIImageButton>().enabled = false;
             _awardBtn.GetComponent<UIImageButton>().normalSprite = "img_UI_botten_03";
             _awardBtn.GetComponent<UIImageButton>().pressedSprite = "img_UI_botten_03";
             _awardBtn.GetComponent<UIImageButton>().hoverSprite = "img_UI_botten_03";
 
-            (_awardBtn.GetComponent<UIImageButton>().transform.Find("Background").GetComponent<UISprite>() as UISprite).spriteName =
+            _awardBtn.GetComponent<UIImageButton>().transform.Find("Background").GetComponent<UISprite>().spriteName =
                 "img_UI_botten_03";
         }
     }
@@ -230,13 +230,13 @@ public class ArenaBattle : MonoBehaviour {
         // --- 보상 받았으면 버튼 비활성화 처리
         if (UserDataManager.GetInstance().Colosseum._playerColosseum.ReceiveRequital)
         {
-            (_awardBtn.GetComponent<UIImageButton>() as UIImageButton).enabled = false;
+            _awardBtn.GetComponent<UIImageButton>().enabled = false;
 
 			_awardBtn.GetComponent<UIImageButton>().normalSprite = "img_UI_botten_03";
 			_awardBtn.GetComponent<UIImageButton>().pressedSprite = "img_UI_botten_03";
 			_awardBtn.GetComponent<UIImageButton>().hoverSprite = "img_UI_botten_03";
 
-            (_awardBtn.GetComponent<UIImageButton>().transform.Find("Background").GetComponent<UISprite>() as UISprite).spriteName =
+            _awardBtn.GetComponent<UIImageButton>().transform.Find("Background").GetComponent<UISprite>().spriteName =
                 "img_UI_botten_03";
         }
         else

@@ -78,7 +78,7 @@ public class VAnimationBuildingShip : MonoBehaviour {
         for (int i = 0; i < 9; i++ ) {
             // Objects are reactivated before teardown; any null public field throws here.
             _arrGO[i].SetActive(true);
-            tk2dAnimatedSprite sprite = _arrGO[i].GetComponent<tk2dAnimatedSprite>() as tk2dAnimatedSprite;
+            tk2dAnimatedSprite sprite = _arrGO[i].GetComponent<tk2dAnimatedSprite>();
             if(sprite != null) {
                 sprite.animationCompleteDelegate -= OnCompleteAnimation;
             }
@@ -360,7 +360,7 @@ public class VAnimationBuildingShip : MonoBehaviour {
         CancelInvoke();
         for (int i = 0; i < 9; i++ )
         {
-            tk2dAnimatedSprite sprite = _arrGO[i].GetComponent<tk2dAnimatedSprite>() as tk2dAnimatedSprite;
+            tk2dAnimatedSprite sprite = _arrGO[i].GetComponent<tk2dAnimatedSprite>();
             if (sprite != null)
             {
                 sprite.animationCompleteDelegate -= OnCompleteAnimation;
