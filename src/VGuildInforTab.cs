@@ -528,9 +528,8 @@ public class VGuildInforTab : MonoBehaviour {
 		
 	}
 	/// <summary>
-	/// Members are fetched by rank, from 7 (one master) down to 3. The fixed indexes require each
-	/// rank list to hold at least 1, 3, 7, 15 and 30 entries. A shorter list throws
-	/// ArgumentOutOfRangeException and leaves the later slots unfilled.
+	/// Members are fetched by rank, from 7 (one master) down to 3. Each rank list holds 30 entries,
+	/// blank-padded, so the fixed indexes up to 30 are always in range.
 	/// </summary>
 	private void setGuildMemberTab()
 	{

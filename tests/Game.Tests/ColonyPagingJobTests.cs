@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Xunit;
 
-// The colony list's pages (issue 12) and the farm/mine check when the holding time is over (issue 13), each from the start with the
+// The colony list's pages and the farm/mine check when the holding time is over, each from the start with the
 // commands a person types. The characters are veterans (level 70).
 public static class ColonyPagingJobs
 {
