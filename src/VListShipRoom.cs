@@ -89,9 +89,8 @@ public class VListShipRoom : MonoBehaviour
 	{
 		// The drag counts as reaching the end once the grid has moved within 330 units of the
 		// panel's content height.
-		bool flag = this.GODragGrid.transform.localPosition.y > this._panel.bounds.size.y - 330f;
 		// _currentPage is zero-based, so with _maxPage 2 only page 1 is fetched after page 0.
-		if (flag && this._currentPage + 1 < this._maxPage)
+		if (this.GODragGrid.transform.localPosition.y > this._panel.bounds.size.y - 330f && this._currentPage + 1 < this._maxPage)
 		{
 			this._currentPage++;
 			SMSendManager.GetInstance().ReqeustMakeShipRoomList(this._currentPage);
@@ -110,8 +109,7 @@ public class VListShipRoom : MonoBehaviour
 	public void OnAddRoom()
 	{
 		// The info tab ignores added rooms; other tabs rebuild at once.
-		bool flag = this._currentType != VShipBuildingTab.ShipBuildingTabType.INFO_TAB;
-		if (flag)
+		if (this._currentType != VShipBuildingTab.ShipBuildingTabType.INFO_TAB)
 		{
 			this.addShipObject();
 		}
@@ -127,21 +125,18 @@ public class VListShipRoom : MonoBehaviour
 	public void OnUpdateRoomInfo()
 	{
 		int num = 0;
-		bool flag = this._dataList != null;
-		if (flag)
+		if (this._dataList != null)
 		{
 			num = this._arrObj.Count;
 		}
 		this._dataList = UserDataManager.GetInstance().WorkShop.GetRoomList();
 		// Buttons are only refreshed in place when the counts match; otherwise the next list or
 		// add event fixes the layout.
-		bool flag2 = num == this._dataList.Count;
-		if (flag2)
+		if (num == this._dataList.Count)
 		{
 			for (int i = 0; i < this._arrObj.Count; i++)
 			{
-				bool flag3 = this._arrObj[i].GetComponent<VBtnShipRoomList>() != null;
-				if (flag3)
+				if (this._arrObj[i].GetComponent<VBtnShipRoomList>() != null)
 				{
 					this._arrObj[i].GetComponent<VBtnShipRoomList>().SetData(this._dataList[i], this._isJoin);
 				}
@@ -152,11 +147,9 @@ public class VListShipRoom : MonoBehaviour
 	public void OnClickScrollObject(GameObject go)
 	{
 		// Joining is only possible from the room-create tab; clicks on other tabs do nothing.
-		bool flag = this._currentType == VShipBuildingTab.ShipBuildingTabType.ROOM_CREATE_TAB;
-		if (flag)
+		if (this._currentType == VShipBuildingTab.ShipBuildingTabType.ROOM_CREATE_TAB)
 		{
-			bool flag2 = go.GetComponent<VBtnShipRoomList>().GetData() != null && go.GetComponent<VBtnShipRoomList>().IsJoin();
-			if (flag2)
+			if (go.GetComponent<VBtnShipRoomList>().GetData() != null && go.GetComponent<VBtnShipRoomList>().IsJoin())
 			{
 				SMSendManager.GetInstance().ReqeustJoinMakeShipRoom(go.GetComponent<VBtnShipRoomList>().GetData().RoomID);
 			}
@@ -175,13 +168,11 @@ public class VListShipRoom : MonoBehaviour
 	{
 		int count = this._arrObj.Count;
 		this._dataList = UserDataManager.GetInstance().WorkShop.GetRoomList();
-		bool flag = count == this._dataList.Count;
-		if (flag)
+		if (count == this._dataList.Count)
 		{
 			for (int k = 0; k < this._arrObj.Count; k++)
 			{
-				bool flag3 = this._arrObj[k].GetComponent<VBtnShipRoomList>() != null;
-				if (flag3)
+				if (this._arrObj[k].GetComponent<VBtnShipRoomList>() != null)
 				{
 					this._arrObj[k].GetComponent<VBtnShipRoomList>().SetData(this._dataList[k], this._isJoin);
 				}
@@ -196,8 +187,7 @@ public class VListShipRoom : MonoBehaviour
 			}
 			for (int i = 0; i < this._arrObj.Count; i++)
 			{
-				bool flag2 = this._arrObj[i].GetComponent<VBtnShipRoomList>() != null;
-				if (flag2)
+				if (this._arrObj[i].GetComponent<VBtnShipRoomList>() != null)
 				{
 					this._arrObj[i].GetComponent<VBtnShipRoomList>().SetData(this._dataList[i], this._isJoin);
 				}

@@ -44,8 +44,7 @@ public class VTreasureBoxItem : MonoBehaviour
 		// received state.
 		this._spBox.gameObject.SetActive(false);
 		this._spCk.gameObject.SetActive(false);
-		bool flag = data.GetIsReceive();
-		if (flag)
+		if (data.GetIsReceive())
 		{
 			this.SetReceivedItem();
 		}
@@ -53,33 +52,27 @@ public class VTreasureBoxItem : MonoBehaviour
 		int typeID = data.GetJarTable().TypeID;
 		int gradeID = data.GetJarTable().GradeID;
 		string str = string.Empty;
-		bool flag2 = typeID == 1;
-		if (flag2)
+		if (typeID == 1)
 		{
 			str = "MoneyIcon";
 		}
-		bool flag3 = typeID == 2;
-		if (flag3)
+		if (typeID == 2)
 		{
 			str = "FoodIcon";
 		}
-		bool flag4 = typeID == 3;
-		if (flag4)
+		if (typeID == 3)
 		{
 			str = "ExeIcon";
 		}
-		bool flag5 = typeID == 4;
-		if (flag5)
+		if (typeID == 4)
 		{
 			str = "InsigniaIcon";
 		}
-		bool flag6 = typeID == 5;
-		if (flag6)
+		if (typeID == 5)
 		{
 			str = "WineIcon";
 		}
-		bool flag7 = typeID == 6;
-		if (flag7)
+		if (typeID == 6)
 		{
 			str = "BreadIcon";
 		}
