@@ -10,7 +10,7 @@ using Xunit;
 public class SummerEventJobs
 {
     static string[] Enter(string who) => City.SignUpAndEnter(who + "@mail.test", who);
-    static string[] Join(string who) => Enter(who).Then("click VBtEventBattle", "wait 2");
+    static string[] Join(string who) => Enter(who).Then("click VBtEventBattle", "wait 3");
     static string[] Open(string[] commands) => new[] { PlayerRun.Clock("20:00") }.Then(commands);
 
     // A buff for gold (+5% attack and defence, the client's step) and two for exploit (70 each: exploitPN x level); a third is

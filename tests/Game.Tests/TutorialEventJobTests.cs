@@ -46,7 +46,7 @@ public class TutorialJobs
     {
         using var game = new PlayerRun(beginners: true);
         var enter = City.SignUpAndEnter("tuto@mail.test", "Tuto");
-        var colony = enter.Then("click Okbtn", "wait 0.5", "back", "show TutorialLabel", "back",
+        var colony = enter.Then("click Okbtn", "wait 1.5", "back", "show TutorialLabel", "back",
             "wait 3", "show TutorialLabel", "click tutoBoxCollider", "wait 4", "click tutoBoxCollider", "wait 3", "show TutorialLabel",
             "show VBtnColony", "click VBtnColony", "wait 3", "show Colony(Clone)", "back", "back", "back", "back", "back", "back", "back",
             "wait 3", "show VBtnCity", "click VBtnCity", "wait 3", "click tutoBoxCollider", "wait 1");
