@@ -114,7 +114,10 @@ public class UIEventDispatcher
 	/// </summary>
 	public void ChangeScreenAction(int val)
 	{
-		ChangeScreenEvent(val);
+		if (ChangeScreenEvent != null)
+		{
+			ChangeScreenEvent(val);
+		}
 	}
 
 	public void OpenRightUIAction()
