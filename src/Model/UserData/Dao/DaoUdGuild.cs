@@ -46,8 +46,7 @@ namespace Model.UserData.Dao
         {
             if (_playerGuildMember == null) return;
 
-            // Only DonationCoin is reset; DayNonationCoin is left unchanged.
-            _playerGuildMember.DonationCoin = 0;
+            _playerGuildMember.DayNonationCoin = 0;
         }
 
         public void SetguildresearchLevel(int val)
@@ -178,8 +177,6 @@ namespace Model.UserData.Dao
             // 플레이어의 길드 정보를 삭제한다.
             if (_playerGuild != null && _playerGuild.OwnerGuildID == ownerguildid)
             {
-                // Every cache that belongs to this guild is cleared, but the player's guild ID is
-                // set to null at the end even when the disbanded guild was not the player's.
                 _playerGuild = null;
             }
 
@@ -223,7 +220,10 @@ namespace Model.UserData.Dao
             }
 
             // 플레이어의 길드 id를 null.
-            UserDataManager.GetInstance().Player.UpdateOwnerGuildID(null);
+            if (UserDataManager.GetInstance().Player.GetOwnerGuildID() == ownerguildid)
+            {
+                UserDataManager.GetInstance().Player.UpdateOwnerGuildID(null);
+            }
         }
 
         // 모든 길드정보를 지운다.
