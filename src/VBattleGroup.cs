@@ -966,6 +966,7 @@ public class VBattleGroup : MonoBehaviour
     {
         yield return new WaitForSeconds(time);
 
+        _isTargetNpcOwnMyNpc = false;
         foreach (VBattleNpc npc in _skillTargetNpcList)
         {
             if (npc != null)
@@ -1215,6 +1216,8 @@ public class VBattleGroup : MonoBehaviour
                 // defence event continues the turn.
                 if (!isSkillPlay)
                 {
+                    _skillTargetNpcList = new List<VBattleNpc>();
+                    _skillTargetNpcList.Add(_attTargetNpc);
                     _attTargetNpc.NPCDefanceStatus = (int)Enums.NPCDefanceStatus.SkillAttackFail;
                     _attTargetNpc.DoNpcAction();
                     return;
