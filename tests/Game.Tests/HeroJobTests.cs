@@ -68,7 +68,7 @@ public static class HeroJobs
     public class Training
     {
         static readonly string[] OpenTraining = { "click VBuild2-1", "click btn1", "wait 1" };
-        static readonly string[] StartTwoHours = { "click TrainingRadioBtn2", "click TrainingStartButton", "wait 1" };
+        static readonly string[] StartTwoHours = { "click TrainingRadioBtn2", "click TrainingStartButton", "wait 2" };
 
         [Fact]
         public void StartingTrainingCostsCoinsAndCountsDown()
