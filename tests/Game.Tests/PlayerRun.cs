@@ -9,6 +9,10 @@ using System.Linq;
 // types the commands on its stdin and returns what it printed for each command (its echo "> command" first).
 sealed class PlayerRun : IDisposable
 {
+    // Each run holds pool threads while they block (reading a Player's output, holding its commands, a test's second Player); on a
+    // two-core machine the pool's few threads then kept the asset server's requests and the output readers waiting up to a second.
+    static PlayerRun() => System.Threading.ThreadPool.SetMinThreads(64, 64);
+
     public readonly string Prefs = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N") + ".prefs");
     readonly GameServer.Server server = new GameServer.Server(Assets());
     public readonly System.Text.StringBuilder Log = new();   // what the Players wrote on stderr (debug output, URLs opened)
